@@ -1,0 +1,25 @@
+using System;
+using System.Runtime.InteropServices;
+
+
+namespace torneTec.HostCoreServer.SystemConfiguration
+{
+    /// <summary>
+    /// Enumerator for the possible types of a block I/O block.
+    /// </summary>
+    [ComVisible(true), Guid("6C0FB056-DF99-463b-BFDC-C8C12097E117")]
+    public enum BlockType
+    {
+        /// <summary>Block contains ports.</summary>
+        ModelPortBlock = 0,
+
+        /// <summary>Block is a concrete block, e.g. a DAQ block.</summary>
+        FunctionBlock,
+
+        /// <summary>block is a typical module block, e.g. a DS2211.</summary>
+        ModuleBlock,
+
+        /// <summary>Block is a connector block with sub ports.</summary>
+        DevicePortBlock,
+    }
+}

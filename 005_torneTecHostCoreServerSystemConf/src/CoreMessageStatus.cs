@@ -1,0 +1,14 @@
+namespace torneTec.HostCoreServer.SystemConfiguration
+{
+   
+    /// <summary>List of severities for a <see cref="ICoreMessageContainer" /></summary>
+    public enum CoreMessageStatus
+    {
+        /// <summary>No problems found</summary>
+        Ok=0,
+        /// <summary>Something is not perfect, but the user can act to fix it.</summary>
+        Warning=1,
+        /// <summary>Something went wrong, the user has to act to fix it soon.</summary>
+        Error=2
+    }
+}

@@ -1,0 +1,18 @@
+namespace torneTec.HostCoreServer.SystemConfiguration.HwResourceManagement
+{
+    /// <summary>
+    /// Result category of a compatibility check between a hardware channel and a channel request.
+    /// </summary>
+    public enum HwCompatibiltiyCategory
+    {
+        None,
+        Ok,
+        Conflict,
+        Incompatible,
+        MissingResource,
+        /// <summary>
+        /// Has no counterpart in HwMappingState; compare IChannelRequest.IsObsolete.
+        /// </summary>
+        RequestIsObsolete
+    }
+}

@@ -1,0 +1,14 @@
+namespace torneTec.HostCoreServer.SystemConfiguration.HwResourceManagement
+{
+    /// <summary>
+    /// State of the mapping for one channel request; NotAssigned is the default value 0.
+    /// </summary>
+    public enum HwMappingState
+    {
+        NotAssigned,
+        Ok,
+        Conflict,
+        Incompatible,
+        MissingResource
+    }
+}

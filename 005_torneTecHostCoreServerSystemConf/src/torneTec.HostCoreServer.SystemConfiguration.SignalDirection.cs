@@ -1,0 +1,20 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace torneTec.HostCoreServer.SystemConfiguration
+{
+    /// <summary>
+    /// The GUID and ComVisible attribute expose this enum to COM clients under a fixed identity.
+    /// </summary>
+    [Guid("3E7B2EBB-A6D7-40b4-8C7D-7417BB20AA77")]
+    [ComVisible(true)]
+    public enum SignalDirection
+    {
+        In,
+        Out,
+        InOut,
+        BiDirectional,
+        Reference,
+        Undefined
+    }
+}

@@ -1,0 +1,9 @@
+namespace torneTec.BusAccess.Ethernet
+{
+    /// <summary>
+    /// This class is empty and has no members.
+    /// </summary>
+    internal class LocalInterop
+    {
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using torneTec.HostCoreServer.DataAccessService;
+
+namespace torneTec.HostCoreServer.DataAccess.ImportExport
+{
+    /// <summary>
+    /// This interface allows the users of a class implementing it to import a topology from a file
+    /// using a freely configurable data representation. 
+    /// </summary>
+    public interface IFileImport : IDisposable
+    {
+        /// <summary>
+        /// Imports a topology by parsing a file.
+        /// </summary>
+        /// <param name="fileName">Name of the file to import the topology from</param>
+        /// <param name="topology">An instance of the <see cref="IEntityBase"/> interface (i.e. the starting point of the import operation)</param>
+        /// <param name="args">Additional parameters</param>
+        /// <remarks>
+        /// The supported parameters depend heavily on the internal implementation of a class implementing this interface.
+        /// One implementation might allow a user to import an entire topology while another one might only allow the import of paritcular subset of the topology.
+        /// </remarks>
+        void Import(string fileName, IEntityBase topology, params object[] args);
+        /// <summary>
+        /// Determines whether an import is possible, using the supplied parameters.
+        /// </summary>
+        /// <param name="args">optional parameters that influence the return value</param>
+        /// <remarks>
+        /// The supported parameters depend heavily on the internal implementation of a class implementing this interface.
+        /// One implementation might allow a user to import an entire topology while another one might only allow the import of paritcular subset of the topology.
+        /// </remarks>
+        /// <returns>returns <c>true</c> if an import is possible using the supplied parameters, or <c>false</c> otherwise</returns>
+        bool CanImport(params object[] args);
+    }
+}

@@ -1,0 +1,50 @@
+using torneTec.Common.MessageHandler;
+using System.Collections.Generic;
+
+namespace torneTec.HostCoreServer
+{
+    /// <summary>
+    /// Base of the context tree; the constructors shown leave both fields unset, so Parent and
+    /// Message stay null.
+    /// </summary>
+    internal class CoreMessage
+    {
+        private BaseMessage message = null;
+        private CoreMessageContext parent;
+        internal CoreMessage(CoreMessageContext parent)
+        {
+        }
+
+        internal CoreMessage(BaseMessage message, CoreMessageContext parent)
+        {
+        }
+
+        internal CoreMessageContext Parent
+        {
+            get
+            {
+                return parent;
+            }
+        }
+
+        /// <summary>
+        /// Empty here; CoreMessageContext overrides it.
+        /// </summary>
+        internal virtual void Submit()
+        {
+        }
+
+        internal virtual IEnumerable<string> GetMessages()
+        {
+            return new List<string>();
+        }
+
+        protected BaseMessage Message
+        {
+            get 
+            {
+                return message;
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace torneTec.HostCoreServer
+{
+	/// <summary>
+	/// Kinds of arrangement element.
+	/// </summary>
+	enum ArrangementElementType
+	{
+		Arrangement,
+		ArrangementGroup,
+	}
+}

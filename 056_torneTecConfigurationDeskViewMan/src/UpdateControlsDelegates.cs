@@ -1,0 +1,7 @@
+namespace torneTec.ConfigurationDesk.ViewManager
+{
+    /// <summary>
+    /// Asks the menu controls to refresh their state.
+    /// </summary>
+    public delegate void UpdateControlsDelegate();
+}

@@ -1,0 +1,53 @@
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+using torneTec.Common.Types.InterfaceGenerator;
+using CmnDSGlobalTypes;
+
+namespace torneTec.PlatformManagement.Automation.Internal
+{
+    /// <summary>
+    /// Transport-layer specific settings for the XCP on Ethernet protocol.
+    /// This interface provides properties to configure the behavior of the transport layer,
+    /// including buffer sizes, thread priorities, communication counters, timestamp interpolation,
+    /// and transport-layer logging.
+    /// </summary>
+    [Description("")]
+    [InterfaceDeclaration("torneTec.PlatformManagement.Automation", "IPmXCPonEthernetTransportLayerSettings", ComInterfaceType.InterfaceIsIDispatch)]
+    public interface IPmXCPonEthernetTransportLayerSettingsInternal
+    {
+        /// <summary>
+        /// Size of the Ethernet receive buffer
+        /// </summary>
+        int EthernetReceiveBufferSize { [Description("")] get; set; }
+
+        /// <summary>
+        /// Size of the Ethernet send buffer
+        /// </summary>
+        int EthernetSendBufferSize { [Description("")] get; set; }
+
+        /// <summary>
+        /// Size of message buffer for the XCP protocol
+        /// </summary>
+        int MessageBufferSize { [Description("")] get; set; }
+
+        /// <summary>
+        /// Priority of the XCP background thread to be used for communication
+        /// </summary>
+        XCPThreadPriority CommunicationThreadPriority { [Description("")] get; set; }
+
+        /// <summary>
+        /// XCP on Ethernet specific settings related to communication counters
+        /// </summary>
+        IPmXCPonEthernetCounterSettings CounterSettings { [Description("")] get; }
+
+        /// <summary>
+        /// Interpolation of timestamp values
+        /// </summary>
+        bool InterpolateTimeStampValues { [Description("")] get; set; }
+
+        /// <summary>
+        /// Transport layer logging
+        /// </summary>
+        IPmCalibrationPlatformTransportLayerLogging TransportLayerLogging { [Description("")] get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace torneTec.PlatformManagement.Automation
+{
+    using System.Runtime.InteropServices;
+    using torneTec.Common.Types.InterfaceGenerator;
+    using torneTec.PlatformManagement.Automation.Internal;
+
+    [ComVisible(true)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public partial interface IPmDS1005BoardDetails : IPmBoardDetailsWithPortAddress
+    {
+    }
+}
