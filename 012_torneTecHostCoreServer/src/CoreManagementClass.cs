@@ -43,7 +43,7 @@ namespace torneTec.HostCoreServer
 		{
 			// Type.GetType without throwOnError returns null for a missing type, but it can still
 			// throw for a malformed name or for an assembly that fails to load.
-			Type componentType = Type.GetType(Component);
+			System.Type componentType = System.Type.GetType(Component);
 			if (componentType != null)
 			{
 				// CreateInstance needs a public parameterless constructor; any exception the

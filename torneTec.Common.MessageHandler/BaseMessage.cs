@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace torneTec.Common.MessageHandler
+{
+    /// <summary>
+    /// Base of every message class: a message is identified by its module numbers and code, carries
+    /// a severity, a dialog format and the parameters of its text.
+    /// </summary>
+    [Serializable]
+    public abstract class BaseMessage : IMessage
+    {
+        private readonly List<object> parameters = new List<object>();
+
+        protected BaseMessage(Severity severity)
+        {
+            Severity = severity;
+        }
+
+        public string ModuleName { get; set; }
+        public int MainModuleNumber { get; set; }
+        public int SubModuleNumber { get; set; }
+        public int MessageCode { get; set; }
+        public Severity Severity { get; set; }
+        public DialogFormat DialogFormat { get; set; }
+        public DialogFormat DialogInfo { get { return DialogFormat; } }
+        public IList<object> Parameters { get { return parameters; } }
+
+        public void AddParameter(object parameter)
+        {
+            parameters.Add(parameter);
+        }
+
+        /// <summary>The message text: its identity, class name and parameters.</summary>
+        public virtual string GetMessageText()
+        {
+            string text = string.Format("{0} {1}/{2}/{3} {4}", Severity, MainModuleNumber, SubModuleNumber, MessageCode, GetType().Name);
+            return parameters.Count == 0 ? text : text + ": " + string.Join(", ", parameters.Select(p => Convert.ToString(p)));
+        }
+
+        public override string ToString()
+        {
+            return (ModuleName != null ? "[" + ModuleName + "] " : "") + GetMessageText();
+        }
+    }
+}

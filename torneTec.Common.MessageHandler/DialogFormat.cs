@@ -1,0 +1,23 @@
+namespace torneTec.Common.MessageHandler
+{
+    /// <summary>
+    /// How a message is presented to the user. The parts name the same format in several ways;
+    /// each spelling is an alias of one format.
+    /// </summary>
+    public enum DialogFormat
+    {
+        None = 0,
+        OK = 1,
+        OkOnly = OK,
+        OkButton = OK,
+        OnlyButtonOk = OK,
+        ShowOnlyButtonOk = OK,
+        BTN_OK = OK,
+        Show_OnlyLastOccur_OnlyInputDeviceOk_Exclamation = 2,
+        Show_OnlyLastOccur_OnlyInputDeviceOk_Stop = 3,
+        CancelIgnoreWarningProposalText = 4,
+        Yes_No_DoNotCareAboutWarnings_and_HintAboutDisablingTheseWarnings = 5,
+        OnlyEvents = 6,
+        PropertyGrid = 7,
+    }
+}

@@ -1,0 +1,24 @@
+using torneTec.Common.MessageHandler;
+
+namespace torneTec.Common.MessageHandlerInterfaces
+{
+    /// <summary>A display of messages (log viewer, console, message box).</summary>
+    public interface IShowMessage
+    {
+        void Show(IMessage msg);
+        void Show(object obj);
+    }
+}
+
+namespace torneTec.Common.MessageHandler.ComAdapter
+{
+    /// <summary>The display of messages as COM clients see it.</summary>
+    public interface IShowMessage : torneTec.Common.MessageHandlerInterfaces.IShowMessage
+    {
+    }
+
+    /// <summary>A message as COM clients see it.</summary>
+    public interface IComMessage : IMessage
+    {
+    }
+}

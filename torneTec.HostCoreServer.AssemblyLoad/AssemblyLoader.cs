@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.Reflection;
+
+namespace torneTec.HostCoreServer
+{
+    /// <summary>
+    /// Creates objects by type name and assembly (file) name. The assembly is looked up in the
+    /// application's base directory first, then by its name. The plain methods answer
+    /// <c>default(T)</c> when the object cannot be created; the <c>Ex</c> methods throw.
+    /// </summary>
+    public static class AssemblyLoader
+    {
+        public static T CreateObjectFromAssembly<T>(string typeName, string assemblyName, params object[] constructorParams)
+        {
+            try
+            {
+                return CreateObjectFromAssemblyEx<T>(typeName, assemblyName, constructorParams);
+            }
+            catch (Exception)
+            {
+                return default(T);
+            }
+        }
+
+        public static T CreateObjectFromAssemblyEx<T>(string typeName, string assemblyName, params object[] constructorParams)
+        {
+            Type type = LoadAssembly(assemblyName).GetType(typeName, true);
+            return (T)Activator.CreateInstance(type, constructorParams);
+        }
+
+        /// <summary>Creates an object from a type name, qualified with its assembly or not.</summary>
+        public static T CreateObject<T>(string typeName, params object[] constructorParams)
+        {
+            try
+            {
+                return CreateObjectEx<T>(typeName, constructorParams);
+            }
+            catch (Exception)
+            {
+                return default(T);
+            }
+        }
+
+        public static T CreateObjectEx<T>(string typeName, params object[] constructorParams)
+        {
+            string[] parts = typeName.Split(new[] { ',' }, 2);
+            if (parts.Length > 1)
+            {
+                return CreateObjectFromAssemblyEx<T>(parts[0].Trim(), parts[1].Trim(), constructorParams);
+            }
+            return (T)Activator.CreateInstance(Type.GetType(typeName, true), constructorParams);
+        }
+
+        /// <summary>Loads an assembly by file name (".dll" may be left out) from the base directory, else by name.</summary>
+        public static Assembly LoadAssembly(string assemblyName)
+        {
+            string file = assemblyName.EndsWith(".dll", StringComparison.OrdinalIgnoreCase) || assemblyName.EndsWith(".exe", StringComparison.OrdinalIgnoreCase)
+                ? assemblyName : assemblyName + ".dll";
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file);
+            if (File.Exists(path))
+            {
+                return Assembly.LoadFrom(path);
+            }
+            return Assembly.Load(Path.GetFileNameWithoutExtension(file));
+        }
+    }
+}
+
+namespace torneTec.Common.AssemblyLoader
+{
+    /// <summary>The assembly loader as the common libraries name it; it is the core's <see cref="torneTec.HostCoreServer.AssemblyLoader"/>.</summary>
+    public static class AssemblyLoad
+    {
+        public static T CreateObjectFromAssembly<T>(string typeName, string assemblyName, params object[] constructorParams)
+        {
+            return torneTec.HostCoreServer.AssemblyLoader.CreateObjectFromAssembly<T>(typeName, assemblyName, constructorParams);
+        }
+
+        public static T CreateObjectFromAssemblyEx<T>(string typeName, string assemblyName, params object[] constructorParams)
+        {
+            return torneTec.HostCoreServer.AssemblyLoader.CreateObjectFromAssemblyEx<T>(typeName, assemblyName, constructorParams);
+        }
+
+        public static T CreateObject<T>(string typeName, params object[] constructorParams)
+        {
+            return torneTec.HostCoreServer.AssemblyLoader.CreateObject<T>(typeName, constructorParams);
+        }
+
+        public static T CreateObjectEx<T>(string typeName, params object[] constructorParams)
+        {
+            return torneTec.HostCoreServer.AssemblyLoader.CreateObjectEx<T>(typeName, constructorParams);
+        }
+    }
+}
