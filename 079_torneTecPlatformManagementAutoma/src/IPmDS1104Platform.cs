@@ -11,7 +11,7 @@ namespace torneTec.PlatformManagement.Automation
     /// </summary>
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [ComVisible(true)]
-    public interface IPmDS1104Platform
+    public partial interface IPmDS1104Platform
     {
 
         /// <summary>

@@ -1076,7 +1076,7 @@ namespace torneTec.PlatformManagement.Automation
   /// </summary>
   [ComVisible(true)]
   [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-  public interface IPmDS1005BoardDetails
+  public partial interface IPmDS1005BoardDetails
   {
     /// <summary>
     /// SUMMARY:
@@ -1174,7 +1174,7 @@ namespace torneTec.PlatformManagement.Automation
   /// </summary>
   [ComVisible(true)]
   [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-  public interface IPmDS1005GeneralSettings
+  public partial interface IPmDS1005GeneralSettings
   {
     /// <summary>
     /// SUMMARY:

@@ -4,8 +4,6 @@ namespace torneTec.PlatformManagement.Automation
     using torneTec.Common.Types.InterfaceGenerator;
     using torneTec.PlatformManagement.Automation.Internal;
 
-    [ComVisible(true)]
-    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public partial interface IPmDS1104Platform : IPmDS1104PlatformInternal
     {
     }
