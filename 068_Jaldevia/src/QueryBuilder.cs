@@ -107,6 +107,38 @@ namespace Jaldevia
         }
 
         /// <summary>
+        /// The search text as a content query with its wildcard and fuzzy parts kept, so that it
+        /// can be expanded against the index. Words with '*' or '?' go without these markers into
+        /// wildcardList ("haus*" gives "haus"), words with '~' without it into list_similar_terms.
+        /// </summary>
+        public Query GetSimpleQueryForQueryAnalysis(List<string> list_similar_terms, List<string> wildcardList)
+        {
+            QueryParser parser = new QueryParser(Indexer.INDEX_FIELD_CONTENT, m_analyzer);
+            parser.SetAllowLeadingWildcard(true);
+
+            foreach (string a_word in mstr_search_for.Split(' '))
+            {
+                string str_word = a_word.Trim('"', '(', ')', '+', '-').ToLowerInvariant();
+                if (str_word.Contains("*") || str_word.Contains("?"))
+                {
+                    string str_wc = str_word.Replace("*", "").Replace("?", "");
+                    if (str_wc.Length > 0 && !wildcardList.Contains(str_wc)) wildcardList.Add(str_wc);
+                }
+                else if (str_word.Contains("~"))
+                {
+                    string str_similar = str_word.Substring(0, str_word.IndexOf('~'));
+                    if (str_similar.Length > 0 && !list_similar_terms.Contains(str_similar)) list_similar_terms.Add(str_similar);
+                }
+            }
+
+            if (!string.IsNullOrEmpty(mstr_search_for))
+            {
+                return parser.Parse(mstr_search_for);
+            }
+            return new MatchAllDocsQuery();
+        }
+
+        /// <summary>
         /// Returns a query as if one facet value were added or removed, leaving the stored
         /// selection and m_query unchanged; null if the extra data failed to load.
         /// </summary>
