@@ -12,6 +12,8 @@ using torneTec.SignalStream.Interfaces.Internal;
 
 namespace torneTec.SignalStream
 {
+    using torneTec.SignalStream.Stream;
+
     internal class SignalCluster : ISignalCluster, ILockSignalCluster, ISignalClusterConfiguration, ISignalClusterConfigurationEvents, ISignalClusterConsumeData, ISignalClusterProvideData, ISignalClusterProvideRange
     #region internal implementation
 
