@@ -253,7 +253,7 @@ namespace torneTec.SessionManager.RepairPlugins
                 {
                     solutionPaths = new List<string>();
 
-                    string pathSource = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\torneTec\CustomInstallationSets\CustomInstallationSets.xml";
+                    string pathSource = Constants.ProgramDataTornetecFolder + @"\CustomInstallationSets\CustomInstallationSets.xml";
                     if (File.Exists(pathSource))
                     {
                         foreach (XElement element in XElement.Load(pathSource).Elements("CustomInstallationSet"))

@@ -67,7 +67,7 @@ namespace InstallationManager.Logging
                 fileTarget = target;
 
                 //Important, not to block since it is created during runtime
-                var asyncTgt = new AsyncTargetWrapper(target);
+                var asyncTgt = new AsyncTargetWrapper(target) { Name = TargetName };
                 Factory.Configuration.AddTarget(TargetName, asyncTgt);
                 Factory.Configuration.AddRuleForAllLevels(asyncTgt, GetType().FullName);
 

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using torneTec.SessionManagerInterfaces;
+using torneTec.SessionManagerInterfaces.Enums;
+
+namespace torneTec.SessionManager
+{
+    public class InstallationSet : IInstallationSet
+    {
+        internal InstallationSet(InstallationSetKind type, string rootDirectory, IEnumerable<IProduct> products)
+        {
+            Type = type;
+            RootDirectory = rootDirectory;
+            Products = products;
+        }
+
+        public string RootDirectory { get; }
+
+        public InstallationSetKind Type { get; }
+
+        public IEnumerable<IProduct> Products { get; }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using torneTec.SessionManagerInterfaces;
+
+namespace torneTec.SessionManager
+{
+    public class Product : IProduct
+    {
+        internal Product(string uniqueName, IEnumerable<IEncryptedArchive> encryptedArchives)
+        {
+            UniqueName = uniqueName;
+            EncryptedArchives = encryptedArchives;
+        }
+
+        public string UniqueName { get; }
+
+        public IEnumerable<IEncryptedArchive> EncryptedArchives { get; }
+    }
+}

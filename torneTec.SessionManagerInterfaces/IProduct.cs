@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace torneTec.SessionManagerInterfaces
+{
+    public interface IProduct
+    {
+        string UniqueName { get; }
+
+        IEnumerable<IEncryptedArchive> EncryptedArchives { get; }
+    }
+}
