@@ -6,7 +6,7 @@ namespace torneTec.BusAccess.Can
     /// <summary>
     /// Structure CanMessage represents a CAN message
     /// </summary>
-    public unsafe struct CanMessage
+    public unsafe partial struct CanMessage
     {
         /// <summary>
         /// Type of message

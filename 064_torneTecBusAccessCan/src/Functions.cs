@@ -193,7 +193,7 @@ namespace torneTec.BusAccess.Can
             System.Runtime.InteropServices.Marshal.FreeHGlobal(interfaceName_pString);
             // The result is read back before the buffer is freed; reversing these two lines would
             // read freed memory.
-            busType =  SharpDX.Utilities.PtrToStringAnsi(busType_pString);
+            busType =  SharpDX.Utilities.PtrToStringAnsi(busType_pString, busType.Length);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(busType_pString);
             return errorCode;
         }
@@ -215,7 +215,7 @@ namespace torneTec.BusAccess.Can
             var error = (ErrorCode)DSCAN_GetErrorText_((int)errorCode,
                                                        errorText_pString.ToPointer());
             // Read the text before FreeHGlobal, since the pointer is invalid afterwards.
-            errorText = SharpDX.Utilities.PtrToStringAnsi(errorText_pString);
+            errorText = SharpDX.Utilities.PtrToStringAnsi(errorText_pString, errorText.Length);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(errorText_pString);
             return error;
         }
@@ -298,13 +298,13 @@ namespace torneTec.BusAccess.Can
                                                                     channelIdentifier_pString.ToPointer());
             // Every result string is copied out before its buffer is released, whatever error code
             // the native call returned.
-            vendorName = SharpDX.Utilities.PtrToStringAnsi(vendorName_pString);
+            vendorName = SharpDX.Utilities.PtrToStringAnsi(vendorName_pString, vendorName.Length);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(vendorName_pString);
-            interfaceName = SharpDX.Utilities.PtrToStringAnsi(interfaceName_pString);
+            interfaceName = SharpDX.Utilities.PtrToStringAnsi(interfaceName_pString, interfaceName.Length);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(interfaceName_pString);
-            interfaceSerialNumber = SharpDX.Utilities.PtrToStringAnsi(interfaceSerialNumber_pString);
+            interfaceSerialNumber = SharpDX.Utilities.PtrToStringAnsi(interfaceSerialNumber_pString, interfaceSerialNumber.Length);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(interfaceSerialNumber_pString);
-            channelIdentifier = SharpDX.Utilities.PtrToStringAnsi(channelIdentifier_pString);
+            channelIdentifier = SharpDX.Utilities.PtrToStringAnsi(channelIdentifier_pString, channelIdentifier.Length);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(channelIdentifier_pString);
             return errorCode;
         }
@@ -331,7 +331,7 @@ namespace torneTec.BusAccess.Can
             var apiVersionString_pString = SharpDX.Utilities.StringToHGlobalAnsi(apiVersionString);
             var errorCode = (ErrorCode)DSCAN_ConvertApiVersionToString_(apiVersion,
                                                                         apiVersionString_pString.ToPointer());
-            apiVersionString = SharpDX.Utilities.PtrToStringAnsi(apiVersionString_pString);
+            apiVersionString = SharpDX.Utilities.PtrToStringAnsi(apiVersionString_pString, apiVersionString.Length);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(apiVersionString_pString);
             return errorCode;
         }

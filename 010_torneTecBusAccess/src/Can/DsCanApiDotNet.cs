@@ -579,27 +579,6 @@ namespace SharpDX
         }
     }
     #endregion
-
-    /// <summary>
-    /// Attribute to tag a member/method/parameter as specific.
-    /// </summary>
-    [AttributeUsage(AttributeTargets.All)]
-    public class TagAttribute : Attribute
-    {
-        /// <summary>
-        /// Assigned only in the constructor, so the value does not change after the attribute is
-        /// built.
-        /// </summary>
-        public string Value { get; private set; }
-
-        /// <summary>
-        /// The value is stored as given, including null.
-        /// </summary>
-        public TagAttribute(string value)
-        {
-            this.Value = value;
-        }
-    }
 }
 namespace torneTec.BusAccess.Can
 {
@@ -703,7 +682,7 @@ namespace torneTec.BusAccess.Can
     /// <summary>
     /// The structure represents the CAN message
     /// </summary>
-    public struct CanMsg
+    public partial struct CanMsg
     {
         /// <summary>
         /// Time stamp of the message

@@ -212,7 +212,7 @@ namespace torneTec.BusAccess.Can
          ErrorCode ret = (ErrorCode)GetErrorText_((int)errorCode, (void*)errorTextPtr);
          // The text is read back before freeing, because the buffer is no longer valid after
          // FreeHGlobal.
-         errorText = SharpDX.Utilities.PtrToStringAnsi(errorTextPtr);
+         errorText = SharpDX.Utilities.PtrToStringAnsi(errorTextPtr, errorText.Length);
          Marshal.FreeHGlobal(errorTextPtr);
          return ret;
       }
@@ -332,7 +332,7 @@ namespace torneTec.BusAccess.Can
          // placeholder string.
          IntPtr userStringPtr = SharpDX.Utilities.StringToHGlobalAnsi(userString);
          ErrorCode ret = (ErrorCode)GetUserString_(ifHandle, (void*)userStringPtr);
-         userString = SharpDX.Utilities.PtrToStringAnsi(userStringPtr);
+         userString = SharpDX.Utilities.PtrToStringAnsi(userStringPtr, userString.Length);
          Marshal.FreeHGlobal(userStringPtr);
          return ret;
       }
@@ -356,7 +356,7 @@ namespace torneTec.BusAccess.Can
          // The buffer is sized from the placeholder string passed in by GetApiErrorText.
          IntPtr errorTextPtr = SharpDX.Utilities.StringToHGlobalAnsi(errorText);
          ErrorCode ret = (ErrorCode)GetApiErrorText_(ifHandle, reserved, (void*)errorTextPtr);
-         errorText = SharpDX.Utilities.PtrToStringAnsi(errorTextPtr);
+         errorText = SharpDX.Utilities.PtrToStringAnsi(errorTextPtr, errorText.Length);
          Marshal.FreeHGlobal(errorTextPtr);
          return ret;
       }

@@ -32,6 +32,7 @@ namespace torneTec.BusAccess.FlexRay {
       /// that the 0x10000 info codes fit.
       /// </summary>
       NoError = 0,                 //<! No error occured
+      Success = NoError,
       OutOfMem =0x1001,            //<! Insufficient memory
       ApiHandleNotValid =0x1002,   //<! Invalid API handle
       InvalidPointer =0x1003,      //<! Invalid pointer
@@ -112,7 +113,7 @@ namespace torneTec.BusAccess.FlexRay {
   /// Managing memory for storing payload  etc.
   /// </summary>
   [StructLayout(LayoutKind.Sequential, Pack = 8)]
-  public unsafe struct Frame {
+  public unsafe partial struct Frame {
       /// <summary>
       /// Field order and Pack = 8 set the native layout. Reordering, inserting or resizing a field
       /// moves every later field, including TimeStamp and the payload.
