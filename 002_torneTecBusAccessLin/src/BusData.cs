@@ -5,7 +5,7 @@ namespace torneTec.BusAccess.Lin
     /// Managed form of a LIN frame record. Its fields mirror the native layout, but the data field
     /// lives in a lazily created array instead of inline bytes.
     /// </summary>
-    public struct BusData
+    public partial struct BusData
     {
         /// <summary>
         /// Identifies the type of the received bus data entry.

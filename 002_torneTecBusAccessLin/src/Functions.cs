@@ -279,7 +279,7 @@ namespace torneTec.BusAccess.Lin
 
             // Read the result back before freeing; after FreeHGlobal the pointer must not be
             // dereferenced.
-            apiVersionString = Utilities.PtrToStringAnsi(lpsz_APIVersionString);
+            apiVersionString = Utilities.PtrToStringAnsi(lpsz_APIVersionString, Constants.MaxTextLength);
 
             // Every StringToHGlobalAnsi allocation must be freed here, or each call leaks
             // unmanaged memory.
@@ -305,13 +305,13 @@ namespace torneTec.BusAccess.Lin
 
             // Each buffer is read back and then freed in turn, so no pointer is used after its
             // memory is released.
-            vendorName = Utilities.PtrToStringAnsi(lpsz_VendorName);
+            vendorName = Utilities.PtrToStringAnsi(lpsz_VendorName, Constants.MaxTextLength);
             Marshal.FreeHGlobal(lpsz_VendorName);
-            interfaceName = Utilities.PtrToStringAnsi(lpsz_InterfaceName);
+            interfaceName = Utilities.PtrToStringAnsi(lpsz_InterfaceName, Constants.MaxTextLength);
             Marshal.FreeHGlobal(lpsz_InterfaceName);
-            interfaceSerialNumber = Utilities.PtrToStringAnsi(lpsz_InterfaceSerial);
+            interfaceSerialNumber = Utilities.PtrToStringAnsi(lpsz_InterfaceSerial, Constants.MaxTextLength);
             Marshal.FreeHGlobal(lpsz_InterfaceSerial);
-            channelIdentifier = Utilities.PtrToStringAnsi(lpsz_ChannelIdentifier);
+            channelIdentifier = Utilities.PtrToStringAnsi(lpsz_ChannelIdentifier, Constants.MaxTextLength);
             Marshal.FreeHGlobal(lpsz_ChannelIdentifier);
 
             return errCode;
@@ -432,7 +432,7 @@ namespace torneTec.BusAccess.Lin
             Marshal.FreeHGlobal(lpsz_InterfaceName);
 
             // Read before free, since the output text lives in the unmanaged buffer.
-            busType = Utilities.PtrToStringAnsi(lpsz_BusType);
+            busType = Utilities.PtrToStringAnsi(lpsz_BusType, Constants.MaxTextLength);
             Marshal.FreeHGlobal(lpsz_BusType);
 
             return errCode;
@@ -565,7 +565,7 @@ namespace torneTec.BusAccess.Lin
             ErrorCode errCode = (ErrorCode)DSLIN_GetErrorText_((int)errorCode, (void*)lpsz_ErrorText);
 
             // Read back before freeing, as in the other string helpers.
-            errorText = Utilities.PtrToStringAnsi(lpsz_ErrorText);
+            errorText = Utilities.PtrToStringAnsi(lpsz_ErrorText, Constants.MaxTextLength);
             Marshal.FreeHGlobal(lpsz_ErrorText);
 
             return errCode;

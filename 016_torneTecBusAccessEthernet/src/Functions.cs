@@ -61,18 +61,18 @@ namespace torneTec.BusAccess.Ethernet
 			ErrorCode retVal = (ErrorCode)DSETH_GetInterfaceInformation_(interfaceHandle, (void*)paccessProviderName, (void*)pinterfaceName, (void*)pinterfaceSerialNumber, (void*)pinterfaceIdentifier);
 
 			//copy back to buffers:
-			accessProviderName = Utilities.PtrToStringAnsi(paccessProviderName);
+			accessProviderName = Utilities.PtrToStringAnsi(paccessProviderName, Constants.MaxTextLength);
 			// Each buffer is read back before it is freed. Swapping these two steps would read
 			// from released memory.
 			Marshal.FreeHGlobal(paccessProviderName);
 
-			interfaceName = Utilities.PtrToStringAnsi(pinterfaceName);
+			interfaceName = Utilities.PtrToStringAnsi(pinterfaceName, Constants.MaxTextLength);
 			Marshal.FreeHGlobal(pinterfaceName);
 
-			interfaceSerialNumber = Utilities.PtrToStringAnsi(pinterfaceSerialNumber);
+			interfaceSerialNumber = Utilities.PtrToStringAnsi(pinterfaceSerialNumber, Constants.MaxTextLength);
 			Marshal.FreeHGlobal(pinterfaceSerialNumber);
 	
-			interfaceIdentifier = Utilities.PtrToStringAnsi(pinterfaceIdentifier);
+			interfaceIdentifier = Utilities.PtrToStringAnsi(pinterfaceIdentifier, Constants.MaxTextLength);
 			Marshal.FreeHGlobal(pinterfaceIdentifier);
 
 			return retVal;
@@ -145,7 +145,7 @@ namespace torneTec.BusAccess.Ethernet
 			ErrorCode retVal = (ErrorCode)DSETH_GetErrorText_((int)errorCode, (void*)perrorText);
 
 			//copy back to buffer:
-			errorText = Utilities.PtrToStringAnsi(perrorText);
+			errorText = Utilities.PtrToStringAnsi(perrorText, Constants.MaxTextLength);
 			// The text is read back before the buffer is freed. Reading it after the free would
 			// use released memory.
 			Marshal.FreeHGlobal(perrorText);
