@@ -22,7 +22,6 @@ partial class Program
             "<DsBusAccessManager><LocationInfo Version=\"1.0\"><Value>" + cipher + "</Value></LocationInfo></DsBusAccessManager>");
         string host = Path.Combine(hostDir, "bamhost");
         File.Copy(Process.GetCurrentProcess().MainModule.FileName, host, true);
-        new FileInfo(host).Attributes = FileAttributes.Normal;
         Process.Start("chmod", "+x \"" + host + "\"").WaitForExit();
 
         var start = new ProcessStartInfo(host, "\"" + typeof(Program).Assembly.Location + "\" --bam-host host") { UseShellExecute = false };
