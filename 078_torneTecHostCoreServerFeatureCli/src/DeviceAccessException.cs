@@ -7,6 +7,7 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
     /// <summary>
     /// Class encapsulating an device access exception.
     /// </summary>
+    [Serializable]
     public class DeviceAccessException : System.IO.IOException
     {
         /// <summary>
