@@ -9,6 +9,8 @@ namespace torneTec.HostCoreServer.DataStoring
     public interface IApplicationStorage : IStoragePart
     {
         IStoragePart RegisterConfigurationUnit(string name, string path, PackageType type, PackageIntegrity integrity);
+        /// <summary>Registers a unit with incremental integrity.</summary>
+        IStoragePart RegisterConfigurationUnit(string name, string path, PackageType type);
         IStoragePart GetConfigurationUnit(string name);
         #region Obsolete       
         /// <summary>

@@ -1,4 +1,4 @@
-using torneTec.Hcs.ApplicationId;
+using torneTec.HostCoreServer;
 using System;
 
 namespace torneTec.HostCoreServer.DataStoring

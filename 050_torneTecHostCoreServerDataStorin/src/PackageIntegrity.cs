@@ -9,6 +9,10 @@ namespace torneTec.HostCoreServer.DataStoring
         Incremental,
 
         /// The package uses integrity, that is all items are written as transactions, and the package is committed all at once
-        Transactional
+        Transactional,
+
+        /// The names the storage manager uses for Incremental and Transactional
+        None = Incremental,
+        GlobalTransaction = Transactional
     }
 }

@@ -8,6 +8,8 @@ namespace torneTec.HostCoreServer.DataStoring
         /// Use folder as package type
         Folder,
         /// Use archive as package type
-        Archive
+        Archive,
+        /// The name the storage manager uses for Folder
+        Directory = Folder
     }
 }

@@ -13,6 +13,11 @@ namespace torneTec.HostCoreServer.DataStoring
         /// <summary>
         /// Write a new item in overwrite or create mode, discard any previous exiting data
         /// </summary>
-        Write
+        Write,
+
+        /// <summary>
+        /// The name the applications use for Write
+        /// </summary>
+        Create = Write
     }
 }
