@@ -17,6 +17,7 @@ namespace torneTec.Common.MessageHandler
         Show_OnlyLastOccur_OnlyInputDeviceOk_Stop = 3,
         CancelIgnoreWarningProposalText = 4,
         Yes_No_DoNotCareAboutWarnings_and_HintAboutDisablingTheseWarnings = 5,
+        YesNo = Yes_No_DoNotCareAboutWarnings_and_HintAboutDisablingTheseWarnings,
         OnlyEvents = 6,
         PropertyGrid = 7,
     }

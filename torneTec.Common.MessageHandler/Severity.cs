@@ -20,6 +20,7 @@ namespace torneTec.Common.MessageHandler
         ERROR = Error,
         ERR = Error,
         Fatal = 4,
+        Failure = Fatal,
         All = 5,
     }
 }

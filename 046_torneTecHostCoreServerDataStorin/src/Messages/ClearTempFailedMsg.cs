@@ -18,7 +18,7 @@ namespace torneTec.HostCoreServer.DataStoring.Messages
             // apart. Each message needs its own code.
             MessageCode = 1;
             // A warning that asks a yes or no question, while the commit result is still returned.
-            DialogFormat = DialogFormat.Yes_No_DoNotCareAboutWarnings_and_HintAboutDisablingTheseWarnings;
+            DialogFormat = DialogFormat.YesNo;
         }
     }
 }

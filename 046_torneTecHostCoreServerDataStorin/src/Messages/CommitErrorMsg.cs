@@ -9,7 +9,7 @@ namespace torneTec.HostCoreServer.DataStoring.Messages
     {
         /// <summary>Initializes a new instance of the <see cref="CommitErrorMsg"/> class.</summary>
         public CommitErrorMsg()
-            : base(Severity.Fatal)
+            : base(Severity.Failure)
         {
             ModuleName = "Data Storage Manager";
             MainModuleNumber = 211;
