@@ -38,6 +38,11 @@ namespace torneTec.SessionManager
             Logger.Instance.LogException(fatalError, Format(type, method, "An error occurred."), ex);
         }
 
+        public static void WriteExceptionLogEntry(Type type, bool fatalError, string message, Exception ex, string method)
+        {
+            Logger.Instance.LogException(fatalError, Format(type, method, message), ex);
+        }
+
         private static string Format(Type type, string method, string message)
         {
             return "Method " + type.FullName + (method == null ? string.Empty : "." + method) + ": " + message;
