@@ -1410,9 +1410,9 @@ namespace torneTec.SessionManager.Licensing
                     var jsonCall = new Licensing.Gateway.JsonCall();
                     this.ticketDeterminationInfo = jsonCall.GetTicketInformation(ticketid, out var receivedTicketInfo);
 
-                    // Only a NoResult call type builds a CmTicket. Any other type leaves Ticket
+                    // Only an Ok call result builds a CmTicket. Any other type leaves Ticket
                     // null and logs an error.
-                    if (this.ticketDeterminationInfo.Type == CallResult.CallType.NoResult)
+                    if (this.ticketDeterminationInfo.Type == CallResultType.Ok)
                     {
                         this.ticket = new CmTicket(receivedTicketInfo);
                     }
