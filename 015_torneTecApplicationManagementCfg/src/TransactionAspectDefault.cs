@@ -7,9 +7,7 @@ namespace torneTec.ApplicationManagement.CfgDeskSolutionDefault
     using System.Collections.Generic;
 
     using torneTec.ApplicationManagement.Interfaces.CfgDeskSolution;
-    using torneTec.Common.Foundation.BasicDataStructures.Undo;
     using torneTec.Common.Foundation.BasicDataStructures.Containers;
-    using torneTec.Common.Foundation.BasicDataStructures.Compare;
     using torneTec.Common.Foundation.BasicDataStructureInterfaces;
     using torneTec.Common.Foundation.BasicDataStructures.Misc;
     using System.Threading;

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using torneTec.Common.Foundation.BasicDataStructureInterfaces;
 
 namespace torneTec.ApplicationManagement.Interfaces.CfgDeskSolution
 {

@@ -1,0 +1,7 @@
+namespace torneTec.Common.Foundation.BasicDataStructureInterfaces
+{
+    /// <summary>Marks an object that can give additional information about itself.</summary>
+    public interface IAdditionalInformation
+    {
+    }
+}

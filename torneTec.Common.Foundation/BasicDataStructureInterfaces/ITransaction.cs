@@ -1,0 +1,7 @@
+namespace torneTec.Common.Foundation.BasicDataStructureInterfaces
+{
+    /// <summary>Marks an object whose changes are made within transactions.</summary>
+    public interface ITransaction
+    {
+    }
+}
