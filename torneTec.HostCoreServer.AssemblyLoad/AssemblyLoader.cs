@@ -9,7 +9,7 @@ namespace torneTec.HostCoreServer
     /// application's base directory first, then by its name. The plain methods answer
     /// <c>default(T)</c> when the object cannot be created; the <c>Ex</c> methods throw.
     /// </summary>
-    public static class AssemblyLoader
+    public static partial class AssemblyLoader
     {
         public static T CreateObjectFromAssembly<T>(string typeName, string assemblyName, params object[] constructorParams)
         {
