@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 
@@ -50,6 +51,57 @@ namespace torneTec.HostCoreServer
                 return CreateObjectFromAssemblyEx<T>(parts[0].Trim(), parts[1].Trim(), constructorParams);
             }
             return (T)Activator.CreateInstance(Type.GetType(typeName, true), constructorParams);
+        }
+
+        /// <summary>
+        /// Creates one object of every public, non-abstract type implementing <typeparamref name="T"/>
+        /// with a parameterless constructor, from the assemblies in <paramref name="directory"/>
+        /// (empty: the base directory) whose file names match <paramref name="searchPattern"/>
+        /// (empty: "*.dll"). What fails to load or to be created is listed in <paramref name="problems"/>
+        /// by file or type name and left out.
+        /// </summary>
+        public static IList<T> CreateObjectsWithErrorMessage<T>(string directory, string searchPattern, out IDictionary<string, Exception> problems)
+        {
+            problems = new Dictionary<string, Exception>();
+            var objects = new List<T>();
+            string folder = string.IsNullOrEmpty(directory) ? AppDomain.CurrentDomain.BaseDirectory : directory;
+            string pattern = string.IsNullOrEmpty(searchPattern) ? "*.dll" : searchPattern;
+            foreach (string file in Directory.GetFiles(folder, pattern))
+            {
+                Type[] types;
+                try
+                {
+                    types = Assembly.LoadFrom(file).GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    types = e.Types;
+                }
+                catch (Exception e)
+                {
+                    problems[file] = e;
+                    continue;
+                }
+
+                foreach (Type type in types)
+                {
+                    if (type == null || !type.IsPublic || type.IsAbstract || !typeof(T).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null)
+                    {
+                        continue;
+                    }
+
+                    try
+                    {
+                        objects.Add((T)Activator.CreateInstance(type));
+                    }
+                    catch (Exception e)
+                    {
+                        problems[type.AssemblyQualifiedName] = e;
+                    }
+                }
+            }
+
+            return objects;
         }
 
         /// <summary>Loads an assembly by file name (".dll" may be left out) from the base directory, else by name.</summary>
