@@ -34,6 +34,12 @@ namespace torneTec.HostCoreServer
 
         /// <summary>The path from <paramref name="from"/> to this element, ".\A\B"; null if it is not below it.</summary>
         string GetRelativePath(IConsistentElement from);
+
+        /// <summary>Same as <see cref="GetRelativePath"/>.</summary>
+        string GetPath(IConsistentElement from);
+
+        /// <summary>Creates the working view of this element (and of all below it).</summary>
+        IWorkingElement CreateWorking();
     }
 
     /// <summary>A node: named child elements below one parent.</summary>
@@ -42,6 +48,9 @@ namespace torneTec.HostCoreServer
         void Add(IConsistentElement element);
 
         bool Remove(IConsistentElement element);
+
+        /// <summary>Removes the child of this name; false if there is none.</summary>
+        bool Remove(string name);
 
         bool Contains(IConsistentElement element);
 
@@ -71,6 +80,12 @@ namespace torneTec.HostCoreServer
         IRange Range { get; set; }
 
         Type ValueType { get; }
+
+        /// <summary>Creates the working view of this value.</summary>
+        IWorkingValue CreateWorkingValue();
+
+        /// <summary>Gets the element whose working view must be checked when this value is edited: the value itself.</summary>
+        IConsistentElement GetMinReqCheckElement();
     }
 
     /// <summary>Lets the model's owner set a value that the user may not (read-only values).</summary>
@@ -136,6 +151,16 @@ namespace torneTec.HostCoreServer
             }
 
             return "." + path;
+        }
+
+        public string GetPath(IConsistentElement from)
+        {
+            return GetRelativePath(from);
+        }
+
+        public IWorkingElement CreateWorking()
+        {
+            return WorkingElement.Create(this, null);
         }
 
         internal void RaiseAction(object sender, ActionEventArgs e)
@@ -218,6 +243,12 @@ namespace torneTec.HostCoreServer
 
             ((ConsistentElement)element).Parent = null;
             return true;
+        }
+
+        public bool Remove(string name)
+        {
+            IConsistentElement element = Find(name);
+            return element != null && Remove(element);
         }
 
         /// <summary>True if the node holds an element of the same name.</summary>
@@ -331,13 +362,24 @@ namespace torneTec.HostCoreServer
             get { return value?.GetType(); }
         }
 
+        public IWorkingValue CreateWorkingValue()
+        {
+            return (IWorkingValue)CreateWorking();
+        }
+
+        public IConsistentElement GetMinReqCheckElement()
+        {
+            return this;
+        }
+
         void IConsistentValueInternal.SetValue(object newValue)
         {
             Assign(this, newValue, true);
         }
 
         /// <summary>
-        /// Sets the value and raises ValueSet (and ValueChanged if it differs) with <paramref name="sender"/>.
+        /// Sets the value and raises ValueSet (and ValueChanged if it differs; ValueCommitted if a
+        /// working value commits it) with <paramref name="sender"/>.
         /// The user (<paramref name="byOwner"/> false) may not set a read-only value; no one may leave the range.
         /// </summary>
         internal void Assign(object sender, object newValue, bool byOwner)
@@ -360,11 +402,12 @@ namespace torneTec.HostCoreServer
 
             if (sender != this)
             {
-                target |= ActionTarget.External;
+                target |= ActionTarget.ValueCommitted;
             }
 
+            object oldValue = value;
             value = newValue;
-            RaiseAction(sender, new ActionEventArgs(target));
+            RaiseAction(sender, new ValueSetActionEventArgs(target, oldValue, newValue));
         }
     }
 

@@ -13,6 +13,8 @@ namespace torneTec.HostCoreServer.DataModelActions
         None = 0,
         ValueSet = 1,
         ValueChanged = 2,
+        /// <summary>The consistent value changed (same as <see cref="ValueChanged"/>).</summary>
+        Change = ValueChanged,
         ValueChecked = 4,
         ValueCommitted = 8,
         ValueRead = 16,
@@ -23,6 +25,10 @@ namespace torneTec.HostCoreServer.DataModelActions
         PropertyOnly = 512,
         /// <summary>A value set from outside the model (a working value, that is the user).</summary>
         External = 1024,
+        /// <summary>A value set from outside the model, for handlers attached at the root's nodes (same as <see cref="External"/>).</summary>
+        RootParent = External,
+        /// <summary>A working value changed (before it is committed).</summary>
+        OnChange = 2048,
     }
 
     /// <summary>Names the action targets the marked ActionEvent handler wants; without targets it gets all.</summary>
@@ -54,6 +60,22 @@ namespace torneTec.HostCoreServer.DataModelActions
         }
 
         public ActionTarget Target { get; internal set; }
+    }
+
+    /// <summary>Arguments of a value set: the value before and after.</summary>
+    [Serializable]
+    public class ValueSetActionEventArgs : ActionEventArgs
+    {
+        public ValueSetActionEventArgs(ActionTarget target, object oldValue, object newValue)
+            : base(target)
+        {
+            OldValue = oldValue;
+            NewValue = newValue;
+        }
+
+        public object OldValue { get; }
+
+        public object NewValue { get; }
     }
 
     /// <summary>Arguments of an action fired by the model's owner through FireCustomAction.</summary>

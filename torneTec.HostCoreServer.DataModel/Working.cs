@@ -5,7 +5,20 @@ using torneTec.HostCoreServer.DataModelActions;
 
 namespace torneTec.HostCoreServer
 {
-    /// <summary>An element of the working data model: the editable view of a consistent element.</summary>
+    /// <summary>The result of checking working elements before they are committed.</summary>
+    public enum CheckResultCode
+    {
+        None,
+        Ok,
+        Suceeded,
+        Information,
+        Failed,
+    }
+
+    /// <summary>
+    /// An element of the working data model: the editable copy of a consistent element. Values set
+    /// on it are pending until <see cref="Commit"/> writes them to the consistent model.
+    /// </summary>
     public interface IWorkingElement
     {
         string Name { get; }
@@ -16,12 +29,20 @@ namespace torneTec.HostCoreServer
 
         /// <summary>Gets the consistent element this working element shows.</summary>
         IConsistentElement ConsistentElement { get; }
+
+        /// <summary>Checks the pending values (range); <see cref="CheckResultCode.None"/> if nothing fails.</summary>
+        CheckResultCode Check();
+
+        /// <summary>Writes the pending values to the consistent model; false if the check fails.</summary>
+        bool Commit();
     }
 
     /// <summary>A working node; its children are the working views of the consistent node's children.</summary>
     public interface IWorkingNode : IWorkingElement, INamedElementCollection<IWorkingElement>
     {
         IWorkingNode GetNode(string path);
+
+        IWorkingValue GetValue(string path);
 
         bool TryGetNode(string path, out IWorkingNode node);
 
@@ -33,7 +54,7 @@ namespace torneTec.HostCoreServer
         void FireCustomAction(CustomActionEventArgs e);
     }
 
-    /// <summary>A working value. Setting Value writes the consistent value; Unit and the shown value may be changed for display only.</summary>
+    /// <summary>A working value. Setting Value makes it pending (see <see cref="IWorkingElement.Commit"/>); Unit and the shown value may be changed for display only.</summary>
     public interface IWorkingValue : IWorkingElement
     {
         object Value { get; set; }
@@ -94,6 +115,10 @@ namespace torneTec.HostCoreServer
         {
             actionTargets |= target;
         }
+
+        public abstract CheckResultCode Check();
+
+        public abstract bool Commit();
 
         /// <summary>Raises <paramref name="target"/> on the consistent element, if this element was told to.</summary>
         protected void RaiseIfTargeted(ActionTarget target)
@@ -174,6 +199,44 @@ namespace torneTec.HostCoreServer
             return node;
         }
 
+        public IWorkingValue GetValue(string path)
+        {
+            if (!TryGetValue(path, out IWorkingValue value))
+            {
+                throw new KeyNotFoundException("'" + Name + "' holds no value '" + path + "'.");
+            }
+
+            return value;
+        }
+
+        public override CheckResultCode Check()
+        {
+            foreach (IWorkingElement element in elements)
+            {
+                if (element.Check() == CheckResultCode.Failed)
+                {
+                    return CheckResultCode.Failed;
+                }
+            }
+
+            return CheckResultCode.None;
+        }
+
+        public override bool Commit()
+        {
+            if (Check() != CheckResultCode.None)
+            {
+                return false;
+            }
+
+            foreach (IWorkingElement element in elements)
+            {
+                element.Commit();
+            }
+
+            return true;
+        }
+
         public bool TryGetNode(string path, out IWorkingNode node)
         {
             node = TryGetElement(path, out IWorkingElement element) ? element as IWorkingNode : null;
@@ -211,6 +274,8 @@ namespace torneTec.HostCoreServer
 
     public class WorkingValue : WorkingElement, IWorkingValue, IWorkingValueInternal
     {
+        private bool hasPendingValue;
+        private object pendingValue;
         private bool hasShownValue;
         private object shownValue;
         private string shownUnit;
@@ -230,12 +295,45 @@ namespace torneTec.HostCoreServer
             get { return (IConsistentValue)ConsistentElement; }
         }
 
-        /// <summary>Gets the shown value; setting it commits the value to the consistent value (read-only and range rules apply there).</summary>
+        /// <summary>
+        /// Gets the pending, else the shown, else the consistent value. Setting it makes the value
+        /// pending and raises OnChange/External on the consistent value with this working value as
+        /// sender; a read-only value is refused.
+        /// </summary>
         public object Value
         {
-            get { return hasShownValue ? shownValue : Consistent.Value; }
+            get { return hasPendingValue ? pendingValue : hasShownValue ? shownValue : Consistent.Value; }
             set
             {
+                if (ReadOnly)
+                {
+                    throw new InvalidOperationException("The value '" + Name + "' is read-only.");
+                }
+
+                object oldValue = Value;
+                pendingValue = value;
+                hasPendingValue = true;
+                ((ConsistentElement)ConsistentElement).RaiseAction(this, new ValueSetActionEventArgs(ActionTarget.OnChange | ActionTarget.External, oldValue, value));
+            }
+        }
+
+        public override CheckResultCode Check()
+        {
+            return !hasPendingValue || Range == null || Range.Check(pendingValue) ? CheckResultCode.None : CheckResultCode.Failed;
+        }
+
+        public override bool Commit()
+        {
+            if (Check() != CheckResultCode.None)
+            {
+                return false;
+            }
+
+            if (hasPendingValue)
+            {
+                object value = pendingValue;
+                hasPendingValue = false;
+                hasShownValue = false;
                 if (Consistent is ConsistentValue consistent)
                 {
                     consistent.Assign(this, value, false);
@@ -244,10 +342,9 @@ namespace torneTec.HostCoreServer
                 {
                     Consistent.Value = value;
                 }
-
-                hasShownValue = false;
-                shownValue = null;
             }
+
+            return true;
         }
 
         /// <summary>Gets the shown unit (the consistent one unless set); setting it changes the display only.</summary>
@@ -281,8 +378,11 @@ namespace torneTec.HostCoreServer
             get { return Value?.GetType(); }
         }
 
+        /// <summary>Shows <paramref name="value"/> in place of the consistent one; a pending value is dropped.</summary>
         void IWorkingValueInternal.SetValue(object value)
         {
+            hasPendingValue = false;
+            pendingValue = null;
             shownValue = value;
             hasShownValue = true;
             RaiseIfTargeted(ActionTarget.WorkingPropertyChange);

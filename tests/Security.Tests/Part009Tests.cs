@@ -118,22 +118,33 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void WorkingValueCommitsToTheConsistentValueAndRaisesItsAction()
+        public void WorkingValueIsPendingUntilCommittedAndRaisesActionsOnTheConsistentValue()
         {
             var node = new ConsistentNode("root");
             var button = new ConsistentValue("Button", "", true, false, false);
+            var level = new ConsistentValue("Level", "V", true, false, 1, new ItemRange<int>(new[] { 1, 2 }));
             node.Add(button);
+            node.Add(level);
             var senders = new List<object>();
             button.ActionEvent += (sender, e) => senders.Add(sender);
             button.ActionEvent += OnlyCustomActions;
             node.ActionEvent += OnlyCustomActions;
 
-            var working = new WorkingNode(node);
-            IWorkingValue workingButton = (IWorkingValue)working["Button"];
+            var working = (IWorkingNode)node.CreateWorking();
+            IWorkingValue workingButton = working.GetValue("Button");
             workingButton.Value = true;
 
-            Assert.Equal(true, button.Value);
+            Assert.Equal(false, button.Value);
             Assert.Equal(new object[] { workingButton }, senders);
+            Assert.True(working.Commit());
+            Assert.Equal(true, button.Value);
+            Assert.Equal(new object[] { workingButton, workingButton }, senders);
+
+            working.GetValue("Level").Value = 3;
+            Assert.Equal(CheckResultCode.Failed, working.Check());
+            Assert.False(working.Commit());
+            Assert.Equal(1, level.Value);
+
             Assert.Equal(0, customActions);
             working.FireCustomAction(new CustomActionEventArgs());
             Assert.Equal(1, customActions);
