@@ -35,6 +35,12 @@ namespace torneTec.HostCoreServer.Translation
             get { return translator; }
         }
 
+        /// <summary>Creates a context for the current thread's UI language.</summary>
+        public static ITranslationContext CreateTranslationContext()
+        {
+            return CreateTranslationContext(System.Threading.Thread.CurrentThread.CurrentUICulture.Name);
+        }
+
         public static ITranslationContext CreateTranslationContext(string languageCode)
         {
             return new TranslationContext(languageCode);
