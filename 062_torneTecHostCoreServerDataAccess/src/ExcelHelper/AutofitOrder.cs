@@ -13,6 +13,10 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
         /// <summary>
         /// Value for autofit the row height
         /// </summary>
-        Row = 1
+        Row = 1,
+        /// <summary>
+        /// Name under which the helper asks for the column width
+        /// </summary>
+        Columns = Column
     }
 }

@@ -245,7 +245,7 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
         /// </summary>
         public static bool IsExcelInstalled()
         {
-            var officeType = Type.GetTypeFromProgID("Excel.Application");
+            var officeType = ExcelInterop.ComRuntime.GetTypeFromProgID("Excel.Application");
             if (officeType == null)                                // return false,if excel not installed
             {
                 return false;
@@ -384,11 +384,11 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
                         if (workbook != null)
                         {
                             workbook.Close(!workbook.ReadOnly, Type.Missing, Type.Missing);
-                            Marshal.ReleaseComObject(workbook);
+                            ExcelInterop.ComRuntime.ReleaseComObject(workbook);
                             workbook = null;
                         }
                     }
-                    Marshal.ReleaseComObject(workbooks);
+                    ExcelInterop.ComRuntime.ReleaseComObject(workbooks);
                     workbooks = null;
                 }
                 // Quit and release happen only after the last instance has disposed. The forced
@@ -397,7 +397,7 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
                 if (refCount < 1)
                 {
                     excelApp.Quit();
-                    Marshal.ReleaseComObject(excelApp);
+                    ExcelInterop.ComRuntime.ReleaseComObject(excelApp);
                     excelApp = null;
                     //Garbage collection for all the objects that
                     //are marked for disposal.
@@ -481,7 +481,7 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
                 // for the garbage collector.
                 if (childColumn != null)
                 {
-                    Marshal.ReleaseComObject(childColumn);
+                    ExcelInterop.ComRuntime.ReleaseComObject(childColumn);
                     childColumn = null;
                 }
             }
@@ -597,7 +597,7 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
             {
                 if (cell != null)
                 {
-                    Marshal.ReleaseComObject(cell);
+                    ExcelInterop.ComRuntime.ReleaseComObject(cell);
                     cell = null;
                 }
             }
@@ -610,7 +610,7 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
             {
                 return;
             }
-            Type officeType = Type.GetTypeFromProgID("Excel.Application");
+            Type officeType = ExcelInterop.ComRuntime.GetTypeFromProgID("Excel.Application");
             if (officeType == null)
             {
                 throw new Exception(CustomResourceManager.Instance.GetString("ERROR_EXCEL_NOT_INSTALLED"));
@@ -684,7 +684,7 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
             {
                 if (workbooks != null)
                 {
-                    Marshal.ReleaseComObject(workbooks);
+                    ExcelInterop.ComRuntime.ReleaseComObject(workbooks);
                     workbooks = null;
                 }
             }

@@ -358,6 +358,7 @@ namespace torneTec.HostCoreServer.DataAccess.ImportExportHelper
                         // 10, then to 22 plus the earlier tab.
                         results = results.PadRight(count);
                         results += '\t';
+                        ++count;
                     }
                     ++i;
                 }
