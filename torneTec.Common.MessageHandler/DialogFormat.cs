@@ -19,5 +19,8 @@ namespace torneTec.Common.MessageHandler
         Yes_No_DoNotCareAboutWarnings_and_HintAboutDisablingTheseWarnings = 5,
         OnlyEvents = 6,
         PropertyGrid = 7,
+        Popup = OK,
+        PopupTimedDismissAppModal = 8,
+        PopupTimedDismissSystemModal = 9,
     }
 }

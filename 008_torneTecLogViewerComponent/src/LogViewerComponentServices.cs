@@ -1,4 +1,5 @@
 using torneTec.Common.LogViewerComponent;
+using torneTec.XDeskFrameLib2;
 using System.Runtime.InteropServices;
 
 namespace torneTec.LogViewerComponent
