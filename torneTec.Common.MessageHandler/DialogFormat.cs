@@ -20,5 +20,8 @@ namespace torneTec.Common.MessageHandler
         YesNo = Yes_No_DoNotCareAboutWarnings_and_HintAboutDisablingTheseWarnings,
         OnlyEvents = 6,
         PropertyGrid = 7,
+        Popup = OK,
+        PopupTimedDismissAppModal = 8,
+        PopupTimedDismissSystemModal = 9,
     }
 }
