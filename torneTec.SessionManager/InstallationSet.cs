@@ -18,5 +18,10 @@ namespace torneTec.SessionManager
         public InstallationSetKind Type { get; }
 
         public IEnumerable<IProduct> Products { get; }
+
+        /// <summary>
+        /// The torneTec release the set belongs to (e.g. "2017-A"), or null when none is named.
+        /// </summary>
+        public string Release { get; internal set; }
     }
 }

@@ -12,7 +12,7 @@ namespace torneTec.SessionManager
     /// <summary>
     /// Serves the installation sets of this machine. The custom user installation sets are listed
     /// in CustomInstallationSets.xml under Constants.ProgramDataTornetecFolder:
-    /// &lt;CustomInstallationSet InstallationRoot="..."&gt; with &lt;Product UniqueName="..."&gt; children, each
+    /// &lt;CustomInstallationSet InstallationRoot="..." Release="..."&gt; with &lt;Product UniqueName="..."&gt; children, each
     /// with &lt;EncryptedArchive SourcePath="..." TargetFolderPath="..." RequiredToStart="true|false"/&gt;
     /// children; relative archive paths are taken below the installation root.
     /// </summary>
@@ -47,7 +47,7 @@ namespace torneTec.SessionManager
                             Path.Combine(root, archive.Attribute("SourcePath").Value),
                             Path.Combine(root, archive.Attribute("TargetFolderPath").Value),
                             (bool?)archive.Attribute("RequiredToStart") ?? false)).ToList())).ToList();
-                    installationSets.Add(new InstallationSet(InstallationSetKind.CustomUserInstallationSet, root, products));
+                    installationSets.Add(new InstallationSet(InstallationSetKind.CustomUserInstallationSet, root, products) { Release = (string)element.Attribute("Release") });
                     SessionManagerLogging.WriteInfoLogEntry(GetType(), "Found installation set '" + root + "'.", "Initialize");
                 }
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using torneTec.InstallationManager.Interfaces;
 using torneTec.InstallationManager.Licensing.Properties;
 using torneTec.SessionManager;

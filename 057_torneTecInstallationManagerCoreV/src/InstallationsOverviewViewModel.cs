@@ -11,7 +11,7 @@ using torneTec.InstallationManager.Interfaces;
 using torneTec.InstallationManager.Types;
 using torneTec.InstallationManager.Views;
 using torneTec.SessionManager;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Application = System.Windows.Application;
 using MessageBox = System.Windows.MessageBox;
 

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Media.Imaging;
 using torneTec.InstallationManager.Events;
 using torneTec.InstallationManager.Interfaces;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism;
 using Prism.Events;
 

@@ -1,6 +1,6 @@
 namespace torneTec.InstallationManager.Licensing.Misc
 {
-  using Microsoft.Practices.ServiceLocation;
+  using CommonServiceLocator;
 
   /// <summary>
   /// Instance representation of <see cref="ILaunchBackgroundOperation"/> interface

@@ -15,7 +15,7 @@ namespace torneTec.InstallationManager.Licensing.ViewModels
     using System.Runtime.CompilerServices;
     using System.Windows.Controls;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     using Prism.Commands;
     using Prism.Regions;
