@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.Windows;
 
 namespace torneTec.InstallationManager.Interfaces
@@ -16,15 +15,6 @@ namespace torneTec.InstallationManager.Interfaces
     }
 
     /// <summary>
-    /// Runs an operation on a background worker while the shell shows its progress text.
-    /// </summary>
-    public interface ILaunchBackgroundOperation
-    {
-        void StartOperation(string description, bool reportsProgress, bool supportsCancellation, DoWorkEventHandler doWork,
-            ProgressChangedEventHandler progressChanged, RunWorkerCompletedEventHandler runWorkerCompleted, object argument);
-    }
-
-    /// <summary>
     /// The shell's message boxes.
     /// </summary>
     public interface IUserInteraction
@@ -38,5 +28,17 @@ namespace torneTec.InstallationManager.Interfaces
         MessageBoxResult ShowMessageBox(string message, string caption, MessageBoxButton buttons, MessageBoxImage icon);
 
         MessageBoxResult ShowMessageBox(string message, string caption, MessageBoxButton buttons, MessageBoxImage icon, MessageBoxResult defaultButton);
+    }
+}
+
+namespace torneTec.InstallationManager
+{
+    /// <summary>
+    /// Runs an operation on a background worker while the shell shows its progress text.
+    /// </summary>
+    public interface ILaunchBackgroundOperation
+    {
+        void StartOperation(string description, bool reportsProgress, bool supportsCancellation, System.ComponentModel.DoWorkEventHandler doWork,
+            System.ComponentModel.ProgressChangedEventHandler progressChanged, System.ComponentModel.RunWorkerCompletedEventHandler runWorkerCompleted, object argument);
     }
 }

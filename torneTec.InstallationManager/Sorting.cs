@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace torneTec.InstallationManager.Types
+namespace torneTec.InstallationManager
 {
     public static class SortDescriptionsExtensions
     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-namespace torneTec.InstallationManager.Types
+namespace torneTec.InstallationManager
 {
     /// <summary>
     /// A torneTec release, e.g. "2017-A", with the name it is shown with.

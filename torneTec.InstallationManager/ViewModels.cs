@@ -41,6 +41,12 @@ namespace torneTec.InstallationManager.ViewModels
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
+}
+
+namespace torneTec.InstallationManager.Types
+{
+    using System.ComponentModel;
+    using System.Runtime.CompilerServices;
 
     /// <summary>
     /// A view model the shell shows as one visual unit (a tab or a page of a scenario).
