@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using torneTec.InstallationManager.Licensing.Models;
 using torneTec.InstallationManager.Licensing.ViewModels;
+using torneTec.SessionManager;
 using torneTec.SessionManager.Licensing;
 using torneTec.SessionManager.Licensing.Gateway;
 

@@ -290,12 +290,12 @@ namespace torneTec.InstallationManager.Licensing.ViewModels
                 // GatewayAccess.GenerateLegacyInstallationFiles: call result, installation file
                 // bytes, license file bytes, completion command.
                 var objects = (object[])args.Result;
-                var result = objects[3] as torneTec.SessionManager.Licensing.CallResult;
+                var result = objects[3] as torneTec.SessionManager.CallResult;
                 var installationFile = objects[4] as byte[];
                 var licenseFile = objects[5] as byte[];
                 var executeCommandWhenFinished = (ICommand)objects[6];
 
-                var succeeded = result != null && result.Type == torneTec.SessionManager.Licensing.CallResultType.Success;
+                var succeeded = result != null && result.Type == torneTec.SessionManager.CallResultType.Success;
                 var filesCreated = installationFile != null && licenseFile != null;
 
                 if (filesCreated && succeeded)
@@ -328,7 +328,7 @@ namespace torneTec.InstallationManager.Licensing.ViewModels
                 }
                 else
                 {
-                    resultText = torneTec.SessionManager.Licensing.CallResult.GenerateMessageString(result, Resources.GenerateLegacyInstallationFilesCompleted_An_error_occurred, false);
+                    resultText = torneTec.SessionManager.CallResult.GenerateMessageString(result, Resources.GenerateLegacyInstallationFilesCompleted_An_error_occurred, false);
                 }
 
                 // Success needs both a success result and both files; a success result without
