@@ -85,13 +85,13 @@ namespace torneTec.HostCoreServer
 
                 foreach (Type type in types)
                 {
-                    if (type == null || !type.IsPublic || type.IsAbstract || !typeof(T).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null)
-                    {
-                        continue;
-                    }
-
                     try
                     {
+                        // a type whose fields name a type that cannot be loaded here throws on inspection
+                        if (type == null || !type.IsPublic || type.IsAbstract || !typeof(T).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null)
+                        {
+                            continue;
+                        }
                         objects.Add((T)Activator.CreateInstance(type));
                     }
                     catch (Exception e)

@@ -26,17 +26,24 @@ namespace torneTec.HostCoreServer
             List<ITypeInfo> result = new List<ITypeInfo>();
             foreach (Type type in TypesOfBaseDirectory())
             {
-                if (!type.IsClass)
+                try
                 {
-                    continue;
-                }
-                foreach (CustomAttributeData attribute in type.GetCustomAttributesData())
-                {
-                    if (attribute.AttributeType.FullName == attributeFullName)
+                    if (!type.IsClass)
                     {
-                        result.Add(new TypeInfo { TypeName = type.FullName, AssemblyName = type.Assembly.GetName().Name });
-                        break;
+                        continue;
                     }
+                    foreach (CustomAttributeData attribute in type.GetCustomAttributesData())
+                    {
+                        if (attribute.AttributeType.FullName == attributeFullName)
+                        {
+                            result.Add(new TypeInfo { TypeName = type.FullName, AssemblyName = type.Assembly.GetName().Name });
+                            break;
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // a type that cannot be loaded here (e.g. it names WPF types) is passed over
                 }
             }
             return result;

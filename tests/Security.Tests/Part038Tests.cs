@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Security.Tests
 {
+    [Collection("LicenceAlertSettings")]
     public class Part038Tests
     {
         private static CmContainer Dongle(ushort boxMask, uint serial)

@@ -3,6 +3,7 @@ using Xunit;
 
 namespace Security.Tests
 {
+    [Collection("LicenceAlertSettings")]
     public class Part058Tests
     {
         [Fact]
