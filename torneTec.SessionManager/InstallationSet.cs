@@ -4,7 +4,7 @@ using torneTec.SessionManagerInterfaces.Enums;
 
 namespace torneTec.SessionManager
 {
-    public class InstallationSet : IInstallationSet
+    public partial class InstallationSet : IInstallationSet
     {
         internal InstallationSet(InstallationSetKind type, string rootDirectory, IEnumerable<IProduct> products)
         {

@@ -25,6 +25,20 @@ namespace torneTec.SessionManager
             get { return installationSets; }
         }
 
+        /// <summary>
+        /// The licence files are listed from the disk on each read, so refreshing the licence
+        /// information reads the installation sets again.
+        /// </summary>
+        public void RefreshLicenseInformation()
+        {
+            Initialize();
+        }
+
+        internal static string CustomInstallationSetsFile
+        {
+            get { return Path.Combine(Constants.ProgramDataTornetecFolder, "CustomInstallationSets", "CustomInstallationSets.xml"); }
+        }
+
         public void Initialize()
         {
             installationSets.Clear();

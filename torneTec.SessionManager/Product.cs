@@ -14,5 +14,10 @@ namespace torneTec.SessionManager
         public string UniqueName { get; }
 
         public IEnumerable<IEncryptedArchive> EncryptedArchives { get; }
+
+        /// <summary>
+        /// The product list names no MATLAB dependency, so none is assumed.
+        /// </summary>
+        public bool DependsOnMatlab { get; internal set; }
     }
 }

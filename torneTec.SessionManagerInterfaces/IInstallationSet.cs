@@ -10,5 +10,16 @@ namespace torneTec.SessionManagerInterfaces
         InstallationSetKind Type { get; }
 
         IEnumerable<IProduct> Products { get; }
+
+        string DisplayName { get; }
+
+        string GUID { get; }
+
+        bool IsActive { get; }
+
+        /// <summary>
+        /// The runtime licence files (*.lic) of the set.
+        /// </summary>
+        IEnumerable<string> LicenseFilePaths { get; }
     }
 }

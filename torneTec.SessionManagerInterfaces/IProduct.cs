@@ -7,5 +7,7 @@ namespace torneTec.SessionManagerInterfaces
         string UniqueName { get; }
 
         IEnumerable<IEncryptedArchive> EncryptedArchives { get; }
+
+        bool DependsOnMatlab { get; }
     }
 }

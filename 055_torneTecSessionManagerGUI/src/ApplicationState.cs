@@ -1,5 +1,6 @@
 using torneTec.SessionManager;
 using torneTec.SessionManager.Services;
+using torneTec.SessionManager.ServiceSettings;
 using torneTec.SessionManagerGUI.Config;
 using torneTec.SessionManagerGUI.LicenseBorrowing;
 using torneTec.SessionManagerGUI.Logging;

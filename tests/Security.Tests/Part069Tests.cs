@@ -76,6 +76,7 @@ namespace Security.Tests
         {
             public string UniqueName { get; set; }
             public IEnumerable<IEncryptedArchive> EncryptedArchives { get; set; }
+            public bool DependsOnMatlab { get; set; }
         }
 
         private class Set : IInstallationSet
@@ -83,6 +84,10 @@ namespace Security.Tests
             public string RootDirectory { get; set; }
             public InstallationSetKind Type { get; set; }
             public IEnumerable<IProduct> Products { get; set; }
+            public string DisplayName { get; set; }
+            public string GUID { get; set; }
+            public bool IsActive { get; set; }
+            public IEnumerable<string> LicenseFilePaths { get; set; }
         }
 
         private class Manager : ISessionManager

@@ -5,6 +5,14 @@ namespace torneTec.SessionManagerInterfaces.Enums
         /// <summary>
         /// A set the user put together; its root is listed in CustomInstallationSets.xml.
         /// </summary>
-        CustomUserInstallationSet
+        CustomUserInstallationSet,
+        Classic,
+        Realtime,
+        M,
+        TargetLink,
+        Preconfigured,
+        PythonExtension,
+        Automation,
+        Synect
     }
 }

@@ -1,5 +1,4 @@
 using torneTec.SessionManagerGUI.FileAccessor;
-using torneTec.SessionManagerGUI.SessionManager;
 using torneTec.SessionManagerGUI.UserMessages;
 using torneTec.SessionManagerInterfaces;
 using System.Collections.Generic;

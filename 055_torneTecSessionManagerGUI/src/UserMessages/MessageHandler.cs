@@ -58,6 +58,16 @@ namespace torneTec.SessionManagerGUI.UserMessages
             }
         }
 
+        public void WriteExceptionToLog(string message, Exception ex)
+        {
+            WriteExceptionToLog(message, ex, true);
+        }
+
+        public void WriteToLog(string message)
+        {
+            WriteToLog(message, true);
+        }
+
         public void WriteToLog(string message, bool error)
         {
             if (error)
