@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using torneTec.SessionManagerGUI.LicenseBorrowing;
 using torneTec.SessionManagerGUI.Mail;
 using torneTec.SessionManagerGUI.UserMessages;
+using torneTec.SessionManagerGUI.Validator;
 
 namespace torneTec.SessionManagerGUI.LicenseInfoView.LicenseBorrowing
 {
@@ -139,34 +139,9 @@ namespace torneTec.SessionManagerGUI.LicenseInfoView.LicenseBorrowing
             return Config != null && Config.IsAdminPassword(password);
         }
 
-        /// <summary>
-        /// The reason the administrator's server settings are refused, or null if they may be saved.
-        /// </summary>
-        internal static string Verify(string serverAddress, string serverPort, string mail, string warningDays)
-        {
-            int port, days;
-            if (string.IsNullOrWhiteSpace(serverAddress) || serverAddress.Any(char.IsWhiteSpace))
-            {
-                return "The server name must not be empty or contain blanks.";
-            }
-            if (!int.TryParse(serverPort, out port) || port < 1 || port > 65535)
-            {
-                return "The port must be a number from 1 to 65535.";
-            }
-            if (!string.IsNullOrEmpty(mail) && !System.Text.RegularExpressions.Regex.IsMatch(mail, @"^[^@\s]+@[^@\s]+$"))
-            {
-                return "The mail address is not valid.";
-            }
-            if (!int.TryParse(warningDays, out days) || days < 0)
-            {
-                return "The warning period must be a number of days (0 or more).";
-            }
-            return null;
-        }
-
         internal bool VerifyBeforeSaving(string serverAddress, string serverPort, string mail, string warningDays)
         {
-            string message = Verify(serverAddress, serverPort, mail, warningDays);
+            string message = LicBSettingsValidator.Verify(serverAddress, serverPort, mail, warningDays);
             if (message != null)
             {
                 MessageHandler.Instance.WriteToLogAndDisplay(message + " The changes have not been saved.", Properties.Resources.IM_CaptionInstallationManager, MessageBoxButton.OK, MessageBoxImage.Hand, false);
