@@ -6,6 +6,7 @@ using torneTec.SessionManagerGUI;
 using torneTec.SessionManagerGUI.Dongles;
 using torneTec.SessionManagerGUI.LicenseBorrowing;
 using torneTec.SessionManagerGUI.LicenseInfoView;
+using torneTec.SessionManagerGUI.LicenseLifeAccessor;
 using torneTec.SessionManagerGUI.Validator;
 using torneTec.SessionManagerInterfaces;
 using torneTec.SessionManagerInterfaces.Enums;
@@ -59,6 +60,38 @@ namespace Security.Tests
             Assert.Contains("CmnDSNLBackendx86.dll is not installed.", message);
             Assert.Equal(-1, code);
             Assert.Empty(LicenseBorrowingServer.Instance.GetLocalBorrowingInfo());
+        }
+
+        // Job 4: with the network-licence back end installed, a licence server it cannot reach
+        // (-15) leaves the licence unconfirmed and sets the "cannot connect" flag.
+        [Fact]
+        public void FlexNetCheckReportsUnreachableLicenceServer()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "Part055-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string lic = Path.Combine(root, "net.lic");
+            File.WriteAllText(lic, "INCREMENT Net torneTec 2.0 permanent 5 HOSTID=ANY\n");
+            RuntimeLicenseViewModel.Table.Clear();
+            RuntimeLicenseViewModel.ReadToCache(new Manager { InstallationSets = new[] { new Set { RootDirectory = root, DisplayName = "Set2", LicenseFilePaths = new[] { lic } } } });
+
+            Directory.CreateDirectory(ApplicationState.Instance.AppDirBin);
+            string installed = Path.Combine(ApplicationState.Instance.AppDirBin, "CmnDSNLBackendx86.dll");
+            File.WriteAllText(installed, string.Empty);
+            try
+            {
+                using (var flexNet = new FlexNetLifeAccessor())
+                {
+                    flexNet.Initialize(RuntimeLicenseViewModel.Table.Single());
+                    Assert.Null(flexNet.IsAvailable());
+                    Assert.True(flexNet.IsErrorCannotConnectLicenseServer);
+                    Assert.False(flexNet.IsErrorLicenseServerDown);
+                    Assert.Contains("Cannot connect to license server", flexNet.Error);
+                }
+            }
+            finally
+            {
+                File.Delete(installed);
+            }
         }
 
         // Job 3: the borrowing server settings the administrator enters are refused with the reason.
