@@ -49,6 +49,27 @@ namespace torneTec.HostCoreServer
             return result;
         }
 
+        /// <summary>Creates an object of the first class of the base directory's assemblies that implements T
+        /// (public, not abstract, with a parameterless constructor); default(T) when there is none.</summary>
+        public static T CreateObject<T>()
+        {
+            foreach (Type type in TypesOfBaseDirectory())
+            {
+                try
+                {
+                    if (type.IsPublic && type.IsClass && !type.IsAbstract && typeof(T).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        return (T)Activator.CreateInstance(type);
+                    }
+                }
+                catch (Exception)
+                {
+                    // a type that cannot be loaded or created here is passed over
+                }
+            }
+            return default(T);
+        }
+
         /// <summary>The types of every assembly (.dll, .exe) in the application's base directory that can be loaded.</summary>
         private static IEnumerable<Type> TypesOfBaseDirectory()
         {
