@@ -21,5 +21,6 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
         /// <summary>Block is a connector block with sub ports.</summary>
         DevicePortBlock,
+        Model = ModelPortBlock, Function = FunctionBlock, NoBlockType = ModuleBlock, Device = DevicePortBlock,
     }
 }

@@ -24,6 +24,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         DeviceTopology,
 
         /// <summary>The component builds the ExternalWiring configuration.</summary>
-        ExternalWiring
+        ExternalWiring,
+        Device = DeviceTopology
     }
 }

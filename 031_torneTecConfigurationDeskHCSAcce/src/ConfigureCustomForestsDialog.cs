@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using torneTec.Hcs.DataModel;
 using torneTec.Common.Foundation.BasicDataStructures.Containers;
-using torneTec.Hcs.SystemConfiguration;
 using torneTec.ApplicationManagement.Interfaces.CfgDeskSolution;
 
 namespace torneTec.ConfigurationDesk.HCSAccess.DataModelAccess
@@ -187,7 +185,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.DataModelAccess
             base.OnClosing (e);
         }
 
-        internal IList<object> AllPropertyItems 
+        internal System.Collections.IEnumerable AllPropertyItems 
         {
             get { return m_AllItems; }
             // The value must really be a List<object>. Any other IList makes the cast throw

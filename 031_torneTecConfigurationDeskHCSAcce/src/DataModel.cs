@@ -22,7 +22,6 @@ namespace torneTec.ConfigurationDesk.HCSAccess.DataModelAccess
     using torneTec.HostCoreServer;
     using torneTec.HostCoreServer.SystemConfiguration;
 
-    using torneTec.Hcs.DataModel.Export;
 
     /// <summary>
     /// Data model class providing access to all relevant information that should be drawn in views. All accessible information through the data model can

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using torneTec.Hcs.DataModel.Export;
 using torneTec.Common.Foundation.BasicDataStructures;
 using torneTec.Common.Foundation.BasicDataStructures.Containers;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
 using torneTec.Common.Foundation.GUIInterfaces;
-using torneTec.Common.Foundation.BasicDataStructureInterfaces.Nodes;
 using torneTec.Common.Foundation.FundamentalTypes;
 using System.Windows.Forms;
-using torneTec.Hcs.SystemConfiguration.Export;
 using torneTec.HostCoreServer.TopologyEditing;
 
 namespace torneTec.ConfigurationDesk.HCSAccess.DataModelAccess

@@ -1,5 +1,8 @@
 namespace torneTec.Common.Foundation.BasicDataStructureInterfaces
 {
+    /// <summary>A function of no argument.</summary>
+    public delegate R Functor<R>();
+
     /// <summary>A function of one argument.</summary>
     public delegate R Functor<A, R>(A a);
 

@@ -4,5 +4,11 @@ namespace torneTec.Common.Foundation.BasicDataStructureInterfaces
     public interface IProperty<K, V>
     {
         V GetValue(K key);
+
+        /// <summary>Raised when values may have changed.</summary>
+        event VoidFunctor<object, PropertyChangedEventArgs<K, V>> Changed;
+
+        /// <summary>Information about the property itself ("Caption", "Description", "Image", ...); null if none.</summary>
+        object AdditionalInformation(string name);
     }
 }

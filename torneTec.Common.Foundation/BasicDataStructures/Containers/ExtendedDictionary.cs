@@ -7,7 +7,8 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Containers
 {
     /// <summary>
     /// A dictionary that is also a function: reading a key that holds no entry answers the value of
-    /// the default function for that key (default(V) while none is set) and stores nothing.
+    /// the default function for that key (default(V) while none is set) and stores nothing, unless
+    /// CacheCaculatedValue is set: then the calculated value is stored under the key.
     /// </summary>
     public class ExtendedDictionary<K, V> : IFunction<K, V>, IEnumerable<KeyValuePair<K, V>>
     {
@@ -23,7 +24,16 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Containers
                 {
                     return v;
                 }
-                return m_DefaultFunction == null ? default(V) : m_DefaultFunction.Apply(key);
+                if (m_DefaultFunction == null)
+                {
+                    return default(V);
+                }
+                v = m_DefaultFunction.Apply(key);
+                if (CacheCaculatedValue)
+                {
+                    m_Dict[key] = v;
+                }
+                return v;
             }
             set
             {
@@ -34,6 +44,19 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Containers
         public void SetDefaultFunction(Functor<K, V> f)
         {
             m_DefaultFunction = f == null ? null : new SimpleFunction<K, V>(f);
+        }
+
+        public bool CacheCaculatedValue { get; set; }
+
+        public IFunction<K, V> DefaultFunction
+        {
+            get { return m_DefaultFunction; }
+            set { m_DefaultFunction = value; }
+        }
+
+        public void Clear()
+        {
+            m_Dict.Clear();
         }
 
         public IEnumerable<K> Keys
