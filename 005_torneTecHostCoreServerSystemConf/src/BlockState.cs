@@ -17,5 +17,6 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Unresolved = 2,
         /// <summary>Block is in warning state.</summary>
         Warning = 4,
+        NotMapped = 8,
     }
 }

@@ -25,6 +25,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
         /// <summary>The component builds the ExternalWiring configuration.</summary>
         ExternalWiring,
-        Device = DeviceTopology
+        Device = DeviceTopology,
+        ConfigurationDesk = ExternalWiring + 1
     }
 }

@@ -9,9 +9,6 @@ using torneTec.Common.Foundation.BasicDataStructures.Enumerable;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
 using torneTec.ConfigurationDesk.HCSAccess.DataModelAccess;
 using torneTec.HostCoreServer.SystemConfiguration;
-using torneTec.HostCoreServer.SystemConfiguration.Export;
-using torneTec.HostCoreServer.CoreHWAccess;
-using torneTec.HostCoreServer.CoreHWAccess.Export;
 using torneTec.HostCoreServer.SystemConfiguration.HwResourceManagement;
 
 namespace torneTec.ConfigurationDesk.HCSAccess.Forest

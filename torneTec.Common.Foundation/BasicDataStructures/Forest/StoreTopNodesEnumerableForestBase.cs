@@ -7,11 +7,11 @@ using torneTec.Common.Foundation.BasicDataStructures.Misc;
 namespace torneTec.Common.Foundation.BasicDataStructures.Forest
 {
     /// <summary>
-    /// Base of forests that store their top nodes; a subclass gives the children. The Changed event
+    /// Base of forests that store their top nodes; a subclass gives the children (none here). The Changed event
     /// is held in ChangedWrapper, whose connect functors a subclass sets to listen to its sources
     /// only while the forest has listeners.
     /// </summary>
-    public abstract class StoreTopNodesEnumerableForestBase<T> : DisposableBase, IForest<T>
+    public class StoreTopNodesEnumerableForestBase<T> : DisposableBase, IForest<T>
     {
         private IEnumerable<T> m_TopNodes = new EmptyEnumerable<T>();
 
@@ -45,7 +45,10 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Forest
             TopNodes = WrapTypelessEnumerable<T>.Create(topNodes);
         }
 
-        public abstract IEnumerable<T> Children(T t);
+        public virtual IEnumerable<T> Children(T t)
+        {
+            return new EmptyEnumerable<T>();
+        }
 
         public IEnumerable<IEnumerable<T>> Children(IEnumerable<T> eN)
         {
