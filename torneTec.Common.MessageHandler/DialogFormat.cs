@@ -23,5 +23,7 @@ namespace torneTec.Common.MessageHandler
         Popup = OK,
         PopupTimedDismissAppModal = 8,
         PopupTimedDismissSystemModal = 9,
+        ModalOk = OK,
+        Modeless = 10,
     }
 }

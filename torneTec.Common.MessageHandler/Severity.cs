@@ -22,5 +22,6 @@ namespace torneTec.Common.MessageHandler
         Fatal = 4,
         Failure = Fatal,
         All = 5,
+        LicenseError = 6,
     }
 }

@@ -14,6 +14,9 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         /// <summary>The component builds the hardware topology configuration.</summary>
         HardwareTopology = 0,
 
+        /// <summary>The spelling the application frame (024) uses for <see cref="HardwareTopology"/>.</summary>
+        Hardware = HardwareTopology,
+
         /// <summary>The component builds the model topology configuration.</summary>
         ModelTopology,
 

@@ -6,6 +6,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration
     {
         /// <summary>No problems found</summary>
         Ok=0,
+        /// <summary>The spelling 037 uses for <see cref="Ok"/>.</summary>
+        OK=Ok,
         /// <summary>Something is not perfect, but the user can act to fix it.</summary>
         Warning=1,
         /// <summary>Something went wrong, the user has to act to fix it soon.</summary>

@@ -23,6 +23,12 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         DifferentMountingParameters,
 
         /// <summary>Components are incompatible.</summary>
-        Incompatible
+        Incompatible,
+
+        /// <summary>The spelling the application frame (024) uses for <see cref="Identical"/>.</summary>
+        HWTEqual = Identical,
+
+        /// <summary>The spelling the application frame (024) uses for <see cref="CompatibleDifferences"/>.</summary>
+        HWTDiffer = CompatibleDifferences
     }
 }

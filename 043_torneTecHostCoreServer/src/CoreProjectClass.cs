@@ -115,7 +115,7 @@ namespace torneTec.HostCoreServer
 				// ProgId is not registered, the child is skipped without an error.
 				foreach (ICoreSerializeNode n in node.Nodes)
 				{
-					Type t = Type.GetTypeFromProgID("torneTecCore.CoreApplication");
+					Type t = AssemblyLoader.GetTypeFromProgID("torneTecCore.CoreApplication");
 					if (t != null)
 					{
 						ICoreApplication app = (ICoreApplication)Activator.CreateInstance(t);
@@ -131,19 +131,12 @@ namespace torneTec.HostCoreServer
 		{
 			lock (this.CriticalSection)
 			{
-				ICoreSerializeAttribute nameAttr = node.Attributes.Item("Name");
-				this.Name = nameAttr.Value.ToString();
+				// The Name attribute and one child node per application, as Read takes them back.
+				node.Attributes.Create("Name").Value = this.Name;
 
-				foreach (ICoreSerializeNode n in node.Nodes)
+				foreach (ICoreApplication app in this.applications)
 				{
-					Type t = Type.GetTypeFromProgID("torneTecCore.CoreApplication");
-					if (t != null)
-					{
-						ICoreApplication app = (ICoreApplication)Activator.CreateInstance(t);
-						((ICoreSerialize)app).Write(n);
-
-						this.applications.Add(app);
-					}
+					((ICoreSerialize)app).Write(node.Nodes.Create("Application"));
 				}
 			}
 		}
