@@ -13,7 +13,7 @@ namespace torneTec.HostCoreServer
 	[ProgId("torneTecCore.CoreProject")]
 	[TypeLibType((short)2)]
 	[ComVisible(true)]
-	public class CoreProjectClass : CoreLabeledBaseObject, ICoreProject
+	public class CoreProjectClass : CoreLabeledBaseObject, ICoreProject, ICoreSerialize
 	{
 		private string path = null;
 		private ICoreApplications applications = null;

@@ -1,6 +1,11 @@
 using System;
+using System.IO;
+using torneTec.Common.MessageHandler;
+using torneTec.Common.MessageHandler.MessageWrapper;
+using torneTec.Common.MessageHandlerInterfaces;
 using torneTec.Hcs.CoreFrame;
 using torneTec.HostCoreServer;
+using torneTec.HostCoreServer.ApplicationFrame;
 using torneTec.HostCoreServer.DataModelDisplay;
 
 namespace CoreScript
@@ -35,7 +40,60 @@ namespace CoreScript
             IAssemblyLoaderCoreComponent assemblyLoaderComponent = (IAssemblyLoaderCoreComponent)core.Components.Item("AssemblyLoader");
             object created = assemblyLoaderComponent.CreateAssemblyLoader().CreateObject("torneTec.HostCoreServer.CoreManagement", "torneTec.Hcs.CoreManagement");
             Console.WriteLine("assembly loader created: " + created.GetType().FullName);
+
+            MessageWrapper.InstallDisplay(new ConsoleDisplay());
+            string folder = Path.Combine(Path.GetTempPath(), "CoreScript-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+
+            // projects (043) through the project manager that the core created
+            ICoreProjects projects = ((ICoreProjectManager)core.Components.Item("CoreProjectManagement")).Projects;
+            ICoreProject project = projects.Create("Demo", folder);
+            string projectFile = Path.Combine(folder, "Demo.xml");
+
+            // an application of the project (024), its configuration stored in its package (046)
+            ICoreApplication application = project.Applications.Create("Appl1", "PSSC");
+            Console.WriteLine("application created: " + application.Name + ", system configuration " + (application.SystemConfigurationComp == null ? "missing" : "loaded"));
+            application.SetApplicationAbsDirPath(EApplicationDirTypes.APPLICATION, folder);
+            application.SetApplicationAbsDirPath(EApplicationDirTypes.APPLICATION_CONFIGURATIONROOT, folder);
+            application.ConfigurationFileName = "Appl1.cfg";
+            string configurationFile = Path.Combine(folder, "Appl1.cfg");
+            Console.WriteLine("application saved: " + ((ISerializeApplication)application).Save());
+            Console.WriteLine("configuration in the package: " + File.ReadAllText(configurationFile).Replace(Environment.NewLine, " "));
+            Console.WriteLine("configuration imported again: " + ((ISerializeApplication)application).ImportConfiguration(configurationFile));
+
+            project.Save(projectFile);
+            Console.WriteLine("project saved: " + File.ReadAllText(projectFile).Replace(Environment.NewLine, " "));
+            projects.Remove("Demo");
+            ICoreProject reopened = projects.Open(projectFile);
+            Console.WriteLine("project reopened: " + reopened.Name + " with " + reopened.Applications.Count + " application(s); projects: " + string.Join(", ", (string[])projects.Names));
+            ICoreApplication opened = reopened.Applications.Open("Appl1", "PSSC");
+            Console.WriteLine("application opened: " + opened.Name + ", its configuration imported from the package: " + ((ISerializeApplication)opened).ImportConfiguration(configurationFile));
+            projects.Remove("Demo");
+            Console.WriteLine("project closed; projects: " + projects.Count);
+            try
+            {
+                projects.Open(Path.Combine(folder, "missing", "Demo.xml"));
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("wrong path: " + e.GetType().Name + ": " + e.Message);
+            }
+            Directory.Delete(folder, true);
             return 0;
+        }
+
+        /// <summary>Prints every submitted message.</summary>
+        private sealed class ConsoleDisplay : IShowMessage
+        {
+            public void Show(IMessage msg)
+            {
+                Console.WriteLine("message: " + msg);
+            }
+
+            public void Show(object obj)
+            {
+                Console.WriteLine("message: " + obj);
+            }
         }
 
         private static void Print(IConsistentElement element, string indent)
