@@ -79,7 +79,24 @@ namespace CoreScript
                 Console.WriteLine("wrong path: " + e.GetType().Name + ": " + e.Message);
             }
             Directory.Delete(folder, true);
+
+            // core message container (037) of a warning, with a sub container, submitted to the log once
+            CoreMessageContainer container = new CoreMessageContainer(new ScriptMessage(Severity.Warning, 1));
+            container.AddSubContainer(new CoreMessageContainer(new ScriptMessage(Severity.Info, 2)));
+            IMessage submitted = container.SubmitToLog();
+            Console.WriteLine("message container: " + container.Status + ", submitted once: " + (submitted == container.SubmitToLog()));
             return 0;
+        }
+
+        private sealed class ScriptMessage : BaseMessage
+        {
+            public ScriptMessage(Severity severity, int messageCode) : base(severity)
+            {
+                ModuleName = "CoreScript";
+                MainModuleNumber = 213;
+                SubModuleNumber = 1;
+                MessageCode = messageCode;
+            }
         }
 
         /// <summary>Prints every submitted message.</summary>
