@@ -13,11 +13,14 @@ namespace torneTec.HostCoreServer.Serialization
 
     /// <summary>
     /// A node is an XML element of the node's name; its attributes are XML attributes, each value
-    /// element is a child &lt;Element Name="..."&gt;value&lt;/Element&gt;, each child node a child element.
+    /// element is a child &lt;Element Name="..."&gt;value&lt;/Element&gt; (the element's own attributes
+    /// beside Name), each child node a child element. A node's Version other than 0 is the XML
+    /// attribute Version.
     /// </summary>
     public class XmlSerializer : IXmlSerializer
     {
         private const string ElementTag = "Element";
+        private const string VersionAttribute = "Version";
 
         public ICoreSerializeNode Read(TextReader reader)
         {
@@ -32,6 +35,11 @@ namespace torneTec.HostCoreServer.Serialization
         {
             foreach (XmlAttribute attribute in element.Attributes)
             {
+                if (attribute.Name == VersionAttribute)
+                {
+                    node.Version = int.Parse(attribute.Value);
+                    continue;
+                }
                 node.Attributes.Create(attribute.Name).Value = attribute.Value;
             }
             foreach (XmlNode child in element.ChildNodes)
@@ -43,7 +51,15 @@ namespace torneTec.HostCoreServer.Serialization
                 }
                 if (childElement.Name == ElementTag && childElement.HasAttribute("Name"))
                 {
-                    node.Elements.Create(childElement.GetAttribute("Name")).Value = childElement.InnerText;
+                    ICoreSerializeElement valueElement = node.Elements.Create(childElement.GetAttribute("Name"));
+                    valueElement.Value = childElement.InnerText;
+                    foreach (XmlAttribute attribute in childElement.Attributes)
+                    {
+                        if (attribute.Name != "Name")
+                        {
+                            valueElement.Attributes.Create(attribute.Name).Value = attribute.Value;
+                        }
+                    }
                 }
                 else
                 {
@@ -64,14 +80,22 @@ namespace torneTec.HostCoreServer.Serialization
         private static void Write(XmlWriter writer, ICoreSerializeNode node)
         {
             writer.WriteStartElement(node.Name);
+            if (node.Version != 0)
+            {
+                writer.WriteAttributeString(VersionAttribute, node.Version.ToString());
+            }
             foreach (ICoreSerializeAttribute attribute in node.Attributes)
             {
                 writer.WriteAttributeString(attribute.Name, Convert.ToString(attribute.Value));
             }
-            foreach (ICoreSerializeAttribute element in node.Elements)
+            foreach (ICoreSerializeElement element in node.Elements)
             {
                 writer.WriteStartElement(ElementTag);
                 writer.WriteAttributeString("Name", element.Name);
+                foreach (ICoreSerializeAttribute attribute in element.Attributes)
+                {
+                    writer.WriteAttributeString(attribute.Name, Convert.ToString(attribute.Value));
+                }
                 writer.WriteString(Convert.ToString(element.Value));
                 writer.WriteEndElement();
             }

@@ -21,5 +21,12 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
         /// <summary>Block is a connector block with sub ports.</summary>
         DevicePortBlock,
+
+        // The block types the link manager's fallback check knows: links go from a sub block to a
+        // port block.
+        SubBlock,
+        Port,
+        InputPort,
+        OutputPort,
     }
 }

@@ -24,6 +24,26 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         DeviceTopology,
 
         /// <summary>The component builds the ExternalWiring configuration.</summary>
-        ExternalWiring
+        ExternalWiring,
+
+        // The names the system configuration and its services use for the components above.
+        Model = ModelTopology,
+        FunctionLibrary = IOFunctionLib,
+        Device = DeviceTopology,
+        Wiring = ExternalWiring,
+        /// <summary>The IOFunctionLib component is the one that manages the hardware resources.</summary>
+        HardwareResourceAllocation = IOFunctionLib,
+
+        // Further components the system configuration asks for.
+        None,
+        Library,
+        Functions,
+        InputSignalProcessing,
+        OutputSignalProcessing,
+        PlatformSetupComponent,
+        TraceBusComponent,
+        LinkTraceComponent,
+        TargetMachine,
+        InterfaceSetup
     }
 }

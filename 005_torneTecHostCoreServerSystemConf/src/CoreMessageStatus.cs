@@ -9,6 +9,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         /// <summary>Something is not perfect, but the user can act to fix it.</summary>
         Warning=1,
         /// <summary>Something went wrong, the user has to act to fix it soon.</summary>
-        Error=2
+        Error=2,
+        /// <summary>No message status is set.</summary>
+        None=-1
     }
 }

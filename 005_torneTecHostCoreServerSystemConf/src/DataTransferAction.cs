@@ -12,6 +12,9 @@ namespace torneTec.HostCoreServer.SystemConfiguration
     /// <summary>
     /// The <see cref="IDataTransferType.Action"/> receives data from a different element
     /// </summary>
-    Receive
+    Receive,
+    // The names the data transfer manager uses.
+    OutwardDataTransfer = Send,
+    InwardDataTransfer = Receive
   }
 }

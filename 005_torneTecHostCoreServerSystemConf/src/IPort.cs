@@ -45,7 +45,11 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Added = 1,
 
         /// <summary> Port is removed.</summary>
-        Removed = 2
+        Removed = 2,
+
+        // The names the system configuration uses.
+        AddPort = Added,
+        DeletePort = Removed
     }
 
     /// <summary>

@@ -17,5 +17,18 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
         /// <summary>Ports are not compatible, link not allowed.</summary>
         ERROR = 3,
+
+        // The names the system configuration and its link extensions use; a higher value is worse.
+        Okay = OK,
+        Warning = WARNING,
+        Error = ERROR,
+        /// <summary>The external wiring connects the linked ports as mapped.</summary>
+        Connected = 0,
+        /// <summary>The external wiring does not connect the linked ports completely.</summary>
+        NotFullyConnected = 4,
+        /// <summary>A link extension check failed.</summary>
+        Failed = 5,
+        /// <summary>A link extension check found errors.</summary>
+        ErrorsFound = 6,
     }
 }

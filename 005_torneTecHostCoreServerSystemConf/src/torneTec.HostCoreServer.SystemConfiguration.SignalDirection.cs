@@ -15,6 +15,19 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         InOut,
         BiDirectional,
         Reference,
-        Undefined
+        Undefined,
+
+        // The names the link extensions use.
+        Input = In,
+        Output = Out,
+        Bidirectional = BiDirectional,
+        Duplex,
+        Sequence,
+        Variable,
+        Inherited,
+        InportPort,
+        Outport,
+        OutportInverted,
+        OutportNegated
     }
 }

@@ -8,6 +8,21 @@ namespace torneTec.HostCoreServer.SystemConfiguration.Consistency
         ConnectorPins,
         DevicePins,
         DevicePorts,
-        SignalPorts
+        SignalPorts,
+        IODevicePort = DevicePorts,
+        IOFunctionPort = SignalPorts,
+
+        // Further node sets the system configuration's inspector and link rules ask for.
+        Inner,
+        Outer,
+        Model,
+        Hardware,
+        Functions,
+        IntraModels,
+        DeviceMapping,
+        TopologyPci,
+        TopologyLink,
+        TraceController,
+        Processor
     }
 }

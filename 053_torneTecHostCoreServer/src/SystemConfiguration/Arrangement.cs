@@ -14,7 +14,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
     [ComVisible(true)]
     [ComDefaultInterface(typeof(IArrangement))]
     [ClassInterface(ClassInterfaceType.None)]
-    public class Arrangement : MarshalByRefObject, IArrangement
+    public class Arrangement : MarshalByRefObject, IArrangement, ICoreSerialize
     {
 
         #region Constructors - Initializers

@@ -1,0 +1,267 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using torneTec.Common.Foundation.BasicDataStructureInterfaces;
+using torneTec.HostCoreServer;
+using torneTec.HostCoreServer.HWSystem;
+using torneTec.HostCoreServer.Serialization;
+using torneTec.HostCoreServer.SystemConfiguration;
+using torneTec.HostCoreServer.TopologyEditing;
+using torneTec.HostCoreServer.Translation;
+using Xunit;
+
+namespace torneTec.HostCoreServer.HWSystem
+{
+    // Test stand-in for the hardware topology component, which the system configuration loads by
+    // this type name for a "PSSC" application and which no part holds: it holds the blocks that a
+    // test puts into it.
+    public class HWSysSpec : ICoreSystemConfigurationComponent
+    {
+        public readonly List<IBlock> Blocks = new List<IBlock>();
+
+        public HWSysSpec(ISystemConfiguration systemConfiguration) { }
+
+        public ComponentType ComponentType { get { return ComponentType.HardwareTopology; } }
+        public string Name { get { return "Hardware"; } }
+        public IList TreeRoots { get { return new ArrayList(); } }
+        public bool CheckCompatibility(IList treeRoots, IComparisonManager manager) { return true; }
+        public void Init() { }
+        public IBlock CreateBlock(ITreeItem treeItem) { return null; }
+        public void DeleteBlock(IBlock block) { Blocks.Remove(block); }
+        public IBlock GetBlock(string id) { return Blocks.Find(b => b.Id == id); }
+        public ICorePort GetInnerPort(string id) { return FindPort(id, true); }
+        public ICorePort GetOuterPort(string id) { return FindPort(id, false); }
+        public IEnumerable<ICoreMessageContainer> GetStatusInformation(ISignalChainElement element) { return new ICoreMessageContainer[0]; }
+        public ICollection ShowInstalledPlugins() { return new ArrayList(); }
+        public event EventHandler<BlockChangedEventArgs> ConfigurationChanged { add { } remove { } }
+        public event EventHandler<TreesChangedEventArgs> TopologyChanged { add { } remove { } }
+        public ITopologyBuilder TopologyBuilder { get { return null; } }
+        public ICoreSignalChainBuilder SignalChainBuilder { get { return null; } }
+        public IEnumerable<IDataTransferType> GetProvidedTransferTypes(ICollection<ISignalChainElement> entities, ISignalChainElement reference) { return new IDataTransferType[0]; }
+        public void ExecuteDataTransfer(ICollection<ISignalChainElement> sender, ISignalChainElement receiver, IDataTransferType transferType) { }
+        public void FillDataSet(ISignalChainElement entity, IConsistentNode data) { }
+        public void ApplyDataSet(ISignalChainElement entity, IConsistentNode data) { }
+
+        private ICorePort FindPort(string id, bool inner)
+        {
+            foreach (IBlock block in Blocks)
+                foreach (ICorePort port in inner ? block.InnerPorts : block.OuterPorts)
+                    if (port.GetId() == id)
+                        return port;
+            return null;
+        }
+    }
+}
+
+namespace Security.Tests
+{
+    public class Part053Tests
+    {
+        private class Block : IBlock
+        {
+            public readonly ArrayList Inner = new ArrayList();
+            public readonly ArrayList Outer = new ArrayList();
+            public Block(string id, BlockType type) { Id = id; Name = id; BlockType = type; }
+            public string Id { get; }
+            public BlockType BlockType { get; }
+            public BlockState BlockState { get { return BlockState.Ok; } }
+            public string Name { get; }
+            public ComponentType Component { get { return ComponentType.HardwareTopology; } }
+            public ITreeItem TreeItem { get { return null; } }
+            public ICollection SubBlocks { get { return null; } }
+            public ICollection InnerPorts { get { return Inner; } }
+            public ICollection OuterPorts { get { return Outer; } }
+            public IConsistentNode ConfigData { get { return null; } }
+            public bool Visible { get { return true; } }
+            public ISubBlock ParentBlock { get { return null; } }
+            public bool IsDeletable { get { return true; } }
+        }
+
+        private class Port : ICorePort
+        {
+            private readonly ArrayList links = new ArrayList();
+            private readonly Block block;
+            private readonly bool inner;
+            public Port(Block block, string name, bool inner)
+            {
+                this.block = block;
+                this.inner = inner;
+                Name = name;
+                (inner ? block.Inner : block.Outer).Add(this);
+            }
+            public string Name { get; }
+            public ICollection Links { get { return links; } }
+            public string OwnType { get { return "Analog"; } }
+            public SignalDirection Direction { get { return SignalDirection.In; } }
+            public int Width { get { return 1; } }
+            public bool MultipleLinksAllowed { get { return false; } }
+            public IConsistentNode Properties { get { return null; } }
+            public PortState PortState { get { return default(PortState); } }
+            public PortDirection ViewDirection { get { return PortDirection.In; } }
+            public bool Enabled { get { return true; } }
+            public ISubBlock Parent { get { return block; } }
+            public IBlock MainBlock { get { return block; } }
+            public bool IsInnerPort { get { return inner; } }
+            public bool IsDeletable { get { return true; } }
+            public void AddLink(ILink link) { links.Add(link); }
+            public void LinkCreated(ILink link) { }
+            public void RemoveLink(ILink link) { links.Remove(link); }
+            public string GetId() { return block.Id + "/" + Name; }
+        }
+
+        // As 024's ApplicationType setter creates it.
+        private static ISystemConfiguration Create(string applicationType)
+        {
+            object[] args = new object[2] { CfgDeskApplicationId.GetId(new object()), applicationType };
+            return AssemblyLoader.CreateObjectFromAssembly<ISystemConfiguration>("torneTec.HostCoreServer.SystemConfiguration.SystemConfiguration", "torneTec.Hcs.SystemConfiguration.dll", args);
+        }
+
+        // A board with an inner port, a port block with an outer port.
+        private static Block[] Topology(ISystemConfiguration sc)
+        {
+            HWSysSpec hardware = (HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology);
+            Block board = new Block("Board1", BlockType.SubBlock);
+            new Port(board, "In1", true);
+            Block connector = new Block("Connector1", BlockType.Port);
+            new Port(connector, "Pin1", false);
+            hardware.Blocks.Add(board);
+            hardware.Blocks.Add(connector);
+            return new[] { board, connector };
+        }
+
+        private static string ToXml(ICoreSerialize serializable)
+        {
+            ICoreSerializeNode node = new CoreSerializeNodeClass("SystemConfiguration");
+            serializable.Write(node);
+            StringWriter writer = new StringWriter();
+            new XmlSerializer().Write(writer, node);
+            return writer.ToString();
+        }
+
+        [Fact]
+        public void ConfigurationIsEditedWithBlocksPortsLinksAndArrangements()
+        {
+            ISystemConfiguration sc = Create("PSSC");
+            Block[] blocks = Topology(sc);
+            IPort inner = (IPort)blocks[0].Inner[0];
+            IPort outer = (IPort)blocks[1].Outer[0];
+            int changes = 0;
+            sc.ConfigurationElementsChanged += (s, e) => changes++;
+
+            sc.NewConfiguration();
+            sc.AddToConfiguration(blocks[0]);
+            sc.AddToConfiguration(outer);
+            ILink link = sc.CreateLink(outer, inner);
+            IArrangement view = sc.CreateArrangement("View_1");
+            view.Add(blocks[0]);
+
+            Assert.True(sc.IsPartOfConfiguration(blocks[1]) && sc.IsPartOfConfiguration(outer));
+            Assert.Equal(new IBlock[] { blocks[0], blocks[1] }, sc.GetAllBlocks());
+            Assert.Same(inner, link.InnerPort);
+            Assert.Equal(LinkState.Okay, link.State);
+            Assert.Equal(new[] { link }, sc.GetLinksFromBlock(blocks[1]));
+            Assert.Same(view, sc.GetArrangementByName("View_1"));
+            Assert.Equal(new[] { inner }, view.Ports);
+            Assert.Equal(3, changes);
+            Assert.Throws<DuplicatedNameException>(() => sc.CreateArrangement("View_1"));
+
+            // a second link to the port that allows one link only is created in the error state
+            ILink second = sc.CreateLink(outer, inner);
+            Assert.Equal(LinkState.Error, second.State);
+
+            sc.RemoveFromConfiguration(blocks[1]);
+            Assert.DoesNotContain(blocks[1], ((HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology)).Blocks);
+            Assert.Empty(inner.Links);
+        }
+
+        [Fact]
+        public void UnknownApplicationTypeCreatesNoConfiguration()
+        {
+            Assert.Null(Create("XYZ"));
+        }
+
+        [Fact]
+        public void ConfigurationIsWrittenAndReadBackEqual()
+        {
+            ISystemConfiguration sc = Create("PSSC");
+            Block[] blocks = Topology(sc);
+            sc.NewConfiguration();
+            sc.AddToConfiguration(blocks[0]);
+            sc.AddToConfiguration(blocks[1]);
+            sc.CreateLink((IPort)blocks[1].Outer[0], (IPort)blocks[0].Inner[0]);
+            sc.CreateArrangement("View_1").Add(blocks[1]);
+            string written = ToXml((ICoreSerialize)sc);
+
+            ISystemConfiguration loaded = Create("PSSC");
+            ((HWSysSpec)loaded.GetComponent(ComponentType.HardwareTopology)).Blocks.AddRange(blocks);
+            ((ICoreSerialize)loaded).Read(new XmlSerializer().Read(new StringReader(written)));
+
+            Assert.Equal(written, ToXml((ICoreSerialize)loaded));
+            Assert.Contains("Version=\"3\" type=\"PSSC\"", written);
+            Assert.Equal(new[] { blocks[1].Outer[0] }, loaded.GetArrangementByName("View_1").Ports);
+            Assert.Contains("<Element Name=\"InnerPort\" id=\"Board1/In1\" componentType=\"HardwareTopology\"", written);
+        }
+
+        [Fact]
+        public void StoredConfigurationIsMigratedAndTranslated()
+        {
+            ICoreSerializeNode v1 = new CoreSerializeNodeClass("SystemConfiguration");
+            v1.Version = 1;
+            v1.Nodes.Create("Models");
+            v1.Nodes.Create("Library").Nodes.Create("Function");
+
+            ICoreSerializeNode v2 = new SysConfigMigrator().MigrateItem(2, v1);
+
+            Assert.Equal(2, v2.Version);
+            Assert.Equal("PSSC", v2.Attributes.Item("type").Value);
+            Assert.Equal(new[] { "Components", "Configuration", "BlockCollections", "WorkingViews" }, Names(v2.Nodes));
+            Assert.Equal("Function", v2.Nodes.Item(0).Nodes.Item(0).Nodes.Item(0).Name);
+
+            ISystemConfiguration sc = Create("PSSC");
+            Block[] blocks = Topology(sc);
+            ITranslationContext context = TranslatorFactory.CreateTranslationContext("en-US");
+            Assert.Equal("In1", sc.GetTranslation(blocks[0].Inner[0], context, TranslatableProperty.Name));
+            Assert.Equal("Board1", sc.GetTranslation(blocks[0], context, TranslatableProperty.Name));
+            ConsistentNode node = new ConsistentNode("Module");
+            ConsistentValue mode = new ConsistentValue("Mode", DayOfWeek.Friday);
+            node.Add(mode);
+            Assert.Equal("Friday", sc.GetTranslation(mode, context, TranslatableProperty.Value));
+        }
+
+        [Fact]
+        public void ConfigurationNewerThanProvidedIsRefused()
+        {
+            ICoreSerializeNode v4 = new CoreSerializeNodeClass("SystemConfiguration");
+            v4.Version = 4;
+
+            SystemConfigurationException e = Assert.Throws<SystemConfigurationException>(() => ((ICoreSerialize)Create("PSSC")).Read(v4));
+            Assert.Equal("Configuration file too new.", e.Message);
+        }
+
+        [Theory]
+        [InlineData("BDH", 3, true)]
+        [InlineData("BDH", 2, false)]
+        [InlineData("PSSC", 2, true)]
+        public void StoredConfigurationIsComparedWithTheApplicationType(string type, int applicationType, bool matches)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<Application><SystemConfiguration type=\"" + type + "\"/></Application>");
+            object message;
+
+            bool result = new SystemConfigComparerFactory().GetConfigurationComparer().Match(file, applicationType, out message);
+
+            File.Delete(file);
+            Assert.Equal(matches, result);
+            Assert.Equal(matches, message == null);
+        }
+
+        private static List<string> Names(ICoreSerializeNodes nodes)
+        {
+            List<string> names = new List<string>();
+            foreach (ICoreSerializeNode node in nodes)
+                names.Add(node.Name);
+            return names;
+        }
+    }
+}
