@@ -28,7 +28,25 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
         /// <summary>The component builds the ExternalWiring configuration.</summary>
         ExternalWiring,
+        ConfigurationDesk,
+
+        // Further components the system configuration asks for.
+        None,
+        Library,
+        Functions,
+        InputSignalProcessing,
+        OutputSignalProcessing,
+        PlatformSetupComponent,
+        TraceBusComponent,
+        LinkTraceComponent,
+        TargetMachine,
+        InterfaceSetup,
+
+        // The names the system configuration and its services use for the components above.
+        Model = ModelTopology,
+        FunctionLibrary = IOFunctionLib,
         Device = DeviceTopology,
-        ConfigurationDesk = ExternalWiring + 1
+        Wiring = ExternalWiring,
+        HardwareResourceAllocation = IOFunctionLib,
     }
 }
