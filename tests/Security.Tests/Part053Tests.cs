@@ -200,7 +200,10 @@ namespace Security.Tests
             Assert.Equal(written, ToXml((ICoreSerialize)loaded));
             Assert.Contains("Version=\"3\" type=\"PSSC\"", written);
             Assert.Equal(new[] { blocks[1].Outer[0] }, loaded.GetArrangementByName("View_1").Ports);
-            Assert.Contains("<Element Name=\"InnerPort\" id=\"Board1/In1\" componentType=\"HardwareTopology\"", written);
+            // the component type is written by name; ComponentType has alias names, any of them parses back
+            var innerPort = System.Text.RegularExpressions.Regex.Match(written, "<Element Name=\"InnerPort\" id=\"Board1/In1\" componentType=\"(\\w+)\"");
+            Assert.True(innerPort.Success);
+            Assert.Equal(ComponentType.HardwareTopology, (ComponentType)System.Enum.Parse(typeof(ComponentType), innerPort.Groups[1].Value));
         }
 
         [Fact]
