@@ -32,6 +32,11 @@ namespace torneTec.SessionManager.Licensing.Gateway
             return this.Call("GetTicketsInformation", new JsonRequest { TicketNos = ticketNos }, out result);
         }
 
+        public CallResult GetTicketGroupInformation(string ticketGroupNo, out JsonGetTicketsInformation result)
+        {
+            return this.Call("GetTicketGroupInformation", new JsonRequest { TicketNo = ticketGroupNo }, out result);
+        }
+
         public CallResult GetContextInformation(string context, out JsonGetContextInformation result)
         {
             return this.Call("GetContextInformation", new JsonRequest { Context = context }, out result);
@@ -47,9 +52,59 @@ namespace torneTec.SessionManager.Licensing.Gateway
             return this.Call("ActivateTicket", new JsonRequest { TicketNo = ticketNo, Context = context }, out result);
         }
 
+        public CallResult DeactivateTickets(string[] ticketNos, string context, out JsonActivateTicket result)
+        {
+            return this.Call("DeactivateTickets", new JsonRequest { TicketNos = ticketNos, Context = context }, out result);
+        }
+
         public CallResult PerformDongleMigrationStep(string contextDongle2, string contextDongle3, out JsonPerformDongleMigration result)
         {
             return this.Call("PerformDongleMigration", new JsonRequest { Context = contextDongle2, Context2 = contextDongle3 }, out result);
+        }
+
+        public CallResult GetServiceStatus(out JsonGetServiceStatus result)
+        {
+            return this.Call("GetServiceStatus", new JsonRequest(), out result);
+        }
+
+        public CallResult MigrateToUfc(string nonUfcContext, string ufcContext, out JsonMigrateToUfc result)
+        {
+            return this.Call("MigrateToUfc", new JsonRequest { Context = nonUfcContext, Context2 = ufcContext }, out result);
+        }
+
+        public CallResult ConfirmLicenseUpdate(string context, string activationIds, out JsonConfirmLicenseUpdate result)
+        {
+            return this.Call("ConfirmLicenseUpdate", new JsonRequest { Context = context, ActivationIds = activationIds }, out result);
+        }
+
+        public CallResult GetLicenseUpdateAgain(string ticketNo, string serialNo, out JsonGetLicenseUpdateAgain result)
+        {
+            return this.Call("GetLicenseUpdateAgain", new JsonRequest { TicketNo = ticketNo, SerialNo = serialNo }, out result);
+        }
+
+        public CallResult GetLegacyInstallationFiles(System.Collections.Generic.List<uint> productCodes, string release, out JsonGetLegacyInstallationFiles result)
+        {
+            return this.Call("GetLegacyInstallationFiles", new JsonRequest { ProductCodes = productCodes?.ToArray(), Release = release }, out result);
+        }
+
+        public CallResult GetInvalidationStatus(string wibuKeyContext, out JsonGetInvalidationStatus result)
+        {
+            return this.Call("GetInvalidationStatus", new JsonRequest { Context = wibuKeyContext }, out result);
+        }
+
+        public CallResult GetDummyWibuKeyEntry(string wibuKeyContext, out JsonGetWibuKeyUpdateContext result)
+        {
+            return this.Call("GetDummyWibuKeyEntry", new JsonRequest { Context = wibuKeyContext }, out result);
+        }
+
+        public CallResult ConfirmWibuKeyInvalidation(string wibuKeyContext, out JsonConfirmWibuKeyInvalidation result)
+        {
+            return this.Call("ConfirmWibuKeyInvalidation", new JsonRequest { Context = wibuKeyContext }, out result);
+        }
+
+        public CallResult GetInvalidatedWibuKeyContext(string wibuKeyContext, out JsonGetWibuKeyUpdateContext result)
+        {
+            return this.Call("GetInvalidatedWibuKeyContext", new JsonRequest { Context = wibuKeyContext }, out result);
         }
 
         private CallResult Call<T>(string method, JsonRequest request, out T result) where T : JsonResponse
@@ -106,6 +161,10 @@ namespace torneTec.SessionManager.Licensing.Gateway
         [DataMember(EmitDefaultValue = false)] public string Context2 { get; set; }
         [DataMember(EmitDefaultValue = false)] public string TicketNo { get; set; }
         [DataMember(EmitDefaultValue = false)] public string[] TicketNos { get; set; }
+        [DataMember(EmitDefaultValue = false)] public string ActivationIds { get; set; }
+        [DataMember(EmitDefaultValue = false)] public string SerialNo { get; set; }
+        [DataMember(EmitDefaultValue = false)] public uint[] ProductCodes { get; set; }
+        [DataMember(EmitDefaultValue = false)] public string Release { get; set; }
     }
 
     [DataContract]
@@ -142,13 +201,41 @@ namespace torneTec.SessionManager.Licensing.Gateway
     [DataContract]
     public class JsonGetTicketInformation : JsonResponse
     {
-        [DataMember] public Data Result { get; set; }
+        [DataMember] public JsonGetTicketInformationResult Result { get; set; }
 
         [DataContract]
-        public class Data
+        public class JsonGetTicketInformationResult
         {
             [DataMember] public string TicketNo { get; set; }
             [DataMember] public bool ReturnAllowed { get; set; }
+            /// <summary>Serial of the container the ticket is activated on now (empty when none).</summary>
+            [DataMember] public string CurrentSerialNo { get; set; }
+            /// <summary>Serial of the container of the latest transfer of the ticket.</summary>
+            [DataMember] public string LatestTransferSerialNo { get; set; }
+            /// <summary>Name of a ConfirmationState value, e.g. "ReceiptRequired".</summary>
+            [DataMember] public string ConfirmationState { get; set; }
+            [DataMember] public JsonTicketLicense[] Licenses { get; set; }
+
+            [DataContract]
+            public class JsonTicketLicense
+            {
+                [DataMember] public string LicenseId { get; set; }
+                [DataMember] public uint? ProductCode { get; set; }
+                [DataMember] public string ProductName { get; set; }
+                [DataMember] public bool IsMainLicense { get; set; }
+                [DataMember] public bool CanBeActivated { get; set; }
+            }
+        }
+
+        /// <summary>
+        /// Writes the ticket information as JSON to the file.
+        /// </summary>
+        public static void Save(JsonGetTicketInformation ticketInformation, string filePath)
+        {
+            using (FileStream stream = File.Create(filePath))
+            {
+                new DataContractJsonSerializer(typeof(JsonGetTicketInformation)).WriteObject(stream, ticketInformation);
+            }
         }
     }
 
@@ -214,5 +301,81 @@ namespace torneTec.SessionManager.Licensing.Gateway
             [DataMember] public string UpdateContext { get; set; }
             [DataMember] public int OrderIndex { get; set; }
         }
+    }
+
+    [DataContract]
+    public class JsonGetServiceStatus : JsonResponse
+    {
+        [DataMember] public Data Result { get; set; }
+
+        [DataContract]
+        public class Data
+        {
+            [DataMember] public bool WibuBoxInvalidationService { get; set; }
+            [DataMember] public bool ActivationNoService { get; set; }
+            [DataMember] public bool TicketService { get; set; }
+            [DataMember] public bool torneTecLicenseGateway { get; set; }
+        }
+    }
+
+    [DataContract]
+    public class JsonMigrateToUfc : JsonResponse
+    {
+        [DataMember] public Data Result { get; set; }
+
+        [DataContract]
+        public class Data
+        {
+            [DataMember] public string TicketNo { get; set; }
+        }
+    }
+
+    [DataContract]
+    public class JsonConfirmLicenseUpdate : JsonResponse
+    {
+    }
+
+    [DataContract]
+    public class JsonGetLicenseUpdateAgain : JsonResponse
+    {
+        [DataMember] public JsonActivateTicket.Data Result { get; set; }
+    }
+
+    [DataContract]
+    public class JsonGetLegacyInstallationFiles : JsonResponse
+    {
+        [DataMember] public Data Result { get; set; }
+
+        [DataContract]
+        public class Data
+        {
+            /// <summary>Content of keys.dsp.</summary>
+            [DataMember] public string KeysDecoded { get; set; }
+            /// <summary>Content of license.dsp.</summary>
+            [DataMember] public string LicenseDecoded { get; set; }
+        }
+    }
+
+    [DataContract]
+    public class JsonGetInvalidationStatus : JsonResponse
+    {
+        [DataMember] public Data Result { get; set; }
+
+        [DataContract]
+        public class Data
+        {
+            [DataMember] public bool CanInvalidate { get; set; }
+        }
+    }
+
+    [DataContract]
+    public class JsonGetWibuKeyUpdateContext : JsonResponse
+    {
+        [DataMember] public JsonActivateTicket.Data Result { get; set; }
+    }
+
+    [DataContract]
+    public class JsonConfirmWibuKeyInvalidation : JsonResponse
+    {
     }
 }

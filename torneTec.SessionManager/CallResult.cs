@@ -41,8 +41,22 @@ namespace torneTec.SessionManager
             Exception = exception;
         }
 
-        public CallResultType Type { get; private set; }
-        public string Message { get; private set; }
+        public CallResultType Type { get; set; }
+        public string Message { get; set; }
         public Exception Exception { get; private set; }
+
+        /// <summary>
+        /// The text shown for a result: firstPartOfMessage, followed by the result's message unless
+        /// onlyDisplayFirstPartOfMessage is set (or the result has no message).
+        /// </summary>
+        public static string GenerateMessageString(CallResult callResult, string firstPartOfMessage, bool onlyDisplayFirstPartOfMessage)
+        {
+            if (onlyDisplayFirstPartOfMessage || callResult == null || string.IsNullOrEmpty(callResult.Message))
+            {
+                return firstPartOfMessage ?? string.Empty;
+            }
+
+            return string.IsNullOrEmpty(firstPartOfMessage) ? callResult.Message : firstPartOfMessage + Environment.NewLine + callResult.Message;
+        }
     }
 }

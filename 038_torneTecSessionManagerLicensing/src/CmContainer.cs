@@ -890,6 +890,22 @@ namespace torneTec.SessionManager.Licensing
 		}
 
 		/// <summary>
+		/// Determines whether this instance has a wibu key identifier item in the UFC firm item.
+		/// </summary>
+		internal bool HasUfcWibuKeyId()
+		{
+			return this.UfcWibuKeyIdItem != null;
+		}
+
+		/// <summary>
+		/// Determines whether this instance has a wibu key identifier item in the pre UFC firm item that has no usage period.
+		/// </summary>
+		internal bool HasPreUfcWibuKeyIdWithoutUsagePeriod()
+		{
+			return this.PreUfcWibuKeyIdItem != null && !this.PreUfcWibuKeyIdItem.UsagePeriodDefined;
+		}
+
+		/// <summary>
 		/// Gets a value indicating whether this instance has a pre UFC product code 3 license entry.
 		/// </summary>
 		/// <value>

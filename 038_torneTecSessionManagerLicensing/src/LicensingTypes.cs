@@ -27,6 +27,23 @@ namespace torneTec.SessionManager.Licensing
             get { return FirmCode == 6000107u ? 102372u : 10u; }
         }
 
+        /// <summary>
+        /// The firm code of the WibuKey (WibuBox) licences before CodeMeter.
+        /// </summary>
+        internal static int WibuKeyFirmCode
+        {
+            get { return Properties.Settings.Default.WibuKeyFirmCode; }
+        }
+
+        /// <summary>
+        /// Product codes of items that hold no licence of their own (the WibuKey ID entries, the licence administration item);
+        /// they are not listed as licences.
+        /// </summary>
+        internal static List<uint> HiddenProductCodes
+        {
+            get { return new List<uint> { PreUfcFirmCode, 1333u }; }
+        }
+
         internal static uint[] PreUfcFirmCodes
         {
             get { return new[] { PreUfcFirmCode }; }
@@ -80,6 +97,22 @@ namespace torneTec.SessionManager.Licensing
         {
             get { return Properties.Settings.Default.LicenseHistoryCleanupLimit; }
         }
+
+        /// <summary>
+        /// Whether borrowing of network licences is offered.
+        /// </summary>
+        internal static bool SupportBorrowing
+        {
+            get { return Properties.Settings.Default.SupportBorrowing; }
+        }
+
+        /// <summary>
+        /// How often the WibuKey ID entry update is tried again during a WibuBox migration.
+        /// </summary>
+        internal static int WibuKeyIdMigrationMaxCount
+        {
+            get { return Properties.Settings.Default.WibuKeyIdMigrationMaxCount; }
+        }
     }
 
     internal enum CmContainerType
@@ -93,6 +126,8 @@ namespace torneTec.SessionManager.Licensing
     {
         Local,
         LAN,
+        Remote = LAN,
+        LanAndLocal,
     }
 
     internal enum LicenseType
@@ -113,6 +148,14 @@ namespace torneTec.SessionManager.Licensing
         Borrowed,
     }
 
+    internal enum ConfirmationState
+    {
+        Unknown,
+        NotRequired,
+        ReceiptRequired,
+        Confirmed,
+    }
+
     /// <summary>
     /// A licence ticket as the gateway describes it.
     /// </summary>
@@ -120,17 +163,75 @@ namespace torneTec.SessionManager.Licensing
     {
         internal CmTicket(JsonGetTicketInformation ticketInformation)
         {
+            this.WrappedItem = ticketInformation;
             this.TicketNo = ticketInformation.Result.TicketNo;
             this.IsReturnAllowed = ticketInformation.Result.ReturnAllowed;
         }
 
+        internal JsonGetTicketInformation WrappedItem { get; private set; }
+
         internal string TicketNo { get; }
 
-        internal bool IsReturnAllowed { get; }
+        internal string Identification
+        {
+            get { return this.TicketNo; }
+        }
+
+        internal bool IsReturnAllowed { get; private set; }
+
+        internal JsonGetTicketInformation.JsonGetTicketInformationResult.JsonTicketLicense MainLicense
+        {
+            get { return this.GetMainLicense(); }
+        }
 
         internal bool ReturnAllowed()
         {
             return this.IsReturnAllowed;
+        }
+
+        /// <summary>
+        /// The licence marked as main licence of the ticket, else its first licence; null when it has none.
+        /// </summary>
+        internal JsonGetTicketInformation.JsonGetTicketInformationResult.JsonTicketLicense GetMainLicense()
+        {
+            var licenses = this.WrappedItem.Result.Licenses;
+            if (licenses == null || licenses.Length == 0)
+            {
+                return null;
+            }
+
+            return licenses.FirstOrDefault(license => license.IsMainLicense) ?? licenses[0];
+        }
+
+        internal string GetCurrentContainerSerial()
+        {
+            return this.WrappedItem.Result.CurrentSerialNo ?? string.Empty;
+        }
+
+        internal string GetSerialForLatestTransfer()
+        {
+            return this.WrappedItem.Result.LatestTransferSerialNo ?? string.Empty;
+        }
+
+        internal ConfirmationState GetConfirmationState()
+        {
+            ConfirmationState state;
+            return Enum.TryParse(this.WrappedItem.Result.ConfirmationState, true, out state) ? state : ConfirmationState.Unknown;
+        }
+
+        /// <summary>
+        /// Reads the ticket information from the gateway again.
+        /// </summary>
+        internal CallResult Refresh()
+        {
+            CallResult result = new JsonCall().GetTicketInformation(this.TicketNo, out JsonGetTicketInformation ticketInformation);
+            if (result.Type == CallResultType.Ok && ticketInformation != null && ticketInformation.Result != null)
+            {
+                this.WrappedItem = ticketInformation;
+                this.IsReturnAllowed = ticketInformation.Result.ReturnAllowed;
+            }
+
+            return result;
         }
     }
 
@@ -151,7 +252,7 @@ namespace torneTec.SessionManager.Licensing
     }
 
     /// <summary>
-    /// Activates licence tickets on a container through the gateway.
+    /// Activates, updates and deactivates licence tickets on a container (or for a container's context file) through the gateway.
     /// </summary>
     internal static class LicenseTransfer
     {
@@ -159,19 +260,7 @@ namespace torneTec.SessionManager.Licensing
         {
             foreach (CmTicket ticket in tickets)
             {
-                CallResult result = container.GetRemoteContextBuffer(out string context);
-                if (result.Type != CallResultType.Ok)
-                {
-                    return result;
-                }
-
-                result = new JsonCall().ActivateTicket(ticket.TicketNo, context, out JsonActivateTicket activation);
-                if (result.Type != CallResultType.Ok)
-                {
-                    return result;
-                }
-
-                result = container.SetRemoteUpdateBuffer(activation.Result.UpdateContext);
+                CallResult result = ActivateOrUpdateLicense(container, ticket, Constants.FirmCode, preferLocalActivation);
                 if (result.Type != CallResultType.Ok)
                 {
                     return result;
@@ -179,6 +268,80 @@ namespace torneTec.SessionManager.Licensing
             }
 
             return new CallResult(CallResultType.Ok);
+        }
+
+        /// <summary>
+        /// Activates (or updates) one ticket on the container: its context for firmCode goes to the gateway, the answer is programmed.
+        /// </summary>
+        internal static CallResult ActivateOrUpdateLicense(CmContainer container, CmTicket ticket, uint firmCode, bool preferLocalActivation)
+        {
+            CallResult result = container.GetRemoteContextBuffer(firmCode, out string context);
+            if (result.Type != CallResultType.Ok)
+            {
+                return result;
+            }
+
+            result = new JsonCall().ActivateTicket(ticket.TicketNo, context, out JsonActivateTicket activation);
+            if (result.Type != CallResultType.Ok)
+            {
+                return result;
+            }
+
+            return container.SetRemoteUpdateBuffer(activation.Result.UpdateContext);
+        }
+
+        /// <summary>
+        /// File based activation: the update for the context file's container, one ticket after the other; responseFileContent is the last update.
+        /// </summary>
+        internal static CallResult ActivateOrUpdateLicenses(string contextFileContent, List<CmTicket> tickets, out string responseFileContent, bool preferLocalActivation)
+        {
+            responseFileContent = string.Empty;
+            foreach (CmTicket ticket in tickets)
+            {
+                CallResult result = new JsonCall().ActivateTicket(ticket.TicketNo, contextFileContent, out JsonActivateTicket activation);
+                if (result.Type != CallResultType.Ok)
+                {
+                    return result;
+                }
+
+                responseFileContent = activation.Result.UpdateContext;
+            }
+
+            return new CallResult(CallResultType.Ok);
+        }
+
+        internal static CallResult UpdateLicenses(CmContainer container, List<CmTicket> tickets)
+        {
+            return ActivateLicenses(container, tickets, false);
+        }
+
+        internal static CallResult DeactivateLicenses(CmContainer container, List<CmTicket> tickets)
+        {
+            CallResult result = container.GetRemoteContextBuffer(out string context);
+            if (result.Type != CallResultType.Ok)
+            {
+                return result;
+            }
+
+            result = DeactivateLicenses(context, tickets, out string update);
+            if (result.Type != CallResultType.Ok)
+            {
+                return result;
+            }
+
+            return container.SetRemoteUpdateBuffer(update);
+        }
+
+        internal static CallResult DeactivateLicenses(string contextFileContent, List<CmTicket> tickets, out string responseFileContent)
+        {
+            responseFileContent = string.Empty;
+            CallResult result = new JsonCall().DeactivateTickets(tickets.Select(ticket => ticket.TicketNo).ToArray(), contextFileContent, out JsonActivateTicket deactivation);
+            if (result.Type == CallResultType.Ok)
+            {
+                responseFileContent = deactivation.Result.UpdateContext;
+            }
+
+            return result;
         }
     }
 
@@ -210,6 +373,24 @@ namespace torneTec.SessionManager.Licensing
         internal static string ToHexString(this byte[] bytes)
         {
             return bytes == null ? string.Empty : BitConverter.ToString(bytes).Replace("-", string.Empty);
+        }
+
+        /// <summary>
+        /// The ids of the ticket licences that can be activated, of all tickets.
+        /// </summary>
+        internal static List<string> GetTicketLicenseIdsForActivation(this List<CmTicket> tickets)
+        {
+            return tickets.Select(ticket => ticket.WrappedItem.Result.Licenses)
+                .Where(licenses => licenses != null)
+                .SelectMany(licenses => licenses)
+                .Where(license => license.CanBeActivated)
+                .Select(license => license.LicenseId)
+                .ToList();
+        }
+
+        internal static string GetSemicolonSeparatedValues(this IEnumerable<string> items)
+        {
+            return string.Join(";", items);
         }
 
         internal static string GetCommaSeparatedStrings(this IEnumerable<string> items)

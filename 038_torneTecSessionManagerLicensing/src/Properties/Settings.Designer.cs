@@ -118,5 +118,26 @@ namespace torneTec.SessionManager.Licensing.Properties
         {
             get { return ((int)(this["LicenseHistoryCleanupLimit"])); }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool SupportBorrowing
+        {
+            get { return ((bool)(this["SupportBorrowing"])); }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("3")]
+        public int WibuKeyIdMigrationMaxCount
+        {
+            get { return ((int)(this["WibuKeyIdMigrationMaxCount"])); }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("10")]
+        public int WibuKeyFirmCode
+        {
+            get { return ((int)(this["WibuKeyFirmCode"])); }
+        }
     }
 }

@@ -9,6 +9,7 @@ using torneTec.InstallationManager.Licensing.ViewModels;
 using torneTec.SessionManager;
 using torneTec.SessionManager.Licensing;
 using torneTec.SessionManager.Licensing.Gateway;
+using Constants = torneTec.SessionManager.Licensing.Constants;
 
 namespace torneTec.InstallationManager.Licensing.Misc
 {

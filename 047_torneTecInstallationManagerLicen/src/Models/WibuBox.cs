@@ -4,6 +4,7 @@ using System.Reflection;
 using torneTec.SessionManager;
 using torneTec.SessionManager.Licensing;
 using torneTec.SessionManager.Licensing.Gateway;
+using Constants = torneTec.SessionManager.Licensing.Constants;
 using Interop.WIBUKeyLib;
 
 namespace torneTec.InstallationManager.Licensing.Models

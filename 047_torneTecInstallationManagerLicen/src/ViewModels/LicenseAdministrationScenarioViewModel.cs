@@ -10,6 +10,8 @@ namespace torneTec.InstallationManager.Licensing.ViewModels
     public abstract class LicenseAdministrationScenarioViewModel : INotifyPropertyChanged, INavigationAware
     {
         private bool failed;
+        private bool finished;
+        private string result = string.Empty;
 
         protected LicenseAdministrationScenarioViewModel(LicenseAdministrationScenarioStartupViewModel parentViewModel)
         {
@@ -26,6 +28,35 @@ namespace torneTec.InstallationManager.Licensing.ViewModels
             set
             {
                 failed = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Set when the scenario's operation has completed (successfully or not).
+        /// </summary>
+        public bool Finished
+        {
+            get { return finished; }
+            set
+            {
+                finished = value;
+                OnPropertyChanged();
+                OnPropertyChanged(nameof(Succeeded));
+            }
+        }
+
+        public bool Succeeded => Finished && !Failed;
+
+        /// <summary>
+        /// The text shown on the finish page.
+        /// </summary>
+        public string Result
+        {
+            get { return result; }
+            set
+            {
+                result = value;
                 OnPropertyChanged();
             }
         }
