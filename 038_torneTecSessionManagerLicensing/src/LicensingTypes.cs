@@ -36,12 +36,11 @@ namespace torneTec.SessionManager.Licensing
         }
 
         /// <summary>
-        /// Product codes of items that hold no licence of their own (the WibuKey ID entries, the licence administration item);
-        /// they are not listed as licences.
+        /// Product codes of the container's own items (1: WibuKey ID, 3: torneTec ID, 2), which hold no licence to list.
         /// </summary>
         internal static List<uint> HiddenProductCodes
         {
-            get { return new List<uint> { PreUfcFirmCode, 1333u }; }
+            get { return new List<uint> { 1, 2, 3 }; }
         }
 
         internal static uint[] PreUfcFirmCodes
