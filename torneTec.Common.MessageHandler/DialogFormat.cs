@@ -23,5 +23,11 @@ namespace torneTec.Common.MessageHandler
         Popup = OK,
         PopupTimedDismissAppModal = 8,
         PopupTimedDismissSystemModal = 9,
+        /// <summary>A popup with the message, its details and its help (three levels).</summary>
+        IDS_ERROR_THREEL = OK,
+        /// <summary>Only a short notification, no dialog.</summary>
+        IDS_ERROR_TOASTONLY = 10,
+        /// <summary>Only an entry in the message pane, no dialog.</summary>
+        CollectionPane = 11,
     }
 }

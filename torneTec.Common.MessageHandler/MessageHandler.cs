@@ -29,6 +29,10 @@ namespace torneTec.Common.MessageHandler
         /// exception's text are added to the message's parameters.</summary>
         IMessage SubmitMessage(BaseMessage message, string[] additionalParameters = null, Exception exception = null);
 
+        /// <summary>Submits a message of this module given by its code, severity, format and
+        /// parameters, below the parent message (null: none); the exception's text is added.</summary>
+        IMessage SubmitChildMessage(int messageCode, Severity severity, DialogFormat dialogFormat, IList<object> parameters, IMessage parentMessage, Exception exception);
+
         /// <summary>Shows the message (and its sub messages) in a dialog owned by the window.</summary>
         void DisplayMessages(IntPtr ownerWindow, IMessage message, IEnumerable<IMessage> subMessages, string title);
     }
@@ -91,6 +95,23 @@ namespace torneTec.Common.MessageHandler
                 Deliver(submitted);
             }
             return submitted;
+        }
+
+        public IMessage SubmitChildMessage(int messageCode, Severity severity, DialogFormat dialogFormat, IList<object> parameters, IMessage parentMessage, Exception exception)
+        {
+            var message = new ChildMessage(severity)
+            {
+                MainModuleNumber = wrapper.MainModuleNumber,
+                SubModuleNumber = wrapper.SubModuleNumber,
+                MessageCode = messageCode,
+                DialogFormat = dialogFormat,
+                Parent = parentMessage,
+            };
+            foreach (object parameter in parameters ?? new object[0])
+            {
+                message.AddParameter(parameter);
+            }
+            return SubmitMessage(message, null, exception);
         }
 
         public void DisplayMessages(IntPtr ownerWindow, IMessage message, IEnumerable<IMessage> subMessages, string title)
@@ -163,6 +184,17 @@ namespace torneTec.Common.MessageHandler
             }
 
             public IntPtr Handle { get; private set; }
+        }
+
+        /// <summary>A message given by its code rather than by a message class.</summary>
+        private sealed class ChildMessage : BaseMessage
+        {
+            internal ChildMessage(Severity severity)
+                : base(severity)
+            {
+            }
+
+            internal IMessage Parent { get; set; }
         }
     }
 }

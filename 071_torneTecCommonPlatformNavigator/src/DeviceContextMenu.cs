@@ -45,6 +45,12 @@ namespace torneTec.Common.PlatformNavigator
         }
 
         #endregion
+        /// <summary>The filters, by their bit in Filter.</summary>
+        public enum Filters { experiment, error, readonlyState, noResponse }
+
+        /// <summary>The experiment membership a device reports as "IsDeviceInExperiment" (the experiment image index).</summary>
+        public enum Experiment { none, notInExperiment, inExperiment }
+
         #region Public Methods
         /// <summary>
         /// Returns the Context Menu

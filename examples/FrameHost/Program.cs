@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -12,6 +13,7 @@ using torneTec.Common.HtmlViewComponent;
 using torneTec.Common.MessageHandler;
 using torneTec.Common.MessageHandler.MessageWrapper;
 using torneTec.Common.MessageHandlerInterfaces;
+using torneTec.Common.PlatformNavigator;
 using torneTec.Common.ServiceProvider;
 using torneTec.XDeskFrameLib2;
 
@@ -91,6 +93,7 @@ namespace FrameHost
             Console.WriteLine("  window " + (relative != null ? "opened" : "not opened"));
 
             Console.WriteLine("close command: " + frame.ExecuteCommand(XDeskFrame.DocumentCloseId) + ", script: Views.Count = " + views.Count);
+            PlatformNavigator(folder);
             frame.Shutdown();
             try
             {
@@ -106,6 +109,83 @@ namespace FrameHost
                 Console.WriteLine("  " + line);
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Embeds the platform navigator (071), created by its ProgId, into a tab of the frame and
+        /// shows its device tree, its context menu and its filter dialog. The tree holds the
+        /// navigator's default node only: the devices come from the platform manager, which is not
+        /// in the build.
+        /// </summary>
+        private static void PlatformNavigator(string folder)
+        {
+            var navigator = (IPlatformNavigator4)XDeskFrame.CreateComponent("torneTec.Common.PlatformNavigator.PlatformNavigatorController.2", folder);
+            var page = new TabPage("Platform Navigator");
+            frame.ToolTabs.TabPages.Add(page);
+            frame.ToolTabs.SelectedTab = page;
+            navigator.UseTreeListView(false, false);
+            navigator.Create(page.Handle.ToInt32(), null);
+            navigator.SetContentSize(page.ClientSize.Width, page.ClientSize.Height);
+            Pump(500);
+            string text;
+            string name = navigator.SelectedDevice(out text);
+            Console.WriteLine("platform navigator: selected node '" + text + "' (" + name + "), type " + navigator.SelectedDeviceName());
+            Screenshot("framehost-navigator.png");
+
+            // a right click on the root row opens the context menu there; the user picks its first
+            // entry, Filter..., and the filter dialog opens
+            var click = new Point(60, 10);
+            Point firstEntry = page.PointToScreen(new Point(click.X + 40, click.Y + 12));
+            var menuTimer = new System.Windows.Forms.Timer { Interval = 700 };
+            menuTimer.Tick += (sender, args) =>
+            {
+                menuTimer.Stop();
+                Screenshot("framehost-navigator-menu.png");
+                var filterTimer = new System.Windows.Forms.Timer { Interval = 700 };
+                filterTimer.Tick += (s, a) =>
+                {
+                    filterTimer.Stop();
+                    Screenshot("framehost-navigator-filter.png");
+                    // the user checks "Devices In Experiment" and presses OK
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Name == "dsTreeFilter").ToArray())
+                    {
+                        Control[] controls = All(dialog).ToArray();
+                        controls.OfType<CheckBox>().First(c => c.Text == "Devices In Experiment").Checked = true;
+                        controls.OfType<Button>().First(b => b.Text == "&OK").PerformClick();
+                        Console.WriteLine("  filter dialog '" + dialog.Text + "': Devices In Experiment, OK");
+                    }
+                };
+                filterTimer.Start();
+                ClickAt(firstEntry);
+            };
+            menuTimer.Start();
+            Console.WriteLine("context menu shown: " + navigator.ShowContext(click.X, click.Y, true));
+            Pump(2500);
+            name = navigator.SelectedDevice(out text);
+            Console.WriteLine("filtered tree: selected node '" + text + "' (" + name + "), filter label '" + string.Join("", All(page).OfType<Label>().Select(l => l.Text)) + "'");
+            Screenshot("framehost-navigator-filtered.png");
+            Console.WriteLine("destroyed: " + navigator.DestroyPlatformNavigator());
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in All(child))
+                {
+                    yield return grandChild;
+                }
+            }
+        }
+
+        /// <summary>Clicks the screen point, as the user does.</summary>
+        private static void ClickAt(Point point)
+        {
+            using (Process xdotool = Process.Start("xdotool", string.Format("mousemove {0} {1} click 1", point.X, point.Y)))
+            {
+                xdotool.WaitForExit();
+            }
         }
 
         private static void Pump(int milliseconds)
