@@ -17,27 +17,36 @@ using Xunit;
 
 namespace Security.Tests
 {
-    /// <summary>An X display for the WinForms windows: Xvfb is started when none is set.</summary>
+    /// <summary>
+    /// An X display for the WinForms windows: Xvfb is started when none is set. Mono keeps one X
+    /// connection for the whole process, so the server lives until the test process exits.
+    /// </summary>
     public sealed class X11Display : IDisposable
     {
-        private readonly Process xvfb;
+        private static Process xvfb;
 
         public X11Display()
         {
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+            lock (typeof(X11Display))
             {
-                xvfb = Process.Start(new ProcessStartInfo("Xvfb", ":87 -screen 0 1024x768x24") { UseShellExecute = false });
-                System.Threading.Thread.Sleep(1500);
-                Environment.SetEnvironmentVariable("DISPLAY", ":87");
+                if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+                {
+                    xvfb = Process.Start(new ProcessStartInfo("Xvfb", ":87 -screen 0 1024x768x24") { UseShellExecute = false });
+                    System.Threading.Thread.Sleep(1500);
+                    Environment.SetEnvironmentVariable("DISPLAY", ":87");
+                    AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+                    {
+                        if (!xvfb.HasExited)
+                        {
+                            xvfb.Kill();
+                        }
+                    };
+                }
             }
         }
 
         public void Dispose()
         {
-            if (xvfb != null && !xvfb.HasExited)
-            {
-                xvfb.Kill();
-            }
         }
     }
 
