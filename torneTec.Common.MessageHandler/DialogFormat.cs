@@ -25,5 +25,11 @@ namespace torneTec.Common.MessageHandler
         PopupTimedDismissSystemModal = 9,
         ModalOk = OK,
         Modeless = 10,
+        /// <summary>A popup with the message, its details and its help (three levels).</summary>
+        IDS_ERROR_THREEL = OK,
+        /// <summary>Only a short notification, no dialog.</summary>
+        IDS_ERROR_TOASTONLY = 11,
+        /// <summary>Only an entry in the message pane, no dialog.</summary>
+        CollectionPane = 12,
     }
 }
