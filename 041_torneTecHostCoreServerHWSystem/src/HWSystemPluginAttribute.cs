@@ -20,5 +20,32 @@ namespace torneTec.HostCoreServer.HWSystem
             : base(pluginType, description, priority)
         {
         }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="HWSystemPluginAttribute"/> class with priority 0.
+        /// </summary>
+        /// <param name="pluginType">Type of the plugin.</param>
+        /// <param name="description">The description.</param>
+        public HWSystemPluginAttribute(string pluginType, string description)
+            : this(pluginType, description, 0)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="HWSystemPluginAttribute"/> class with priority 0.
+        /// </summary>
+        /// <param name="pluginType">Type of the plugin.</param>
+        /// <param name="description">The description.</param>
+        /// <param name="internalUse">Whether the plugin is for internal use only.</param>
+        public HWSystemPluginAttribute(string pluginType, string description, HWSystemPluginInternalUse internalUse)
+            : this(pluginType, description, 0)
+        {
+            this.InternalUse = internalUse;
+        }
+
+        /// <summary>
+        /// Gets whether the plugin is for internal use only.
+        /// </summary>
+        public HWSystemPluginInternalUse InternalUse { get; private set; }
     }
 }

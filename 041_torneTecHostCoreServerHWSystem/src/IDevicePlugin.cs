@@ -1,4 +1,3 @@
-using torneTec.HostCoreServer.Application;
 using torneTec.HostCoreServer.HWSystem.Plugin;
 using torneTec.HostCoreServer.SystemConfiguration;
 using torneTec.HostCoreServer.DataModelActions;

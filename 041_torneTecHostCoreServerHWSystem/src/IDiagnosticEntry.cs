@@ -37,5 +37,15 @@ namespace torneTec.HostCoreServer.HWSystem
     /// Diagnosis the entry belongs to.
     /// </summary>
     IHWDiagnosis Parent { get; }
+
+    /// <summary>
+    /// Layer of the module that reported the diagnostic event.
+    /// </summary>
+    uint Layer { get; }
+
+    /// <summary>
+    /// Slot of the module that reported the diagnostic event.
+    /// </summary>
+    uint Slot { get; }
   }
 }

@@ -67,6 +67,16 @@ namespace torneTec.HostCoreServer.HWSystem
     /// processor.
     /// </summary>
     /// <seealso cref="InfoBlock.Invalidate">IInfoBlock.Invalidate</seealso>
-    AllStates = 0xFF
+    AllStates = 0xFF,
+
+    /// <summary>
+    /// Processor runs an application (ram run state).
+    /// </summary>
+    App = RamRunState,
+
+    /// <summary>
+    /// Processor is initialized and idle.
+    /// </summary>
+    Initialized = IdleState
   }
 }

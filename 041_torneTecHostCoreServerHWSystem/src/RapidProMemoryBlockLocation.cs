@@ -1,6 +1,7 @@
 namespace torneTec.HostCoreServer.HWSystem
 {
     using System;
+    using torneTec.HostCoreServer.DataModelFactory;
 
     /// <summary>
     /// Hintergrund:
