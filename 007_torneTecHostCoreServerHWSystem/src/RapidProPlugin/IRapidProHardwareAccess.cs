@@ -4,6 +4,7 @@ using torneTec.HostCoreServer.HWSystem.RapidProPlugin;
 
 namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
 {
+    using ModulePosition = torneTec.HostCoreServer.HWSystem.Frame.ModulePosition;
     /// <summary>
     /// Adds to IHardwareAccess raw reads and writes at a slot index and address, plus version,
     /// processor mode and diagnosis access.

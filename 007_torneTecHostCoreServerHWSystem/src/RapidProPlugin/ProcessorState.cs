@@ -18,5 +18,13 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin {
         ErrorState = 0x0020,
         StateReduced = 0x0040,
         StateUpdate = 0x0080,
+        PS_ALL = AllStates,
+        Startup = StartupState,
+        /// <summary>
+        /// Run, paused (sleep) and init (idle) are the modes the device is set to.
+        /// </summary>
+        Run = RamRunState,
+        Paused = SleepState,
+        Init = IdleState,
     }
 }

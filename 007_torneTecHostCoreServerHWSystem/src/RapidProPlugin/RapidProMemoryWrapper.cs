@@ -25,7 +25,7 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin {
                     // Content arrays are shared by reference between the source and the new
                     // blocks.
                     memorycollector[i].Content = memory[i].Content;
-                    memorycollector[i].Region = memory[i].Region;
+                    memorycollector[i].Region = (RapidProMemoryRegion)memory[i].Region;
                     memorycollector[i].Slot = memory[i].Slot;
                     memorycollector[i].Start = memory[i].Start;
                 }
@@ -46,7 +46,7 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin {
                 // Sized from Length, so every block is visited through the indexer in order.
                 memoryCollector = new torneTec.HostCoreServer.HWSystem.RapidProMemoryBlock[memory.Length];
                 for (int i = 0; i < memoryCollector.Length; i++)
-                    memoryCollector[i] = new torneTec.HostCoreServer.HWSystem.RapidProMemoryBlock(memory[i].Slot, memory[i].Region,
+                    memoryCollector[i] = new torneTec.HostCoreServer.HWSystem.RapidProMemoryBlock(memory[i].Slot, (torneTec.HostCoreServer.HWSystem.RapidProMemoryRegion)memory[i].Region,
                         memory[i].Start, memory[i].Content);
             }
             return memoryCollector;

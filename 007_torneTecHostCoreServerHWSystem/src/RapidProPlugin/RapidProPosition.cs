@@ -4,6 +4,7 @@ using System.Text;
 using torneTec.HostCoreServer.HWSystem.Frame;
 
 namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin {
+    using ModulePosition = torneTec.HostCoreServer.HWSystem.Frame.ModulePosition;
     /// <summary>
     /// Position of a RapidPro module, adding an address path, board type and variant to the base
     /// position fields.

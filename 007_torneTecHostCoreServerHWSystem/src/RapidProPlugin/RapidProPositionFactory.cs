@@ -1,6 +1,7 @@
 using torneTec.HostCoreServer.HWSystem.Frame;
 
 namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin {
+    using ModulePosition = torneTec.HostCoreServer.HWSystem.Frame.ModulePosition;
     /// <summary>
     /// Registered under the same "RapidPro" name that RapidProPosition.Type returns.
     /// </summary>
