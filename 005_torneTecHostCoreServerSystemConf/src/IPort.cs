@@ -13,12 +13,14 @@ namespace torneTec.HostCoreServer.SystemConfiguration
     {
         /// <summary>Port has got only inbound direction</summary>
         In = 0,
+        Input = In,
 
         /// <summary>Port has got only outbound direction</summary>
         Out = 1,
 
         /// <summary>Port has got both directions, but each link has a clear input and output.</summary>
         InOut = 2,
+        I_O = InOut,
 
         /// <summary>
         /// Port has got both directions and each link may set the direction for it e.g.: a bus slave channel

@@ -16,6 +16,21 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Connector,
         Datainport = 200,
         Dataoutport,
-        Triggereventport
+        Triggereventport,
+        /// <summary>
+        /// The port types of HW pins and signals, from 300; Unknown for a name that is no port type.
+        /// </summary>
+        Unknown = 300,
+        CAN,
+        DIO,
+        DigitalIn,
+        DigitalOut,
+        Power,
+        PowerOutput,
+        IndependentModuleSupply,
+        IndependentModuleSupplyMaster,
+        ModuleSignalOut,
+        BackplaneConnectorPin,
+        ConsistencyControlOut
     }
 }
