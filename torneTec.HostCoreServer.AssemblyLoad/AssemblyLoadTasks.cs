@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+
+namespace torneTec.HostCoreServer.AssemblyLoad
+{
+    /// <summary>One step the hardware system runs for a module; its parameters are the properties
+    /// marked with <see cref="ParameterAttribute"/>, set by the runner before <see cref="Execute"/>.</summary>
+    public interface ITask
+    {
+        /// <summary>Dotted name of the step, e.g. "Init.Name".</summary>
+        string FullName { get; }
+
+        bool Execute();
+    }
+
+    /// <summary>Marks the plugin loader of one hardware system; found by <see cref="Attribute.Match"/> on <see cref="System"/>.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public sealed class PluginLoaderAttribute : Attribute
+    {
+        public string System { get; set; }
+
+        public override bool Match(object obj)
+        {
+            PluginLoaderAttribute other = obj as PluginLoaderAttribute;
+            return other != null && string.Equals(other.System, this.System, StringComparison.Ordinal);
+        }
+    }
+
+    /// <summary>Names the value a task property receives; <see cref="Required"/> tasks are run only when the value exists.</summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class ParameterAttribute : Attribute
+    {
+        public ParameterAttribute(string name)
+        {
+            this.Name = name;
+            this.Required = true;
+        }
+
+        public string Name { get; private set; }
+
+        public bool Required { get; set; }
+    }
+
+    /// <summary>The task runs only while the hardware is online.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class OnlineAttribute : Attribute
+    {
+    }
+
+    /// <summary>The task runs again in every monitoring cycle.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class CyclicAttribute : Attribute
+    {
+    }
+}
+
+namespace torneTec.HostCoreServer.AssemblyLoad.ParameterCreator
+{
+    /// <summary>Builds a set of named parameters: <c>Create.Add("Name", x).Add("Desc", y).Finish</c>.</summary>
+    public static class Create
+    {
+        public static Parameters Add(string name, object value)
+        {
+            return new Parameters().Add(name, value);
+        }
+    }
+
+    public sealed class Parameters
+    {
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        public Parameters Add(string name, object value)
+        {
+            this.values[name] = value;
+            return this;
+        }
+
+        public IDictionary<string, object> Finish
+        {
+            get { return this.values; }
+        }
+    }
+}
