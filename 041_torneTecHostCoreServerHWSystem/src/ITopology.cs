@@ -80,5 +80,7 @@ namespace torneTec.HostCoreServer.HWSystem
     /// Checks the firmware version.
     /// </summary>
     void CheckFirmwareVersion();
+
+    Frame.DataEventBroker DataEventBroker { get; }
   }
 }

@@ -8,6 +8,7 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
         None = 0,
         Specific = 1,
         SpecificReadWrite = 2,
+        SpecificRW = SpecificReadWrite,
         User = 3,
         Virtual = 4
     };

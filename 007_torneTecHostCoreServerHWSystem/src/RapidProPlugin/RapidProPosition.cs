@@ -23,6 +23,12 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin {
             this.address = address;
         }
 
+        /// <summary>The RapidPro position of a hardware object's position.</summary>
+        public static explicit operator RapidProPosition(torneTec.HostCoreServer.HWSystem.ModulePosition position) {
+            return new RapidProPosition(position.System, position.Rack, position.Layer, position.Board, position.Slot,
+                position.Address, position.DSNumber, position.Variant, position.BoardType, position.ModuleType);
+        }
+
         [CLSCompliant(false)]
         public uint[] Address {
             get { return address; }

@@ -9,6 +9,7 @@ using torneTec.HostCoreServer.HWSystem.Plugin.Messages;
 
 namespace torneTec.HostCoreServer.HWSystem.Plugin
 {
+    using ModulePosition = torneTec.HostCoreServer.HWSystem.Frame.ModulePosition;
     /// <summary>
     /// Drives routing per layer: writes queued blocks, resets routing, polls the hardware counter
     /// for progress and reports failure.

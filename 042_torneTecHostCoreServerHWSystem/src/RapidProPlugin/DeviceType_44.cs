@@ -12,6 +12,9 @@ using torneTec.HostCoreServer.HWSystem.Plugin.Messages;
 
 namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
 {
+    using ModulePosition = torneTec.HostCoreServer.HWSystem.Frame.ModulePosition;
+    using IModulePort = torneTec.HostCoreServer.HWSystem.Frame.IModulePort;
+    using IModuleChannel = torneTec.HostCoreServer.HWSystem.Frame.IModuleChannel;
     /// <summary>
     /// Implements the handling of a RapidPro HWSystem.RapidPro chassis, especially for reading from and writing to the device's memory.
     /// </summary>
@@ -708,7 +711,7 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
 
         private static bool IsPSOrSCModule(IHardwareObject module)
         {
-            return IsPSOrSCModule(module.ModulePosition);
+            return IsPSOrSCModule((RapidProPosition)module.ModulePosition);
         }
 
         private static bool IsPSOrSCModule(ModulePosition module)
@@ -1085,7 +1088,7 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
                 return;
             }
 
-            RapidProPosition position = ReturnFirstBoardPositionIfInvalid(hwObject.ModulePosition);
+            RapidProPosition position = ReturnFirstBoardPositionIfInvalid((RapidProPosition)hwObject.ModulePosition);
 
             StandardSlotParameters[] startAddresses = GetMemoryStartAddresses(position);
             if (blocks != null)

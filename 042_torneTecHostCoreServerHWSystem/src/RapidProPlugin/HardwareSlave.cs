@@ -4,6 +4,7 @@ using torneTec.HostCoreServer.HWSystem.Frame;
 
 namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
 {
+    using ModulePosition = torneTec.HostCoreServer.HWSystem.Frame.ModulePosition;
     using System;
 
     /// <summary>

@@ -1,0 +1,37 @@
+namespace torneTec.HostCoreServer.HWSystem.Frame
+{
+    /// <summary>Where a signal sits on a module: its slot and its pin number on that slot.</summary>
+    public class SignalPosition
+    {
+        public SignalPosition(uint slot, uint slotPinNumber)
+        {
+            this.Slot = slot;
+            this.SlotPinNumber = slotPinNumber;
+        }
+
+        public uint Slot { get; private set; }
+
+        public uint SlotPinNumber { get; private set; }
+    }
+
+    /// <summary>A port of a module configuration, with its data model values keyed by path.</summary>
+    public interface IModulePort
+    {
+        SignalPosition SignalPosition { get; }
+
+        INode Properties { get; }
+    }
+
+    /// <summary>A channel of a module configuration, with its data model values keyed by path.</summary>
+    public interface IModuleChannel
+    {
+        string Name { get; }
+
+        uint ChannelNo { get; }
+
+        /// <summary>The slot of the channel, counted from the module's first slot (0).</summary>
+        uint RelativeSlot { get; }
+
+        INode ConfigData { get; }
+    }
+}
