@@ -22,7 +22,9 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
     /// </summary>
     public interface IModuleConfiguration : IHWObjectConfiguration
     {
-        System.Collections.Generic.ICollection<IModuleChannel> Channels { get; }
+        System.Collections.Generic.IList<IModuleChannel> Channels { get; }
+
+        INode ConfigData { get; }
 
         System.Collections.Generic.ICollection<IModulePort> AllModulePorts { get; }
     }
