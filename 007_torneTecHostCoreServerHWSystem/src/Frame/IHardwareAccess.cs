@@ -22,6 +22,11 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
     /// </summary>
     public interface IModuleConfiguration : IHWObjectConfiguration
     {
+        System.Collections.Generic.IList<IModuleChannel> Channels { get; }
+
+        INode ConfigData { get; }
+
+        System.Collections.Generic.ICollection<IModulePort> AllModulePorts { get; }
     }
 
     /// <summary>
