@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace torneTec.HostCoreServer
@@ -9,5 +10,10 @@ namespace torneTec.HostCoreServer
         ICollection<IDeviceHandle> DeviceList { get; }
 
         event EventHandler OnNewDevice;
+
+        IList GenerateDeviceList();
+
+        /// <summary>The handle of the device with that system serial number, or null.</summary>
+        IDeviceHandle RequestDeviceHandle(string systemSerialNumber);
     }
 }
