@@ -38,15 +38,3 @@ namespace torneTec.HostCoreServer
         }
     }
 }
-
-namespace torneTec.Hcs.AssemblyLoader
-{
-    /// <summary>The assembly loader under the name the core's hardware parts import; it is the core's <see cref="torneTec.HostCoreServer.AssemblyLoader"/>.</summary>
-    public static class AssemblyLoad
-    {
-        public static IList<T> CreateObjectsFromAssembly<T>(string assemblyName, string directory, params object[] constructorParams)
-        {
-            return torneTec.HostCoreServer.AssemblyLoader.CreateObjectsFromAssembly<T>(assemblyName, directory, constructorParams);
-        }
-    }
-}

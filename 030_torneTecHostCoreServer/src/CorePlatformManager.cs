@@ -1,5 +1,5 @@
 using torneTec.Common.MessageHandler.MessageWrapper;
-using torneTec.Hcs.AssemblyLoader;
+using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.PlatformManager.Messages;
 using System;
 using System.Collections;

@@ -10,7 +10,7 @@ using System.Threading;
 using System.Globalization;
 using System.Diagnostics.CodeAnalysis;
 using torneTec.Common.MessageHandler.MessageWrapper;
-using torneTec.Hcs.AssemblyLoader;
+using torneTec.HostCoreServer;
 using torneTec.Common.MessageHandler;
 
 namespace torneTec.HostCoreServer

@@ -24,7 +24,7 @@ namespace torneTec.HostCoreServer
     private static int mainModuleNumber = 141;
     private static int subModuleNumber = 1;
 
-    private static DialogFormat defaultDialog = DialogFormat.General;
+    private static DialogFormat defaultDialog = DialogFormat.OK;
     /// <summary>
     /// Factory method that creates a <see cref="GenericMessage">GenericMessage</see> on the heap.
     /// Assigns the pre-defined information MessagesModuleName, MessagesMainModuleNumber,
