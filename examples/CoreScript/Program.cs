@@ -85,6 +85,21 @@ namespace CoreScript
             container.AddSubContainer(new CoreMessageContainer(new ScriptMessage(Severity.Info, 2)));
             IMessage submitted = container.SubmitToLog();
             Console.WriteLine("message container: " + container.Status + ", submitted once: " + (submitted == container.SubmitToLog()));
+
+            // the core's platform manager (030) loads the hardware access (011), which finds the stand-in device
+            CorePlatformManager platformManager = new CorePlatformManager(true);
+            for (int wait = 0; wait < 200 && platformManager.DeviceList.Count == 0; wait++)
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+            foreach (IDeviceHandle device in platformManager.DeviceList)
+            {
+                Console.WriteLine("device: type " + device.DeviceType + ", COM serial " + device.ComSerialNumber + ", system serial " + device.SerialNumber + ", available " + device.Available);
+                device.WriteModHWC(0, 0, 0, 1, 0, 0, new byte[] { 1, 2, 3 });
+                Console.WriteLine("module memory read back: " + BitConverter.ToString(device.ReadModHWC(0, 0, 0, 1, 0, 0, 3)));
+                Console.WriteLine("inventory words: " + device.ReadInventory().Length);
+            }
+            Console.WriteLine("unknown serial: " + (platformManager.RequestDeviceHandle("1") == null ? "no handle" : "handle"));
             return 0;
         }
 
