@@ -22,8 +22,97 @@ static int locked;
 /* module memory by board (0 processor, 1 IO) and module number */
 static uint8_t memory[2][MODULES][MODULE_MEMORY];
 
-/* the inventory words, built by inventory.h from the rack */
-#include "HACC_inventory.h"
+/* The inventory: DSIM structures in 32 bit words, pointers are byte offsets into it. Each node is
+ * an entry (structID 0x100, ClassID, VirClassID, pClass, PtrCnt, pPtr, NodeSize) pointing at its
+ * class structure (system 0x200, rack 0x300, board 0x500, module 0x600), whose words 4..6 are
+ * pSpecial, NameSize and pName; the special structure names the kind (0x501 processor board,
+ * 0x502 IO board, 0x601 processor module, 0x603 COM module, 0x605 connector module). */
+#define INVENTORY_WORDS 1024
+static uint32_t inventory[INVENTORY_WORDS];
+static int inventoryLength;
+
+static int put(int count) { int at = inventoryLength; inventoryLength += count; return at; }
+
+static uint32_t name(const char *text)
+{
+    int n = (int)strlen(text), at = put((n + 3) / 4);
+    for (int i = 0; i < n; i++) inventory[at + i / 4] |= (uint32_t)(unsigned char)text[i] << (3 - i % 4) * 8;
+    return (uint32_t)at * 4;
+}
+
+/* a class structure of the given size with its name and special structure */
+static int klass(uint32_t structId, int words, const char *text, uint32_t specialId, int specialWords)
+{
+    int at = put(words), special = put(specialWords);
+    inventory[at] = structId;
+    inventory[at + 1] = 1;
+    inventory[special] = specialId;
+    inventory[special + 1] = 1;
+    inventory[at + 4] = (uint32_t)special * 4;
+    inventory[at + 5] = (uint32_t)strlen(text);
+    inventory[at + 6] = name(text);
+    return at;
+}
+
+/* an entry with its class and room for the given number of children */
+static int entry(int classAt, int children)
+{
+    int at = put(8), ptrs = put(children);
+    inventory[at] = 0x100;
+    inventory[at + 1] = 1;
+    inventory[at + 4] = (uint32_t)classAt * 4;
+    inventory[at + 5] = 0;
+    inventory[at + 6] = (uint32_t)ptrs * 4;
+    inventory[at + 7] = 8;
+    return at;
+}
+
+static void child(int parentAt, int childAt)
+{
+    inventory[inventory[parentAt + 6] / 4 + inventory[parentAt + 5]++] = (uint32_t)childAt * 4;
+}
+
+static int module(int boardEntry, const char *text, uint32_t specialId, uint32_t dsNumber, uint32_t slot)
+{
+    int m = klass(0x600, 17, text, specialId, 12);
+    inventory[m + 7] = dsNumber;
+    inventory[m + 8] = slot;
+    inventory[m + 9] = 1000 + slot;
+    inventory[m + 15] = slot;
+    int e = entry(m, 0);
+    child(boardEntry, e);
+    return e;
+}
+
+static void buildInventory(void)
+{
+    if (inventoryLength) return;
+    int system = entry(klass(0x200, 10, "RapidPro", 0x200, 2), 1);
+    int rackClass = klass(0x300, 12, "Rack", 0x300, 2);
+    inventory[rackClass + 7] = 1; /* ConfigID */
+    inventory[rackClass + 8] = 1; /* MaxUnitCnt */
+    inventory[rackClass + 11] = 1; /* RealUnitCnt */
+    int rack = entry(rackClass, 2);
+    child(system, rack);
+
+    int cpuClass = klass(0x500, 31, "ProcessorBoard", 0x501, 10);
+    inventory[cpuClass + 7] = 1401; /* DsNumber */
+    inventory[cpuClass + 8] = 1;    /* Layer */
+    inventory[cpuClass + 9] = 2001; /* SerialNo */
+    int cpu = entry(cpuClass, 2);
+    child(rack, cpu);
+    module(cpu, "ProcessorModule", 0x601, 1511, 0);
+    module(cpu, "ComModule", 0x603, 1512, 1);
+
+    int ioClass = klass(0x500, 31, "IOBoard", 0x502, 5);
+    inventory[ioClass + 7] = 1402;
+    inventory[ioClass + 8] = 2;
+    inventory[ioClass + 9] = 2002;
+    int io = entry(ioClass, 2);
+    child(rack, io);
+    module(io, "ConnectorModule", 0x605, 1521, 0);
+    module(io, "ConnectorModule", 0x605, 1521, 1);
+}
 
 int HACC_getDeviceCount(void) { return 1; }
 
@@ -41,6 +130,7 @@ int HACC_createDeviceHandle(const char *serial, int *handle)
     if (strcmp(serial, DEVICE_SERIAL) != 0) return ERR_NO_DEVICE;
     opened = 1;
     *handle = 1;
+    buildInventory();
     return 0;
 }
 
@@ -64,7 +154,7 @@ int HACC_readSystemSerialNumber(int handle, uint32_t *s) { *s = SYSTEM_SERIAL; r
 int HACC_readInventoryCrc(int handle, uint32_t *crc, uint32_t *structId, uint32_t *routingId)
 {
     uint32_t c = 0;
-    for (unsigned i = 0; i < sizeof(inventory) / sizeof(inventory[0]); i++) c = (c << 1 | c >> 31) ^ inventory[i];
+    for (int i = 0; i < inventoryLength; i++) c = (c << 1 | c >> 31) ^ inventory[i];
     *crc = c;
     *structId = inventory[0];
     *routingId = 0;
@@ -73,11 +163,10 @@ int HACC_readInventoryCrc(int handle, uint32_t *crc, uint32_t *structId, uint32_
 
 int HACC_readInventory(int handle, uint32_t *buffer, int size, int *length)
 {
-    int n = (int)(sizeof(inventory) / sizeof(inventory[0]));
     if (check(handle)) return check(handle);
-    if (n > size) return ERR_RANGE;
-    memcpy(buffer, inventory, sizeof(inventory));
-    *length = n;
+    if (inventoryLength > size) return ERR_RANGE;
+    memcpy(buffer, inventory, (size_t)inventoryLength * sizeof(uint32_t));
+    *length = inventoryLength;
     return 0;
 }
 

@@ -1,1 +1,0 @@
-static const uint32_t inventory[] = { 0 };
