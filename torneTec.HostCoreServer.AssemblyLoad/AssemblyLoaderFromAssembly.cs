@@ -38,3 +38,15 @@ namespace torneTec.HostCoreServer
         }
     }
 }
+
+namespace Dds.Api.Assemblies
+{
+    /// <summary>The assembly loader under the name the inventory reader imports; it is the core's <see cref="torneTec.HostCoreServer.AssemblyLoader"/>.</summary>
+    public static class AssemblyLoader
+    {
+        public static T CreateObject<T>(string typeName, params object[] constructorParams)
+        {
+            return torneTec.HostCoreServer.AssemblyLoader.CreateObject<T>(typeName, constructorParams);
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using torneTec.HostCoreServer.HWSystem.Frame;
+
+namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
+{
+    /// <summary>Builds the hardware objects of a topology: the topology itself, racks, boards, modules and connectors.</summary>
+    public interface ITopologyBuilder
+    {
+        INodeCreator GetNodeCreator(string kind);
+
+        void SetSystemType(string systemType);
+
+        ITopology CreateTopology(string name, ModulePosition position);
+
+        IHardwareObject CreateRack(string name, ModulePosition position, INode data);
+
+        IHardwareObject CreateBoard(string name, ModulePosition position, INode data, IDictionary<string, object> parameters);
+
+        IHardwareObject CreateIONode(string name, ModulePosition position, INode data);
+
+        IHWModule CreateHWModule(string name, INode data, ModulePosition position, IDictionary<string, object> parameters);
+
+        IHardwareObject CreateConnector(string name, ModulePosition position, INode data);
+
+        IHardwareObject CreateHardwareObject(string name, ModulePosition position, INode data);
+    }
+
+    /// <summary>Creates the data nodes attached to hardware objects.</summary>
+    public interface INodeCreator
+    {
+        INode CreateNode(string name);
+    }
+
+    /// <summary>A named data node: values and sub nodes.</summary>
+    public interface INode
+    {
+        string Name { get; }
+
+        IEnumerable<IValue> Values { get; }
+
+        IEnumerable<INode> Nodes { get; }
+
+        void Add(INode node);
+
+        void Add(IValue value);
+
+        void AddValue(string name, object value);
+
+        void AddValue(string name, object value, string unit);
+
+        bool TryGetValue(string name, out IValue value);
+
+        INode GetNode(string name);
+    }
+
+    /// <summary>A named value of a data node.</summary>
+    public interface IValue
+    {
+        string Name { get; }
+
+        object Value { get; }
+
+        void SetValue(object value);
+    }
+}
