@@ -1,8 +1,9 @@
 using System.Collections.Generic;
-using torneTec.HostCoreServer.HWSystem.Frame;
+
 
 namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 {
+    using ModulePosition = torneTec.HostCoreServer.HWSystem.ModulePosition;
     /// <summary>Builds the hardware objects of a topology: the topology itself, racks, boards, modules and connectors.</summary>
     public interface ITopologyBuilder
     {
@@ -19,6 +20,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         IHardwareObject CreateIONode(string name, ModulePosition position, INode data);
 
         IHWModule CreateHWModule(string name, INode data, ModulePosition position, IDictionary<string, object> parameters);
+
+        IHWModule CreateHWModule(string name, INode data, ModulePosition position);
 
         IHardwareObject CreateConnector(string name, ModulePosition position, INode data);
 

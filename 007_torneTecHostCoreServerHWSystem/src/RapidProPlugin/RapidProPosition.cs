@@ -9,7 +9,7 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin {
     /// Position of a RapidPro module, adding an address path, board type and variant to the base
     /// position fields.
     /// </summary>
-    public class RapidProPosition : ModulePosition {
+    public partial class RapidProPosition : ModulePosition {
         private readonly uint[] address;
         private readonly int boardType;
         private readonly uint variant;
