@@ -21,6 +21,12 @@ namespace Security.Tests
             public int DiagnosisCollections;
 
             public bool Available { get { return true; } }
+            public string SerialNumber { get { return "MEM-1"; } }
+            public string ComSerialNumber { get { return "MEM-1"; } }
+            public int DeviceType { get { return 44; } }
+            public uint ProductID { get { return 1; } }
+            public object Device { get; set; }
+            public uint[] ReadInventory() { return new uint[0]; }
 
             public void CollectDiagnosticMessages() { DiagnosisCollections++; }
 
@@ -102,6 +108,7 @@ namespace Security.Tests
 
         private class NameValue : IValue
         {
+            public string Name { get { return "Name"; } }
             public object Value { get; set; }
             public IHardwareDescription HardwareDescription { get; set; }
             public void SetValue(object value) { Value = value; }

@@ -40,6 +40,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
     /// <summary>A value of the data model of a hardware object.</summary>
     public interface IValue
     {
+        string Name { get; }
+
         object Value { get; }
 
         /// <summary>Where the value lives in hardware memory (e.g. NameMemory), or null.</summary>
@@ -51,6 +53,20 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
     /// <summary>A node of the data model of a hardware object.</summary>
     public interface INode
     {
+        string Name { get; }
+
+        IEnumerable<IValue> Values { get; }
+
+        IEnumerable<INode> Nodes { get; }
+
+        void Add(INode node);
+
+        void Add(IValue value);
+
+        void AddValue(string name, object value);
+
+        void AddValue(string name, object value, string unit);
+
         IValue GetValue(string name);
 
         INode GetNode(string path);

@@ -9,7 +9,7 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin {
     /// Position of a RapidPro module, adding an address path, board type and variant to the base
     /// position fields.
     /// </summary>
-    public class RapidProPosition : ModulePosition {
+    public partial class RapidProPosition : ModulePosition {
         private readonly uint[] address;
         private readonly int boardType;
         private readonly uint variant;
@@ -21,12 +21,6 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin {
             this.boardType = boardType;
             this.variant = variant;
             this.address = address;
-        }
-
-        /// <summary>The RapidPro position of a hardware object's position.</summary>
-        public static explicit operator RapidProPosition(torneTec.HostCoreServer.HWSystem.ModulePosition position) {
-            return new RapidProPosition(position.System, position.Rack, position.Layer, position.Board, position.Slot,
-                position.Address, position.DSNumber, position.Variant, position.BoardType, position.ModuleType);
         }
 
         [CLSCompliant(false)]

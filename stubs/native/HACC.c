@@ -1,0 +1,208 @@
+/* Stand-in for HACC.dll, the native access layer of the RapidPro real-time hardware that
+ * 011 (torneTec.HostCoreServer.HWAccess) calls. It holds one plugged device (type 44) with a
+ * small rack: one processor board, one IO board and a few modules. Each module has a memory
+ * that reads back what was written; the inventory describes the rack. */
+#include <string.h>
+#include <stdint.h>
+
+#define DEVICE_TYPE 44u
+#define DEVICE_PID 1u
+#define DEVICE_SERIAL "HACC-0001"
+#define SYSTEM_SERIAL 4711u
+#define FIRMWARE_VERSION "1.0.0"
+#define MODULES 4
+#define MODULE_MEMORY 4096
+#define ERR_NO_DEVICE 4356
+#define ERR_RANGE 5
+
+typedef struct { uint32_t type, errorCodeLow, timestampHigh, timestampLow, identification[6]; } me_device_message;
+
+static int opened;
+static int processorMode = 1; /* idle */
+static int locked;
+/* module memory by board (0 processor, 1 IO) and module number */
+static uint8_t memory[2][MODULES][MODULE_MEMORY];
+
+/* The inventory: DSIM structures in 32 bit words, pointers are byte offsets into it. Each node is
+ * an entry (structID 0x100, ClassID, VirClassID, pClass, PtrCnt, pPtr, NodeSize) pointing at its
+ * class structure (system 0x200, rack 0x300, board 0x500, module 0x600), whose words 4..6 are
+ * pSpecial, NameSize and pName; the special structure names the kind (0x501 processor board,
+ * 0x502 IO board, 0x601 processor module, 0x603 COM module, 0x605 connector module). */
+#define INVENTORY_WORDS 1024
+static uint32_t inventory[INVENTORY_WORDS];
+static int inventoryLength;
+
+static int put(int count) { int at = inventoryLength; inventoryLength += count; return at; }
+
+static uint32_t name(const char *text)
+{
+    int n = (int)strlen(text), at = put((n + 3) / 4);
+    for (int i = 0; i < n; i++) inventory[at + i / 4] |= (uint32_t)(unsigned char)text[i] << (3 - i % 4) * 8;
+    return (uint32_t)at * 4;
+}
+
+/* a class structure of the given size with its name and special structure */
+static int klass(uint32_t structId, int words, const char *text, uint32_t specialId, int specialWords)
+{
+    int at = put(words), special = put(specialWords);
+    inventory[at] = structId;
+    inventory[at + 1] = 1;
+    inventory[special] = specialId;
+    inventory[special + 1] = 1;
+    inventory[at + 4] = (uint32_t)special * 4;
+    inventory[at + 5] = (uint32_t)strlen(text);
+    inventory[at + 6] = name(text);
+    return at;
+}
+
+/* an entry with its class and room for the given number of children */
+static int entry(int classAt, int children)
+{
+    int at = put(8), ptrs = put(children);
+    inventory[at] = 0x100;
+    inventory[at + 1] = 1;
+    inventory[at + 4] = (uint32_t)classAt * 4;
+    inventory[at + 5] = 0;
+    inventory[at + 6] = (uint32_t)ptrs * 4;
+    inventory[at + 7] = 8;
+    return at;
+}
+
+static void child(int parentAt, int childAt)
+{
+    inventory[inventory[parentAt + 6] / 4 + inventory[parentAt + 5]++] = (uint32_t)childAt * 4;
+}
+
+static int module(int boardEntry, const char *text, uint32_t specialId, uint32_t dsNumber, uint32_t slot)
+{
+    int m = klass(0x600, 17, text, specialId, 12);
+    inventory[m + 7] = dsNumber;
+    inventory[m + 8] = slot;
+    inventory[m + 9] = 1000 + slot;
+    inventory[m + 15] = slot;
+    int e = entry(m, 0);
+    child(boardEntry, e);
+    return e;
+}
+
+static void buildInventory(void)
+{
+    if (inventoryLength) return;
+    int system = entry(klass(0x200, 10, "RapidPro", 0x200, 2), 1);
+    int rackClass = klass(0x300, 12, "Rack", 0x300, 2);
+    inventory[rackClass + 7] = 1; /* ConfigID */
+    inventory[rackClass + 8] = 1; /* MaxUnitCnt */
+    inventory[rackClass + 11] = 1; /* RealUnitCnt */
+    int rack = entry(rackClass, 2);
+    child(system, rack);
+
+    int cpuClass = klass(0x500, 31, "ProcessorBoard", 0x501, 10);
+    inventory[cpuClass + 7] = 1401; /* DsNumber */
+    inventory[cpuClass + 8] = 1;    /* Layer */
+    inventory[cpuClass + 9] = 2001; /* SerialNo */
+    int cpu = entry(cpuClass, 2);
+    child(rack, cpu);
+    module(cpu, "ProcessorModule", 0x601, 1511, 0);
+    module(cpu, "ComModule", 0x603, 1512, 1);
+
+    int ioClass = klass(0x500, 31, "IOBoard", 0x502, 5);
+    inventory[ioClass + 7] = 1402;
+    inventory[ioClass + 8] = 2;
+    inventory[ioClass + 9] = 2002;
+    int io = entry(ioClass, 2);
+    child(rack, io);
+    module(io, "ConnectorModule", 0x605, 1521, 0);
+    module(io, "ConnectorModule", 0x605, 1521, 1);
+}
+
+int HACC_getDeviceCount(void) { return 1; }
+
+int HACC_getDeviceOptions(int index, char *serial, int size, uint32_t *type, uint32_t *pid)
+{
+    if (index != 0 || size < (int)sizeof(DEVICE_SERIAL)) return ERR_RANGE;
+    strcpy(serial, DEVICE_SERIAL);
+    *type = DEVICE_TYPE;
+    *pid = DEVICE_PID;
+    return 0;
+}
+
+int HACC_createDeviceHandle(const char *serial, int *handle)
+{
+    if (strcmp(serial, DEVICE_SERIAL) != 0) return ERR_NO_DEVICE;
+    opened = 1;
+    *handle = 1;
+    buildInventory();
+    return 0;
+}
+
+static int check(int handle) { return opened && handle == 1 ? 0 : ERR_NO_DEVICE; }
+
+int HACC_createEventHandle(int handle, uint32_t *event) { *event = 1; return check(handle); }
+int HACC_deleteDeviceHandle(int handle) { int e = check(handle); opened = 0; return e; }
+int HACC_releaseEventHandle(uint32_t event) { (void)event; return 0; }
+int HACC_EnterIdleMode(int handle) { if (!check(handle)) processorMode = 1; return check(handle); }
+int HACC_EnterRunMode(int handle) { if (!check(handle)) processorMode = 2; return check(handle); }
+int HACC_EnterSleepMode(int handle) { if (!check(handle)) processorMode = 3; return check(handle); }
+int HACC_LockDevice(int handle) { if (!check(handle)) locked = 1; return check(handle); }
+int HACC_UnlockDevice(int handle) { if (!check(handle)) locked = 0; return check(handle); }
+int HACC_ResendDiagnosticMessages(int handle) { return check(handle); }
+int HACC_quitAllEventMessages(int handle) { return check(handle); }
+/* the stand-in sends no diagnosis messages, so there is none to quit: only the handle is checked */
+int HACC_quitEventMessage(int handle, uint32_t errorCodeLow, uint32_t timestampHigh, uint32_t timestampLow)
+{ (void)errorCodeLow; (void)timestampHigh; (void)timestampLow; return check(handle); }
+int HACC_readColdFireFirmwareVersion(int handle, char *version, int size)
+{ if (size > 0) { strncpy(version, FIRMWARE_VERSION, (size_t)size - 1); version[size - 1] = 0; } return check(handle); }
+int HACC_WipeFlash(int handle) { return check(handle); }
+int HACC_readProcessorMode(int handle, int *mode) { *mode = processorMode; return check(handle); }
+int HACC_readProcessorFrequency(int handle, uint32_t *f) { *f = 100000000u; return check(handle); }
+int HACC_readSystemSerialNumber(int handle, uint32_t *s) { *s = SYSTEM_SERIAL; return check(handle); }
+
+int HACC_readInventoryCrc(int handle, uint32_t *crc, uint32_t *structId, uint32_t *routingId)
+{
+    uint32_t c = 0;
+    for (int i = 0; i < inventoryLength; i++) c = (c << 1 | c >> 31) ^ inventory[i];
+    *crc = c;
+    *structId = inventory[0];
+    *routingId = 0;
+    return check(handle);
+}
+
+int HACC_readInventory(int handle, uint32_t *buffer, int size, int *length)
+{
+    if (check(handle)) return check(handle);
+    if (inventoryLength > size) return ERR_RANGE;
+    memcpy(buffer, inventory, (size_t)inventoryLength * sizeof(uint32_t));
+    *length = inventoryLength;
+    return 0;
+}
+
+/* the device has no messages queued */
+int HACC_readMessage(uint32_t event, me_device_message *message, char *info, int size)
+{
+    (void)event; (void)message; (void)info; (void)size;
+    return 1;
+}
+
+static uint8_t *cell(uint32_t system, uint32_t rack, uint32_t unit, uint32_t board, uint32_t module, uint32_t address, uint32_t size)
+{
+    if (system != 0 || rack != 0 || unit != 0 || board > 1 || module >= MODULES || address + size > MODULE_MEMORY) return 0;
+    return &memory[board][module][address];
+}
+
+int HACC_readModHWC(int handle, uint32_t system, uint32_t rack, uint32_t unit, uint32_t board, uint32_t module, uint32_t address, uint8_t *buffer, uint32_t size)
+{
+    uint8_t *p = cell(system, rack, unit, board, module, address, size);
+    if (check(handle)) return check(handle);
+    if (!p) return ERR_RANGE;
+    memcpy(buffer, p, size);
+    return 0;
+}
+
+int HACC_writeModHWC(int handle, uint32_t system, uint32_t rack, uint32_t unit, uint32_t board, uint32_t module, uint32_t address, const uint8_t *buffer, uint32_t size)
+{
+    uint8_t *p = cell(system, rack, unit, board, module, address, size);
+    if (check(handle)) return check(handle);
+    if (!p || locked) return ERR_RANGE;
+    memcpy(p, buffer, size);
+    return 0;
+}
