@@ -18,5 +18,6 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         /// <summary>Block is in warning state.</summary>
         Warning = 4,
         NotMapped = 8,
+        Constructed = 16,
     }
 }

@@ -48,5 +48,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Device = DeviceTopology,
         Wiring = ExternalWiring,
         HardwareResourceAllocation = IOFunctionLib,
+        // The names the configuration desk's editing layer (054) uses.
+        ModelManager = ModelTopology, FunctionManager = IOFunctionLib, Processor = ModelTopology,
+        SignalPath = IOFunctionLib, Node = DeviceTopology, Unknown = None,
     }
 }

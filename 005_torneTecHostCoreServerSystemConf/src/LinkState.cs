@@ -30,5 +30,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Failed = 5,
         /// <summary>A link extension check found errors.</summary>
         ErrorsFound = 6,
+        // The names the configuration desk's editing layer (054) uses.
+        Incompatible = ERROR,
+        Existing = 7,
     }
 }

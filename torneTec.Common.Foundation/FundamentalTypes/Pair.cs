@@ -11,9 +11,9 @@ namespace torneTec.Common.Foundation.FundamentalTypes
             Second = second;
         }
 
-        public A First { get; private set; }
+        public A First { get; set; }
 
-        public B Second { get; private set; }
+        public B Second { get; set; }
 
         public override bool Equals(object obj)
         {

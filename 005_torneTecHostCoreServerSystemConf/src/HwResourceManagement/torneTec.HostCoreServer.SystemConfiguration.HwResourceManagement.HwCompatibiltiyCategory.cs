@@ -13,6 +13,9 @@ namespace torneTec.HostCoreServer.SystemConfiguration.HwResourceManagement
         /// <summary>
         /// Has no counterpart in HwMappingState; compare IChannelRequest.IsObsolete.
         /// </summary>
-        RequestIsObsolete
+        RequestIsObsolete,
+        // The names the configuration desk's editing layer (054) uses.
+        Perfect = Ok,
+        SupportedByAssignmentProvider
     }
 }

@@ -8,6 +8,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using torneTec.HostCoreServer.SystemConfiguration;
 using torneTec.HostCoreServer.SystemConfiguration.HwResourceManagement;
+using LinkState = torneTec.HostCoreServer.SystemConfiguration.LinkState;
+using Enumerable = torneTec.Common.Foundation.BasicDataStructures.Enumerable;
 using System.Collections.Generic;
 
 
@@ -79,7 +81,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       ret.AddRange(Enumerable.WrapTypelessEnumerable<IPort>.Create(b.OuterPorts));
       if (null != b.SubBlocks)
       {
-        foreach (var eachSubBlock in b.SubBlocks)
+        foreach (ISubBlock eachSubBlock in b.SubBlocks)
         {
           // A sub-block is never null here, so the recursion cannot add a null range.
           ret.AddRange(GetPortsOfBlock(eachSubBlock));

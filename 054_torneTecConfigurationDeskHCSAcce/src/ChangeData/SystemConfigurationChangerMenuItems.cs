@@ -384,7 +384,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
         Set<object> copyContent = new Set<object>();
         // The current selection set is copied into a new set at click time and placed on the
         // clipboard.
-        _ = copyContent.Add(selectionSet);
+        copyContent.Add(selectionSet);
         CopyPaste.AddDataToClipboard(copyContent);
       };
   
@@ -420,7 +420,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       item.AccessibleDescription = "Paste to Working View";
       item.Click += delegate (object s, EventArgs e)
       {
-        _ = SystemConfigurationChanger.DropOnWorkingView(wV, dataInClipboard, sC);
+        SystemConfigurationChanger.DropOnWorkingView(wV, dataInClipboard, sC);
       };
   
       MenuHelper.AddMenuItem(menu, item);
@@ -1308,7 +1308,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       {
         if (item is ISignalChainElement sCE)
         {
-          _ = result.Add(builder.GetExtensionTypes(sCE));
+          result.Add(builder.GetExtensionTypes(sCE));
         }
       }
   
@@ -1392,10 +1392,10 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
             // the extension result.
             if (addOrigins)
             {
-              _ = wV.Add(ConvertToSignalChainElements(sCEs));
+              wV.Add(ConvertToSignalChainElements(sCEs));
             }
   
-            _ = wV.Add(result);
+            wV.Add(result);
           }
         };
   
@@ -1473,7 +1473,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       foreach (ISignalChainElement target in targets)
       {
         IEnumerable<IDataTransferType> dTTs = transferManager.GetProvidedTransferTypes(sourceFunctor(target), target);
-        _ = result.Add(dTTs);
+        result.Add(dTTs);
       }
   
       return result;
@@ -1516,11 +1516,11 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
         // ports therefore yield their counterpart from either side.
         if (l.InnerPort == port)
         {
-          _ = result.Add(l.OuterPort);
+          result.Add(l.OuterPort);
         }
         else
         {
-          _ = result.Add(l.InnerPort);
+          result.Add(l.InnerPort);
         }
       }
   
@@ -1559,8 +1559,8 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       {
         if (o is IPort port)
         {
-          _ = tmpTargetSet.Add(port);
-          _ = tmpSourceSet.Add(sourceFunctor(port));
+          tmpTargetSet.Add(port);
+          tmpSourceSet.Add(sourceFunctor(port));
         }
       }
   
@@ -1749,7 +1749,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
           {
             if (mA.Generator != null)
             {
-              _ = mA.Generator.GenerateModel();
+              mA.Generator.GenerateModel();
             }
           }
         }
@@ -1803,7 +1803,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
   
         try
         {
-          _ = mG.GenerateModel(null, bl);
+          mG.GenerateModel(null, bl);
         }
         catch (Exception)
         {
@@ -2142,7 +2142,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       item.AccessibleDescription = "RestorePorts";
       item.Click += delegate (object s, EventArgs e)
       {
-        _ = arr.Add(WrapTypelessEnumerable<ISignalChainElement>.Create(configPorts));
+        arr.Add(WrapTypelessEnumerable<ISignalChainElement>.Create(configPorts));
       };
   
       MenuHelper.AddMenuItem(menu, item);
@@ -2330,7 +2330,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
             // selected.
             if (o is IArrangement a && sC() != null && a.Name != DataModel.GlobalWorkingViewName && a.Name != DataModel.TemporaryWorkingViewName)
             {
-              _ = SystemConfigurationChanger.DeleteWorkingView(sC(), a);
+              SystemConfigurationChanger.DeleteWorkingView(sC(), a);
             }
           }
         }
@@ -2384,7 +2384,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       // Additions are wrapped in a transaction so that observers of the change set are notified
       // once.
       changeSet.BeginTransaction(false);
-      _ = changeSet.Add(sPs);
+      changeSet.Add(sPs);
       changeSet.EndTransaction();
     }
   
@@ -2440,7 +2440,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       AddFanConeToSelection(false, iFanOutOject, result);
   
       changeSet.BeginTransaction(false);
-      _ = changeSet.Add(result);
+      changeSet.Add(result);
       changeSet.EndTransaction();
     }
   
@@ -2984,7 +2984,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
         // highlight rather than an empty intermediate state.
         changeSet.BeginTransaction(false);
         changeSet.Clear();
-        _ = changeSet.Add(eN);
+        changeSet.Add(eN);
         changeSet.EndTransaction();
       };
   

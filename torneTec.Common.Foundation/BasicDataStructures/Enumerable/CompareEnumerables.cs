@@ -20,5 +20,10 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Enumerable
             }
             return false;
         }
+
+        public static bool HasAtMostCountValues<T>(this IEnumerable<T> eN, int count)
+        {
+            return !HasAtLeastCountValues(eN, count + 1);
+        }
     }
 }
