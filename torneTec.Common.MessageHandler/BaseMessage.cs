@@ -11,6 +11,7 @@ namespace torneTec.Common.MessageHandler
     [Serializable]
     public abstract class BaseMessage : IMessage
     {
+        private static readonly string[] SeverityNames = { "Success", "Info", "Warning", "Error", "Fatal", "All", "LicenseError", "Question" };
         private readonly List<object> parameters = new List<object>();
 
         protected BaseMessage(Severity severity)
@@ -35,7 +36,10 @@ namespace torneTec.Common.MessageHandler
         /// <summary>The message text: its identity, class name and parameters.</summary>
         public virtual string GetMessageText()
         {
-            string text = string.Format("{0} {1}/{2}/{3} {4}", Severity, MainModuleNumber, SubModuleNumber, MessageCode, GetType().Name);
+            // by the level's first name: Severity has alias names, which ToString may pick
+            int level = (int)Severity;
+            string severity = level >= 0 && level < SeverityNames.Length ? SeverityNames[level] : Severity.ToString();
+            string text = string.Format("{0} {1}/{2}/{3} {4}", severity, MainModuleNumber, SubModuleNumber, MessageCode, GetType().Name);
             return parameters.Count == 0 ? text : text + ": " + string.Join(", ", parameters.Select(p => Convert.ToString(p)));
         }
 

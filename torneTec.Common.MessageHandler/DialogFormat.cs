@@ -31,5 +31,7 @@ namespace torneTec.Common.MessageHandler
         IDS_ERROR_TOASTONLY = 11,
         /// <summary>Only an entry in the message pane, no dialog.</summary>
         CollectionPane = 12,
+        BTN_YES_NO = YesNo,
+        BTN_OK_CANCEL = 13,
     }
 }

@@ -8,6 +8,12 @@ namespace torneTec.Common.MessageHandlerInterfaces
         void Show(IMessage msg);
         void Show(object obj);
     }
+
+    /// <summary>A display that lets the user answer a message with a button.</summary>
+    public interface IAnswerMessage
+    {
+        torneTec.Common.MessageHandler.DialogResultCode Answer(IMessage msg);
+    }
 }
 
 namespace torneTec.Common.MessageHandler.ComAdapter

@@ -89,7 +89,7 @@ namespace torneTec.Common.MessageHandler
             {
                 message.AddParameter(exception.Message);
             }
-            IMessage submitted = wrapper.Submit(message);
+            IMessage submitted = wrapper.SubmitMessage(message);
             if (scope != MessageHandlerScope.AnyAssembly)
             {
                 Deliver(submitted);

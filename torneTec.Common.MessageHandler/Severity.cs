@@ -25,5 +25,7 @@ namespace torneTec.Common.MessageHandler
         Failure = Fatal,
         All = 5,
         LicenseError = 6,
+        Question = 7,
+        QUESTION = Question,
     }
 }

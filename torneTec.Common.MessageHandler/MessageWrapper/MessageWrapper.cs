@@ -51,8 +51,29 @@ namespace torneTec.Common.MessageHandler.MessageWrapper
             }
         }
 
+        /// <summary>Submits the message to every installed display; the answer is that of the first
+        /// display that can answer (<see cref="IAnswerMessage"/>), else <see cref="DialogResultCode.NONE"/>.</summary>
+        public DialogResultCode Submit(BaseMessage message)
+        {
+            IMessage submitted = SubmitMessage(message);
+            IShowMessage[] current;
+            lock (displays)
+            {
+                current = displays.ToArray();
+            }
+            foreach (IShowMessage display in current)
+            {
+                IAnswerMessage answering = display as IAnswerMessage;
+                if (answering != null)
+                {
+                    return answering.Answer(submitted);
+                }
+            }
+            return DialogResultCode.NONE;
+        }
+
         /// <summary>Submits the message to every installed display and returns it.</summary>
-        public IMessage Submit(BaseMessage message)
+        internal IMessage SubmitMessage(BaseMessage message)
         {
             if (message == null)
             {
@@ -82,7 +103,7 @@ namespace torneTec.Common.MessageHandler.MessageWrapper
         /// context is disposed are nested under it.</summary>
         public MessageContext CreateContext(BaseMessage message)
         {
-            MessageContext context = new MessageContext(Submit(message));
+            MessageContext context = new MessageContext(SubmitMessage(message));
             if (openContexts == null)
             {
                 openContexts = new Stack<MessageContext>();

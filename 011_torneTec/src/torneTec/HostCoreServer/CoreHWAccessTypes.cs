@@ -70,7 +70,8 @@ namespace torneTec.HostCoreServer
 
     public IMessage Submit(BaseMessage message)
     {
-      return m_wrapper.Submit(message);
+      m_wrapper.Submit(message);
+      return message;
     }
 
     /// <summary>Submits the message and returns an exception of the given type carrying its text.</summary>
