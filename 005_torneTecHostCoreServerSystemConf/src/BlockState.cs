@@ -19,5 +19,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Warning = 4,
         NotMapped = 8,
         Constructed = 16,
+        // The name the legacy HW-system wrappers (052) use.
+        Unchanged = Ok,
     }
 }

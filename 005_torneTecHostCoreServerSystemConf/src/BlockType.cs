@@ -30,6 +30,6 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         OutputPort,
 
         Model = ModelPortBlock, Function = FunctionBlock, NoBlockType = ModuleBlock, Device = DevicePortBlock,
-        Functional = FunctionBlock,
+        Functional = FunctionBlock, SubSystem = ModuleBlock,
     }
 }

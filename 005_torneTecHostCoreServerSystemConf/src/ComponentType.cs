@@ -51,5 +51,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         // The names the configuration desk's editing layer (054) uses.
         ModelManager = ModelTopology, FunctionManager = IOFunctionLib, Processor = ModelTopology,
         SignalPath = IOFunctionLib, Node = DeviceTopology, Unknown = None,
+        // The name the legacy HW-system wrappers (052) use.
+        HWOnly = HardwareTopology,
     }
 }

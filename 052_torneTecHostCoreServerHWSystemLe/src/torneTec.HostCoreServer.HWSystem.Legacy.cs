@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 using torneTec.HostCoreServer.DataModelActions;
-using torneTec.HostCoreServer.HWSystem.Data;
 using torneTec.HostCoreServer.HWSystem.DataStorage;
 using torneTec.HostCoreServer.HWSystem.Frame;
-using torneTec.HostCoreServer.HWSystem.RapidPro.Export;
 using torneTec.HostCoreServer.HWSystem.RapidProPlugin;
 using torneTec.HostCoreServer.SystemConfiguration;
 

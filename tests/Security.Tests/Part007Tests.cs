@@ -27,6 +27,8 @@ namespace Security.Tests
         {
             public string Name { get { return "Board"; } }
             public ModulePosition ModulePosition { get; set; }
+            public INode ConfigData { get { return null; } }
+            public INode Properties { get { return null; } }
         }
 
         private static readonly RecordingMessageManager Manager = new RecordingMessageManager();

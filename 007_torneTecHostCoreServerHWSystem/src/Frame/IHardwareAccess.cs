@@ -15,6 +15,10 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
         string Name { get; }
 
         ModulePosition ModulePosition { get; }
+
+        INode ConfigData { get; }
+
+        INode Properties { get; }
     }
 
     /// <summary>
@@ -24,9 +28,9 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
     {
         System.Collections.Generic.IList<IModuleChannel> Channels { get; }
 
-        INode ConfigData { get; }
-
         System.Collections.Generic.ICollection<IModulePort> AllModulePorts { get; }
+
+        System.Collections.Generic.ICollection<IModulePort> ModulePorts { get; }
     }
 
     /// <summary>

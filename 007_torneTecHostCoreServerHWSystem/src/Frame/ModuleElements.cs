@@ -11,7 +11,16 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
 
         public uint Slot { get; private set; }
 
+        public SignalPosition(uint slot, uint slotPinNumber, string portType)
+            : this(slot, slotPinNumber)
+        {
+            this.PortType = portType;
+        }
+
         public uint SlotPinNumber { get; private set; }
+
+        /// <summary>The name of the port type, e.g. "Connector", "Analog", "Digital".</summary>
+        public string PortType { get; private set; }
     }
 
     /// <summary>A port of a module configuration, with its data model values keyed by path.</summary>
@@ -20,6 +29,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
         SignalPosition SignalPosition { get; }
 
         INode Properties { get; }
+
+        torneTec.HostCoreServer.SystemConfiguration.SignalDirection Direction { get; }
     }
 
     /// <summary>A channel of a module configuration, with its data model values keyed by path.</summary>
@@ -33,5 +44,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
         uint RelativeSlot { get; }
 
         INode ConfigData { get; }
+
+        System.Collections.Generic.ICollection<IModulePort> ModulePorts { get; }
     }
 }
