@@ -68,6 +68,11 @@ namespace torneTec.HostCoreServer
     /// <summary>A named value with unit, range and flags.</summary>
     public interface IConsistentValue : IConsistentElement
     {
+        /// <summary>Attaches a consistency check to this value.</summary>
+        void AddCheck(CheckBase check);
+
+        ICollection<CheckBase> Checks { get; }
+
         /// <summary>Gets or sets the value; a read-only value or one outside the range is refused.</summary>
         object Value { get; set; }
 
@@ -322,6 +327,14 @@ namespace torneTec.HostCoreServer
     public class ConsistentValue : ConsistentElement, IConsistentValue, IConsistentValueInternal
     {
         private object value;
+        private readonly List<CheckBase> checks = new List<CheckBase>();
+
+        public ICollection<CheckBase> Checks => checks;
+
+        public void AddCheck(CheckBase check)
+        {
+            checks.Add(check);
+        }
 
         public ConsistentValue(string name, object value)
             : this(name, null, true, false, value, null)

@@ -73,5 +73,20 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
 
         /// <summary>Finds the value at a path below this node (parts separated by '\').</summary>
         bool TryGetValue(string path, out IValue value);
+
+        INode AddNode(string name);
+
+        /// <summary>Creates a node that carries a version and the name of its migration.</summary>
+        INode AddVersionNode(string name, int version, string migrationName);
+
+        IValue AddValue(string name, object value, bool readOnly);
+
+        /// <summary>Sets the value of that name, adding it when it is missing.</summary>
+        void AddOrUpdateValue(string name, object value);
+
+        bool TryGetNode(string path, out INode node);
+
+        /// <summary>True if a value or node of that name is directly below this node.</summary>
+        bool Contains(string name);
     }
 }

@@ -10,6 +10,9 @@ using System.Globalization;
 
 namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
 {
+    using IModulePort = Frame.IModulePort;
+    using IModuleChannel = Frame.IModuleChannel;
+    using SignalDirection = SystemConfiguration.SignalDirection;
     /// <summary>
     /// Fixed task identity; Execute always returns false after initializing, and DependsOn throws
     /// when read.
