@@ -13,6 +13,17 @@ namespace torneTec.HostCoreServer
 
         public IConsistentElement Element { get; }
 
+        /// <summary>A check of the element against the elements at the reference paths (from the element's node).</summary>
+        protected CheckBase(IConsistentElement element, string[] references) : this(element) { References = references ?? new string[0]; }
+
+        public string[] References { get; } = new string[0];
+
+        /// <summary>The message the last failed check submitted; null once it passes.</summary>
+        public object LastCheckMessage { get; set; }
+
+        /// <summary>The working elements at the reference paths, from the checked working node (or a value's node); null where none is.</summary>
+        protected IWorkingElement[] GetWorkingReferences(IWorkingElement element) => System.Array.ConvertAll(References, path => ((element as IWorkingNode) ?? element.Parent) != null && ((element as IWorkingNode) ?? element.Parent).TryGetElement(path, out IWorkingElement found) ? found : null);
+
         public abstract CheckResultCode Check(IWorkingElement element);
     }
 
