@@ -33,5 +33,7 @@ namespace torneTec.Common.MessageHandler
         CollectionPane = 12,
         BTN_YES_NO = YesNo,
         BTN_OK_CANCEL = 13,
+        // names the board plugins give
+        OKCancel = BTN_OK_CANCEL, DefaultFormat = OK, Format1 = 20, Format12 = 21, IgnoreMultiply = 22,
     }
 }

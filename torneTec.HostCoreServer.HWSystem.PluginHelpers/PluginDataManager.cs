@@ -43,6 +43,15 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             pluginAssembly = Assembly.GetCallingAssembly();
         }
 
+        /// <summary>A board plugin without text resources: the "Parameters" come from its resource named after the identifier.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public PluginDataManager(string identifier)
+        {
+            this.identifier = identifier;
+            pluginAssembly = Assembly.GetCallingAssembly();
+            resources = new ResourceManager(identifier, pluginAssembly);
+        }
+
         public string Identifier
         {
             get { return identifier; }
@@ -151,6 +160,12 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             {
                 StampVersion(channel.ConfigData, ChannelMigrateVersion, channelInfo);
             }
+        }
+
+        /// <summary>Records the module migrate version of the table (a PluginMigrateTable) on a board.</summary>
+        public static void UpdateConfigMigrateVersion(IGeneralConfigBlock board, object migrateTable)
+        {
+            StampVersion(board.ConfigData, ModuleMigrateVersion, migrateTable.GetType().GetProperty("ConfigOfModule").GetValue(migrateTable, null));
         }
 
         /// <summary>Places the source's parameters behind the target's: their memory follows the target's last byte.</summary>
