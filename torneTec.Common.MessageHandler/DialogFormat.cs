@@ -33,5 +33,8 @@ namespace torneTec.Common.MessageHandler
         CollectionPane = 12,
         BTN_YES_NO = YesNo,
         BTN_OK_CANCEL = 13,
+        // names the module plugins give (a form, or parts of a dialog combined with |)
+        ErrorLog = 14, Dialog = 15, Message = OK, Simple = OK, ExtendedIndex = 16, AbortRetryIgnore = 17, CountdownNoCancel = 18, Error = 19,
+        Title = 32, Description = 64, AdditionalButton = 128, AdditionalText = 256,
     }
 }

@@ -84,10 +84,17 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             return PluginAssistance.CumulateMemory(GenerateParameters(groupName, variant), false, accessibility);
         }
 
-        /// <summary>Adds the group's parameters to node\nodeName (created if missing).</summary>
+        /// <summary>Adds the group's parameters to the module's node\nodeName and to each channel's node\Channel n\nodeName (created if missing).</summary>
         public void AttachParameters(IConsistentNode node, string nodeName, string groupName, uint variant)
         {
-            AttachParameters(EnsureNode(node, nodeName), groupName, variant);
+            PluginDataCollection parameters = GenerateParameters(groupName, variant);
+            foreach (IConsistentNode channel in parameters.OfType<IConsistentNode>().ToList())
+            {
+                parameters.Remove(channel);
+                PluginAssistance.Merge(channel, EnsureNode(node, channel.Name + "\\" + nodeName), false);
+            }
+
+            PluginAssistance.Merge(parameters, EnsureNode(node, nodeName), false);
         }
 
         /// <summary>Adds the group's parameters that the node lacks: module ones directly, channel ones to "Channel n".</summary>
