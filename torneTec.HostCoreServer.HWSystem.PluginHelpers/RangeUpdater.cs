@@ -30,6 +30,12 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         /// <summary>Lets the plugin's update method set the new range (and carry the value over).</summary>
         public static void Initialize(IConsistentValue parameter, RangeUpdateMethod updateMethod, object[] dependencies, IRange newRange)
         {
+            // while the method carries the value over, the old and the new items are both valid
+            if (parameter.Range is ItemRange<T> oldItems && newRange is ItemRange<T> newItems)
+            {
+                parameter.Range = new ItemRange<T>(oldItems.List.Concat(newItems.List));
+            }
+
             updateMethod(parameter, null, newRange, dependencies ?? new object[0]);
         }
     }
