@@ -35,5 +35,8 @@ namespace torneTec.Common.MessageHandler
         BTN_OK_CANCEL = 13,
         // names the board plugins give
         OKCancel = BTN_OK_CANCEL, DefaultFormat = OK, Format1 = 20, Format12 = 21, IgnoreMultiply = 22,
+        // names the module plugins give (a form, or parts of a dialog combined with |)
+        ErrorLog = 14, Dialog = 15, Message = OK, Simple = OK, ExtendedIndex = 16, AbortRetryIgnore = 17, CountdownNoCancel = 18, Error = 19,
+        Title = 32, Description = 64, AdditionalButton = 128, AdditionalText = 256,
     }
 }
