@@ -16,9 +16,6 @@ using torneTec.ConfigurationDesk.HCSAccess.Property;
 using torneTec.ConfigurationDesk.HCSAccess.SignalChain;
 using torneTec.Common.Foundation.FundamentalTypes;
 
-using HW = torneTec.Hcs.SystemConfiguration.Export.Config.Components.HW;
-using SC = torneTec.Hcs.SystemConfiguration.Export.Config;
-using torneTec.Hcs.SystemConfiguration.Export.Config.Components.HW.Requirements;
 using torneTec.Common.Foundation.BasicDataStructures.Forest;
 using torneTec.ConfigurationDesk.HCSAccess.DataModelAccess;
 using torneTec.ConfigurationDesk.HCSAccess.ChangeData;

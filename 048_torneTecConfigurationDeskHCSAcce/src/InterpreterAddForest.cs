@@ -5,8 +5,6 @@ using torneTec.ConfigurationDesk.HCSAccess.Forest;
 using torneTec.ConfigurationDesk.HCSAccess.Property;
 using torneTec.ConfigurationDesk.HCSAccess.DataModelAccess;
 
-using HW = torneTec.Hcs.SystemConfiguration.Export.Config.Components.HW;
-using SC = torneTec.Hcs.SystemConfiguration.Export.Config;
 using System.Xml;
 using torneTec.Common.Foundation.BasicDataStructures.SimpleInterpreter;
 using torneTec.HostCoreServer.SystemConfiguration;
