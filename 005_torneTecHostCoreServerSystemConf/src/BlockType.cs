@@ -31,5 +31,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
         Model = ModelPortBlock, Function = FunctionBlock, NoBlockType = ModuleBlock, Device = DevicePortBlock,
         Functional = FunctionBlock, SubSystem = ModuleBlock,
+        // Signal chain columns, left to right: devices (outer ports) - functions - models (inner ports).
+        Decoration = DevicePortBlock, Application = FunctionBlock, Platform = ModelPortBlock,
     }
 }

@@ -21,7 +21,7 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Forest
         {
         }
 
-        protected StoreTopNodesEnumerableForestBase(IEnumerable<T> topNodes)
+        public StoreTopNodesEnumerableForestBase(IEnumerable<T> topNodes)
         {
             TopNodes = topNodes;
         }

@@ -20,6 +20,22 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Misc
             m_RefCounter--;
         }
 
+        /// <summary>
+        /// Points var at value: value gains a reference, the object var held loses one and is disposed
+        /// when none is left.
+        /// </summary>
+        public static void ReplaceAndReferenceCount<X>(ref X var, X value) where X : class
+        {
+            if (ReferenceEquals(var, value))
+                return;
+            DisposableBase added = value as DisposableBase, dropped = var as DisposableBase;
+            if (added != null)
+                added.m_RefCounter++;
+            var = value;
+            if (dropped != null && --dropped.m_RefCounter <= 0)
+                dropped.Dispose();
+        }
+
         public virtual void Dispose()
         {
             if (m_Disposed)
