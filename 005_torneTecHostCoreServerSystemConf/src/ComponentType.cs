@@ -53,5 +53,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         SignalPath = IOFunctionLib, Node = DeviceTopology, Unknown = None,
         // The name the legacy HW-system wrappers (052) use.
         HWOnly = HardwareTopology,
+        // The names the configuration desk's XML interpreter (048) uses.
+        Module = HardwareTopology, Function = IOFunctionLib,
     }
 }

@@ -14,6 +14,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.DataModelAccess
     public enum CustomForestType
     {
         Normal,
+        Standard = Normal,
         Reconverge
     }
 

@@ -16,6 +16,11 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
         /// </summary>
         private ISystemConfiguration m_SystemConfiguration;
 
+        public ContainingWorkingViewForest(ISystemConfiguration systemConfiguration)
+        {
+            m_SystemConfiguration = systemConfiguration;
+        }
+
         /// <summary>
         /// Returns a collection of child nodes of the specified node.
         /// </summary>
@@ -29,8 +34,6 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
             // A node is checked as a block first, so an object that is both a block and a link is
             // only matched against arrangement blocks.
             IBlock node = t as IBlock;
-            // m_SystemConfiguration is never assigned in this class, so unless it is set elsewhere
-            // every node falls through to the empty result.
             if (node != null && m_SystemConfiguration != null)
             {
                 // get all arrangements that encapsulate node

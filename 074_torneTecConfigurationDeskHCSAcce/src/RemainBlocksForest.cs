@@ -38,6 +38,12 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
       }
     }
 
+    public RemainBlocksForest(ISystemConfigurationComponent component, ISystemConfiguration sC)
+    {
+      systemConfigurationComponent = component;
+      systemConfiguration = sC;
+    }
+
     private ISystemConfigurationComponent systemConfigurationComponent;
     private ISystemConfiguration systemConfiguration;
 

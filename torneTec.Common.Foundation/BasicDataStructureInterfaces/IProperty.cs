@@ -10,5 +10,9 @@ namespace torneTec.Common.Foundation.BasicDataStructureInterfaces
 
         /// <summary>Information about the property itself ("Caption", "Description", "Image", ...); null if none.</summary>
         object AdditionalInformation(string name);
+
+        IFunction<K, V> GetterFunction { get; }
+
+        void SetAdditionalInformation(string name, object value);
     }
 }

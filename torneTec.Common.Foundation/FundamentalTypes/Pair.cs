@@ -11,6 +11,11 @@ namespace torneTec.Common.Foundation.FundamentalTypes
             Second = second;
         }
 
+        public static B SecondComponent(Pair<A, B> p)
+        {
+            return p.Second;
+        }
+
         public A First { get; set; }
 
         public B Second { get; set; }

@@ -6,5 +6,7 @@ namespace torneTec.Common.Foundation.GUIInterfaces
     public interface ISelectionProvider<T>
     {
         IReadSet<T> SelectionReadSet { get; }
+
+        IChangeSet<T> SelectionChangeSet { get; }
     }
 }

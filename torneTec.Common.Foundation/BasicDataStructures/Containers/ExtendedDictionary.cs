@@ -41,6 +41,11 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Containers
             }
         }
 
+        public void Set(K key, V value)
+        {
+            m_Dict[key] = value;
+        }
+
         public void SetDefaultFunction(Functor<K, V> f)
         {
             m_DefaultFunction = f == null ? null : new SimpleFunction<K, V>(f);

@@ -9,7 +9,7 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Containers
     /// raises Changed, unless it happens inside a transaction: then the changes are reported together
     /// when the outermost transaction ends.
     /// </summary>
-    public class Set<T> : IChangeSet<T>
+    public class Set<T> : Misc.DisposableBase, IChangeSet<T>
     {
         private readonly HashSet<T> m_Elements = new HashSet<T>();
         private readonly List<T> m_Added = new List<T>();

@@ -17,6 +17,11 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Forest
             m_Keep = keep;
         }
 
+        public FlattenedForest(IForest<T> source, IProperty<T, bool> keep)
+            : this(source, keep.GetValue)
+        {
+        }
+
         public override IEnumerable<T> TopNodes
         {
             get { return Flatten(m_Source.TopNodes); }

@@ -18,6 +18,13 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Property
             GetterFunction = new SimpleFunction<K, V>(f);
         }
 
+        public IFunction<K, System.Type> ValueTypeFunction { get; set; }
+
+        public void SetValueTypeFunction(Functor<K, System.Type> f)
+        {
+            ValueTypeFunction = new SimpleFunction<K, System.Type>(f);
+        }
+
         public V GetValue(K key)
         {
             return GetterFunction.Apply(key);
