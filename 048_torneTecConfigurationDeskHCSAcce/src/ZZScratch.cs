@@ -1,1 +1,0 @@
-namespace torneTec.ConfigurationDesk.HCSAccess.Property { class ZZ1 {} }
