@@ -23,6 +23,9 @@ namespace torneTec.HostCoreServer
 
         IConsistentNode Parent { get; }
 
+        /// <summary>False if the element is switched off; a node is always on.</summary>
+        bool Enabled { get; }
+
         /// <summary>Gets the topmost node above the element, or the element itself if it has no parent.</summary>
         IConsistentNode Root { get; }
 
@@ -103,6 +106,8 @@ namespace torneTec.HostCoreServer
     [Serializable]
     public abstract class ConsistentElement : IConsistentElement
     {
+        public bool Enabled { get; set; } = true;
+
         private Dictionary<string, object> tags;
 
         protected ConsistentElement(string name)

@@ -27,6 +27,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         /// <summary>The parents (the structure above the block) changed.</summary>
         ModifiedParents = Structure,
         /// <summary>The location of the block changed.</summary>
-        ModifiedLocation = 16
+        ModifiedLocation = 16,
+        DisplayName = Name
     }
 }

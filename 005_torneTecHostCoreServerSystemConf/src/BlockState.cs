@@ -21,5 +21,11 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Constructed = 16,
         // The name the legacy HW-system wrappers (052) use.
         Unchanged = Ok,
+        // The names the configuration desk's property layer (022) reads.
+        ResolveError = Unresolved,
+        Incomplete = Unresolved,
+        SemaphoreIsTaken = 32,
+        KernelAssociationConflict = 64,
+        PluginMissing = 128,
     }
 }

@@ -33,6 +33,9 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
         /// <summary>Undefined port direction.</summary>
         Undefined = 5,
+
+        // The name the configuration desk's property layer (022) reads.
+        Ext = Reference,
     }
 
     /// <summary>
@@ -51,7 +54,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
         // The names the system configuration uses.
         AddPort = Added,
-        DeletePort = Removed
+        DeletePort = Removed,
+        EnabledProperty = 3
     }
 
     /// <summary>

@@ -14,7 +14,10 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Persistent = 0,
 
         /// <summary> Item is transient. </summary>
-        Transient = 1
+        Transient = 1,
+
+        // The name the configuration desk's property layer (022) reads.
+        StdResolveError = 2
     }
 
     /// <summary>

@@ -15,5 +15,10 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Unresolved = 2,
         Obsolete = 4,
         Warning = 8,
+        // The names the configuration desk's property layer (022) reads.
+        Incomplete = Unresolved,
+        Unsupported = 16,
+        ConsistentlyResolved = 32,
+        ErrorMask = Unresolved | Unsupported,
     }
 }

@@ -28,6 +28,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         InportPort,
         Outport,
         OutportInverted,
-        OutportNegated
+        OutportNegated,
+        // The name the configuration desk's property layer (022) reads.
+        Ext = Reference
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using torneTec.Common.Foundation.BasicDataStructures.Containers;
 
 namespace torneTec.Common.Foundation.BasicDataStructureInterfaces
 {
@@ -15,5 +16,8 @@ namespace torneTec.Common.Foundation.BasicDataStructureInterfaces
         public IEnumerable<T> Added { get; private set; }
 
         public IEnumerable<T> Removed { get; private set; }
+
+        /// <summary>The elements whose contents changed (marked true), where the change is theirs.</summary>
+        public ExtendedDictionaryBiDir<T, bool> Changed { get; set; }
     }
 }

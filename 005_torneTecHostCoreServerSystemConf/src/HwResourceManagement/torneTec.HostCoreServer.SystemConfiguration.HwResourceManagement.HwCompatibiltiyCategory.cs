@@ -16,6 +16,9 @@ namespace torneTec.HostCoreServer.SystemConfiguration.HwResourceManagement
         RequestIsObsolete,
         // The names the configuration desk's editing layer (054) uses.
         Perfect = Ok,
-        SupportedByAssignmentProvider
+        SupportedByAssignmentProvider,
+        // The names the configuration desk's property layer (022) reads.
+        Okay = Ok,
+        Unknown = None
     }
 }

@@ -9,6 +9,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration.HwResourceManagement
         Ok,
         Conflict,
         Incompatible,
-        MissingResource
+        MissingResource,
+        // The name the configuration desk's property layer (022) reads.
+        Mapped = Ok
     }
 }

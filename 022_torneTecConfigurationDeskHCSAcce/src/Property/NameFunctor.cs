@@ -15,6 +15,7 @@ using torneTec.Common.MessageHandler.MessageWrapper;
 using torneTec.ConfigurationDesk.HCSAccess.ChangeData;
 using torneTec.ConfigurationDesk.HCSAccess.Messages;
 using torneTec.ConfigurationDesk.HCSAccess.DataModelAccess;
+using BlockModificationKind = torneTec.HostCoreServer.SystemConfiguration.BlockModifications;
 
 namespace torneTec.ConfigurationDesk.HCSAccess.Property
 {

@@ -4,6 +4,7 @@ using torneTec.Common.Foundation.BasicDataStructures;
 using torneTec.Common.Foundation.BasicDataStructures.Property;
 using torneTec.Common.Foundation.FundamentalTypes;
 using torneTec.HostCoreServer.SystemConfiguration;
+using BlockStates = torneTec.HostCoreServer.SystemConfiguration.BlockState;
 
 namespace torneTec.ConfigurationDesk.HCSAccess.Property
 {

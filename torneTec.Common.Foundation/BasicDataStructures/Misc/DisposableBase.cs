@@ -20,6 +20,29 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Misc
             m_RefCounter--;
         }
 
+        /// <summary>
+        /// Puts value into field: value gains a reference, the object field held loses one and is
+        /// disposed when none is left.
+        /// </summary>
+        public static void ReplaceAndReferenceCount<T>(ref T field, T value) where T : class
+        {
+            if (ReferenceEquals(field, value))
+            {
+                return;
+            }
+            DisposableBase added = value as DisposableBase;
+            if (added != null)
+            {
+                added.m_RefCounter++;
+            }
+            DisposableBase removed = field as DisposableBase;
+            field = value;
+            if (removed != null && --removed.m_RefCounter <= 0)
+            {
+                removed.Dispose();
+            }
+        }
+
         public virtual void Dispose()
         {
             if (m_Disposed)

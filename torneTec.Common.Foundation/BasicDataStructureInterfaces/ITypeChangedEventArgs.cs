@@ -1,0 +1,9 @@
+using System;
+
+namespace torneTec.Common.Foundation.BasicDataStructureInterfaces
+{
+    /// <summary>Tells that the values a type takes have changed.</summary>
+    public class ITypeChangedEventArgs : EventArgs
+    {
+    }
+}
