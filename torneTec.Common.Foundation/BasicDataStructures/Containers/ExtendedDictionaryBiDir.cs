@@ -5,12 +5,16 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Containers
     /// <summary>An extended dictionary used as a table of keys to values.</summary>
     public class ExtendedDictionaryBiDir<K, V> : ExtendedDictionary<K, V>
     {
-        /// <summary>The keys that hold the value v.</summary>
+        /// <summary>The keys whose value is v.</summary>
         public IEnumerable<K> GetRelatedBackward(V v)
         {
-            foreach (KeyValuePair<K, V> kV in this)
-                if (EqualityComparer<V>.Default.Equals(kV.Value, v))
-                    yield return kV.Key;
+            foreach (KeyValuePair<K, V> entry in this)
+            {
+                if (EqualityComparer<V>.Default.Equals(entry.Value, v))
+                {
+                    yield return entry.Key;
+                }
+            }
         }
     }
 }
