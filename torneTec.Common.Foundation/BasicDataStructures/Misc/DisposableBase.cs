@@ -21,19 +21,26 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Misc
         }
 
         /// <summary>
-        /// Points var at value: value gains a reference, the object var held loses one and is disposed
-        /// when none is left.
+        /// Puts value into field: value gains a reference, the object field held loses one and is
+        /// disposed when none is left.
         /// </summary>
-        public static void ReplaceAndReferenceCount<X>(ref X var, X value) where X : class
+        public static void ReplaceAndReferenceCount<T>(ref T field, T value) where T : class
         {
-            if (ReferenceEquals(var, value))
+            if (ReferenceEquals(field, value))
+            {
                 return;
-            DisposableBase added = value as DisposableBase, dropped = var as DisposableBase;
+            }
+            DisposableBase added = value as DisposableBase;
             if (added != null)
+            {
                 added.m_RefCounter++;
-            var = value;
-            if (dropped != null && --dropped.m_RefCounter <= 0)
-                dropped.Dispose();
+            }
+            DisposableBase removed = field as DisposableBase;
+            field = value;
+            if (removed != null && --removed.m_RefCounter <= 0)
+            {
+                removed.Dispose();
+            }
         }
 
         public virtual void Dispose()
