@@ -33,5 +33,7 @@ namespace torneTec.Common.MessageHandler
         CollectionPane = 12,
         BTN_YES_NO = YesNo,
         BTN_OK_CANCEL = 13,
+        Messagebox = OK,
+        RedBar = CollectionPane,
     }
 }

@@ -19,6 +19,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Warning = 4,
         NotMapped = 8,
         Constructed = 16,
+        /// <summary>Block is deactivated; its links are kept (023).</summary>
+        DisabledWithLinks = 32,
         // The name the legacy HW-system wrappers (052) use.
         Unchanged = Ok,
     }

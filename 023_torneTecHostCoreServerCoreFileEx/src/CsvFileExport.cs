@@ -36,6 +36,7 @@ namespace torneTec.HostCoreServer.CoreFileExport
             {
                 FileNameEqualsNull mes = new FileNameEqualsNull("CSV");
                 mW.Submit(mes);
+                return false;
             }
             // An empty name writes nothing yet still reports success.
             if (fileName.Length == 0)
@@ -70,7 +71,7 @@ namespace torneTec.HostCoreServer.CoreFileExport
             }
             else
             {
-                CreateEntries(modEntries, hwTopoRoot.TreeRoots[0]);
+                CreateEntries(modEntries, (ITreeItem)hwTopoRoot.TreeRoots[0]);
             }
 
             // File.CreateText overwrites an existing file; CheckFile has already rejected

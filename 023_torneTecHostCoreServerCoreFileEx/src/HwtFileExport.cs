@@ -232,7 +232,7 @@ namespace torneTec.HostCoreServer.CoreFileExport
             {
                 // A missing property gives an empty string and not an exception, so callers print
                 // empty fields.
-                return output.Value.ToString();
+                return ((IConsistentValue)output).Value.ToString();
             }
         }
 
@@ -640,7 +640,7 @@ namespace torneTec.HostCoreServer.CoreFileExport
             }
             else
             {
-                CreateEntries(signalArea, diagnosisEntries, hwTopoRoot.TreeRoots[0]);
+                CreateEntries(signalArea, diagnosisEntries, (ITreeItem)hwTopoRoot.TreeRoots[0]);
             }
             // Diagnosis entries are added only after every module has been visited, since the
             // dictionary dedups modules by name.

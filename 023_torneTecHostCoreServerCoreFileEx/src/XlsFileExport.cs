@@ -53,7 +53,7 @@ public class XlsFileExport : ICoreFileExport
 		// before returning null.
 		Application GetExcelApp ()
 		{
-	    System.Type type = System.Type.GetTypeFromProgID("Excel.Application");
+	    System.Type type = ExcelInterop.ComRuntime.GetTypeFromProgID("Excel.Application");
 	    if (type == null)
 	    {
 	        var message = new ExcelNotInstalled();
@@ -102,7 +102,7 @@ public class XlsFileExport : ICoreFileExport
 				Thread.CurrentThread.CurrentCulture = ci;
 				// Releases the COM reference to Excel; the application itself is never told to
 				// quit here.
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(xl);
+				ExcelInterop.ComRuntime.ReleaseComObject(xl);
 				xl = null;
 				return res;
 			}
@@ -121,7 +121,7 @@ public class XlsFileExport : ICoreFileExport
 	*/
 	private static bool CheckPossibleExport()
 	{
-		System.Type type = System.Type.GetTypeFromProgID("Excel.Application");
+		System.Type type = ExcelInterop.ComRuntime.GetTypeFromProgID("Excel.Application");
 		if (type != null)
 		{
 			return true;
@@ -285,11 +285,11 @@ public class XlsFileExport : ICoreFileExport
 				// Saves the result workbook to the target name, then closes the macro workbook
 				// without saving so it stays unchanged.
 				workbookResult.Close(true, fileName, System.Type.Missing); //true: save changes
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(workbookResult);
+				ExcelInterop.ComRuntime.ReleaseComObject(workbookResult);
 				workbookMacro.Close(false, System.Type.Missing, System.Type.Missing); //false: don't save changes
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(workbookMacro);
+				ExcelInterop.ComRuntime.ReleaseComObject(workbookMacro);
 				workbookMacro = null;
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(workbooks);
+				ExcelInterop.ComRuntime.ReleaseComObject(workbooks);
 				workbooks = null;
 				return true;
 			}
@@ -297,9 +297,9 @@ public class XlsFileExport : ICoreFileExport
 			{
 				// On failure the macro workbook is released but not closed, so it stays open in
 				// Excel.
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(workbookMacro);
+				ExcelInterop.ComRuntime.ReleaseComObject(workbookMacro);
 				workbookMacro = null;
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(workbooks);
+				ExcelInterop.ComRuntime.ReleaseComObject(workbooks);
 				workbooks = null;
 				return false;
 			}

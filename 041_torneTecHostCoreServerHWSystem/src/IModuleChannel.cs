@@ -26,6 +26,11 @@ namespace torneTec.HostCoreServer.HWSystem
     uint RelativeSlot { get; }
 
     /// <summary>
+    /// Whether the channel is used in the configuration (023 exports used channels).
+    /// </summary>
+    bool IsUsed { get; }
+
+    /// <summary>
     /// Connector ports of the channel.
     /// </summary>
     IList<IConnectorPort> ConnectorPorts { get; }

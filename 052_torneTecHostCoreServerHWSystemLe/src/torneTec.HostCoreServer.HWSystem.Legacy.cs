@@ -653,6 +653,8 @@ namespace torneTec.HostCoreServer.HWSystem.Legacy
 
         public uint RelativeSlot => this.channel.RelativeSlot;
 
+        public bool IsUsed => throw new Exception("The method or operation is not implemented.");
+
         /// <summary>
         /// Channels are leaves, so SubBlocks is always null.
         /// </summary>

@@ -16,11 +16,11 @@ namespace torneTec.HostCoreServer.HWSystem
     // Test stand-in for the hardware topology component, which the system configuration loads by
     // this type name for a "PSSC" application and which no part holds: it holds the blocks that a
     // test puts into it.
-    public class HWSysSpec : ICoreSystemConfigurationComponent
+    public partial class HWSysSpec : ICoreSystemConfigurationComponent
     {
         public readonly List<IBlock> Blocks = new List<IBlock>();
 
-        public HWSysSpec(ISystemConfiguration systemConfiguration) { }
+        public HWSysSpec(ISystemConfiguration systemConfiguration) { this.systemConfiguration = systemConfiguration; }
 
         public ComponentType ComponentType { get { return ComponentType.HardwareTopology; } }
         public string Name { get { return "Hardware"; } }

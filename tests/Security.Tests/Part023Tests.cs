@@ -1,0 +1,278 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Proxies;
+using torneTec.Common.MessageHandler;
+using torneTec.Common.MessageHandler.MessageWrapper;
+using torneTec.Common.MessageHandlerInterfaces;
+using torneTec.Hcs.CoreFrame;
+using torneTec.HostCoreServer;
+using torneTec.HostCoreServer.ApplicationFrame;
+using torneTec.HostCoreServer.CoreFileExport;
+using torneTec.HostCoreServer.CoreFileExport.Messages;
+using torneTec.HostCoreServer.DataStoring;
+using torneTec.HostCoreServer.HWSystem;
+using torneTec.HostCoreServer.SystemConfiguration;
+using Xunit;
+
+namespace torneTec.HostCoreServer.HWSystem
+{
+    // The hardware-system side of the test stand-in of Part053Tests: its hardware configuration is the
+    // module blocks it holds that are part of the system configuration; the topology is the test's.
+    public partial class HWSysSpec : IHWSystem
+    {
+        private readonly ISystemConfiguration systemConfiguration;
+        private class Modules : List<IBlock>, IHWConfigCollection { }
+
+        public ITopology Topology { get; set; }
+        public IHWConfigCollection HWConfig
+        {
+            get
+            {
+                Modules modules = new Modules();
+                modules.AddRange(Blocks.FindAll(b => b is IModuleBlock && systemConfiguration.IsPartOfConfiguration(b)));
+                return modules;
+            }
+        }
+        public IHWSignal[] GetRoutedHWSignals(ICNSignal cnSignal) { return Topology.GetRoutedHWSignals(cnSignal); }
+        public ICNSignal GetRoutedCNSignal(IHWSignal hwSignal) { return Topology.GetRoutedCNSignal(hwSignal); }
+        public IList<HardwareRouting> DigitalRouting { get; set; }
+        public IList<HardwareRouting> AnalogRouting { get; set; }
+        public event HardwareProgressEventHandler Progress { add { } remove { } }
+        public string MigrateHtfFile { get { return null; } }
+        public string Filename { get; set; }
+        public void LoadTopology(IStoragePart context) { }
+        public void SaveTopology(ITransactionToken transactionToken) { }
+        public IList ReadTopologyFile(string topologyFile) { return new ArrayList(); }
+        public void WriteTopologyFile(string topologyFile) { }
+        public void AddToTopology(ITreeItem rootItem) { }
+        public void RemoveFromTopology(ITreeItem rootItem) { }
+        public void ClearTopology() { }
+        public event CompatibilityChecker CompatibilityChecked { add { } remove { } }
+        public void ReadConfiguration() { }
+        public void WriteConfiguration() { }
+    }
+}
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// A test double for any of the hardware interfaces: a property or method answers the value given
+    /// under its name (a <see cref="Func{T}"/> is called), else the default of its type.
+    /// </summary>
+    internal sealed class FakeHardware : RealProxy, IRemotingTypeInfo
+    {
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        private FakeHardware() : base(typeof(ITreeItem)) { }
+
+        public static object Create(params object[] nameValues)
+        {
+            object proxy = new FakeHardware().GetTransparentProxy();
+            Set(proxy, nameValues);
+            return proxy;
+        }
+
+        public static void Set(object proxy, params object[] nameValues)
+        {
+            for (int i = 0; i < nameValues.Length; i += 2)
+                ((FakeHardware)RemotingServices.GetRealProxy(proxy)).values[(string)nameValues[i]] = nameValues[i + 1];
+        }
+
+        public string TypeName { get; set; }
+        public bool CanCastTo(Type fromType, object o) { return fromType.IsInterface; }
+
+        public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+        {
+            var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+            MethodInfo method = (MethodInfo)call.MethodBase;
+            string name = method.Name.StartsWith("get_") ? method.Name.Substring(4) : method.Name;
+            object value;
+            if (name == "Equals")
+                value = ReferenceEquals(call.Args[0], GetTransparentProxy());
+            else if (name == "GetHashCode")
+                value = RuntimeHelpers.GetHashCode(this);
+            else if (!values.TryGetValue(name, out value))
+                value = method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+            if (value is Func<object>)
+                value = ((Func<object>)value)();
+            return new System.Runtime.Remoting.Messaging.ReturnMessage(value, null, 0, call.LogicalCallContext, call);
+        }
+    }
+
+    public class Part023Tests
+    {
+        private sealed class Collector : IShowMessage
+        {
+            public readonly List<IMessage> Messages = new List<IMessage>();
+            public void Show(IMessage msg) { lock (Messages) Messages.Add(msg); }
+            public void Show(object obj) { }
+        }
+
+        private static ConsistentNode Node(params string[] pathValues)
+        {
+            ConsistentNode root = new ConsistentNode("Properties");
+            for (int i = 0; i < pathValues.Length; i += 2)
+            {
+                ConsistentNode node = root;
+                string[] names = pathValues[i].Split('\\');
+                for (int n = 0; n < names.Length - 1; n++)
+                {
+                    IConsistentNode sub;
+                    if (!node.TryGetNode(names[n], out sub))
+                        node.Add(sub = new ConsistentNode(names[n]));
+                    node = (ConsistentNode)sub;
+                }
+                node.Add(new ConsistentValue(names[names.Length - 1], pathValues[i + 1]));
+            }
+            return root;
+        }
+
+        /// <summary>
+        /// An application of a project (024) with its system configuration (053), whose hardware holds a
+        /// rack of one IO board with module DS2655 in slot 2: two channels, each with connector pin
+        /// FX00n and a module port routed to MC signal BIT_n. Channel 1 is added to the configuration.
+        /// </summary>
+        private static ISystemConfiguration Configuration(string folder)
+        {
+            ICoreManagement core = new CoreManagement();
+            ICoreProject project = ((ICoreProjectManager)core.Components.Item("CoreProjectManagement")).Projects.Create("P", folder);
+            ISystemConfiguration sc = (ISystemConfiguration)project.Applications.Create("A", "PSSC").SystemConfigurationComp;
+            HWSysSpec hardware = (HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology);
+
+            ModulePosition position = new ModulePosition(0, 1, 1, 0, 2, new uint[] { 2 }, 2655, 0, 1281, "DS2655");
+            object scModule = FakeHardware.Create("Name", "DS2655M1", "ConnPinCount", 4, "ModulePosition", position,
+                "Properties", Node("Info\\Serial", "4711", "Version\\HWVer", "2"));
+            object module = FakeHardware.Create("Id", "DS2655_1", "Name", "DS2655", "Component", ComponentType.HardwareTopology,
+                "BlockState", BlockState.Ok, "ModulePosition", position, "FindSCModule", scModule, "Properties", Node("Info\\Serial", "4711"),
+                "ModulePorts", new List<IModulePort>(), "ConnectorPorts", new List<IConnectorPort>(), "InnerPorts", new ArrayList(), "OuterPorts", new ArrayList());
+            List<IModuleChannel> channels = new List<IModuleChannel>();
+            for (uint no = 1; no <= 2; no++)
+            {
+                object channel = FakeHardware.Create("Name", "Ch" + no, "ChannelNo", no, "ParentBlock", module, "ConfigData", Node("Info\\Description", "channel " + no));
+                object connectorPort = FakeHardware.Create("Name", "Sig" + no, "MainBlock", module, "Properties", Node("Name", "Sig" + no, "Description", "signal " + no),
+                    "GetConnectorPin", FakeHardware.Create("Name", "FX00" + no), "Position", new SignalPosition(0, no, PortType.Digital));
+                object modulePort = FakeHardware.Create("Name", "In" + no, "MainBlock", module, "Properties", Node("Name", "In" + no, "Description", "input " + no, "HwtType", "MSP"),
+                    "GetHWSignals", new IHWSignal[] { (IHWSignal)FakeHardware.Create("Name", "hw" + no) });
+                FakeHardware.Set(channel, "ConnectorPorts", new List<IConnectorPort> { (IConnectorPort)connectorPort }, "OuterPorts", new ArrayList { connectorPort },
+                    "ModulePorts", new List<IModulePort> { (IModulePort)modulePort }, "InnerPorts", new ArrayList { modulePort },
+                    "IsUsed", (Func<object>)(() => sc.IsPartOfConfiguration((ISubBlock)channel)));
+                channels.Add((IModuleChannel)channel);
+            }
+            FakeHardware.Set(module, "Channels", channels, "SubBlocks", channels);
+
+            object board = FakeHardware.Create("BoardType", "IO", "ModulePosition", new ModulePosition(0, 1, 1, 0, 0, new uint[0], 0, 0, 1281, "Board"),
+                "Properties", Node(), "SubTreeItems", new ArrayList { scModule }, "Connectors", new List<IConnector>());
+            object rack = FakeHardware.Create("SubTreeItems", new ArrayList { board }, "Properties", Node("General\\ConfigID", "7", "General\\RoutingID", "74565"));
+            hardware.Topology = (ITopology)FakeHardware.Create("SubTreeItems", new ArrayList { rack }, "GetBoard", board,
+                "GetRoutedCNSignal", FakeHardware.Create("Name", "BIT_1", "Desc", "MC Unit 1, Ch 1"));
+            hardware.Blocks.Add((IBlock)module);
+
+            sc.NewConfiguration();
+            sc.AddToConfiguration((IPort)((IModuleChannel)channels[0]).ConnectorPorts[0]);
+            return sc;
+        }
+
+        private static string[] Fields(string row)
+        {
+            return Array.ConvertAll(row.Substring(1).Split(','), f => f.Trim());
+        }
+
+        private static string Folder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "Part023-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        [Fact]
+        public void WiringOfTheConfigurationIsExportedToCsvHwtAndXls()
+        {
+            string folder = Folder();
+            Collector collector = new Collector();
+            MessageWrapper.InstallDisplay(collector);
+            string root = Environment.GetEnvironmentVariable("TORNETEC_ROOT");
+            Environment.SetEnvironmentVariable("TORNETEC_ROOT", folder);
+            try
+            {
+                ISystemConfiguration sc = Configuration(folder);
+
+                Assert.True(sc.ExportFile("Csv", Path.Combine(folder, "wiring.csv"), false));
+                Assert.Equal(new[]
+                {
+                    "\"F-Connector, Pin\",\"MC Channel\",\"Signal\",\"Signal Description\",\"Channel\",\"Channel Name\",\"Channel Description\",\"Module\",\"Layer\",\"Unit Type\",\"Slot\"",
+                    "\"FX001\",\"\",\"Sig1\",\"signal 1\",\"1\",\"Ch1\",\"channel 1\",\"DS2655M1\",\"1\",\"IO\",\"2\"",
+                    "\"\",\"MC Unit 1, Ch 1\",\"In1\",\"input 1\",\"1\",\"Ch1\",\"channel 1\",\"DS2655M1\",\"1\",\"IO\",\"2\"",
+                    "",
+                }, File.ReadAllLines(Path.Combine(folder, "wiring.csv")));
+
+                Assert.True(sc.ExportFile("Hwt", Path.Combine(folder, "wiring.hwt"), false));
+                string[] hwt = File.ReadAllLines(Path.Combine(folder, "wiring.hwt"));
+                Assert.Contains(":7", hwt);
+                Assert.Contains(":9029", hwt); // the low 16 bits of the routing id 74565 (0x12345)
+                Assert.Equal(new[] { "MSP", "FX-1", "Sig1", "IO Unit", "Layer 1", "SN: 0000004711", "DS2655 Slot 2", "Ch1", "DS2655M1", "In1", "\"Ch1\"", "BIT" + SignalDirection.In.ToString().ToUpper() + "_1" },
+                    Fields(Array.Find(hwt, l => l.Contains("Sig1"))));
+                // the routed pin of slot 2 is padded with dummy pins up to the module's four pins
+                Assert.Equal(new[] { "FX-01", "FX-02", "FX-03" }, Array.ConvertAll(Array.FindAll(hwt, l => l.Contains("FCPIN_")), l => Fields(l)[1]));
+                Assert.DoesNotContain(hwt, l => l.Contains("Ch2"));
+                Assert.Matches("^: 0X[0-9A-F]+$", hwt[hwt.Length - 1]);
+
+                // Excel (the stand-in) starts, but the macro workbook that builds the table is not installed
+                Assert.True(sc.ExportFile("Xls", "", false));
+                Assert.False(sc.ExportFile("Xls", Path.Combine(folder, "table.xls"), false));
+                Assert.True(File.Exists(Path.Combine(folder, "table.csv")));
+                Assert.Contains(collector.Messages, m => m is ExcelMacroNotFound);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TORNETEC_ROOT", root);
+                MessageWrapper.RemoveDisplay(collector);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ExportToAReadOnlyFileAMissingFolderOrNoNameFailsWithItsMessage()
+        {
+            string folder = Folder();
+            Collector collector = new Collector();
+            MessageWrapper.InstallDisplay(collector);
+            try
+            {
+                ISystemConfiguration sc = Configuration(folder);
+                string readOnly = Path.Combine(folder, "old.hwt");
+                File.WriteAllText(readOnly, "old");
+                File.SetAttributes(readOnly, FileAttributes.ReadOnly);
+
+                Assert.False(sc.ExportFile("Hwt", readOnly, false));
+                Assert.Equal("old", File.ReadAllText(readOnly));
+                Assert.False(sc.ExportFile("Csv", Path.Combine(folder, "missing", "wiring.csv"), false));
+                Assert.False(sc.ExportFile("Csv", null, false));
+                Assert.True(sc.ExportFile("Csv", "", false));
+                Assert.False(sc.ExportFile("Pdf", Path.Combine(folder, "wiring.pdf"), false));
+
+                Assert.Contains(collector.Messages, m => m is FileIsReadOnly);
+                Assert.Contains(collector.Messages, m => m is FilePathDoesNotExist);
+                Assert.Contains(collector.Messages, m => m is FileNameEqualsNull);
+                File.SetAttributes(readOnly, FileAttributes.Normal);
+            }
+            finally
+            {
+                MessageWrapper.RemoveDisplay(collector);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void HwtChecksumIsTheStandardCrc32()
+        {
+            MethodInfo crc = typeof(HwtFileExport).GetMethod("dscrc32_calculation", BindingFlags.NonPublic | BindingFlags.Static);
+            byte[] data = System.Text.Encoding.ASCII.GetBytes("123456789");
+            Assert.Equal(0xCBF43926u, (uint)crc.Invoke(null, new object[] { data, (uint)data.Length, 0u }));
+        }
+    }
+}
