@@ -38,5 +38,7 @@ namespace torneTec.Common.MessageHandler
         // names the module plugins give (a form, or parts of a dialog combined with |)
         ErrorLog = 14, Dialog = 15, Message = OK, Simple = OK, ExtendedIndex = 16, AbortRetryIgnore = 17, CountdownNoCancel = 18, Error = 19,
         Title = 32, Description = 64, AdditionalButton = 128, AdditionalText = 256,
+        Messagebox = OK,
+        RedBar = CollectionPane,
     }
 }
