@@ -88,6 +88,8 @@ namespace torneTec.HostCoreServer.Translation
 
         public bool Translate(object entity, TranslatableProperty property, string domain, out object translation)
         {
+            // Default asks for the text an element is known by: its name.
+            property = property == TranslatableProperty.Default ? TranslatableProperty.Name : property;
             TranslatorPlugin plugin = entity == null ? null : TranslatorRegistry.Find(entity.GetType(), domain);
             if (plugin == null)
             {
