@@ -45,12 +45,37 @@ namespace torneTec.HostCoreServer
 
         public static T CreateObjectEx<T>(string typeName, params object[] constructorParams)
         {
+            if (typeName == null)
+            {
+                // no type name: the first class of the base directory's assemblies that implements T
+                foreach (Type type in TypesOfBaseDirectory())
+                {
+                    if (IsImplementation<T>(type))
+                    {
+                        return (T)Activator.CreateInstance(type, constructorParams);
+                    }
+                }
+                throw new TypeLoadException("No class implements " + typeof(T).FullName);
+            }
             string[] parts = typeName.Split(new[] { ',' }, 2);
             if (parts.Length > 1)
             {
                 return CreateObjectFromAssemblyEx<T>(parts[0].Trim(), parts[1].Trim(), constructorParams);
             }
             return (T)Activator.CreateInstance(Type.GetType(typeName, true), constructorParams);
+        }
+
+        private static bool IsImplementation<T>(Type type)
+        {
+            try
+            {
+                return type.IsPublic && type.IsClass && !type.IsAbstract && typeof(T).IsAssignableFrom(type);
+            }
+            catch (Exception)
+            {
+                // a type that cannot be loaded here is passed over
+                return false;
+            }
         }
 
         /// <summary>

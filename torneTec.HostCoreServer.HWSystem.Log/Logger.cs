@@ -11,6 +11,8 @@ namespace torneTec.HostCoreServer.HWSystem.Log
 
         void DebugFormat(string format, params object[] args);
 
+        void Warn(string message, Exception exception);
+
         void WarnFormat(string format, params object[] args);
 
         void ErrorFormat(string format, params object[] args);
@@ -41,6 +43,11 @@ namespace torneTec.HostCoreServer.HWSystem.Log
             public void DebugFormat(string format, params object[] args)
             {
                 Debug(string.Format(CultureInfo.InvariantCulture, format, args));
+            }
+
+            public void Warn(string message, Exception exception)
+            {
+                Trace.WriteLine(message + ": " + exception, "WARN " + name);
             }
 
             public void WarnFormat(string format, params object[] args)

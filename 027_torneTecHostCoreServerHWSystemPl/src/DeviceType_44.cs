@@ -6,6 +6,8 @@ using System.Threading;
 
 namespace torneTec.HostCoreServer.HWSystem.Plugin
 {
+  using ModulePosition = torneTec.HostCoreServer.HWSystem.Frame.ModulePosition;
+
   public class DeviceType_44 : IHWPlugin
   {
     private ILogger logger = LoggerFactory.GetLogger(typeof(DeviceType_44));

@@ -82,5 +82,10 @@ namespace torneTec.HostCoreServer.HWSystem
     void CheckFirmwareVersion();
 
     Frame.DataEventBroker DataEventBroker { get; }
+
+    /// <summary>
+    /// Hardware access of the device (an IHardwareAccess of the frame); null when none could be created.
+    /// </summary>
+    object HardwareAccess { get; set; }
   }
 }
