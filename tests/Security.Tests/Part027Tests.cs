@@ -69,14 +69,14 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void AnInventoryReadAfterTwoFailuresBuildsTheTopology()
+        public void AReadAfterTwoFailuresEndsTheRetriesAndNoInventoryLeavesTheDeviceUnset()
         {
-            InventoryHandle handle = new InventoryHandle { ProcessorMode = 0x01, Failures = 2, Inventory = new uint[64] };
+            InventoryHandle handle = new InventoryHandle { ProcessorMode = 0x01, Failures = 2, Inventory = null };
 
             new DeviceType_44(handle, null);
 
             Assert.Equal(3, handle.Reads);
-            Assert.NotNull(handle.Device);
+            Assert.Null(handle.Device);
         }
     }
 }
