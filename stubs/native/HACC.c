@@ -85,10 +85,25 @@ static int module(int boardEntry, const char *text, uint32_t specialId, uint32_t
     return e;
 }
 
+/* the routing tables of a board (digital, analog): for each of two slots four pins, each byte
+ * the processor signal that pin is routed to */
+static void routing(int boardClass, uint32_t first)
+{
+    int dig = put(2), ana = put(2);
+    for (int i = 0; i < 8; i++)
+    {
+        inventory[dig + i / 4] |= (first + i) << (3 - i % 4) * 8;
+        inventory[ana + i / 4] |= (first + 32 + i) << (3 - i % 4) * 8;
+    }
+    inventory[boardClass + 24] = 4; inventory[boardClass + 25] = 8; inventory[boardClass + 26] = (uint32_t)dig * 4;
+    inventory[boardClass + 27] = 4; inventory[boardClass + 28] = 8; inventory[boardClass + 29] = (uint32_t)ana * 4;
+}
+
 static void buildInventory(void)
 {
     if (inventoryLength) return;
-    int system = entry(klass(0x200, 10, "RapidPro", 0x200, 2), 1);
+    int system = entry(0, 1); /* the root entry is the inventory's first word, where the reader starts */
+    inventory[system + 4] = (uint32_t)klass(0x200, 10, "RapidPro", 0x200, 2) * 4;
     int rackClass = klass(0x300, 12, "Rack", 0x300, 2);
     inventory[rackClass + 7] = 1; /* ConfigID */
     inventory[rackClass + 8] = 1; /* MaxUnitCnt */
@@ -100,6 +115,7 @@ static void buildInventory(void)
     inventory[cpuClass + 7] = 1401; /* DsNumber */
     inventory[cpuClass + 8] = 1;    /* Layer */
     inventory[cpuClass + 9] = 2001; /* SerialNo */
+    routing(cpuClass, 0);
     int cpu = entry(cpuClass, 2);
     child(rack, cpu);
     module(cpu, "ProcessorModule", 0x601, 1511, 0);
@@ -109,6 +125,7 @@ static void buildInventory(void)
     inventory[ioClass + 7] = 1402;
     inventory[ioClass + 8] = 2;
     inventory[ioClass + 9] = 2002;
+    routing(ioClass, 8);
     int io = entry(ioClass, 2);
     child(rack, io);
     module(io, "ConnectorModule", 0x605, 1521, 0);

@@ -1,6 +1,10 @@
 using System;
 using torneTec.HostCoreServer;
+using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.HWSystem.Plugin;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace Security.Tests
@@ -77,6 +81,31 @@ namespace Security.Tests
 
             Assert.Equal(3, handle.Reads);
             Assert.Null(handle.Device);
+        }
+
+        [Fact]
+        public void ThePlatformManagerBuildsTheTopologyOfTheStandInDevice()
+        {
+            CorePlatformManager manager = new CorePlatformManager(true);
+            Stopwatch watch = Stopwatch.StartNew();
+            while ((manager.DeviceList.Count == 0 || manager.DeviceList.First().Device == null) && watch.ElapsedMilliseconds < 10000)
+            {
+                Thread.Sleep(50);
+            }
+
+            ITopology topology = Assert.IsAssignableFrom<ITopology>(Assert.Single(manager.DeviceList).Device);
+            Assert.Equal("RapidPro", topology.DeviceName);
+            IHardwareObject rack = Assert.Single(topology.GetElements("Rack"));
+            Assert.Same(topology, rack.Parent);
+            Assert.Equal(new[] { "IOBoard", "ProcessorBoard" }, topology.GetElements("Board").Select(b => b.Name).OrderBy(n => n));
+            IBoard io = topology.GetBoard(topology.GetElements("Board").First(b => b.Name == "IOBoard").ModulePosition);
+            Assert.Same(rack, io.Parent);
+            Assert.Equal(new uint[] { 0, 1 }, io.Connectors.Select(c => c.ModulePosition.Slot).OrderBy(s => s));
+            Assert.All(io.Connectors, c => Assert.Equal(1521u, c.DSNumber));
+            IHardwareObject mc = Assert.Single(topology.GetElements("MC"));
+            Assert.Equal("ProcessorBoard", ((IHardwareObject)mc.Parent).Name);
+            Assert.Equal(1511u, mc.DSNumber);
+            Assert.Single(topology.GetElements("COM"));
         }
     }
 }

@@ -1,0 +1,179 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using torneTec.HostCoreServer.HWSystem.Plugin;
+using torneTec.HostCoreServer.HWSystem.RapidProPlugin;
+using torneTec.HostCoreServer.SystemConfiguration;
+
+namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
+{
+    using ModulePosition = torneTec.HostCoreServer.HWSystem.ModulePosition;
+    using ITopology = torneTec.HostCoreServer.HWSystem.ITopology;
+    using IHardwareObject = torneTec.HostCoreServer.HWSystem.IHardwareObject;
+    using IHWModule = torneTec.HostCoreServer.HWSystem.IHWModule;
+
+    /// <summary>The topology of one device: it holds every hardware object the builder created and finds them by position.</summary>
+    public class Topology : HardwareObject, ITopology
+    {
+        private readonly List<HardwareObject> elements = new List<HardwareObject>();
+        private readonly DataEventBroker dataEventBroker = new DataEventBroker();
+        private IDevicePlugin devicePlugin;
+
+        public Topology(string name, ModulePosition position, INode data)
+            : base(name, position, data, null, null, "System")
+        {
+        }
+
+        public string DeviceName { get { return Name; } }
+
+        public object HardwareAccess { get; set; }
+
+        public DataEventBroker DataEventBroker { get { return dataEventBroker; } }
+
+        public IHWSystem HWShadowSystem { get { return null; } }
+
+        public bool Online { get { return HardwareAccess != null; } }
+
+        public ICollection<IComputationNode> MCModules { get { return Of<IComputationNode>(null); } }
+
+        public ICollection<IHWModule> SCModules { get { return Of<IHWModule>(null); } }
+
+        public ICollection<IConnector> Connectors { get { return Of<IConnector>(null); } }
+
+        internal void Add(HardwareObject element) { elements.Add(element); }
+
+        /// <summary>Hangs every object under the object whose position holds it: racks under the topology,
+        /// boards under their rack, modules and connectors under their board.</summary>
+        public void InitializeStructure()
+        {
+            foreach (HardwareObject element in elements)
+            {
+                ModulePosition p = element.ModulePosition;
+                element.Parent = element is Rack ? (ITreeItem)this
+                    : element is Board ? (ITreeItem)elements.Find(e => e is Rack && e.ModulePosition.Rack == p.Rack) ?? this
+                    : (ITreeItem)GetBoard(p) ?? this;
+            }
+        }
+
+        internal ICollection ChildrenOf(HardwareObject parent)
+        {
+            return elements.FindAll(e => e.Parent == parent);
+        }
+
+        internal ICollection<T> Of<T>(HardwareObject parent)
+        {
+            List<T> result = new List<T>();
+            foreach (HardwareObject element in elements)
+            {
+                if (element is T && (parent == null || element.Parent == parent)) { result.Add((T)(object)element); }
+            }
+            return result;
+        }
+
+        /// <summary>The elements of the module type (e.g. "Board", "MC", "CON"); null: all elements.</summary>
+        public ICollection<IHardwareObject> GetElements(string elementType)
+        {
+            return elements.FindAll(e => elementType == null || e.ModulePosition.ModuleType == elementType).ConvertAll(e => (IHardwareObject)e);
+        }
+
+        public IHardwareObject GetHWObject(ModulePosition pos)
+        {
+            string id = pos.GetId();
+            return pos.ModuleType == "System" && id == ModulePosition.GetId() ? this : (IHardwareObject)elements.Find(e => e.ModulePosition.GetId() == id);
+        }
+
+        public IHardwareObject GetHWObject(IPinPosition pos)
+        {
+            return elements.Find(e => !(e is Board) && !(e is Rack) && e.ModulePosition.System == pos.System && e.ModulePosition.Rack == pos.Rack
+                && e.ModulePosition.Layer == pos.Layer && e.ModulePosition.Board == pos.Board && e.ModulePosition.Slot == pos.Slot);
+        }
+
+        public IBoard GetBoard(ModulePosition pos)
+        {
+            return (IBoard)elements.Find(e => e is Board && e.ModulePosition.System == pos.System && e.ModulePosition.Rack == pos.Rack
+                && e.ModulePosition.Layer == pos.Layer && e.ModulePosition.Board == pos.Board);
+        }
+
+        /// <summary>Routed signals are joined by the routing of the device; this topology holds no routing of controller signals.</summary>
+        public ICNSignal GetRoutedCNSignal(IHWSignal hwSignal) { return null; }
+
+        public IHWSignal[] GetRoutedHWSignals(ICNSignal cnSignal) { return new IHWSignal[0]; }
+
+        public void SetDevicePlugin(IDevicePlugin plugin) { devicePlugin = plugin; }
+
+        /// <summary>The topology needs an update when one of its objects does.</summary>
+        public void CheckFirmwareVersion()
+        {
+            UpdateRequired = elements.Exists(e => e.UpdateRequired);
+        }
+
+        public ProcessorState ReadProcessorMode()
+        {
+            IDeviceAccess access = HardwareAccess as IDeviceAccess;
+            if (access == null)
+            {
+                throw new InvalidOperationException("The topology " + Name + " has no hardware access.");
+            }
+            return (ProcessorState)access.ReadProcessorMode();
+        }
+    }
+
+    /// <summary>Builds the hardware objects of one topology (the one created last) from the inventory.</summary>
+    public class TopologyBuilder : ITopologyBuilder
+    {
+        private Topology topology;
+
+        public string SystemType { get; private set; }
+
+        public INodeCreator GetNodeCreator(string kind) { return new DataNodeCreator(); }
+
+        public void SetSystemType(string systemType) { SystemType = systemType; }
+
+        public ITopology CreateTopology(string name, ModulePosition position)
+        {
+            topology = new Topology(name, position, new DataNode(name));
+            return topology;
+        }
+
+        private T Add<T>(T element) where T : HardwareObject
+        {
+            topology.Add(element);
+            return element;
+        }
+
+        public IHardwareObject CreateRack(string name, ModulePosition position, INode data)
+        {
+            return Add(new Rack(name, position, data, topology));
+        }
+
+        public IHardwareObject CreateBoard(string name, ModulePosition position, INode data, IDictionary<string, object> parameters)
+        {
+            return Add(new Board(name, position, data, parameters, topology));
+        }
+
+        public IHardwareObject CreateIONode(string name, ModulePosition position, INode data)
+        {
+            return Add(new HardwareObject(name, position, data, null, topology, position.ModuleType));
+        }
+
+        public IHWModule CreateHWModule(string name, INode data, ModulePosition position, IDictionary<string, object> parameters)
+        {
+            return Add(new HWModule(name, position, data, parameters, topology));
+        }
+
+        public IHWModule CreateHWModule(string name, INode data, ModulePosition position)
+        {
+            return CreateHWModule(name, data, position, null);
+        }
+
+        public IHardwareObject CreateConnector(string name, ModulePosition position, INode data)
+        {
+            return Add(new Connector(name, position, data, topology));
+        }
+
+        public IHardwareObject CreateHardwareObject(string name, ModulePosition position, INode data)
+        {
+            return Add(new HardwareObject(name, position, data, null, topology, position.ModuleType));
+        }
+    }
+}
