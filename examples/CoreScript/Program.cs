@@ -88,7 +88,7 @@ namespace CoreScript
 
             // the core's platform manager (030) loads the hardware access (011), which finds the stand-in device
             CorePlatformManager platformManager = new CorePlatformManager(true);
-            for (int wait = 0; wait < 200 && platformManager.DeviceList.Count == 0; wait++)
+            for (int wait = 0; wait < 200 && (platformManager.DeviceList.Count == 0 || ((IDeviceHandle)platformManager.GenerateDeviceList()[0]).Device == null); wait++)
             {
                 System.Threading.Thread.Sleep(50);
             }
@@ -98,6 +98,12 @@ namespace CoreScript
                 device.WriteModHWC(0, 0, 0, 1, 0, 0, new byte[] { 1, 2, 3 });
                 Console.WriteLine("module memory read back: " + BitConverter.ToString(device.ReadModHWC(0, 0, 0, 1, 0, 0, 3)));
                 Console.WriteLine("inventory words: " + device.ReadInventory().Length);
+                // the device type 44 plugin (027) built the device's topology from its inventory (063)
+                torneTec.HostCoreServer.HWSystem.ITopology topology = device.Device as torneTec.HostCoreServer.HWSystem.ITopology;
+                foreach (torneTec.HostCoreServer.HWSystem.IHardwareObject element in topology == null ? new torneTec.HostCoreServer.HWSystem.IHardwareObject[0] : topology.GetElements(null))
+                {
+                    Console.WriteLine("  " + element.ModulePosition.ModuleType + " " + element.Name + " DS" + element.DSNumber + " at " + element.ModulePosition.GetId() + " in " + element.Parent.Name);
+                }
             }
             Console.WriteLine("unknown serial: " + (platformManager.RequestDeviceHandle("1") == null ? "no handle" : "handle"));
             return 0;

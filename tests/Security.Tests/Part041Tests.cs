@@ -97,7 +97,7 @@ namespace Security.Tests
         public void ClassStringsNameTypesAndPluginFiles()
         {
             Assert.Equal("torneTec.Hcs.HWSystem.Plugin.DS1601.dll", HWSystemClassStrings.BuildPluginFileName("1601"));
-            Assert.Equal("torneTec.Hcs.HWSystem.DS1601.dll", HWSystemClassStrings.BuildPluginString("1601"));
+            Assert.Equal("torneTec.Hcs.HWSystem.Plugin.DS1601.dll", HWSystemClassStrings.BuildPluginString("1601"));
             Assert.Equal("Topology", HWSystemClassStrings.Topology.Type);
             Assert.Equal("torneTec.Hcs.HWSystem.dll", HWSystemClassStrings.Topology.FileName);
             Assert.Equal("torneTec.Hcs.HWSystem.InventoryReader.dll", HWSystemClassStrings.InventoryReader.FileName);

@@ -132,7 +132,7 @@ namespace torneTec {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to torneTec.Hcs.HWSystem.DS.
+        ///   Looks up a localized string similar to torneTec.Hcs.HWSystem.Plugin.DS.
         /// </summary>
         internal static string PluginPrefix {
             get {

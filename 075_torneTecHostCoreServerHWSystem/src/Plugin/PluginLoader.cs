@@ -159,7 +159,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             // depend on the culture.
             if (position.ModuleType == "System")
             {
-                result = "torneTec.HostCoreServer.Plugin.DeviceType_44";
+                result = "torneTec.HostCoreServer.HWSystem.Plugin.DeviceType_44";
             }
             else
             {
