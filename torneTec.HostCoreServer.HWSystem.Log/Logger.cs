@@ -16,6 +16,8 @@ namespace torneTec.HostCoreServer.HWSystem.Log
         void WarnFormat(string format, params object[] args);
 
         void ErrorFormat(string format, params object[] args);
+
+        void Error(string message, Exception exception);
     }
 
     /// <summary>Gives the logger of a class; the messages go to the trace listeners.</summary>
@@ -53,6 +55,11 @@ namespace torneTec.HostCoreServer.HWSystem.Log
             public void WarnFormat(string format, params object[] args)
             {
                 Trace.WriteLine(string.Format(CultureInfo.InvariantCulture, format, args), "WARN " + name);
+            }
+
+            public void Error(string message, Exception exception)
+            {
+                Trace.WriteLine(message + ": " + exception, "ERROR " + name);
             }
 
             public void ErrorFormat(string format, params object[] args)

@@ -15,6 +15,11 @@ namespace torneTec.HostCoreServer.HWSystem
     /// Diagnostics event is acknowledged confirming that the problem is still active.
     /// Up to 32 diagnostic events could be in this state.
     /// </summary>
-    Acknowledged
+    Acknowledged,
+
+    /// <summary>
+    /// Diagnostic event is new and has no state yet.
+    /// </summary>
+    None
   }
 }

@@ -26,6 +26,11 @@ namespace torneTec.HostCoreServer.HWSystem
     ITopology HWTopology { get; }
 
     /// <summary>
+    /// Diagnosis helper of the object, handed out by the topology's diagnosis handler.
+    /// </summary>
+    Frame.IDiagnosisHelper DiagnoseHelper { get; }
+
+    /// <summary>
     /// Gets a value indicating whether an update is required.
     /// </summary>
     bool UpdateRequired { get; }

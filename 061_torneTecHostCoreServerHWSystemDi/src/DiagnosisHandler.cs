@@ -5,6 +5,9 @@ using torneTec.HostCoreServer.HWSystem.RapidProPlugin;
 
 namespace torneTec.HostCoreServer.HWSystem.Diagnose
 {
+    using IHWModule = torneTec.HostCoreServer.HWSystem.Frame.IHWModule;
+    using ProcessorState = torneTec.HostCoreServer.HWSystem.RapidProPlugin.ProcessorState;
+
     /// <summary>
     /// DiagnosisHandler for the RapidPro module family.
     /// </summary>

@@ -11,6 +11,8 @@ using ILogger = torneTec.HostCoreServer.HWSystem.Log.ILogger;
 
 namespace torneTec.HostCoreServer.HWSystem.Diagnose
 {
+    using IHWModule = torneTec.HostCoreServer.HWSystem.Frame.IHWModule;
+
     /// <summary>
     /// Diagnosis helper implementation for RapidPro.
     /// </summary>

@@ -46,6 +46,14 @@ namespace torneTec.HostCoreServer.HWSystem.Diagnose
       _module = module;
     }
 
+    /// <summary>
+    /// The diagnosis the entry belongs to: that of its module.
+    /// </summary>
+    IHWDiagnosis IDiagnosticEntry.Parent
+    {
+      get { return _module as IHWDiagnosis; }
+    }
+
     internal uint ChannelFlag
     {
       get { return _channelFlag; }

@@ -7,6 +7,9 @@ using LoggerFactory = torneTec.HostCoreServer.HWSystem.Log.LoggerFactory;
 
 namespace torneTec.HostCoreServer.HWSystem.Diagnose
 {
+    using IHWModule = torneTec.HostCoreServer.HWSystem.Frame.IHWModule;
+    using IModuleChannel = torneTec.HostCoreServer.HWSystem.Frame.IModuleChannel;
+
     /// <summary>
     /// The DiagnosisInfo implementation for RapidPro.
     /// An instance is telling about diagnosis abilities and settings.

@@ -15,10 +15,10 @@
 #define ERR_NO_DEVICE 4356
 #define ERR_RANGE 5
 
-typedef struct { uint32_t type, errorCodeLow, timestampHigh, timestampLow, identification[6]; } me_device_message;
+typedef struct { uint32_t type, errorCodeLow, timestampHigh, timestampLow, identification[7]; } me_device_message;
 
 static int opened;
-static int processorMode = 1; /* idle */
+static int processorMode = 1; /* idle; run is 8 (RAM run), sleep 2 */
 static int locked;
 /* module memory by board (0 processor, 1 IO) and module number */
 static uint8_t memory[2][MODULES][MODULE_MEMORY];
@@ -141,8 +141,8 @@ int HACC_createEventHandle(int handle, uint32_t *event) { *event = 1; return che
 int HACC_deleteDeviceHandle(int handle) { int e = check(handle); opened = 0; return e; }
 int HACC_releaseEventHandle(uint32_t event) { (void)event; return 0; }
 int HACC_EnterIdleMode(int handle) { if (!check(handle)) processorMode = 1; return check(handle); }
-int HACC_EnterRunMode(int handle) { if (!check(handle)) processorMode = 2; return check(handle); }
-int HACC_EnterSleepMode(int handle) { if (!check(handle)) processorMode = 3; return check(handle); }
+int HACC_EnterRunMode(int handle) { if (!check(handle)) processorMode = 8; return check(handle); }
+int HACC_EnterSleepMode(int handle) { if (!check(handle)) processorMode = 2; return check(handle); }
 int HACC_LockDevice(int handle) { if (!check(handle)) locked = 1; return check(handle); }
 int HACC_UnlockDevice(int handle) { if (!check(handle)) locked = 0; return check(handle); }
 int HACC_ResendDiagnosticMessages(int handle) { return check(handle); }

@@ -115,7 +115,7 @@ namespace torneTec.HostCoreServer
     public uint ErrorCodeLow;
     public uint TimestampHigh;
     public uint TimestampLow;
-    [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+    [MarshalAs(UnmanagedType.ByValArray, SizeConst = 7)]
     public uint[] Identification;
   }
 }
