@@ -45,6 +45,9 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public ITreeItem Parent { get; internal set; }
 
+        /// <summary>The diagnosis of this object, from the diagnosis handler of its topology.</summary>
+        public IDiagnosisHelper DiagnoseHelper { get { return Topology.DiagnosisHandler != null ? Topology.DiagnosisHandler.GetModuleHandler(this) : null; } }
+
         public ICollection SubTreeItems { get { return Topology.ChildrenOf(this); } }
 
         public IConsistentNode Properties { get { return null; } }
@@ -90,8 +93,15 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         public uint[][] AnalogRouting { get { return (uint[][])GetInventoryData("AnalogRouting"); } }
     }
 
-    public class HWModule : HardwareObject, IHWModule
+    public class HWModule : HardwareObject, Frame.IHWModule
     {
+        /// <summary>The configuration block of the module; null until one is given.</summary>
+        public IHWObjectConfiguration ConfigElement { get; set; }
+
+        public IHWObjectConfiguration ExistingBlock { get { return ConfigElement; } }
+
+        INode Frame.IHWModule.Properties { get { return Data; } }
+
         private readonly List<IHWChannel> channels = new List<IHWChannel>();
         private readonly List<IHWSignal> signals = new List<IHWSignal>();
         private readonly List<IConnectorPin> pins = new List<IConnectorPin>();

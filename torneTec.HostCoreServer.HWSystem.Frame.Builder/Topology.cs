@@ -26,6 +26,9 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public string DeviceName { get { return Name; } }
 
+        /// <summary>Hands out the diagnosis helpers of the objects of this topology; null when none is set.</summary>
+        public IDiagnosisHandler DiagnosisHandler { get; set; }
+
         public object HardwareAccess { get; set; }
 
         public DataEventBroker DataEventBroker { get { return dataEventBroker; } }
@@ -156,12 +159,12 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
             return Add(new HardwareObject(name, position, data, null, topology, position.ModuleType));
         }
 
-        public IHWModule CreateHWModule(string name, INode data, ModulePosition position, IDictionary<string, object> parameters)
+        public Frame.IHWModule CreateHWModule(string name, INode data, ModulePosition position, IDictionary<string, object> parameters)
         {
             return Add(new HWModule(name, position, data, parameters, topology));
         }
 
-        public IHWModule CreateHWModule(string name, INode data, ModulePosition position)
+        public Frame.IHWModule CreateHWModule(string name, INode data, ModulePosition position)
         {
             return CreateHWModule(name, data, position, null);
         }
