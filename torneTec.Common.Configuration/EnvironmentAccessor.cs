@@ -9,6 +9,9 @@ namespace torneTec.Common.Configuration
     public interface IReadSettings
     {
         string ReadString(string section, string name, string defaultValue);
+        int ReadInt32(string section, string name, int defaultValue);
+        bool IsSet(string section, string name);
+        SettingsValueType GetValueType(string section, string name);
     }
 
     /// <summary>Writes the user settings of the program, by section and name.</summary>
@@ -16,6 +19,7 @@ namespace torneTec.Common.Configuration
     public interface IWriteSettings
     {
         void WriteString(string section, string name, string value);
+        void WriteInt32(string section, string name, int value);
     }
 
     /// <summary>
@@ -32,6 +36,7 @@ namespace torneTec.Common.Configuration
         private sealed class Settings : IReadSettings, IWriteSettings
         {
             private readonly Dictionary<string, string> values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            private readonly HashSet<string> int32Values = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
             public string ReadString(string section, string name, string defaultValue)
             {
@@ -47,6 +52,37 @@ namespace torneTec.Common.Configuration
                 lock (values)
                 {
                     values[section + "\\" + name] = value;
+                    int32Values.Remove(section + "\\" + name);
+                }
+            }
+
+            public int ReadInt32(string section, string name, int defaultValue)
+            {
+                return IsSet(section, name) ? int.Parse(ReadString(section, name, null)) : defaultValue;
+            }
+
+            public bool IsSet(string section, string name)
+            {
+                lock (values)
+                {
+                    return values.ContainsKey(section + "\\" + name);
+                }
+            }
+
+            public SettingsValueType GetValueType(string section, string name)
+            {
+                lock (values)
+                {
+                    return int32Values.Contains(section + "\\" + name) ? SettingsValueType.Ldt_Int32 : SettingsValueType.Ldt_String;
+                }
+            }
+
+            public void WriteInt32(string section, string name, int value)
+            {
+                lock (values)
+                {
+                    values[section + "\\" + name] = value.ToString();
+                    int32Values.Add(section + "\\" + name);
                 }
             }
         }

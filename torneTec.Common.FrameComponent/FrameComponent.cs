@@ -15,7 +15,12 @@ namespace torneTec.Common.FrameComponent
     {
         event EventHandler<CreateUserInterfaceEventArgs> CreateUserInterface;
         event EventHandler RemoveUserInterface;
-        event EventHandler Disconnect;
+        event EventHandler<EventArgs> Disconnect;
+        event EventHandler ConnectToOtherComponents;
+        event EventHandler FinalizeInitialization;
+        event EventHandler StartupCompleted;
+        event EventHandler RemoveComponentConnections;
+        IApplication Application { get; }
 
         /// <summary>The command with this id; the same id always gives the same command.</summary>
         IFrameCommand GetCommand(int id);
@@ -29,6 +34,7 @@ namespace torneTec.Common.FrameComponent
     {
         public abstract void AddToolWindow(IToolWindow toolWindow);
         public abstract IDocumentType CreateDocumentType(int id);
+        public abstract void AddRibbonBackstageWindow(int id, Func<int, object> frameFactory);
     }
 
     /// <summary>Something that carries a bitmap shown by the frame.</summary>
@@ -44,6 +50,8 @@ namespace torneTec.Common.FrameComponent
         string Caption { get; set; }
         string Tooltip { get; set; }
         string Description { get; set; }
+        string Category { get; set; }
+        int HelpID { get; set; }
     }
 
     /// <summary>How sure a document type is that it can open a file.</summary>
@@ -77,6 +85,7 @@ namespace torneTec.Common.FrameComponent
         bool CanBePrinted { get; set; }
         bool CanBeSaved { get; set; }
         bool CanBeSavedAs { get; set; }
+        bool CanBeClosed { get; set; }
 
         /// <summary>Creates a new document window of this type and shows it in the frame.</summary>
         object NewDocument();
@@ -124,6 +133,10 @@ namespace torneTec.Common.FrameComponent
         IPredefinedCommands PredefinedCommands { get; }
         event EventHandler<HelpRequestedEventArgs> HelpRequested;
         event EventHandler Destroying;
+        event EventHandler Activated;
+        event EventHandler Deactivating;
+        bool IsCovered { get; }
+        IWorkbookTab WorkbookTab { get; }
         IKeyboardContext CreateKeyboardContext(string name);
         void Activate();
     }

@@ -14,7 +14,7 @@ using torneTec.Common.FrameComponent;
 
 namespace torneTec.XDeskFrameLib2
 {
-    public class XDeskFrame : IPredefinedCommands
+    public partial class XDeskFrame : IPredefinedCommands
     {
         public const int EditCopyId = 57634;
         public const int DocumentCloseId = 57602;
@@ -92,11 +92,14 @@ namespace torneTec.XDeskFrameLib2
         /// <summary>Lets every component create its user interface, then shows the form.</summary>
         public void CreateUserInterface()
         {
+            sites.ForEach(s => s.Raise("ConnectToOtherComponents"));
             foreach (ComponentSite site in sites)
             {
                 site.RaiseCreateUserInterface(new UserInterfaceArgs(this));
             }
+            sites.ForEach(s => s.Raise("FinalizeInitialization"));
             Form.Show();
+            sites.ForEach(s => s.Raise("StartupCompleted"));
         }
 
         public IFrameCommand GetCommand(int id)
@@ -183,7 +186,7 @@ namespace torneTec.XDeskFrameLib2
             site.Activate();
         }
 
-        private sealed class ComponentSite : IFrameComponentSite
+        private sealed class ComponentSite : IFrameComponentSite, IFrameCommandManager
         {
             private readonly XDeskFrame frame;
 
@@ -194,7 +197,20 @@ namespace torneTec.XDeskFrameLib2
 
             public event EventHandler<CreateUserInterfaceEventArgs> CreateUserInterface;
             public event EventHandler RemoveUserInterface;
-            public event EventHandler Disconnect;
+            public event EventHandler<EventArgs> Disconnect;
+            public event EventHandler ConnectToOtherComponents;
+            public event EventHandler FinalizeInitialization;
+            public event EventHandler StartupCompleted;
+            public event EventHandler RemoveComponentConnections;
+
+            public IApplication Application { get { return frame.application; } }
+
+            internal void Raise(string name)
+            {
+                EventHandler handler = name == "ConnectToOtherComponents" ? ConnectToOtherComponents
+                    : name == "FinalizeInitialization" ? FinalizeInitialization : StartupCompleted;
+                handler?.Invoke(this, EventArgs.Empty);
+            }
 
             public FrameCommandBindings Commands { get; } = new FrameCommandBindings();
 
@@ -211,6 +227,7 @@ namespace torneTec.XDeskFrameLib2
             internal void RaiseShutdown()
             {
                 RemoveUserInterface?.Invoke(this, EventArgs.Empty);
+                RemoveComponentConnections?.Invoke(this, EventArgs.Empty);
                 Disconnect?.Invoke(this, EventArgs.Empty);
             }
         }
@@ -239,6 +256,12 @@ namespace torneTec.XDeskFrameLib2
                 frame.Record.Add("document type " + id);
                 return type;
             }
+
+            /// <summary>The stand-in frame has no ribbon: it records the backstage page and never creates it.</summary>
+            public override void AddRibbonBackstageWindow(int id, Func<int, object> frameFactory)
+            {
+                frame.Record.Add("backstage window " + id);
+            }
         }
 
         private sealed class FrameCommand : IFrameCommand
@@ -252,6 +275,8 @@ namespace torneTec.XDeskFrameLib2
             public string Caption { get; set; }
             public string Tooltip { get; set; }
             public string Description { get; set; }
+            public string Category { get; set; }
+            public int HelpID { get; set; }
             public Bitmap Bitmap { get; set; }
         }
 
@@ -277,6 +302,7 @@ namespace torneTec.XDeskFrameLib2
             public bool CanBePrinted { get; set; }
             public bool CanBeSaved { get; set; }
             public bool CanBeSavedAs { get; set; }
+            public bool CanBeClosed { get; set; }
             public Bitmap Bitmap { get; set; }
 
             public object NewDocument()
@@ -322,6 +348,10 @@ namespace torneTec.XDeskFrameLib2
             public IPredefinedCommands PredefinedCommands { get { return Frame; } }
             public event EventHandler<HelpRequestedEventArgs> HelpRequested;
             public event EventHandler Destroying;
+            public event EventHandler Activated;
+            public event EventHandler Deactivating;
+            public bool IsCovered { get { return Page.Parent == null || ((TabControl)Page.Parent).SelectedTab != Page; } }
+            public virtual IWorkbookTab WorkbookTab { get { return null; } }
 
             public IKeyboardContext CreateKeyboardContext(string name)
             {
@@ -330,8 +360,10 @@ namespace torneTec.XDeskFrameLib2
 
             public virtual void Activate()
             {
+                Frame.ActiveWindow?.Deactivating?.Invoke(Frame.ActiveWindow, EventArgs.Empty);
                 ((TabControl)Page.Parent).SelectedTab = Page;
                 Frame.ActiveWindow = this;
+                Activated?.Invoke(this, EventArgs.Empty);
             }
 
             public void DestroyWindow()
@@ -386,7 +418,7 @@ namespace torneTec.XDeskFrameLib2
 
             public string DocumentKey { get; set; }
             public string Placement { get; set; }
-            public IWorkbookTab WorkbookTab { get { return this; } }
+            public override IWorkbookTab WorkbookTab { get { return this; } }
             public IMenuItems MenuItems { get { return this; } }
             public List<IFrameCommand> TabMenu { get; } = new List<IFrameCommand>();
 
