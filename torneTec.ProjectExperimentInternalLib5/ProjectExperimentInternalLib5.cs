@@ -100,6 +100,10 @@ namespace torneTec.ProjectExperimentInternalLib5
         int CanExecuteNewProjectAndExperiment();
         int CanExecuteSaveProject();
         int CanExecuteExportExperiment();
+        int CanExecuteLoadProjectAndExperimentFromBackup();
+        int CanExecuteManageProjects();
+        int CanExecuteBackupProject();
+        int CanExecuteSaveProjectAs();
     }
 
     public interface IDSProjectManager6 : IDSProjectManager5

@@ -128,6 +128,10 @@ namespace torneTec.XDeskFrameLib2
         public int CanExecuteImportExperiment() { return 0; }
         public int CanExecuteSaveProject() { return active != null ? 1 : 0; }
         public int CanExecuteExportExperiment() { return active != null ? 1 : 0; }
+        public int CanExecuteLoadProjectAndExperimentFromBackup() { return 0; }
+        public int CanExecuteManageProjects() { return 0; }
+        public int CanExecuteBackupProject() { return 0; }
+        public int CanExecuteSaveProjectAs() { return 0; }
 
         public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum)
         {
