@@ -15,6 +15,7 @@ using torneTec.Common.MessageHandler.MessageWrapper;
 using torneTec.Common.MessageHandlerInterfaces;
 using torneTec.Common.PlatformNavigator;
 using torneTec.Common.ServiceProvider;
+using torneTec.HostCoreServer;
 using torneTec.XDeskFrameLib2;
 
 namespace FrameHost
@@ -113,9 +114,8 @@ namespace FrameHost
 
         /// <summary>
         /// Embeds the platform navigator (071), created by its ProgId, into a tab of the frame and
-        /// shows its device tree, its context menu and its filter dialog. The tree holds the
-        /// navigator's default node only: the devices come from the platform manager, which is not
-        /// in the build.
+        /// shows its device tree (the devices of the platform manager with their topology), its
+        /// context menu and its filter dialog.
         /// </summary>
         private static void PlatformNavigator(string folder)
         {
@@ -126,7 +126,19 @@ namespace FrameHost
             navigator.UseTreeListView(false, false);
             navigator.Create(page.Handle.ToInt32(), null);
             navigator.SetContentSize(page.ClientSize.Width, page.ClientSize.Height);
+            // the host hands the navigator its device nodes: the devices of the core's platform manager
+            IPlatformManager platformManager = new CorePlatformManager(true);
+            for (int wait = 0; wait < 200 && (platformManager.DeviceList.Count == 0 || platformManager.DeviceList.First().Device == null); wait++)
+            {
+                Thread.Sleep(50);
+            }
+            navigator.AddDevice(new DeviceNodes(platformManager));
+            navigator.UpdateTree();
             Pump(500);
+            foreach (TreeView tree in All(page).OfType<TreeView>())
+            {
+                PrintNodes(tree.Nodes, "  ");
+            }
             string text;
             string name = navigator.SelectedDevice(out text);
             Console.WriteLine("platform navigator: selected node '" + text + "' (" + name + "), type " + navigator.SelectedDeviceName());
@@ -165,6 +177,15 @@ namespace FrameHost
             Console.WriteLine("filtered tree: selected node '" + text + "' (" + name + "), filter label '" + string.Join("", All(page).OfType<Label>().Select(l => l.Text)) + "'");
             Screenshot("framehost-navigator-filtered.png");
             Console.WriteLine("destroyed: " + navigator.DestroyPlatformNavigator());
+        }
+
+        private static void PrintNodes(TreeNodeCollection nodes, string indent)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                Console.WriteLine(indent + node.Text);
+                PrintNodes(node.Nodes, indent + "  ");
+            }
         }
 
         private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
