@@ -54,6 +54,8 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
 
       // This can be null, because a failed creation is only logged as a warning.
       topology.HardwareAccess = CreateHardwareAccess(topology.DeviceName, topology, handle);
+      // The diagnosis handler of the system is found like the hardware access, by the system name.
+      ((Frame.Builder.Topology)topology).DiagnosisHandler = AssemblyLoader.CreateObjectHavingAttribute<IDiagnosisHandler>(new DiagnoseHandlerAttribute(topology.DeviceName), topology);
       topology.InitializeStructure();
       // The topology is published on the handle only after its structure is initialized.
       handle.Device = topology;

@@ -12,7 +12,7 @@ namespace torneTec.HostCoreServer
     /// <summary>
     /// CorePlatformManager  
     /// </summary>
-    public class CorePlatformManager : IPlatformManager, IPlatformManagerEvents
+    public partial class CorePlatformManager : IPlatformManager, IPlatformManagerEvents
     {
         private EventHandler OnNewDeviceEventHandler;
         /// <summary>

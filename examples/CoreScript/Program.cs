@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using torneTec.Common.MessageHandler;
 using torneTec.Common.MessageHandler.MessageWrapper;
 using torneTec.Common.MessageHandlerInterfaces;
@@ -86,8 +87,11 @@ namespace CoreScript
             IMessage submitted = container.SubmitToLog();
             Console.WriteLine("message container: " + container.Status + ", submitted once: " + (submitted == container.SubmitToLog()));
 
-            // the core's platform manager (030) loads the hardware access (011), which finds the stand-in device
-            CorePlatformManager platformManager = new CorePlatformManager(true);
+            // the core's platform manager (030), the core component "HardwarePeripheryManager" that the start registers,
+            // loads the hardware access (011) at start-up, which finds the stand-in device
+            management.Create("torneTec.HostCoreServer.CorePlatformManager, 030_torneTecHostCoreServer");
+            CorePlatformManager platformManager = (CorePlatformManager)core.Components.Item("HardwarePeripheryManager");
+            platformManager.CompleteStartup();
             for (int wait = 0; wait < 200 && (platformManager.DeviceList.Count == 0 || ((IDeviceHandle)platformManager.GenerateDeviceList()[0]).Device == null); wait++)
             {
                 System.Threading.Thread.Sleep(50);
@@ -104,8 +108,25 @@ namespace CoreScript
                 {
                     Console.WriteLine("  " + element.ModulePosition.ModuleType + " " + element.Name + " DS" + element.DSNumber + " at " + element.ModulePosition.GetId() + " in " + element.Parent.Name);
                 }
+                // diagnosis (061) and monitoring: the topology's diagnosis handler hands out each object's helper; the
+                // device polls its processor mode and reports each change (run: on, idle: off) to the handler
+                torneTec.HostCoreServer.HWSystem.Frame.Builder.Topology frame = (torneTec.HostCoreServer.HWSystem.Frame.Builder.Topology)topology;
+                Console.WriteLine("diagnosis handler: " + frame.DiagnosisHandler.GetType().FullName + ", helper of " + frame.GetElements("MC").First().Name + ": " + frame.GetElements("MC").First().DiagnoseHelper.GetType().Name);
+                int stateChanges = 0;
+                device.OnProcessorStateChange += (sender, e) => System.Threading.Interlocked.Increment(ref stateChanges);
+                foreach (bool on in new[] { true, false })
+                {
+                    int before = stateChanges;
+                    if (on) ((DeviceHandle)device).EnterRunMode(); else ((DeviceHandle)device).EnterIdleMode();
+                    for (int wait = 0; wait < 100 && stateChanges == before; wait++) System.Threading.Thread.Sleep(50);
+                    Console.WriteLine("monitoring " + (on ? "on" : "off") + ": processor " + frame.ReadProcessorMode() + ", state change reported " + (stateChanges > before));
+                }
+                ((DeviceHandle)device).raise_OnDiagnosisMessage(device, new RapidProDiagnosisEventArgs(new DeviceMessageValues(4, 0, 104), new uint[] { 1, 1, 1, 1, 0, 5, 1 }));
+                Console.WriteLine("diagnosis message of the processor module: entries " + frame.GetElements("MC").First().DiagnoseHelper.GetDiagnosticEntries(1).Count);
             }
             Console.WriteLine("unknown serial: " + (platformManager.RequestDeviceHandle("1") == null ? "no handle" : "handle"));
+            platformManager.Disconnect();
+            Console.WriteLine("platform manager shut down: devices " + platformManager.DeviceList.Count);
             return 0;
         }
 
