@@ -18,6 +18,7 @@ namespace torneTec.Hcs.CoreFrame
         private static readonly string[] RegisteredComponents =
         {
             "torneTec.HostCoreServer.AssemblyLoaderCoreComponent, torneTec.Hcs.AssemblyLoaderCoreComponent",
+            "torneTec.HostCoreServer.CorePlatformManager, 030_torneTecHostCoreServer",
         };
 
         public static int Main(string[] args)
@@ -35,6 +36,11 @@ namespace torneTec.Hcs.CoreFrame
             management.InitConnect(core);
             management.InitConnectToCoreComponents();
             management.InitCompleteStartup();
+            // the collection passes no start-up or shut-down phase on to its components: the start does
+            foreach (ICoreComponent component in core.Components)
+            {
+                (component as ICoreComponentInitialize)?.CompleteStartup();
+            }
 
             Console.WriteLine(core.Version.String);
             Console.WriteLine("components: " + core.Components.Count);
@@ -52,6 +58,10 @@ namespace torneTec.Hcs.CoreFrame
             management.FinalRequestShutdown(out canShutdown);
             management.FinalRemoveComponentConnections();
             management.FinalDisconnect();
+            foreach (ICoreComponent component in core.Components)
+            {
+                (component as ICoreComponentFinalize)?.Disconnect();
+            }
             Console.WriteLine("shut down");
             return 0;
         }
