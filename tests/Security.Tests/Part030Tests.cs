@@ -36,5 +36,27 @@ namespace Security.Tests
             device.WriteModHWC(0, 0, 0, 1, 2, 100, data);
             Assert.Equal(data, device.ReadModHWC(0, 0, 0, 1, 2, 100, 45));
         }
+
+        [Fact]
+        public void TheCoreCreatesItAsHardwarePeripheryManagerThatFindsTheDeviceAtStartUpAndClosesItAtShutDown()
+        {
+            ICoreManagement core = new CoreManagement();
+            ((IComponentsManagement)core.Components).Create("torneTec.HostCoreServer.CorePlatformManager, 030_torneTecHostCoreServer");
+            IPlatformManager manager = (IPlatformManager)core.Components.Item("HardwarePeripheryManager");
+            Assert.Same(core, ((ICoreComponent)manager).Parent);
+            Assert.Empty(manager.DeviceList);
+
+            ((ICoreComponentInitialize)manager).CompleteStartup();
+            Stopwatch watch = Stopwatch.StartNew();
+            while (manager.DeviceList.Count == 0 && watch.ElapsedMilliseconds < 10000)
+            {
+                Thread.Sleep(50);
+            }
+            IDeviceHandle device = Assert.Single(manager.DeviceList);
+
+            ((ICoreComponentFinalize)manager).Disconnect();
+            Assert.Empty(manager.DeviceList);
+            Assert.Null(manager.RequestDeviceHandle(device.SerialNumber));
+        }
     }
 }

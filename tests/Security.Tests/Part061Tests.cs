@@ -168,6 +168,44 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void TheDeviceOfThePlatformManagerGetsTheRapidProHandlerThatHearsMonitoringGoOnAndOff()
+        {
+            var manager = new CorePlatformManager();
+            manager.CompleteStartup();
+            Stopwatch watch = Stopwatch.StartNew();
+            while ((manager.DeviceList.Count == 0 || manager.DeviceList.First().Device == null) && watch.ElapsedMilliseconds < 10000)
+            {
+                Thread.Sleep(50);
+            }
+            var device = (DeviceHandle)manager.DeviceList.Single();
+            try
+            {
+                // the device type 44 plugin (027) gave the topology the handler of its system, which hands out the helpers
+                var topology = (torneTec.HostCoreServer.HWSystem.Frame.Builder.Topology)device.Device;
+                var handler = Assert.IsType<DiagnosisHandler>(topology.DiagnosisHandler);
+                IHardwareObject mc = topology.GetElements("MC").Single();
+                Assert.Same(handler.GetModuleHandler(mc), mc.DiagnoseHelper);
+
+                // monitoring on (run) and off (idle): the device's polling reports each change through the hardware access
+                var access = (IDeviceAccess)topology.HardwareAccess;
+                int changes = 0;
+                access.OnProcessorStateChange += (sender, e) => Interlocked.Increment(ref changes);
+                device.EnterRunMode();
+                while (changes == 0 && watch.ElapsedMilliseconds < 20000) Thread.Sleep(50);
+                Assert.Equal(torneTec.HostCoreServer.HWSystem.RapidProPlugin.ProcessorState.Run, access.ReadProcessorMode());
+                device.EnterIdleMode();
+                while (changes == 1 && watch.ElapsedMilliseconds < 20000) Thread.Sleep(50);
+                Assert.Equal(2, changes);
+                Assert.Equal(torneTec.HostCoreServer.HWSystem.RapidProPlugin.ProcessorState.Init, access.ReadProcessorMode());
+            }
+            finally
+            {
+                device.EnterIdleMode();
+                manager.Disconnect();
+            }
+        }
+
+        [Fact]
         public void CollectsOnlyWhileRunningOrPausedAndPassesOverModulesThatAreNeitherPsNorSc()
         {
             var idle = new Part042Tests.MemoryDeviceHandle { ProcessorMode = 0x01 };
