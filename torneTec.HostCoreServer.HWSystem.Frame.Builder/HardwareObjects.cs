@@ -10,6 +10,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
     using ITopology = torneTec.HostCoreServer.HWSystem.ITopology;
     using IHardwareObject = torneTec.HostCoreServer.HWSystem.IHardwareObject;
     using IHWModule = torneTec.HostCoreServer.HWSystem.IHWModule;
+    using IConnector = torneTec.HostCoreServer.HWSystem.IConnector;
 
     /// <summary>A hardware object of a topology: its name, position, data node and the inventory values
     /// the builder handed over; its place in the tree follows from its position.</summary>
@@ -62,6 +63,27 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public bool IsBlockCreatable() { return false; }
 
+        /// <summary>Sets an inventory value of the object (also in its data node).</summary>
+        public void Add(string name, object value)
+        {
+            parameters[name] = value;
+            DataNode node = Data as DataNode;
+            if (node != null) { node.AddOrUpdateValue(name, value); }
+        }
+
+        public virtual ISignal GetSignal(SignalPosition position) { return null; }
+
+        /// <summary>The signal with the slot, pin number and port type of the position; null if none.</summary>
+        protected static ISignal Find(IEnumerable<Signal> signals, SignalPosition position)
+        {
+            foreach (Signal signal in signals)
+            {
+                SignalPosition p = signal.SignalPosition;
+                if (position != null && p.Slot == position.Slot && p.SlotPinNumber == position.SlotPinNumber && p.PortType == position.PortType) { return signal; }
+            }
+            return null;
+        }
+
         public object GetInventoryData(string key)
         {
             object value;
@@ -103,7 +125,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         INode Frame.IHWModule.Properties { get { return Data; } }
 
         private readonly List<IHWChannel> channels = new List<IHWChannel>();
-        private readonly List<IHWSignal> signals = new List<IHWSignal>();
+        private readonly List<Frame.IHWSignal> signals = new List<Frame.IHWSignal>();
         private readonly List<IConnectorPin> pins = new List<IConnectorPin>();
 
         public HWModule(string name, ModulePosition position, INode data, IDictionary<string, object> parameters, Topology topology)
@@ -111,7 +133,19 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public IList<IHWChannel> Channels { get { return channels; } }
 
-        public IList<IHWSignal> Signals { get { return signals; } }
+        public IList<Frame.IHWSignal> Signals { get { return signals; } }
+
+        IList<HWSystem.IHWSignal> IHWModule.Signals { get { return signals.ConvertAll(s => (HWSystem.IHWSignal)s); } }
+
+        /// <summary>Adds a signal of the module at the position.</summary>
+        public Signal AddSignal(SignalPosition position, IDictionary<string, object> values)
+        {
+            Signal signal = new Signal(this, position, values);
+            signals.Add(signal);
+            return signal;
+        }
+
+        public override ISignal GetSignal(SignalPosition position) { return Find(signals.ConvertAll(s => (Signal)s), position); }
 
         public int ConnPinCount { get { return pins.Count; } }
 
@@ -125,15 +159,85 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         }
     }
 
-    public class Connector : HardwareObject, IConnector
+    public class ConnectorObject : HardwareObject, Frame.IConnector, Builder.IConnectorPinCreator
     {
         private readonly List<IConnectorPin> pins = new List<IConnectorPin>();
 
-        public Connector(string name, ModulePosition position, INode data, Topology topology)
+        public IConnectorPinCreator GetConnectorPinCreator() { return this; }
+
+        public void AddSignal(SignalPosition position, IDictionary<string, object> parameters) { pins.Add(new Signal(this, position, parameters)); }
+
+        public ISignal GetSignal(IPinPosition position) { return GetSignal(new SignalPosition(position.Slot, position.PinNumber, position.Type)); }
+
+        public override ISignal GetSignal(SignalPosition position) { return Find(pins.ConvertAll(p => (Signal)p), position); }
+
+        public ConnectorObject(string name, ModulePosition position, INode data, Topology topology)
             : base(name, position, data, null, topology, "CON") { }
 
         public IList<IConnectorPin> Pins { get { return pins; } }
 
-        public ConnectorType ConnectorType { get; set; }
+        public ConnectorType ConnectorType { get { object type = GetInventoryData("ConnectorType"); return type is ConnectorType ? (ConnectorType)type : default(ConnectorType); } }
+    }
+
+    /// <summary>A computation node (MC): components of channels of signals, added by its plugin's init task.</summary>
+    public class IONode : HardwareObject, IIONode, IIOComponentCreator
+    {
+        private readonly List<IOComponent> components = new List<IOComponent>();
+
+        public IONode(string name, ModulePosition position, INode data, Topology topology)
+            : base(name, position, data, null, topology, position.ModuleType) { }
+
+        INode IIONode.Properties { get { return Data; } }
+
+        public IList<IOComponent> Components { get { return components; } }
+
+        public IIOComponentCreator GetComponentCreator() { return this; }
+
+        public IIOComponent AddComponent()
+        {
+            IOComponent component = new IOComponent(this);
+            components.Add(component);
+            return component;
+        }
+
+        public override ISignal GetSignal(SignalPosition position)
+        {
+            List<Signal> signals = new List<Signal>();
+            components.ForEach(c => c.Channels.ForEach(ch => signals.AddRange(ch.Signals)));
+            return Find(signals, position);
+        }
+    }
+
+    public class IOComponent : IIOComponent, IIOChannelCreator
+    {
+        private readonly IONode node;
+
+        internal IOComponent(IONode node) { this.node = node; }
+
+        public List<IOChannel> Channels { get; } = new List<IOChannel>();
+
+        public IIOChannelCreator GetChannelCreator() { return this; }
+
+        public IIOChannel AddChannel(uint channelNumber)
+        {
+            IOChannel channel = new IOChannel(node, channelNumber);
+            Channels.Add(channel);
+            return channel;
+        }
+    }
+
+    public class IOChannel : IIOChannel, IIOSignalCreator
+    {
+        private readonly IONode node;
+
+        internal IOChannel(IONode node, uint number) { this.node = node; this.Number = number; }
+
+        public uint Number { get; private set; }
+
+        public List<Signal> Signals { get; } = new List<Signal>();
+
+        public IIOSignalCreator GetSignalCreator() { return this; }
+
+        public void AddSignal(SignalPosition position, IDictionary<string, object> parameters) { Signals.Add(new Signal(node, position, parameters)); }
     }
 }

@@ -11,6 +11,9 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
     using ITopology = torneTec.HostCoreServer.HWSystem.ITopology;
     using IHardwareObject = torneTec.HostCoreServer.HWSystem.IHardwareObject;
     using IHWModule = torneTec.HostCoreServer.HWSystem.IHWModule;
+    using IConnector = torneTec.HostCoreServer.HWSystem.IConnector;
+    using IHWSignal = torneTec.HostCoreServer.HWSystem.IHWSignal;
+    using IPinPosition = torneTec.HostCoreServer.HWSystem.Plugin.IPinPosition;
 
     /// <summary>The topology of one device: it holds every hardware object the builder created and finds them by position.</summary>
     public class Topology : HardwareObject, ITopology
@@ -91,6 +94,13 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
                 && e.ModulePosition.Layer == pos.Layer && e.ModulePosition.Board == pos.Board && e.ModulePosition.Slot == pos.Slot);
         }
 
+        /// <summary>The object (not a board or rack) at the pin's position whose module type is the pin's slot type.</summary>
+        public IHardwareObject GetHWObject(Frame.IPinPosition pos)
+        {
+            return elements.Find(e => !(e is Board) && !(e is Rack) && e.ModulePosition.System == pos.System && e.ModulePosition.Rack == pos.Rack
+                && e.ModulePosition.Layer == pos.Layer && e.ModulePosition.Board == pos.Board && e.ModulePosition.Slot == pos.Slot && e.ModulePosition.ModuleType == pos.SlotType);
+        }
+
         public IBoard GetBoard(ModulePosition pos)
         {
             return (IBoard)elements.Find(e => e is Board && e.ModulePosition.System == pos.System && e.ModulePosition.Rack == pos.Rack
@@ -156,7 +166,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public IHardwareObject CreateIONode(string name, ModulePosition position, INode data)
         {
-            return Add(new HardwareObject(name, position, data, null, topology, position.ModuleType));
+            return Add(new IONode(name, position, data, topology));
         }
 
         public Frame.IHWModule CreateHWModule(string name, INode data, ModulePosition position, IDictionary<string, object> parameters)
@@ -171,7 +181,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public IHardwareObject CreateConnector(string name, ModulePosition position, INode data)
         {
-            return Add(new Connector(name, position, data, topology));
+            return Add(new ConnectorObject(name, position, data, topology));
         }
 
         public IHardwareObject CreateHardwareObject(string name, ModulePosition position, INode data)

@@ -39,5 +39,8 @@ namespace torneTec.HostCoreServer.HWSystem
     /// Plugin used for version comparison.
     /// </summary>
     IVersionCompare VersionPlugin { get; }
+
+    /// <summary>The signal of the object at the given position; null when it has none there.</summary>
+    Frame.ISignal GetSignal(Frame.SignalPosition position);
   }
 }

@@ -21,6 +21,9 @@ namespace torneTec.HostCoreServer.HWSystem
     /// </summary>
     IHardwareObject GetHWObject(IPinPosition pos);
 
+    /// <summary>Gets the hardware object at the given frame pin position.</summary>
+    IHardwareObject GetHWObject(Frame.IPinPosition pos);
+
     /// <summary>
     /// Name of the device.
     /// </summary>

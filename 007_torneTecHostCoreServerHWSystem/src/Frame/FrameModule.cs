@@ -20,5 +20,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
         IHWObjectConfiguration ExistingBlock { get; }
 
         new INode Properties { get; }
+
+        new System.Collections.Generic.IList<IHWSignal> Signals { get; }
     }
 }

@@ -1,28 +1,5 @@
 namespace torneTec.HostCoreServer.HWSystem.Frame
 {
-    /// <summary>Where a signal sits on a module: its slot and its pin number on that slot.</summary>
-    public class SignalPosition
-    {
-        public SignalPosition(uint slot, uint slotPinNumber)
-        {
-            this.Slot = slot;
-            this.SlotPinNumber = slotPinNumber;
-        }
-
-        public uint Slot { get; private set; }
-
-        public SignalPosition(uint slot, uint slotPinNumber, string portType)
-            : this(slot, slotPinNumber)
-        {
-            this.PortType = portType;
-        }
-
-        public uint SlotPinNumber { get; private set; }
-
-        /// <summary>The name of the port type, e.g. "Connector", "Analog", "Digital".</summary>
-        public string PortType { get; private set; }
-    }
-
     /// <summary>A port of a module configuration, with its data model values keyed by path.</summary>
     public interface IModulePort : IPort
     {

@@ -125,6 +125,16 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Legacy
             get { throw new Exception("The method or operation is not implemented."); }
         }
 
+        public IDiagnosisHelper DiagnoseHelper
+        {
+            get { throw new Exception("The method or operation is not implemented."); }
+        }
+
+        public ISignal GetSignal(SignalPosition position)
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
         public bool IsBlockCreatable()
         {
             throw new Exception("The method or operation is not implemented.");

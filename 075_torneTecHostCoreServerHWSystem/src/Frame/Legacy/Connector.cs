@@ -11,6 +11,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Legacy
     using IConsistentNode = torneTec.HostCoreServer.IConsistentNode;
     using IConnectorPlugin = torneTec.HostCoreServer.HWSystem.IConnectorPlugin;
     using IVersionCompare = torneTec.HostCoreServer.HWSystem.Plugin.IVersionCompare;
+    using IPinPosition = torneTec.HostCoreServer.HWSystem.Plugin.IPinPosition;
     using VersionCompare = torneTec.HostCoreServer.HWSystem.Plugin.VersionCompare;
 
     /// <summary>

@@ -60,6 +60,16 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Legacy
         {
             get { return null; }
         }
+
+        public IDiagnosisHelper DiagnoseHelper
+        {
+            get { throw new Exception("The method or operation is not implemented."); }
+        }
+
+        public ISignal GetSignal(SignalPosition position)
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
         #endregion
     }
 }

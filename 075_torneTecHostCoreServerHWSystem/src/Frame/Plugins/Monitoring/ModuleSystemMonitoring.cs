@@ -3,6 +3,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins.Monitoring
     using torneTec.HostCoreServer.HWSystem.Frame;
     using torneTec.HostCoreServer.HWSystem.Plugin;
     using torneTec.HostCoreServer.HWSystem.RapidProPlugin;
+    using RapidProMemoryBlock = torneTec.HostCoreServer.HWSystem.RapidProMemoryBlock;
 
     [CyclicAttribute]
     [OnlineAttribute]
