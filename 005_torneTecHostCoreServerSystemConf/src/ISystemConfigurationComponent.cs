@@ -17,7 +17,10 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Transient = 1,
 
         // The name the configuration desk's property layer (022) reads.
-        StdResolveError = 2
+        StdResolveError = 2,
+
+        // The name the legacy tree objects (075) give the default state.
+        None = Persistent
     }
 
     /// <summary>
