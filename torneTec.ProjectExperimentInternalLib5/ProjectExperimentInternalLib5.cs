@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Runtime.InteropServices;
+using torneTec.Common.DataTypes;
 
 namespace torneTec.ProjectExperimentInternalLib5
 {
@@ -18,13 +19,6 @@ namespace torneTec.ProjectExperimentInternalLib5
     {
         scopeProject = 0,
         scopeExperiment = 1,
-    }
-
-    /// <summary>A list of strings of the project manager (recent experiments, root folders, dates).</summary>
-    public interface IStrings : IEnumerable
-    {
-        int Count { get; }
-        string Item(int index);
     }
 
     /// <summary>An element of the project tree: project, experiment or item.</summary>
@@ -111,7 +105,7 @@ namespace torneTec.ProjectExperimentInternalLib5
     }
 
     /// <summary>Properties of the project manager: the folders projects are kept in.</summary>
-    public interface IDSPEProperties5
+    public interface IDSPEProperties5 : IDSPEProperties4
     {
         IStrings ProjectRootDirs { get; }
     }

@@ -489,10 +489,10 @@ namespace torneTec.ProjectExperimentControls
         /// These events have empty accessors, so subscriptions are accepted but discarded and never
         /// raised.
         /// </summary>
-        public event EventHandler<EventArgs> ConnectToOtherComponents { add { } remove { } }
+        public event EventHandler ConnectToOtherComponents { add { } remove { } }
         public event EventHandler<CreateUserInterfaceEventArgs> CreateUserInterface { add { } remove { } }
-        public event EventHandler<EventArgs> FinalizeInitialization { add { } remove { } }
-        public event EventHandler<EventArgs> StartupCompleted { add { } remove { } }
+        public event EventHandler FinalizeInitialization { add { } remove { } }
+        public event EventHandler StartupCompleted { add { } remove { } }
 
         /// <summary>
         /// The control show and hide requests are accepted and ignored.
@@ -509,8 +509,8 @@ namespace torneTec.ProjectExperimentControls
         public event EventHandler<ShutdownEventArgs> StartShutdown { add { } remove { } }
         public event EventHandler<StoppedShutdownEventArgs> StoppedShutdown { add { } remove { } }
         public event EventHandler<EventArgs> RemoveNonPersistentUserInterface { add { } remove { } }
-        public event EventHandler<EventArgs> RemoveUserInterface { add { } remove { } }
-        public event EventHandler<EventArgs> RemoveComponentConnections { add { } remove { } }
+        public event EventHandler RemoveUserInterface { add { } remove { } }
+        public event EventHandler RemoveComponentConnections { add { } remove { } }
         public event EventHandler<EventArgs> Disconnect { add { } remove { } }
 
         /// <summary>

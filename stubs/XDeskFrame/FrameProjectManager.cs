@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
+using torneTec.Common.DataTypes;
 using torneTec.HostCoreServer;
 using torneTec.ProjectExperimentInternalLib5;
 
@@ -222,6 +223,11 @@ namespace torneTec.XDeskFrameLib2
             public string Item(int index)
             {
                 return items[index];
+            }
+
+            public int Find(string value)
+            {
+                return Array.IndexOf(items, value);
             }
 
             public IEnumerator GetEnumerator()

@@ -5,8 +5,6 @@ namespace torneTec.ProjectExperimentControls.Helper
     using System.Windows;
     using System.Windows.Interop;
     using torneTec.Common.Types.Utilities;
-    using torneTec.Common.UndoService;
-    using torneTec.Common.MultiLanguageSupport;
 
     /// <summary>
     /// Win32 style tweaks for WPF dialogs and a static stack of open dialogs.

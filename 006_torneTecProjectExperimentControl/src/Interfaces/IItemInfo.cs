@@ -4,7 +4,6 @@ namespace torneTec.ProjectExperimentControls.Interfaces
     using System.ComponentModel.DataAnnotations;
     using System.IO;
     using torneTec.Common.Types.Utilities;
-    using torneTec.Common.MultiLanguageSupport;
     using System.ComponentModel;
 
     /// <summary>

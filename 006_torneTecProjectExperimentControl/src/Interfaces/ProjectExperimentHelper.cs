@@ -1,7 +1,6 @@
 namespace torneTec.ProjectExperimentControls.Interfaces
 {
     using torneTec.Common.Types.Utilities;
-    using torneTec.Common.UndoService;
     using torneTec.ProjectExperimentInternalLib5;
 
     /// <summary>

@@ -2,8 +2,6 @@ namespace torneTec.ProjectExperimentControls.Interfaces
 {
     using System;
     using torneTec.Common.Types.Utilities;
-    using torneTec.Common.MultiLanguageSupport;
-    using torneTec.Common.UndoService;
     using torneTec.ProjectExperimentInternalLib5;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;

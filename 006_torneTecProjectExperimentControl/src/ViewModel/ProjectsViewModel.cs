@@ -2,7 +2,6 @@ using torneTec.Common.MessageHandlerInterfaces;
 using torneTec.ProjectExperimentControls.Interfaces;
 using torneTec.ProjectExperimentControls.Model;
 using torneTec.ProjectExperimentControls.ViewModel.Behavior;
-using torneTec.ProjectExperimentControls.ViewModel.EventArguments;
 using torneTec.ProjectExperimentControls.ViewModel.NavigatorTree;
 using torneTec.ProjectExperimentInternalLib5;
 using System;

@@ -14,5 +14,13 @@ namespace torneTec.ProjectExperimentControls.ViewModel.PropertyGrid
     {
       this.DisplayNameValue = Resources.Resources.ResourceManager.GetString(resourceKey);
     }
+
+    /// <summary>
+    /// Initializes a new instance with the text taken from the named resources of the named assembly.
+    /// </summary>
+    public LocalizableDisplayNameAttribute(string resourceKey, string baseName, string assemblyName)
+    {
+      this.DisplayNameValue = new System.Resources.ResourceManager(baseName, System.Reflection.Assembly.Load(assemblyName)).GetString(resourceKey);
+    }
   }
 }
