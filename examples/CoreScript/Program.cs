@@ -106,6 +106,9 @@ namespace CoreScript
                 }
             }
             Console.WriteLine("unknown serial: " + (platformManager.RequestDeviceHandle("1") == null ? "no handle" : "handle"));
+
+            // the system configuration jobs of an application (issue 4), on the hardware topology of the device
+            ConfigurationJobs.Run(core, platformManager);
             return 0;
         }
 
