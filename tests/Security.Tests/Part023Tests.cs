@@ -19,45 +19,6 @@ using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.SystemConfiguration;
 using Xunit;
 
-namespace torneTec.HostCoreServer.HWSystem
-{
-    // The hardware-system side of the test stand-in of Part053Tests: its hardware configuration is the
-    // module blocks it holds that are part of the system configuration; the topology is the test's.
-    public partial class HWSysSpec : IHWSystem
-    {
-        private readonly ISystemConfiguration systemConfiguration;
-        private class Modules : List<IBlock>, IHWConfigCollection { }
-
-        public ITopology Topology { get; set; }
-        public IHWConfigCollection HWConfig
-        {
-            get
-            {
-                Modules modules = new Modules();
-                modules.AddRange(Blocks.FindAll(b => b is IModuleBlock && systemConfiguration.IsPartOfConfiguration(b)));
-                return modules;
-            }
-        }
-        public IHWSignal[] GetRoutedHWSignals(ICNSignal cnSignal) { return Topology.GetRoutedHWSignals(cnSignal); }
-        public ICNSignal GetRoutedCNSignal(IHWSignal hwSignal) { return Topology.GetRoutedCNSignal(hwSignal); }
-        public IList<HardwareRouting> DigitalRouting { get; set; }
-        public IList<HardwareRouting> AnalogRouting { get; set; }
-        public event HardwareProgressEventHandler Progress { add { } remove { } }
-        public string MigrateHtfFile { get { return null; } }
-        public string Filename { get; set; }
-        public void LoadTopology(IStoragePart context) { }
-        public void SaveTopology(ITransactionToken transactionToken) { }
-        public IList ReadTopologyFile(string topologyFile) { return new ArrayList(); }
-        public void WriteTopologyFile(string topologyFile) { }
-        public void AddToTopology(ITreeItem rootItem) { }
-        public void RemoveFromTopology(ITreeItem rootItem) { }
-        public void ClearTopology() { }
-        public event CompatibilityChecker CompatibilityChecked { add { } remove { } }
-        public void ReadConfiguration() { }
-        public void WriteConfiguration() { }
-    }
-}
-
 namespace Security.Tests
 {
     /// <summary>
@@ -168,8 +129,8 @@ namespace Security.Tests
             object board = FakeHardware.Create("BoardType", "IO", "ModulePosition", new ModulePosition(0, 1, 1, 0, 0, new uint[0], 0, 0, 1281, "Board"),
                 "Properties", Node(), "SubTreeItems", new ArrayList { scModule }, "Connectors", new List<IConnector>());
             object rack = FakeHardware.Create("SubTreeItems", new ArrayList { board }, "Properties", Node("General\\ConfigID", "7", "General\\RoutingID", "74565"));
-            hardware.Topology = (ITopology)FakeHardware.Create("SubTreeItems", new ArrayList { rack }, "GetBoard", board,
-                "GetRoutedCNSignal", FakeHardware.Create("Name", "BIT_1", "Desc", "MC Unit 1, Ch 1"));
+            hardware.AddToTopology((ITopology)FakeHardware.Create("SubTreeItems", new ArrayList { rack }, "GetBoard", board,
+                "GetRoutedCNSignal", FakeHardware.Create("Name", "BIT_1", "Desc", "MC Unit 1, Ch 1")));
             hardware.Blocks.Add((IBlock)module);
 
             sc.NewConfiguration();

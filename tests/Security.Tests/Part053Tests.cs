@@ -11,49 +11,6 @@ using torneTec.HostCoreServer.TopologyEditing;
 using torneTec.HostCoreServer.Translation;
 using Xunit;
 
-namespace torneTec.HostCoreServer.HWSystem
-{
-    // Test stand-in for the hardware topology component, which the system configuration loads by
-    // this type name for a "PSSC" application and which no part holds: it holds the blocks that a
-    // test puts into it.
-    public partial class HWSysSpec : ICoreSystemConfigurationComponent
-    {
-        public readonly List<IBlock> Blocks = new List<IBlock>();
-
-        public HWSysSpec(ISystemConfiguration systemConfiguration) { this.systemConfiguration = systemConfiguration; }
-
-        public ComponentType ComponentType { get { return ComponentType.HardwareTopology; } }
-        public string Name { get { return "Hardware"; } }
-        public IList TreeRoots { get { return new ArrayList(); } }
-        public bool CheckCompatibility(IList treeRoots, IComparisonManager manager) { return true; }
-        public void Init() { }
-        public IBlock CreateBlock(ITreeItem treeItem) { return null; }
-        public void DeleteBlock(IBlock block) { Blocks.Remove(block); }
-        public IBlock GetBlock(string id) { return Blocks.Find(b => b.Id == id); }
-        public ICorePort GetInnerPort(string id) { return FindPort(id, true); }
-        public ICorePort GetOuterPort(string id) { return FindPort(id, false); }
-        public IEnumerable<ICoreMessageContainer> GetStatusInformation(ISignalChainElement element) { return new ICoreMessageContainer[0]; }
-        public ICollection ShowInstalledPlugins() { return new ArrayList(); }
-        public event EventHandler<BlockChangedEventArgs> ConfigurationChanged { add { } remove { } }
-        public event EventHandler<TreesChangedEventArgs> TopologyChanged { add { } remove { } }
-        public ITopologyBuilder TopologyBuilder { get { return null; } }
-        public ICoreSignalChainBuilder SignalChainBuilder { get { return null; } }
-        public IEnumerable<IDataTransferType> GetProvidedTransferTypes(ICollection<ISignalChainElement> entities, ISignalChainElement reference) { return new IDataTransferType[0]; }
-        public void ExecuteDataTransfer(ICollection<ISignalChainElement> sender, ISignalChainElement receiver, IDataTransferType transferType) { }
-        public void FillDataSet(ISignalChainElement entity, IConsistentNode data) { }
-        public void ApplyDataSet(ISignalChainElement entity, IConsistentNode data) { }
-
-        private ICorePort FindPort(string id, bool inner)
-        {
-            foreach (IBlock block in Blocks)
-                foreach (ICorePort port in inner ? block.InnerPorts : block.OuterPorts)
-                    if (port.GetId() == id)
-                        return port;
-            return null;
-        }
-    }
-}
-
 namespace Security.Tests
 {
     public class Part053Tests
@@ -173,6 +130,42 @@ namespace Security.Tests
             sc.RemoveFromConfiguration(blocks[1]);
             Assert.DoesNotContain(blocks[1], ((HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology)).Blocks);
             Assert.Empty(inner.Links);
+        }
+
+        [Fact]
+        public void HardwareComponentOfAnApplicationHoldsTheBlocksOfItsTopologyAndIsExported()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "Part053-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                ICoreManagement core = new CoreManagement();
+                ICoreProject project = ((ICoreProjectManager)core.Components.Item("CoreProjectManagement")).Projects.Create("P", folder);
+                ISystemConfiguration sc = (ISystemConfiguration)project.Applications.Create("A", "PSSC").SystemConfigurationComp;
+                HWSysSpec hardware = Assert.IsType<HWSysSpec>(sc.GetComponent(ComponentType.HardwareTopology));
+                Block board = new Block("Board1", BlockType.SubBlock);
+                new Port(board, "Out1", false);
+                object unit = FakeHardware.Create("ModulePosition", new ModulePosition(0, 1, 1, 0, 0, new uint[0], 0, 0, 1281, "Board"),
+                    "Properties", new ConsistentNode("Properties"), "SubTreeItems", new ArrayList(), "ExistingBlocks", new ArrayList(), "Connectors", new List<IConnector>());
+                object rack = FakeHardware.Create("Name", "Rack", "SubTreeItems", new ArrayList { unit }, "ExistingBlocks", new ArrayList { board });
+                object topology = FakeHardware.Create("Name", "System", "SubTreeItems", new ArrayList { rack }, "ExistingBlocks", new ArrayList());
+
+                hardware.AddToTopology((ITopology)topology);
+
+                Assert.Same(topology, hardware.Topology);
+                Assert.Same(board.Outer[0], hardware.GetOuterPort("Board1/Out1"));
+                Assert.Throws<InvalidBlockTypeException>(() => sc.CreateBlock((ITreeItem)rack));
+                string file = Path.Combine(folder, "hardware.csv");
+                Assert.True(sc.ExportFile("Csv", file, true));
+                Assert.StartsWith("\"F-Connector, Pin\"", File.ReadAllLines(file)[0]);
+                hardware.RemoveFromTopology((ITopology)topology);
+                Assert.Null(hardware.GetBlock("Board1"));
+                Assert.Null(hardware.Topology);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
 
         [Fact]
