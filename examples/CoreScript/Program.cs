@@ -125,6 +125,9 @@ namespace CoreScript
                 Console.WriteLine("diagnosis message of the processor module: entries " + frame.GetElements("MC").First().DiagnoseHelper.GetDiagnosticEntries(1).Count);
             }
             Console.WriteLine("unknown serial: " + (platformManager.RequestDeviceHandle("1") == null ? "no handle" : "handle"));
+
+            // the system configuration jobs of an application (issue 4), on the hardware topology of the device
+            ConfigurationJobs.Run(core, platformManager);
             platformManager.Disconnect();
             Console.WriteLine("platform manager shut down: devices " + platformManager.DeviceList.Count);
             return 0;
