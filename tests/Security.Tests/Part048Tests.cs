@@ -1,9 +1,17 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
+using torneTec.Common.Foundation.BasicDataStructures.LevelledForest;
+using torneTec.Common.Foundation.BasicDataStructures.SimpleInterpreter;
 using torneTec.Common.Foundation.GUIDataStructures.Column;
 using torneTec.Common.Foundation.GUIInterfaces;
+using torneTec.Common.Foundation.GUIDataStructures.Menus;
+using torneTec.Common.MessageHandler;
+using torneTec.Common.MessageHandler.MessageWrapper;
+using torneTec.Common.MessageHandlerInterfaces;
+using torneTec.ConfigurationDesk.HCSAccess.ChangeData;
 using torneTec.ConfigurationDesk.HCSAccess.DataModelAccess;
 using torneTec.ConfigurationDesk.HCSAccess.XMLInterpreter;
 using torneTec.HostCoreServer;
@@ -14,11 +22,12 @@ using Xunit;
 
 namespace Security.Tests
 {
-    public class Part048Tests
+    public class Part048Tests : IClassFixture<X11Display>
     {
         private class Block : IBlock
         {
             public readonly ArrayList Inner = new ArrayList();
+            public readonly ArrayList Outer = new ArrayList();
             public Block(string id) { Id = id; Name = id; }
             public string Id { get; }
             public BlockType BlockType { get { return BlockType.SubBlock; } }
@@ -26,38 +35,106 @@ namespace Security.Tests
             public string Name { get; }
             public ComponentType Component { get { return ComponentType.HardwareTopology; } }
             public ITreeItem TreeItem { get { return null; } }
-            public ICollection SubBlocks { get { return null; } }
+            public ICollection SubBlocks { get { return new ArrayList(); } }
             public ICollection InnerPorts { get { return Inner; } }
-            public ICollection OuterPorts { get { return new ArrayList(); } }
+            public ICollection OuterPorts { get { return Outer; } }
             public IConsistentNode ConfigData { get { return null; } }
             public bool Visible { get { return true; } }
             public ISubBlock ParentBlock { get { return null; } }
             public bool IsDeletable { get { return true; } }
         }
 
-        // As 024's ApplicationType setter creates it (053), with one board in its hardware topology.
-        private static ISystemConfiguration Create(out Block board)
+        private class Port : ICorePort
+        {
+            private readonly ArrayList links = new ArrayList();
+            private readonly Block block;
+            public Port(Block block, string name, bool inner)
+            {
+                this.block = block;
+                IsInnerPort = inner;
+                Name = name;
+                (inner ? block.Inner : block.Outer).Add(this);
+            }
+            public string Name { get; }
+            public ICollection Links { get { return links; } }
+            public string OwnType { get { return "Analog"; } }
+            public SignalDirection Direction { get { return SignalDirection.In; } }
+            public int Width { get { return 1; } }
+            public bool MultipleLinksAllowed { get { return false; } }
+            public IConsistentNode Properties { get { return null; } }
+            public PortState PortState { get { return default(PortState); } }
+            public PortDirection ViewDirection { get { return PortDirection.In; } }
+            public bool Enabled { get { return true; } }
+            public ISubBlock Parent { get { return block; } }
+            public IBlock MainBlock { get { return block; } }
+            public bool IsInnerPort { get; }
+            public bool IsDeletable { get { return true; } }
+            public void AddLink(ILink link) { links.Add(link); }
+            public void LinkCreated(ILink link) { }
+            public void RemoveLink(ILink link) { links.Remove(link); }
+            public string GetId() { return block.Id + "/" + Name; }
+        }
+
+        private class Display : IShowMessage, IAnswerMessage
+        {
+            public readonly List<IMessage> Messages = new List<IMessage>();
+            public void Show(IMessage msg) { Messages.Add(msg); }
+            public void Show(object obj) { }
+            public DialogResultCode Answer(IMessage msg) { Messages.Add(msg); return DialogResultCode.YES; }
+        }
+
+        // As 024's ApplicationType setter creates it (053); the hardware topology holds a board with
+        // an inner port linked to a connector's pin, all in the configuration.
+        private static ISystemConfiguration Create(Part054Tests.Builder builder)
         {
             object[] args = new object[2] { CfgDeskApplicationId.GetId(new object()), "PSSC" };
             ISystemConfiguration sc = AssemblyLoader.CreateObjectFromAssembly<ISystemConfiguration>("torneTec.HostCoreServer.SystemConfiguration.SystemConfiguration", "torneTec.Hcs.SystemConfiguration.dll", args);
-            board = new Block("Board1");
-            ((HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology)).Blocks.Add(board);
+            HWSysSpec hardware = (HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology);
+            hardware.TopologyBuilder = builder;
+            Block board = new Block("Board1");
+            Block connector = new Block("Connector1");
+            hardware.Blocks.Add(board);
+            hardware.Blocks.Add(connector);
+            sc.NewConfiguration();
+            sc.AddToConfiguration(board);
+            sc.AddToConfiguration(connector);
+            sc.CreateLink(new Port(connector, "Pin1", false), new Port(board, "In1", true));
+            // What the desk's host does (Init.Apply, 015's Initializer, the application's view controller).
+            torneTec.ApplicationManagement.CfgDeskSolutionDefault.Initializer.Init();
+            Interpreter.AddInterpreterInitializer(delegate(SimpleInterpreter sI) { new SimpleInterpreterCommands<object>(sI).AddCommands(); });
+            DataModel.AddSystemConfigurationComponents(sc);
+            new Interpreter(sc).Interpret("Layout/ConfigurationDeskViews.xml");
             return sc;
         }
 
-        [Fact]
-        public void LayoutFileGivesViewWithColumnsOverTheConfiguration()
+        // The rows a tree view shows: one per forest node, indented by depth, with the name column.
+        private static List<string> Rows(ITreeViewData view)
         {
-            Block board;
-            ISystemConfiguration sc = Create(out board);
-            new Interpreter(sc).Interpret("Layout/ConfigurationDeskViews.xml");
+            List<string> rows = new List<string>();
+            IForest<object> forest = ((ForestLevelledForest<object>)view.Forest).Forest;
+            IColumn<object> name = view.Columns.First();
+            Add(rows, forest, forest.TopNodes, name, "");
+            return rows;
+        }
+
+        private static void Add(List<string> rows, IForest<object> forest, IEnumerable<object> nodes, IColumn<object> name, string indent)
+        {
+            foreach (object node in nodes)
+            {
+                rows.Add(indent + ((PropertyColumn<object>)name).GetValue(node));
+                Add(rows, forest, forest.Children(node), name, indent + "  ");
+            }
+        }
+
+        [Fact]
+        public void LayoutFileGivesViewWithColumnsAndRowsOfBlocksPortsAndLinks()
+        {
+            Create(new Part054Tests.Builder());
 
             ITreeViewData view = DataModel.TreeViewData("HardwareView");
-            Assert.NotNull(view);
-            PropData columns = DataModel.GetDataModel("HardwareBlocks").GetPropData("Default");
-            IEnumerable<IColumn<object>> list = columns.Columnlist;
-            Assert.Equal(new[] { "Name", "Type", "Direction" }, list.Cast<PropertyColumn<object>>().Select(c => c.Caption));
+            Assert.Equal(new[] { "Name", "Type", "Direction" }, view.Columns.Cast<PropertyColumn<object>>().Select(c => c.Caption));
             Assert.NotNull(DataModel.GetHierarchyForest("HardwareBlocks"));
+            Assert.Equal(new[] { "Board1", "  In1", "    Link", "      Pin1", "Connector1", "  Pin1" }, Rows(view));
         }
     }
 }

@@ -36,7 +36,7 @@ namespace torneTec.HostCoreServer.HWSystem
         public ICollection ShowInstalledPlugins() { return new ArrayList(); }
         public event EventHandler<BlockChangedEventArgs> ConfigurationChanged { add { } remove { } }
         public event EventHandler<TreesChangedEventArgs> TopologyChanged { add { } remove { } }
-        public ITopologyBuilder TopologyBuilder { get { return null; } }
+        public ITopologyBuilder TopologyBuilder { get; set; }
         public ICoreSignalChainBuilder SignalChainBuilder { get { return null; } }
         public IEnumerable<IDataTransferType> GetProvidedTransferTypes(ICollection<ISignalChainElement> entities, ISignalChainElement reference) { return new IDataTransferType[0]; }
         public void ExecuteDataTransfer(ICollection<ISignalChainElement> sender, ISignalChainElement receiver, IDataTransferType transferType) { }

@@ -29,7 +29,7 @@ namespace Security.Tests
         // The topology builder a configuration component hands out (053 gives its working-view
         // builder only to implementation applications, whose components no part holds): it keeps
         // the elements it creates.
-        private class Builder : ITopologyBuilder
+        internal class Builder : ITopologyBuilder
         {
             private class Element : ITopologyElement
             {
@@ -59,7 +59,7 @@ namespace Security.Tests
         }
 
         // Types each text into the open number dialog and presses OK.
-        private static void Answer(params string[] inputs)
+        internal static void Answer(params string[] inputs)
         {
             Queue<string> queue = new Queue<string>(inputs);
             Timer timer = new Timer { Interval = 50 };
