@@ -13,6 +13,7 @@ using torneTec.Common.MessageHandler.MessageWrapper;
 using torneTec.Common.MessageHandlerInterfaces;
 using torneTec.ConfigurationDesk.HCSAccess.ChangeData;
 using torneTec.ConfigurationDesk.HCSAccess.DataModelAccess;
+using torneTec.ConfigurationDesk.HCSAccess.Messages;
 using torneTec.ConfigurationDesk.HCSAccess.XMLInterpreter;
 using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.HWSystem;
@@ -102,6 +103,8 @@ namespace Security.Tests
             // What the desk's host does (Init.Apply, 015's Initializer, the application's view controller).
             torneTec.ApplicationManagement.CfgDeskSolutionDefault.Initializer.Init();
             Interpreter.AddInterpreterInitializer(delegate(SimpleInterpreter sI) { new SimpleInterpreterCommands<object>(sI).AddCommands(); });
+            foreach (ISystemConfiguration closed in DataModel.RelevantSystemConfigurations.ToList())
+                DataModel.RemoveSystemConfigurationComponents(closed);
             DataModel.AddSystemConfigurationComponents(sc);
             new Interpreter(sc).Interpret("Layout/ConfigurationDeskViews.xml");
             return sc;
@@ -135,6 +138,41 @@ namespace Security.Tests
             Assert.Equal(new[] { "Name", "Type", "Direction" }, view.Columns.Cast<PropertyColumn<object>>().Select(c => c.Caption));
             Assert.NotNull(DataModel.GetHierarchyForest("HardwareBlocks"));
             Assert.Equal(new[] { "Board1", "  In1", "    Link", "      Pin1", "Connector1", "  Pin1" }, Rows(view));
+        }
+        [Fact]
+        public void ViewContextMenuCreatesElementsAndDeletesFromTopology()
+        {
+            Part054Tests.Builder builder = new Part054Tests.Builder();
+            Create(builder);
+            ITreeViewData view = DataModel.TreeViewData("HardwareView");
+            Display display = new Display();
+            MessageWrapper.InstallDisplay(display);
+            SystemConfigurationChangerMenuItems.HilApplicationFunctor = () => true;
+            SystemConfigurationChangerMenuItems.ConfigurationExistFunctor = () => true;
+            try
+            {
+                DataModel.StandardChangeSet("HardwareSelection").Clear();
+                ContextMenuStrip menu = view.ContextMenu(null, null);
+                GeneralMenuItem createChild = menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "CreateChild");
+                createChild.FillDropDownItems();
+                Part054Tests.Answer("2");
+                createChild.DropDownItems.OfType<GeneralMenuItem>().First(i => i.OriginalText.StartsWith("Multiple")).PerformClick();
+                Assert.Equal(2, builder.Elements.Count);
+
+                ITopologyElement first = builder.Elements[0];
+                DataModel.StandardChangeSet("HardwareSelection").Add(first);
+                menu = view.ContextMenu(null, null);
+                menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "DeleteFromTopology").PerformClick();
+
+                Assert.DoesNotContain(first, builder.Elements);
+                Assert.Single(builder.Elements);
+                Assert.IsType<QuestionDeleteFromTopology>(display.Messages.Last());
+            }
+            finally
+            {
+                DataModel.StandardChangeSet("HardwareSelection").Clear();
+                MessageWrapper.RemoveDisplay(display);
+            }
         }
     }
 }
