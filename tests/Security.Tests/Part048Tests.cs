@@ -86,7 +86,7 @@ namespace Security.Tests
 
         // As 024's ApplicationType setter creates it (053); the hardware topology holds a board with
         // an inner port linked to a connector's pin, all in the configuration.
-        private static ISystemConfiguration Create(Part054Tests.Builder builder)
+        internal static ISystemConfiguration Create(Part054Tests.Builder builder)
         {
             object[] args = new object[2] { CfgDeskApplicationId.GetId(new object()), "PSSC" };
             ISystemConfiguration sc = AssemblyLoader.CreateObjectFromAssembly<ISystemConfiguration>("torneTec.HostCoreServer.SystemConfiguration.SystemConfiguration", "torneTec.Hcs.SystemConfiguration.dll", args);
