@@ -75,6 +75,15 @@ namespace torneTec.ConfigurationDesk.Initialize
         /// <summary>
         /// Error for missing configuration or implementation licenses.
         /// </summary>
-        ConfigurationAndImplementationLicenseNotAvailableError
+        ConfigurationAndImplementationLicenseNotAvailableError,
+        // The kinds the HCS provider tells apart; the licence set here reports no evaluation,
+        // expiry or validity state, so these are never raised by this part.
+        NoEvalLicenseMessageRequest,
+        InvalidLicenseMessageRequest,
+        EvalLicenseExpiredMessageRequest,
+        LicenseErrorMessageRequest,
+        // The HCS provider's names of the kinds above.
+        NoLicenseDefinedMessageRequest = UndefinedLicenseWarning,
+        NoLicenseMessageRequest = NoneLicenseError
     }
 }
