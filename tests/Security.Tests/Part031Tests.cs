@@ -12,6 +12,7 @@ using Xunit;
 
 namespace Security.Tests
 {
+    [Collection("CfgDeskSolution")]
     public class Part031Tests : IClassFixture<X11Display>
     {
         // Runs one step per timer tick on the open dialogs: add a custom forest named name, confirm.

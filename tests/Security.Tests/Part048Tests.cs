@@ -19,10 +19,15 @@ using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.SystemConfiguration;
 using torneTec.HostCoreServer.TopologyEditing;
+using torneTec.Common.LicenseSet;
+using torneTec.Common.ServiceProvider;
+using torneTec.Common.ServiceProviderInterfaces;
+using torneTec.ConfigurationDesk.Initialize;
 using Xunit;
 
 namespace Security.Tests
 {
+    [Collection("CfgDeskSolution")]
     public class Part048Tests : IClassFixture<X11Display>
     {
         private class Block : IBlock
@@ -173,6 +178,32 @@ namespace Security.Tests
                 DataModel.StandardChangeSet("HardwareSelection").Clear();
                 MessageWrapper.RemoveDisplay(display);
             }
+        }
+        [Fact]
+        public void WithoutLicenceDeleteFromTopologyOfTheViewMenuIsRefused()
+        {
+            Part054Tests.Builder builder = new Part054Tests.Builder();
+            Create(builder);
+            ITopologyElement element = builder.CreateElement(Part054Tests.Builder.Class, null, null);
+            SystemConfigurationChangerMenuItems.HilApplicationFunctor = () => true;
+            new ServiceProvider().RegisterService(new LicenseSetFactory(), typeof(ILicenseSetFactory).GUID);
+            Init.Apply();
+            try
+            {
+                DataModel.StandardChangeSet("HardwareSelection").Add(element);
+                ContextMenuStrip menu = DataModel.TreeViewData("HardwareView").ContextMenu(null, null);
+                foreach (GeneralMenuItem item in menu.Items.OfType<GeneralMenuItem>().Where(i => i.OriginalText == "DeleteFromTopology"))
+                    item.PerformClick();
+            }
+            finally
+            {
+                DataModel.StandardChangeSet("HardwareSelection").Clear();
+                GeneralMenuItem.LicenseAvailableFunctor = null;
+                GeneralMenuItem.MenuItemExecutedFunctor = null;
+                MenuHelper.LicenseAvailableFunctor = null;
+            }
+
+            Assert.Contains(element, builder.Elements);
         }
     }
 }
