@@ -14,6 +14,8 @@ using Xunit;
 
 namespace Security.Tests
 {
+    // Clicks menu items, whose process-wide licence gate Part013 (Init.Apply) and Part025 set too.
+    [Collection("CfgDeskSolution")]
     public class Part054Tests : IClassFixture<X11Display>
     {
         // Collects the submitted messages and answers questions with a fixed button.
