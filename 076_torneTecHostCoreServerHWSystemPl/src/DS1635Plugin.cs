@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using torneTec.HostCoreServer.DataModelActions;
 
@@ -288,7 +289,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             {
                 return;
             }
-            foreach (IConsistentNode child in configData)
+            foreach (IConsistentNode child in configData.OfType<IConsistentNode>())
             {
                 // Only the "Configuration" child and children whose names start with "Channel" are
                 // refreshed from received memory. Other children keep their values.
