@@ -764,6 +764,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         }
     }
 
+#if DS1662_OWN_CORE_TYPES // the shared plugin contract below is compiled once, in the plugin helpers (049's PluginInterface.cs)
     /// <summary>
     /// Core Value type
     /// </summary>
@@ -1084,4 +1085,5 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         /// </summary>
         Desc
     }
+#endif
 }

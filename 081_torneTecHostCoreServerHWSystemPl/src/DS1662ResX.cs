@@ -1,0 +1,13 @@
+namespace torneTec.HostCoreServer.HWSystem.Plugin
+{
+    /// <summary>The plugin's resources (DS1662ResX.resx): parameter definitions and channel texts.</summary>
+    internal static class DS1662ResX
+    {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get { return resourceMan ?? (resourceMan = new global::System.Resources.ResourceManager("torneTec.HostCoreServer.HWSystem.Plugin.DS1662ResX", typeof(DS1662ResX).Assembly)); }
+        }
+    }
+}
