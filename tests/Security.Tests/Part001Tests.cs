@@ -58,5 +58,34 @@ namespace Security.Tests
             IVersionCompare plugin = Load();
             Assert.Equal(@"Version\PICVer=1.3", plugin.RequiredVersion);
         }
-    }
+    
+        [Fact]
+        public void WatchdogConfigurationAndMonitoringOnASingleUnitOnly()
+        {
+            var plugin = (IBoardPlugin)Load();
+            var single = new ConsistentNode("ConfigData");
+            var rack = new ConsistentNode("ConfigData");
+            var position = new ModulePosition(1, 1, 1, 1, 1, null, 1651, 0, 0, "Board");
+
+            plugin.InitConfigElement(new Fake<IGeneralConfigBlock>().Set("ConfigData", single).Set("ModulePosition", position).Obj);
+            plugin.InitConfigElement(new Fake<IGeneralConfigBlock>().Set("ConfigData", rack).Set("ModulePosition", new ModulePosition(1, 1, 2, 1, 1, null, 1651, 1, 0, "Board")).Obj);
+
+            Assert.False(rack.Contains(@"Configuration\Watchdog enable") || rack.Contains(@"System Monitoring\Watchdog trigger state"));
+            Assert.Equal(1, single.GetValue("ModuleMigrateVersion").Value);
+            IConsistentValue enable = single.GetValue(@"Configuration\Watchdog enable");
+            Assert.Equal(false, enable.Value);
+            enable.Value = true;
+            RapidProMemoryBlock written = Assert.Single(plugin.ConvertConfigParametersToModuleMem(single));
+            Assert.Equal(new byte[] { 1 }, written.Content);
+
+            RapidProMemoryBlock monitoring = Assert.Single(plugin.GetMeasurementDataMemory(null, "System Monitoring", position));
+            Assert.Equal(16u, monitoring.Start);
+            Assert.Equal(2, plugin.GetConfigParameterMemory(new Fake<IGeneralConfigBlock>().Set("ConfigData", single).Obj).Length);
+            monitoring.Content = new byte[] { 1 };
+            written.Content = new byte[] { 0 };
+            plugin.ConvertModuleMemToConfigParameters(new[] { written, monitoring }, single);
+            Assert.Equal(false, enable.Value);
+            Assert.Equal(true, single.GetValue(@"System Monitoring\Watchdog trigger state").Value);
+        }
+}
 }

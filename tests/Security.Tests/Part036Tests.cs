@@ -52,5 +52,27 @@ namespace Security.Tests
         {
             Assert.Equal(@"Version\PICVer=1.3|Version\IoPlFwVer=1.3", Load().RequiredVersion);
         }
-    }
+    
+        [Fact]
+        public void WatchdogMonitoringIsReadUnmaskedAndPackedToTwoBits()
+        {
+            var plugin = (IBoardPlugin)Load();
+            var configuration = new ConsistentNode("ConfigData");
+            var position = new ModulePosition(1, 1, 1, 1, 1, null, 1601, 0, 0, "Board");
+
+            plugin.InitConfigElement(new Fake<IGeneralConfigBlock>().Set("ConfigData", configuration).Set("ModulePosition", position).Obj);
+
+            RapidProMemoryBlock monitoring = Assert.Single(plugin.GetMeasurementDataMemory(null, "System Monitoring", position));
+            Assert.Equal(16u, monitoring.Start);
+            Assert.Null(plugin.GetMeasurementDataMemory(null, "Statistic", position));
+            IWorkingNode working = (IWorkingNode)configuration.CreateWorking();
+            monitoring.Content = new byte[] { 6 };
+            plugin.ConvertMeasurementDataToWorkingData(new[] { monitoring }, working, "System Monitoring");
+            Assert.Equal(6, working.GetValue(@"System Monitoring\Watchdog").Value);
+
+            object[] pack = { 6, (byte)0, null };
+            plugin.GetType().GetMethod("PackWatchdog").Invoke(null, pack);
+            Assert.Equal((byte)2, pack[1]);
+        }
+}
 }
