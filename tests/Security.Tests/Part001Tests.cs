@@ -58,7 +58,7 @@ namespace Security.Tests
             IVersionCompare plugin = Load();
             Assert.Equal(@"Version\PICVer=1.3", plugin.RequiredVersion);
         }
-    
+
         [Fact]
         public void WatchdogConfigurationAndMonitoringOnASingleUnitOnly()
         {
@@ -87,5 +87,5 @@ namespace Security.Tests
             Assert.Equal(false, enable.Value);
             Assert.Equal(true, single.GetValue(@"System Monitoring\Watchdog trigger state").Value);
         }
-}
+    }
 }

@@ -52,7 +52,7 @@ namespace Security.Tests
         {
             Assert.Equal(@"Version\PICVer=1.3|Version\IoPlFwVer=1.3", Load().RequiredVersion);
         }
-    
+
         [Fact]
         public void WatchdogMonitoringIsReadUnmaskedAndPackedToTwoBits()
         {
@@ -74,5 +74,5 @@ namespace Security.Tests
             plugin.GetType().GetMethod("PackWatchdog").Invoke(null, pack);
             Assert.Equal((byte)2, pack[1]);
         }
-}
+    }
 }

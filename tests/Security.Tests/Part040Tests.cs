@@ -50,7 +50,7 @@ namespace Security.Tests
         {
             Assert.Equal(@"Version\PICVer=1.3", Load().RequiredVersion);
         }
-    
+
         [Fact]
         public void WatchdogConfigurationAndMonitoringOnASingleUnitOnly()
         {
@@ -79,5 +79,5 @@ namespace Security.Tests
             Assert.Equal(false, enable.Value);
             Assert.Equal(true, single.GetValue(@"System Monitoring\Watchdog trigger state").Value);
         }
-}
+    }
 }
