@@ -85,7 +85,8 @@ namespace torneTec.HostCoreServer.HWSystem
 
         public string MigrateHtfFile { get { return null; } }
 
-        public ITopologyBuilder TopologyBuilder { get { return null; } }
+        /// <summary>Builds new elements of the topology; none unless the host sets one (the hardware comes from the devices).</summary>
+        public ITopologyBuilder TopologyBuilder { get; set; }
 
         public ICoreSignalChainBuilder SignalChainBuilder { get { return null; } }
 

@@ -32,7 +32,12 @@ namespace Security.Tests
                 if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
                 {
                     xvfb = Process.Start(new ProcessStartInfo("Xvfb", ":87 -screen 0 1024x768x24") { UseShellExecute = false });
-                    System.Threading.Thread.Sleep(1500);
+                    // wait until the display's socket is there (a loaded machine starts Xvfb slowly)
+                    for (int wait = 0; wait < 100 && !System.IO.File.Exists("/tmp/.X11-unix/X87"); wait++)
+                    {
+                        System.Threading.Thread.Sleep(100);
+                    }
+                    System.Threading.Thread.Sleep(300);
                     Environment.SetEnvironmentVariable("DISPLAY", ":87");
                     AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
                     {
