@@ -1,15 +1,19 @@
 using System;
 using torneTec.Common.MessageHandler;
 using torneTec.Common.MessageHandler.MessageWrapper;
+using torneTec.Common.LicenseSet;
 using torneTec.Common.MessageHandlerInterfaces;
+using torneTec.Common.ServiceProvider;
+using torneTec.ConfigurationDesk.HcsProvider;
 using torneTec.ConfigurationDesk.HcsProvider.EventHandlerInstaller;
 using torneTec.HostCoreServer;
 
 namespace torneTec.Hcs.CoreFrame
 {
     /// <summary>
-    /// The core process: starts the core management with its components, prints what it started,
-    /// serves until standard input closes and then shuts the components down.
+    /// The core process: starts the core through the HCS provider (004: ConnectEarly, StartCore,
+    /// ConnectToOtherComponents), creates the components of its registry, prints what it started,
+    /// serves until standard input closes, then shuts the components down and disconnects.
     /// </summary>
     public static class Program
     {
@@ -26,8 +30,13 @@ namespace torneTec.Hcs.CoreFrame
             ConsoleDisplay display = new ConsoleDisplay();
             MessageWrapper.InstallDisplay(display);
             new EventHandlerInstaller().Install(display);
+            // the licence set that the desk's licence helper asks (the stand-in answers "no licence")
+            new ServiceProvider().RegisterService(new LicenseSetFactory(), typeof(ILicenseSetFactory).GUID);
 
-            ICoreManagement core = new CoreManagement();
+            HCSProvider provider = new HCSProvider();
+            provider.ConnectEarlyMethod();
+            Console.WriteLine("core started: " + provider.StartCoreMethod() + ", started again: " + provider.StartCoreMethod());
+            ICoreManagement core = provider.CoreManagementMethod();
             IComponentsManagement management = (IComponentsManagement)core.Components;
             foreach (string component in RegisteredComponents)
             {
@@ -41,6 +50,7 @@ namespace torneTec.Hcs.CoreFrame
             {
                 (component as ICoreComponentInitialize)?.CompleteStartup();
             }
+            provider.ConnectToOtherComponentsMethod();
 
             Console.WriteLine(core.Version.String);
             Console.WriteLine("components: " + core.Components.Count);
@@ -48,6 +58,12 @@ namespace torneTec.Hcs.CoreFrame
             {
                 Console.WriteLine("  " + component.Name + " (" + component.GetType().FullName + ")");
             }
+            IPlatformManager platformManager = provider.PlatformManagerMethod();
+            for (int wait = 0; wait < 60 && platformManager.DeviceList.Count == 0; wait++)
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+            Console.WriteLine("platform manager: " + platformManager.DeviceList.Count + " device(s)");
             Console.WriteLine("serving; close standard input to shut down");
             Console.Out.Flush();
             while (Console.In.ReadLine() != null)
@@ -62,7 +78,7 @@ namespace torneTec.Hcs.CoreFrame
             {
                 (component as ICoreComponentFinalize)?.Disconnect();
             }
-            Console.WriteLine("shut down");
+            Console.WriteLine("shut down, core was running: " + provider.DisconnectMethod());
             return 0;
         }
 

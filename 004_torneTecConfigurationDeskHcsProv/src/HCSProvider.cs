@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.Security.Principal;
-using torneTec.ConfigurationDesk.Initialize.HcsProviderLicenseHelper;
+using static torneTec.ConfigurationDesk.Initialize.HcsProviderLicenseHelper;
 using torneTec.ConfigurationDesk.Initialize;
 using torneTec.HostCoreServer;
 using System.Runtime.InteropServices;
@@ -200,6 +200,10 @@ namespace torneTec.ConfigurationDesk.HcsProvider
             ModuleName);
           using (var context = msgWrapper.CreateContext(new Messages.Info_StartingCore()))
           {
+            // The secured named pipes exist on Windows only; elsewhere (Mono's IPC channel is a Unix
+            // socket that cannot be secured) no channel is made (and no Windows account read) and the core answers in-process only.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
             // Pass the current process identity to the setting of the named pipe communication.
             // The interprocess channel communication uses named pipes.
             // Only the account of the current process is authorized to connect to the named pipe
@@ -227,6 +231,7 @@ namespace torneTec.ConfigurationDesk.HcsProvider
             {"name", "Client{08B0FAA9-E67B-4978-B19B-163FADDF7AC8}"}
               },
               null);
+            }
 
             // Take care not to double-register channels, since this will crash the client application.
             if (m_serverChannel != null && m_clientChannel != null)
