@@ -147,8 +147,11 @@ namespace DeskViews
             selection.Add(builder.Elements[0]);
             menu = view.ContextMenu(null, null);
             GeneralMenuItem delete = menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "DeleteFromTopology");
+            EventHandler<LicenseMessageEventArgs> licenceMessage = (s, e) => Console.WriteLine("licence message: " + e.RequestedMessage + " for \"" + e.MenuText + "\", required " + e.RequiredLicense + ", current " + e.CurrentLicense);
+            HcsProviderLicenseHelper.LicenseHelper.LicenseMessage += licenceMessage;
             delete.PerformClick();
-            Console.WriteLine("DeleteFromTopology with the start's licence gate: " + (builder.Elements.Count == 1 ? "refused, element kept" : "ran") + "; licence messages shown " + display.Messages.Count);
+            HcsProviderLicenseHelper.LicenseHelper.LicenseMessage -= licenceMessage;
+            Console.WriteLine("DeleteFromTopology of " + ((IBlock)builder.Elements[0]).Name + " with the start's licence gate: " + (builder.Elements.Count == 1 ? "refused, element kept" : "ran"));
             selection.Clear();
             GeneralMenuItem.LicenseAvailableFunctor = null;
             GeneralMenuItem.MenuItemExecutedFunctor = null;
@@ -159,9 +162,10 @@ namespace DeskViews
             menu = view.ContextMenu(null, null);
             createChild = menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "CreateChild");
             createChild.FillDropDownItems();
+            int before = builder.Elements.Count;
             AnswerNewElements("2");
             createChild.DropDownItems.OfType<GeneralMenuItem>().First(i => i.OriginalText.StartsWith("Multiple")).PerformClick();
-            Console.WriteLine("new elements: " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
+            Console.WriteLine("new elements (2 asked in the dialog): " + (builder.Elements.Count - before) + " created; elements " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
             PrintViews();
 
             ITopologyElement first = builder.Elements[0];
@@ -238,9 +242,13 @@ namespace DeskViews
 
         private static void Shot(Form form, string name)
         {
-            using (Bitmap bitmap = new Bitmap(form.Width, form.Height))
+            using (Bitmap bitmap = new Bitmap(form.ClientSize.Width, form.ClientSize.Height))
             {
-                form.DrawToBitmap(bitmap, new Rectangle(0, 0, form.Width, form.Height));
+                // Mono's DrawToBitmap paints the form's background only: the picture is taken from the (X) screen
+                form.Refresh();
+                Application.DoEvents();
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                    graphics.CopyFromScreen(form.PointToScreen(Point.Empty), Point.Empty, form.ClientSize);
                 string file = Path.Combine(shots, name + ".png");
                 bitmap.Save(file, ImageFormat.Png);
                 Console.WriteLine("screenshot: " + file);
