@@ -12,6 +12,7 @@ namespace torneTec.Common.FrameComponent
         IApplicationVariables ApplicationVariables { get; }
         IRibbon Ribbon { get; }
         IDocumentCommands DocumentCommands { get; }
+        void SetIcon(int commandId, System.Drawing.Bitmap bitmap);
     }
 
     /// <summary>The frame's status bar.</summary>

@@ -14,7 +14,16 @@ namespace torneTec.Common.FrameComponent
                 throw new ArgumentNullException("command");
             }
             Command = command;
+            CommandId = command.Id;
         }
+
+        /// <summary>Binds the command with this id; the command itself is reached through the binding's id.</summary>
+        public FrameCommandBinding(int commandId)
+        {
+            CommandId = commandId;
+        }
+
+        public int CommandId { get; private set; }
 
         public IFrameCommand Command { get; private set; }
 
@@ -48,7 +57,7 @@ namespace torneTec.Common.FrameComponent
         /// <summary>The binding of the command with this id, or null.</summary>
         public FrameCommandBinding Find(int commandId)
         {
-            return this.FirstOrDefault(b => b.Command.Id == commandId);
+            return this.FirstOrDefault(b => b.CommandId == commandId);
         }
     }
 }

@@ -20,6 +20,8 @@ namespace torneTec.Common.FrameComponent
         event EventHandler FinalizeInitialization;
         event EventHandler StartupCompleted;
         event EventHandler RemoveComponentConnections;
+        event EventHandler<ShutdownEventArgs> ShutdownRequest;
+        event EventHandler<ShutdownEventArgs> StartShutdown;
         IApplication Application { get; }
 
         /// <summary>The command with this id; the same id always gives the same command.</summary>
@@ -86,6 +88,8 @@ namespace torneTec.Common.FrameComponent
         bool CanBeSaved { get; set; }
         bool CanBeSavedAs { get; set; }
         bool CanBeClosed { get; set; }
+        Icon Icon { get; set; }
+        event EventHandler<OpeningDocumentFileEventArgs> OpeningDocumentFile;
 
         /// <summary>Creates a new document window of this type and shows it in the frame.</summary>
         object NewDocument();

@@ -7,6 +7,7 @@ namespace torneTec.Common.HelpAccess
     {
         HtmlTopic = 0,
         Finder = 1,
+        Context = 2,
     }
 
     /// <summary>The help service of the frame: shows the topic of a help id.</summary>

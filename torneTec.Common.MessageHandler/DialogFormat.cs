@@ -8,6 +8,7 @@ namespace torneTec.Common.MessageHandler
     {
         None = 0,
         OK = 1,
+        Standard = OK,
         OkOnly = OK,
         OkButton = OK,
         OnlyButtonOk = OK,

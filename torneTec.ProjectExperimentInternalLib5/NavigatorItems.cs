@@ -3,6 +3,7 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using torneTec.Common.DataTypes;
+using torneTec.Common.Serialization;
 
 namespace torneTec.ProjectExperimentInternalLib5
 {
@@ -112,8 +113,9 @@ namespace torneTec.ProjectExperimentInternalLib5
     }
 
     /// <summary>A list of navigator items (selection, filter list).</summary>
-    public interface IDSNavigatorItems : NavigatorItems
+    public interface IDSNavigatorItems : IEnumerable
     {
+        int Count { get; }
         void Add(IDSNavigatorItem item, int position);
         int Find(IDSNavigatorItem item);
     }
@@ -130,10 +132,33 @@ namespace torneTec.ProjectExperimentInternalLib5
 
     public interface IDSNavigatorItem6 : IDSNavigatorItem5
     {
+        NavigatorItems GetChildren();
+        string GetInfoElement(string ElementName);
+        NavigatorItems GetItems(IDSNavigatorItem Filter, int Flags, int Depth);
+
     }
 
     public interface IDSNavigatorItem7 : IDSNavigatorItem6
     {
+        void SetInfoElement(string ElementName, string Value);
+        void MoveTo(IDSNavigatorItem NewParent, int Position);
+        ViewFlags ViewFlags { get; set; }
+        int TextMode { get; set; }
+        int TextColor { get; set; }
+        int ExtendedFlags { get; set; }
+        string ComponentName { get; }
+        string ExternalSourcePath { get; }
+        string HandledDocuments { get; }
+        int Icon { get; set; }
+        IDSNavigatorItem LinkedItem { get; }
+        int Modified { get; }
+        int OverlayImage { get; }
+        int StateImage { get; set; }
+        string Targets { get; set; }
+        string TipText { get; }
+        int UserDataLong { get; }
+        object UserDataUnknown { get; }
+
     }
 
     public interface IDSReportCollector
@@ -158,10 +183,35 @@ namespace torneTec.ProjectExperimentInternalLib5
     /// <summary>The host's callback into the navigator tree's owner.</summary>
     public interface INavigatorTreeCallback
     {
+        int CanDrag(NavigatorItems Items);
+        int CanDrop(NavigatorItems Items, IDSNavigatorItem DropTarget);
+        int CanDropData(IDSNavigatorItem DropTarget, object Data);
+        void CanSaveAsProject(IDSNavigatorItem Project, string Name, string Root, out string ErrorMessage);
+        int DoDrop(NavigatorItems Items, IDSNavigatorItem DropTarget, int ShowContextMenu, double X, double Y, out int Handled);
+        int DoDropData(IDSNavigatorItem DropTarget, object Data, int ShowContextMenu, double X, double Y);
+        int ExecuteDefaultCommand(IDSNavigatorItem Item);
+        void GainFocus(NavigatorItems SelectedItems);
+        void LoseFocus(NavigatorItems SelectedItems);
+        void GetDataIdentifier(IDSNavigatorItem DropTarget, out string DataIdentifier);
+        void HandleContextCommandShortcuts(NavigatorItems Items, uint Message, uint WParam, int LParam);
+        void ItemClicked(IDSNavigatorItem Item, short FirstSelection);
+        void NotifyCheckedStateChanged(int CheckedCount, IDSNavigatorItem Item);
+        void NotifySelectedStateChanged(int SelectedCount, IDSNavigatorItem Item);
+        void NotifySelection(NavigatorItems SelectedItems);
+        void ProvideCommandsForSelectedItems(NavigatorItems SelectedItems, double X, double Y);
+        void RemoveItems(NavigatorItems Items);
+        void ToggleDebugView();
+        void UpdateSplitterOrientation(short Orientation);
+        void UpdateSplitterPosition(int Position);
+        void UpdateSplitterPositionTarget(short Target);
+
     }
 
     public interface IDSNavigatorItemDragDropSupport
     {
+        void ItemDropped(IDSNavigatorItem DragSource, IDSNavigatorItem DropTarget, int Action);
+        void ProvideDropContextMenu(IDSNavigatorItem DragSource, IDSNavigatorItem DropTarget, out IStrings commands, out ILongs IDs, out int Default);
+
     }
 
     public interface IDSProjectExperimentSupport
@@ -172,15 +222,51 @@ namespace torneTec.ProjectExperimentInternalLib5
     public interface IDSProjectExperimentSupport3 : IDSProjectExperimentSupport2 { }
     public interface IDSProjectExperimentSupport4 : IDSProjectExperimentSupport3 { }
     public interface IDSProjectExperimentSupport5 : IDSProjectExperimentSupport4 { }
-    public interface IDSProjectExperimentSupport6 : IDSProjectExperimentSupport5 { }
+    public interface IDSProjectExperimentSupport6 : IDSProjectExperimentSupport5
+    {
+        int CanHandleFile(string FileName, IDSNavigatorItem ParentItem);
+        int InsertItem(IDSNavigatorItem Item, IDSNavigatorItem ParentItem, int Flags);
+        int RemoveItem(IDSNavigatorItem Item);
+        void ReloadItemData(IDSNavigatorItem Item);
+        void ProvideCommands(IDSNavigatorItem Item, out IStrings Commands, out ILongs IDs, out ILongs Keys, out int Default);
+        void Command(IDSNavigatorItem Item, int CommandID);
+        IStrings QueryImplicitlyDependentFiles(IDSNavigatorItem Item);
+        void SaveItemData(IDSNavigatorItem Item);
+        int ReleaseFileForExternalUse(string FileName);
+        void SaveExperimentInformation(IDSSerialize Stream);
+        void ReadExperimentInformation(IDSSerialize Stream);
+        void SaveProjectInformation(IDSSerialize Stream);
+        void ReadProjectInformation(IDSSerialize Stream);
+        void GetReportContentProviders(out IStrings DisplayNames, out IStrings Settings);
+        string EditReportSettings(string DisplayName);
+        void CreateReport(string DisplayName, IDSReportCollector ReportStream);
+        void ProvideWizardPages(WizardType Purpose, out IUnknowns PPGObjects, out ILongs Priorities);
+        void ProvideCommandsMultipleItems(IUnknowns Items, out IStrings Commands, out ILongs IDs, out ILongs Keys, out int Default);
+        void CommandMultipleItems(IUnknowns Items, int CommandID);
+        int UpdateItem(IDSNavigatorItem Item);
+        ArtifactHandlingType AddArtifacts(IDSNavigatorItem Item);
+        MissingFileHandlingType HandleMissingFile(IDSNavigatorItem Item);
+        void ActivateItemByName(string ItemName);
+        string[] GetOpenDocumentKeys();
+    }
 
     public interface IDSPEProperties
     {
     }
 
-    public interface IDSPEProperties2 : IDSPEProperties { }
-    public interface IDSPEProperties3 : IDSPEProperties2 { }
-    public interface IDSPEProperties4 : IDSPEProperties3 { }
+    public interface IDSPEProperties2 : IDSPEProperties
+    {
+        IStrings ProjectRootDirs { get; }
+    }
+    public interface IDSPEProperties3 : IDSPEProperties2
+    {
+        int AutoLoadMruExperiment { get; set; }
+    }
+    public interface IDSPEProperties4 : IDSPEProperties3
+    {
+        int GetAutoSaveSettings(out int pVal);
+        int UseProjectFilter { get; set; }
+    }
 
     public interface _ProjectExperiment
     {
@@ -188,6 +274,10 @@ namespace torneTec.ProjectExperimentInternalLib5
 
     public interface IDSComponentSupport
     {
+        void AddComponent(string componentName, IDSProjectExperimentSupport projectExperimentSupport);
+        void AddDragDropSupport(string componentName, IDSNavigatorItemDragDropSupport dragDropSupport);
+        void SetConverterMessage(string messageExtension);
+
     }
 
     /// <summary>The navigator control as the project experiment object sees it.</summary>
@@ -198,5 +288,13 @@ namespace torneTec.ProjectExperimentInternalLib5
     /// <summary>The component side of the project experiment object.</summary>
     public interface IProjectExperimentComponentSupport
     {
+        void SetComponentSupport(object Control, object Application, int WindowHandle);
+        void StartupCompleted();
+        void ConnectToOtherComponents();
+        void DisconnectFromOtherComponents();
+        void InsertGuiElements();
+        void RemoveGuiElements();
+        void ShutdownRequest(out int Cancel);
+
     }
 }

@@ -17,7 +17,7 @@ using torneTec.ProjectExperimentInternalLib5;
 
 namespace torneTec.XDeskFrameLib2
 {
-    public class FrameProjectManager : IDSProjectManager6, IDSPEProperties5, IConnectionPointContainer
+    public partial class FrameProjectManager : IDSProjectManager6, IDSPEProperties5, IConnectionPointContainer
     {
         private readonly ICoreProjects projects;
         private readonly string rootDir;
@@ -196,7 +196,7 @@ namespace torneTec.XDeskFrameLib2
             }
         }
 
-        private sealed class Project : IDSProject2
+        private sealed partial class Project : IDSProject2
         {
             internal Project(ICoreProject core, string file)
             {
@@ -205,7 +205,7 @@ namespace torneTec.XDeskFrameLib2
             }
 
             internal ICoreProject Core { get; private set; }
-            public string Name { get { return Core.Name; } }
+            public string Name { get { return Core != null ? Core.Name : Path.GetFileNameWithoutExtension(FullPath); } set { throw NotServed(); } }
             public string FullPath { get; private set; }
         }
 

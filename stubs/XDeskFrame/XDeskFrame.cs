@@ -27,6 +27,7 @@ namespace torneTec.XDeskFrameLib2
         public XDeskFrame()
         {
             Form = new Form { Text = "XDesk frame (stand-in)", Size = new Size(900, 600) };
+            application.Commands = GetCommand;
             ToolTabs = new TabControl { Dock = DockStyle.Right, Width = 300 };
             DocumentTabs = new TabControl { Dock = DockStyle.Fill, ShowToolTips = true };
             Form.Controls.Add(DocumentTabs);
@@ -149,6 +150,11 @@ namespace torneTec.XDeskFrameLib2
         /// <summary>Creates a document of the type and reads the file into it; a window that cannot read it is destroyed.</summary>
         public IDocumentWindow ReadDocument(IDocumentType type, string fileName)
         {
+            if ((type as DocumentType)?.RaiseOpening(fileName) == true)
+            {
+                Record.Add("open " + fileName + ": handled by the type's owner");
+                return null;
+            }
             var window = type.NewDocument() as IDocumentWindow;
             if (window != null && !window.ReadDocumentFile(fileName))
             {
@@ -162,6 +168,13 @@ namespace torneTec.XDeskFrameLib2
         /// <summary>Closes the frame: the components remove their user interface and disconnect.</summary>
         public void Shutdown()
         {
+            var request = new ShutdownEventArgs();
+            sites.ForEach(s => s.RaiseShutdownRequest(request));
+            if (request.Cancel)
+            {
+                Record.Add("shutdown cancelled");
+                return;
+            }
             foreach (WindowSite window in windows.ToArray())
             {
                 window.DestroyWindow();
@@ -224,8 +237,17 @@ namespace torneTec.XDeskFrameLib2
                 CreateUserInterface?.Invoke(this, args);
             }
 
+            public event EventHandler<ShutdownEventArgs> ShutdownRequest;
+            public event EventHandler<ShutdownEventArgs> StartShutdown;
+
+            internal void RaiseShutdownRequest(ShutdownEventArgs args)
+            {
+                ShutdownRequest?.Invoke(this, args);
+            }
+
             internal void RaiseShutdown()
             {
+                StartShutdown?.Invoke(this, new ShutdownEventArgs());
                 RemoveUserInterface?.Invoke(this, EventArgs.Empty);
                 RemoveComponentConnections?.Invoke(this, EventArgs.Empty);
                 Disconnect?.Invoke(this, EventArgs.Empty);
@@ -304,6 +326,16 @@ namespace torneTec.XDeskFrameLib2
             public bool CanBeSavedAs { get; set; }
             public bool CanBeClosed { get; set; }
             public Bitmap Bitmap { get; set; }
+            public Icon Icon { get; set; }
+            public event EventHandler<OpeningDocumentFileEventArgs> OpeningDocumentFile;
+
+            /// <summary>Tells the type's owner of the file; true: the owner has handled the opening itself.</summary>
+            internal bool RaiseOpening(string fileName)
+            {
+                var args = new OpeningDocumentFileEventArgs(fileName);
+                OpeningDocumentFile?.Invoke(this, args);
+                return args.Cancel;
+            }
 
             public object NewDocument()
             {

@@ -20,6 +20,12 @@ namespace torneTec.XDeskFrameLib2
         private sealed class FrameApplication : IApplication, IStatusBar, IApplicationVariables, IRibbon, IDocumentCommands, IViewSets
         {
             internal readonly Dictionary<string, string> Variables = new Dictionary<string, string>();
+            internal Func<int, IFrameCommand> Commands;
+
+            public void SetIcon(int commandId, System.Drawing.Bitmap bitmap)
+            {
+                Commands(commandId).Bitmap = bitmap;
+            }
             private readonly List<string> recentFiles = new List<string>();
 
             public string Name { get { return "XDesk frame (stand-in)"; } }

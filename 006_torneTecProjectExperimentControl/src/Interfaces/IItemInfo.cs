@@ -11,7 +11,7 @@ namespace torneTec.ProjectExperimentControls.Interfaces
     /// </summary>
     /// <param name="sender">The sender</param>
     /// <param name="e">The event argument</param>
-    public delegate void ItemInfoChangedEventHandler(Object sender, PropertyChangedEventArgs e);
+    public delegate void ItemInfoChangedEventHandler();
 
     /// <summary>
     /// Describes the item info.

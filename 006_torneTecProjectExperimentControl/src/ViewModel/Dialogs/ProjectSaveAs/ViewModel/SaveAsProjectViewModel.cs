@@ -633,7 +633,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Dialogs.ProjectSaveAs.Vie
     private void ShowError(string exceptionMessage)
     {
       var idsMessage = MessageHandler.SubmitMessage(new IDS_PROJECTSAVEASFAILED(exceptionMessage), null, null);
-      MessageHandler.DisplayMessages(idsMessage, null);
+      MessageHandler.DisplayMessages(IntPtr.Zero, idsMessage, null, null);
     }
 
     /// <summary>
