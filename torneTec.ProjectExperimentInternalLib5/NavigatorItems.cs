@@ -193,7 +193,7 @@ namespace torneTec.ProjectExperimentInternalLib5
         void GainFocus(NavigatorItems SelectedItems);
         void LoseFocus(NavigatorItems SelectedItems);
         void GetDataIdentifier(IDSNavigatorItem DropTarget, out string DataIdentifier);
-        void HandleContextCommandShortcuts(NavigatorItems Items, uint Message, uint WParam, int LParam);
+        int HandleContextCommandShortcuts(NavigatorItems Items, uint Message, uint WParam, int LParam);
         void ItemClicked(IDSNavigatorItem Item, short FirstSelection);
         void NotifyCheckedStateChanged(int CheckedCount, IDSNavigatorItem Item);
         void NotifySelectedStateChanged(int SelectedCount, IDSNavigatorItem Item);
