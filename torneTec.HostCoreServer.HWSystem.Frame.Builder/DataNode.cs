@@ -39,6 +39,13 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
             return result;
         }
 
+        public IValue AddValue(string name, object value, string unit, bool readOnly)
+        {
+            DataValue result = new DataValue(name, value, unit, readOnly);
+            values.Add(result);
+            return result;
+        }
+
         public void AddOrUpdateValue(string name, object value)
         {
             IValue existing = GetValue(name);

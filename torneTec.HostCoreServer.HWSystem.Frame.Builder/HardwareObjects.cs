@@ -14,7 +14,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
     /// <summary>A hardware object of a topology: its name, position, data node and the inventory values
     /// the builder handed over; its place in the tree follows from its position.</summary>
-    public class HardwareObject : IHardwareObject, IInventoryInfo
+    public class HardwareObject : IHardwareObject, IInventoryInfo, IFrameHardwareObject
     {
         private readonly IDictionary<string, object> parameters;
 
@@ -41,6 +41,10 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         internal Topology Topology { get; private set; }
 
         public bool UpdateRequired { get; set; }
+
+        INode IFrameHardwareObject.Properties { get { return Data; } }
+
+        public void SetOldFirmware() { UpdateRequired = true; }
 
         public IVersionCompare VersionPlugin { get; set; }
 

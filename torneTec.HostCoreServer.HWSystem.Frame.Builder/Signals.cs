@@ -57,6 +57,10 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
             get { PortType type; return Enum.TryParse(SignalPosition.PortType, out type) ? type : PortType.Connector; }
         }
 
+        public uint ChannelNo { get { return Get<uint>("ChannelNo"); } }
+
+        string IHWSignal.Type { get { return SignalPosition.PortType; } }
+
         public HWSystem.IHWModule Parent { get { return owner as HWSystem.IHWModule; } }
 
         /// <summary>The connector pin this signal is routed to; null when none is.</summary>

@@ -572,6 +572,11 @@ namespace torneTec.HostCoreServer.HWSystem.Legacy
             return new RapidProPosition(position.System, position.Rack, position.Layer, position.Board, position.Slot, position.Address, position.DSNumber, position.Variant, position.BoardType, position.ModuleType);
         }
 
+        public static ModulePosition Convert(RapidProPosition position)
+        {
+            return Convert((Frame.ModulePosition)position);
+        }
+
         public static ModulePosition Convert(Frame.ModulePosition position)
         {
             if (position is RapidProPosition module)

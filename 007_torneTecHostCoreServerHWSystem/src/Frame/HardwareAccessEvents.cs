@@ -45,7 +45,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
         object Value { get; }
 
         /// <summary>Where the value lives in hardware memory (e.g. NameMemory), or null.</summary>
-        IHardwareDescription HardwareDescription { get; }
+        IHardwareDescription HardwareDescription { get; set; }
 
         void SetValue(object value);
     }
@@ -80,6 +80,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
         INode AddVersionNode(string name, int version, string migrationName);
 
         IValue AddValue(string name, object value, bool readOnly);
+
+        IValue AddValue(string name, object value, string unit, bool readOnly);
 
         /// <summary>Sets the value of that name, adding it when it is missing.</summary>
         void AddOrUpdateValue(string name, object value);

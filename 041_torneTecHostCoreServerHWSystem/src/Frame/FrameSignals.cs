@@ -63,6 +63,10 @@ namespace torneTec.HostCoreServer.HWSystem.Frame
         IPinPosition Pin { get; }
 
         new SignalPosition SignalPosition { get; }
+
+        uint ChannelNo { get; }
+
+        new string Type { get; }
     }
 
     /// <summary>A hardware object whose inventory values are updated by name (e.g. a pin's "SignalName").</summary>

@@ -2,6 +2,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
 {
     using System.Collections.Generic;
     using torneTec.HostCoreServer.AssemblyLoad;
+    using ParameterCreator = torneTec.HostCoreServer.AssemblyLoad.ParameterCreator;
     using torneTec.HostCoreServer.HWSystem.Frame;
     using torneTec.HostCoreServer.HWSystem.Frame.Plugins;
 

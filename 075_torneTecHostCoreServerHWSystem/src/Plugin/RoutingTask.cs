@@ -62,7 +62,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
     {
       uint[][] digitalRouting;
       uint[][] analogRouting;
-      GetRoutingInformationForStack(module, out analogRouting, out digitalRouting);
+      GetRoutingInformationForStack((IInventoryInfo)module, out analogRouting, out digitalRouting);
       if (digitalRouting == null || analogRouting == null)
       {
         return false;

@@ -65,7 +65,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
     public bool Execute()
     {
       uint[][] analogRouting, digitalRouting;
-      RoutingTask.GetRoutingInformationForStack(module, out digitalRouting, out analogRouting);
+      RoutingTask.GetRoutingInformationForStack((IInventoryInfo)module, out digitalRouting, out analogRouting);
       // Without both tables no routing is stored for this stack, so the task does nothing and
       // still lets later tasks run.
       if (analogRouting == null || digitalRouting == null)

@@ -74,7 +74,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins
                         return;
                     }
 
-                    RapidProMemoryBlock[] memory = this.plugin.GetMountingParameterMemory(DataHelper.Convert(((IHWSystemTreeItem)module).Properties));
+                    RapidProMemoryBlock[] memory = this.plugin.GetMountingParameterMemory(DataHelper.Convert(((IFrameHardwareObject)module).Properties));
 
                     // The hardware read is skipped on null memory, but the plugin is still called
                     // with that null.
@@ -83,7 +83,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins
                         HardwareAccess.ReadFromHardware(module, RapidPro.RapidProMemoryWrapper.Convert(memory));
                     }
 
-                    this.plugin.InitMountingParameters(memory, DataHelper.Convert(((IHWSystemTreeItem)module).Properties));
+                    this.plugin.InitMountingParameters(memory, DataHelper.Convert(((IFrameHardwareObject)module).Properties));
                 }
             }
             catch (System.IO.IOException)

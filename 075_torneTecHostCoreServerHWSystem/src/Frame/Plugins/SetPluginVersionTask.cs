@@ -63,13 +63,13 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins
                     IValue value;
                     // Updates the existing value if present, otherwise adds it, so repeated runs
                     // never duplicate the key.
-                    if (module.Properties.TryGetValue("Version\\PluginVersion", out value))
+                    if (((IFrameHardwareObject)module).Properties.TryGetValue("Version\\PluginVersion", out value))
                     {
                         value.SetValue(pluginAttribute.Version.ToString());
                     }
                     else
                     {
-                        module.Properties.AddValue("Version\\PluginVersion", pluginAttribute.Version.ToString());
+                        ((IFrameHardwareObject)module).Properties.AddValue("Version\\PluginVersion", pluginAttribute.Version.ToString());
                     }
                 }
             }

@@ -102,7 +102,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins
         {
             IValue value;
             // Keys absent from the module properties are not checked.
-            if (module.Properties.TryGetValue(oneVersion[0].Trim(), out value))
+            if (((IFrameHardwareObject)module).Properties.TryGetValue(oneVersion[0].Trim(), out value))
             {
                 string versionFound = ((object)value.Value).ToString();
                 string versionRequired = oneVersion[1].Trim();
@@ -128,9 +128,9 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins
                     new OldFirmwareVersionFound(this.module.Name, value.Value, versionFound, versionRequired));
 
                 // Both the module and its topology are flagged as having old firmware.
-                this.module.SetOldFirmware();
+                ((IFrameHardwareObject)this.module).SetOldFirmware();
 
-                ((IHardwareObject)this.module.HWTopology).SetOldFirmware();
+                ((IFrameHardwareObject)this.module.HWTopology).SetOldFirmware();
             }
         }
 

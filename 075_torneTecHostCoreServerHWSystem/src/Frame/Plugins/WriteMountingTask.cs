@@ -82,11 +82,11 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins
 
                     // This result is replaced below before any write, so only the plugin call
                     // itself has an effect here.
-                    RapidProMemoryBlock[] memory = this.plugin.GetMountingParameterMemory(DataHelper.Convert(((IHWSystemTreeItem)module).Properties));
+                    RapidProMemoryBlock[] memory = this.plugin.GetMountingParameterMemory(DataHelper.Convert(((IFrameHardwareObject)module).Properties));
                     INode params_node;
                     // Without a mounting parameters node nothing is written and no message is
                     // raised.
-                    if (((IHWSystemTreeItem)module).Properties.TryGetNode(ReadMountingTask.MountingParameters, out params_node))
+                    if (((IFrameHardwareObject)module).Properties.TryGetNode(ReadMountingTask.MountingParameters, out params_node))
                     {
                         memory = this.plugin.ConvertMountingParametersToModuleMem(DataHelper.Convert(params_node));
                         hardwareAccess.WriteToHardware(module, RapidProMemoryWrapper.Convert(memory));

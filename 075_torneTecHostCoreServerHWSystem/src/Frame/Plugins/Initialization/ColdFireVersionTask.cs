@@ -52,7 +52,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins.Initialization
             if (this.Module.DSNumber == 1607)
             {
                 INode versionNode;
-                if (this.Module.Properties.TryGetNode("Version", out versionNode))
+                if (((IFrameHardwareObject)this.Module).Properties.TryGetNode("Version", out versionNode))
                 {
                     versionNode.AddValue("MicroControllerVersion", this.HardwareAccess.ReadColdFireVersion());
                 }

@@ -9,6 +9,26 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins.Monitoring
         private readonly Dictionary<string, DataModelSetWrapper> monitoringPorts;
         private readonly IWorkingNode workingNode;
 
+        /// <summary>
+        /// Takes the monitoring node of that name above (or at) the given element; its values are the
+        /// monitored ports by name, and its channel is the "Channel N" above it.
+        /// </summary>
+        internal MonitoringDataModelWrapper(IWorkingNode node, string monitoringName)
+        {
+            this.monitoringPorts = new Dictionary<string, DataModelSetWrapper>();
+            IWorkingNode monitoringNode = GetSystemMonitoringNode(node);
+            if (monitoringNode != null && monitoringNode.Name == monitoringName)
+            {
+                this.workingNode = monitoringNode;
+                foreach (IWorkingElement port in monitoringNode)
+                {
+                    this.monitoringPorts[port.Name] = DataModelSetWrapper.Create(port);
+                }
+            }
+
+            this.channelNo = GetMonitoredChannel(null);
+        }
+
         internal uint ChannelNo
         {
             get
