@@ -10,5 +10,11 @@ namespace torneTec.Common.Foundation.BasicDataStructures.Misc
         public bool IsOut { get; set; }
 
         public bool IsReference { get; set; }
+
+        /// <summary>The direction as a view column shows it.</summary>
+        public override string ToString()
+        {
+            return IsReference ? "Reference" : IsIn && IsOut ? "In/Out" : IsIn ? "In" : IsOut ? "Out" : string.Empty;
+        }
     }
 }

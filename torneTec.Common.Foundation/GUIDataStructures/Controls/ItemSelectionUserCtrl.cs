@@ -26,6 +26,7 @@ namespace torneTec.Common.Foundation.GUIDataStructures.Controls
             foreach (ListBox lb in new[] { m_NotSelected, m_Selected })
             {
                 ListBox list = lb;
+                list.FormattingEnabled = true;
                 list.Format += (s, e) => { e.Value = ItemDisplayName == null ? e.ListItem : ItemDisplayName(e.ListItem); };
                 list.DoubleClick += (s, e) => MoveSelected(list, list == m_Selected ? m_NotSelected : m_Selected);
                 list.SelectedIndexChanged += (s, e) =>
