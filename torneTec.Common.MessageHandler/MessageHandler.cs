@@ -49,6 +49,11 @@ namespace torneTec.Common.MessageHandler
         {
             return new MessageHandler(scope, mainModuleNumber, 0, moduleName);
         }
+
+        public static IMessageHandler CreateMessageHandler(MessageHandlerType type, AppId appId, string moduleName)
+        {
+            return CreateMessageHandler((MessageHandlerScope)type, (int)appId, moduleName);
+        }
     }
 
     /// <summary>

@@ -256,7 +256,7 @@ namespace torneTec.ProjectExperimentInternalLib5
 
     public interface IDSPEProperties2 : IDSPEProperties
     {
-        IStrings ProjectRootDirs { get; }
+        IStrings ProjectRootDirs { get; set; }
     }
     public interface IDSPEProperties3 : IDSPEProperties2
     {
@@ -296,5 +296,14 @@ namespace torneTec.ProjectExperimentInternalLib5
         void RemoveGuiElements();
         void ShutdownRequest(out int Cancel);
 
+    }
+}
+
+namespace torneTec.ProjectExperimentInternalLib5
+{
+    /// <summary>Index of an item's image in the icon list the server hands the tree (one per item type).</summary>
+    public enum NavigatorItemIcon
+    {
+        TreeItemGroup = ItemType.NavItemGroup,
     }
 }

@@ -24,6 +24,7 @@ namespace torneTec.XDeskFrameLib2
         private readonly List<string[]> recent = new List<string[]>();
         private readonly Dictionary<Guid, Sinks> points = new Dictionary<Guid, Sinks>();
         private Project active;
+        private IStrings rootDirs;
 
         public FrameProjectManager(ICoreProjects projects, string rootDir)
         {
@@ -44,7 +45,7 @@ namespace torneTec.XDeskFrameLib2
         public IStrings RecentExperiments { get { return new Strings(recent.Select(r => r[0])); } }
         public IStrings RecentExperimentsSavedDates { get { return new Strings(recent.Select(r => r[1])); } }
         public IStrings RecentExperimentsOpenDates { get { return new Strings(recent.Select(r => r[2])); } }
-        public IStrings ProjectRootDirs { get { return new Strings(new[] { rootDir }); } }
+        public IStrings ProjectRootDirs { get { return rootDirs ?? new Strings(new[] { rootDir }); } set { rootDirs = value; } }
 
         public IDSProject GetActiveProject()
         {

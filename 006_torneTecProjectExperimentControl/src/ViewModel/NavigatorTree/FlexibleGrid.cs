@@ -444,6 +444,20 @@ namespace torneTec.ProjectExperimentControls.ViewModel.NavigatorTree
             }
         }
 
+        /// <summary>
+        /// FirstChildSize and SecondChildSize depend on the target, so listeners re-read both.
+        /// </summary>
+        private static void OnSplitterPositionTargetChanged(DependencyObject source, DependencyPropertyChangedEventArgs e)
+        {
+            FlexibleGrid grid = source as FlexibleGrid;
+
+            if (null != grid)
+            {
+                grid.OnPropertyChanged("SecondChildSize");
+                grid.OnPropertyChanged("FirstChildSize");
+            }
+        }
+
         private void ArrangeRowsAndColumns()
         {
             this.SetMinHeightOrWidth();
