@@ -27,7 +27,8 @@ static uint8_t memory[2][MODULES][MODULE_MEMORY];
  * an entry (structID 0x100, ClassID, VirClassID, pClass, PtrCnt, pPtr, NodeSize) pointing at its
  * class structure (system 0x200, rack 0x300, board 0x500, module 0x600), whose words 4..6 are
  * pSpecial, NameSize and pName; the special structure names the kind (0x501 processor board,
- * 0x502 IO board, 0x601 processor module, 0x603 COM module, 0x605 connector module). */
+ * 0x502 IO board, 0x601 processor module, 0x602 signal conditioning module, 0x603 COM module,
+ * 0x605 connector module). */
 #define INVENTORY_WORDS 1024
 static uint32_t inventory[INVENTORY_WORDS];
 static int inventoryLength;
@@ -75,7 +76,7 @@ static void child(int parentAt, int childAt)
 
 static int module(int boardEntry, const char *text, uint32_t specialId, uint32_t dsNumber, uint32_t slot)
 {
-    int m = klass(0x600, 17, text, specialId, 12);
+    int m = klass(0x600, 17, text, specialId, 43);
     inventory[m + 7] = dsNumber;
     inventory[m + 8] = slot;
     inventory[m + 9] = 1000 + slot;
@@ -128,8 +129,13 @@ static void buildInventory(void)
     routing(ioClass, 8);
     int io = entry(ioClass, 2);
     child(rack, io);
-    module(io, "ConnectorModule", 0x605, 1521, 0);
-    module(io, "ConnectorModule", 0x605, 1521, 1);
+    /* a signal conditioning module (VirClassID SC) in one slot with 8 channels, and a connector */
+    int sc = module(io, "SCModule", 0x602, 1626, 0), scClass = (int)inventory[sc + 4] / 4, scSpecial = (int)inventory[scClass + 4] / 4;
+    inventory[scClass + 3] = 65792;
+    inventory[scSpecial + 9] = 1;  /* SlotCnt */
+    inventory[scSpecial + 10] = 8; /* ChnlCnt */
+    inventory[scSpecial + 14] = 8; /* ChnlCntSlot */
+    module(io, "ConnectorModule", 0x605, 1672, 1);
 }
 
 int HACC_getDeviceCount(void) { return 1; }

@@ -100,8 +100,8 @@ namespace Security.Tests
             Assert.Equal(new[] { "IOBoard", "ProcessorBoard" }, topology.GetElements("Board").Select(b => b.Name).OrderBy(n => n));
             IBoard io = topology.GetBoard(topology.GetElements("Board").First(b => b.Name == "IOBoard").ModulePosition);
             Assert.Same(rack, io.Parent);
-            Assert.Equal(new uint[] { 0, 1 }, io.Connectors.Select(c => c.ModulePosition.Slot).OrderBy(s => s));
-            Assert.All(io.Connectors, c => Assert.Equal(1521u, c.DSNumber));
+            Assert.Equal(new uint[] { 1 }, io.Connectors.Select(c => c.ModulePosition.Slot));
+            Assert.All(io.Connectors, c => Assert.Equal(1672u, c.DSNumber));
             IHardwareObject mc = Assert.Single(topology.GetElements("MC"));
             Assert.Equal("ProcessorBoard", ((IHardwareObject)mc.Parent).Name);
             Assert.Equal(1511u, mc.DSNumber);
