@@ -107,6 +107,11 @@ namespace CoreScript
                 foreach (torneTec.HostCoreServer.HWSystem.IHardwareObject element in topology == null ? new torneTec.HostCoreServer.HWSystem.IHardwareObject[0] : topology.GetElements(null))
                 {
                     Console.WriteLine("  " + element.ModulePosition.ModuleType + " " + element.Name + " DS" + element.DSNumber + " at " + element.ModulePosition.GetId() + " in " + element.Parent.Name);
+                    // the RapidPro plugin loader (075) gives the object's tasks from its plugin, found by DS number
+                    torneTec.HostCoreServer.AssemblyLoad.IPluginLoader loader = new torneTec.HostCoreServer.HWSystem.Plugin.PluginLoader();
+                    torneTec.HostCoreServer.HWSystem.RapidProPlugin.RapidProPosition position = (torneTec.HostCoreServer.HWSystem.RapidProPlugin.RapidProPosition)element.ModulePosition;
+                    torneTec.HostCoreServer.HWSystem.Plugin.IVersionCompare plugin = torneTec.HostCoreServer.AssemblyLoad.AssemblyLoader.CreateObject<torneTec.HostCoreServer.HWSystem.Plugin.IVersionCompare>(torneTec.HostCoreServer.HWSystem.HWSystemClassStrings.BuildPluginString(element.DSNumber.ToString()));
+                    Console.WriteLine("    plugin installed: " + loader.IsPluginInstalled(position) + (plugin == null ? "" : ", required version \"" + plugin.RequiredVersion + "\"") + ", tasks: " + string.Join(", ", loader.GetPlugin(position).Select(t => t.GetType().Name)));
                 }
                 // diagnosis (061) and monitoring: the topology's diagnosis handler hands out each object's helper; the
                 // device polls its processor mode and reports each change (run: on, idle: off) to the handler
