@@ -1,4 +1,8 @@
+using System.Diagnostics;
 using System.Linq;
+using System.Threading;
+using torneTec.HostCoreServer;
+using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.HWSystem.RapidProPlugin;
 using torneTec.HostCoreServer.AssemblyLoad;
 using torneTec.HostCoreServer.HWSystem.Plugin;
@@ -28,6 +32,29 @@ namespace Security.Tests
             Assert.False(loader.IsPluginInstalled(Module(1511)));
             Assert.Equal(new[] { "HWModuleInitRole", "Initialization", "TranslatorDomainTask", "ConfigurationTranslatorDomainTask", "DianoseTask" },
                          loader.GetPlugin(Module(1511)).Select(t => t.GetType().Name).ToArray());
+        }
+
+        [Fact]
+        public void TheLoaderGivesThePluginTasksOfAModuleOfTheDeviceAsThePlatformManagerFoundIt()
+        {
+            CorePlatformManager manager = new CorePlatformManager(true);
+            Stopwatch watch = Stopwatch.StartNew();
+            while ((manager.DeviceList.Count == 0 || manager.DeviceList.First().Device == null) && watch.ElapsedMilliseconds < 10000)
+            {
+                Thread.Sleep(50);
+            }
+
+            ITopology topology = (ITopology)manager.DeviceList.First().Device;
+            IHardwareObject module = Assert.Single(topology.GetElements("SC"));
+            RapidProPosition position = (RapidProPosition)module.ModulePosition;
+            IPluginLoader loader = new PluginLoader();
+
+            Assert.Equal(1626u, position.DSNumber);
+            Assert.True(loader.IsPluginInstalled(position));
+            var tasks = loader.GetPlugin(position).Select(t => t.GetType().Name).ToList();
+            Assert.Contains("ReadConfigurationTask", tasks);
+            Assert.Contains("VersionCompareTask", tasks);
+            manager.Disconnect();
         }
     }
 }
