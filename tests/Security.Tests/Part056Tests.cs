@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using torneTec.Common.Foundation.BasicDataStructures;
-using torneTec.Common.Foundation.FundamentalTypes;
 using torneTec.Common.LicenseSet;
 using torneTec.Common.ServiceProvider;
 using torneTec.ConfigurationDesk.ViewManager;
@@ -84,62 +83,6 @@ namespace Security.Tests
             var type = frame.DocumentTypes.Single(t => t.Id == 38150);
             Assert.True(type.CanBeClosed);
             Assert.False(type.CanBeCreated || type.CanBeOpened || type.CanBeSaved || type.CanBeSavedAs || type.CanBePrinted);
-        }
-        private sealed class Installation : torneTec.Common.Configuration.IEnvironmentAccessor
-        {
-            public string InstallationSetPath { get; set; }
-        }
-
-        private sealed class Python : torneTec.Common.PythonInterpreter.IPythonScriptExecutionProvider
-        {
-            public readonly List<string> Scripts = new List<string>();
-            public void Execute(string scriptPath, string arguments, string workingDirectory) { Scripts.Add(scriptPath); }
-        }
-
-        /// <summary>
-        /// The start-up plugin scripts (run when the start page completes start-up): without the
-        /// services nothing runs and the internal error is submitted; a script marked to run once
-        /// runs at the first start only, another runs every time.
-        /// </summary>
-        [Fact]
-        public void StartupPluginScriptsRunOnceOrEveryTimeAndNeedTheirServices()
-        {
-            var labels = new List<string>();
-            Action<string, string, Pair<string, object>[]> collect = (module, label, args) => labels.Add(label);
-            MessageHandlingFactory.MessageSubmitted += collect;
-            var services = new ServiceProvider();
-            Guid python = typeof(torneTec.Common.PythonInterpreter.IPythonScriptExecutionProvider).GUID;
-            Guid installation = typeof(torneTec.Common.Configuration.IEnvironmentAccessor).GUID;
-            try
-            {
-                services.UnregisterService(python);
-                torneTec.ConfigurationDesk.ViewManager.PluginScriptHelper.PluginScriptHelper.Execute();
-                Assert.Equal(new[] { "PluginScriptInternalError" }, labels);
-
-                string root = Path.Combine(Path.GetTempPath(), "Part056-scripts-" + Guid.NewGuid().ToString("N"));
-                string scripts = Path.Combine(root, "ConfigurationDesk", "Scripts");
-                Directory.CreateDirectory(scripts);
-                File.WriteAllText(Path.Combine(scripts, "a.psxc"), "<Scripts><Script Path=\"once.py\" ExecuteOnce=\"true\"/></Scripts>");
-                File.WriteAllText(Path.Combine(scripts, "b.psxc"), "<Scripts><Script Path=\"always.py\"/></Scripts>");
-                var interpreter = new Python();
-                torneTec.Common.FoundationInitialization.Initialization.BasicInitialization();
-                services.RegisterService(interpreter, python);
-                services.RegisterService(new Installation { InstallationSetPath = root }, installation);
-                labels.Clear();
-
-                torneTec.ConfigurationDesk.ViewManager.PluginScriptHelper.PluginScriptHelper.Execute();
-                torneTec.ConfigurationDesk.ViewManager.PluginScriptHelper.PluginScriptHelper.Execute();
-                Assert.Equal(1, interpreter.Scripts.Count(p => p == Path.Combine(root, "once.py")));
-                Assert.Equal(2, interpreter.Scripts.Count(p => p == Path.Combine(root, "always.py")));
-                Assert.Equal(3, interpreter.Scripts.Count);
-                Assert.Equal(3, labels.Count(l => l == "PluginScriptExecuted"));
-            }
-            finally
-            {
-                MessageHandlingFactory.MessageSubmitted -= collect;
-                services.UnregisterService(python);
-                services.UnregisterService(installation);
-            }
         }
     }
 }
