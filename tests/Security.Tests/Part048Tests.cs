@@ -1,3 +1,5 @@
+using Block = Security.Tests.ConfigurationBlock;
+using Port = Security.Tests.ConfigurationPort;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,57 +32,6 @@ namespace Security.Tests
     [Collection("CfgDeskSolution")]
     public class Part048Tests : IClassFixture<X11Display>
     {
-        private class Block : IBlock
-        {
-            public readonly ArrayList Inner = new ArrayList();
-            public readonly ArrayList Outer = new ArrayList();
-            public Block(string id) { Id = id; Name = id; }
-            public string Id { get; }
-            public BlockType BlockType { get { return BlockType.SubBlock; } }
-            public BlockState BlockState { get { return BlockState.Ok; } }
-            public string Name { get; }
-            public ComponentType Component { get { return ComponentType.HardwareTopology; } }
-            public ITreeItem TreeItem { get { return null; } }
-            public ICollection SubBlocks { get { return new ArrayList(); } }
-            public ICollection InnerPorts { get { return Inner; } }
-            public ICollection OuterPorts { get { return Outer; } }
-            public IConsistentNode ConfigData { get { return null; } }
-            public bool Visible { get { return true; } }
-            public ISubBlock ParentBlock { get { return null; } }
-            public bool IsDeletable { get { return true; } }
-        }
-
-        private class Port : ICorePort
-        {
-            private readonly ArrayList links = new ArrayList();
-            private readonly Block block;
-            public Port(Block block, string name, bool inner)
-            {
-                this.block = block;
-                IsInnerPort = inner;
-                Name = name;
-                (inner ? block.Inner : block.Outer).Add(this);
-            }
-            public string Name { get; }
-            public ICollection Links { get { return links; } }
-            public string OwnType { get { return "Analog"; } }
-            public SignalDirection Direction { get { return SignalDirection.In; } }
-            public int Width { get { return 1; } }
-            public bool MultipleLinksAllowed { get { return false; } }
-            public IConsistentNode Properties { get { return null; } }
-            public PortState PortState { get { return default(PortState); } }
-            public PortDirection ViewDirection { get { return PortDirection.In; } }
-            public bool Enabled { get { return true; } }
-            public ISubBlock Parent { get { return block; } }
-            public IBlock MainBlock { get { return block; } }
-            public bool IsInnerPort { get; }
-            public bool IsDeletable { get { return true; } }
-            public void AddLink(ILink link) { links.Add(link); }
-            public void LinkCreated(ILink link) { }
-            public void RemoveLink(ILink link) { links.Remove(link); }
-            public string GetId() { return block.Id + "/" + Name; }
-        }
-
         private class Display : IShowMessage, IAnswerMessage
         {
             public readonly List<IMessage> Messages = new List<IMessage>();
