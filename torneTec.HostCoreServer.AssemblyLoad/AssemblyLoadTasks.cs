@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace torneTec.HostCoreServer.AssemblyLoad
 {
@@ -39,6 +40,51 @@ namespace torneTec.HostCoreServer.AssemblyLoad
         public string Name { get; private set; }
 
         public bool Required { get; set; }
+    }
+
+    /// <summary>Runs the tasks of a task list that carry one name or a name below it ("Init" runs "Init.Routing").</summary>
+    public static class TaskRunner
+    {
+        /// <summary>Hands each task of the name the values its <see cref="ParameterAttribute"/> properties name, then
+        /// executes it; a task that lacks a required value is passed over, and one whose <see cref="ITask.Execute"/>
+        /// answers true ends the run. Returns the number of tasks executed.</summary>
+        public static int Run(IEnumerable<ITask> tasks, string name, IDictionary<string, object> parameters)
+        {
+            int executed = 0;
+            foreach (ITask task in tasks)
+            {
+                string fullName = task.FullName;
+                if ((fullName == name || fullName.StartsWith(name + ".", StringComparison.Ordinal)) && SetParameters(task, parameters))
+                {
+                    executed++;
+                    if (task.Execute())
+                    {
+                        break;
+                    }
+                }
+            }
+            return executed;
+        }
+
+        private static bool SetParameters(ITask task, IDictionary<string, object> parameters)
+        {
+            foreach (PropertyInfo property in task.GetType().GetProperties())
+            {
+                foreach (ParameterAttribute parameter in property.GetCustomAttributes(typeof(ParameterAttribute), true))
+                {
+                    object value;
+                    if (parameters.TryGetValue(parameter.Name, out value) && property.PropertyType.IsInstanceOfType(value))
+                    {
+                        property.SetValue(task, value, null);
+                    }
+                    else if (parameter.Required)
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
     }
 }
 

@@ -1,49 +1,58 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using torneTec.HostCoreServer.HWSystem.DataStorage;
 
 namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 {
-    /// <summary>A data model node of a hardware object: named values and sub nodes; paths separate node names by '\'.</summary>
-    public class DataNode : INode
+    /// <summary>A data model node of a hardware object: the frame's view of a consistent data model node, so the
+    /// plugins see (and fill) the same values; paths separate node names by '\'.</summary>
+    public class DataNode : IDataModelNode
     {
-        private readonly List<IValue> values = new List<IValue>();
-        private readonly List<INode> nodes = new List<INode>();
-
         public DataNode(string name)
+            : this(new ConsistentNode(name))
         {
-            this.Name = name;
         }
 
-        public string Name { get; private set; }
-
-        public int Version { get; private set; }
-
-        public string MigrationName { get; private set; }
-
-        public IEnumerable<IValue> Values { get { return values; } }
-
-        public IEnumerable<INode> Nodes { get { return nodes; } }
-
-        public void Add(INode node) { nodes.Add(node); }
-
-        public void Add(IValue value) { values.Add(value); }
-
-        public void AddValue(string name, object value) { values.Add(new DataValue(name, value, null, false)); }
-
-        public void AddValue(string name, object value, string unit) { values.Add(new DataValue(name, value, unit, false)); }
-
-        public IValue AddValue(string name, object value, bool readOnly)
+        public DataNode(IConsistentNode node)
         {
-            DataValue result = new DataValue(name, value, null, readOnly);
-            values.Add(result);
-            return result;
+            this.ConsistentNode = node;
         }
 
+        public IConsistentNode ConsistentNode { get; private set; }
+
+        public string Name { get { return ConsistentNode.Name; } }
+
+        public int Version { get { object version; return ConsistentNode.Tags.TryGetValue("Version", out version) ? (int)version : 0; } }
+
+        public string MigrationName { get { object name; return ConsistentNode.Tags.TryGetValue("MigrationName", out name) ? (string)name : null; } }
+
+        public IEnumerable<IValue> Values { get { return ConsistentNode.OfType<IConsistentValue>().Select(v => (IValue)new DataValue(v)).ToList(); } }
+
+        public IEnumerable<INode> Nodes { get { return ConsistentNode.OfType<IConsistentNode>().Select(n => (INode)new DataNode(n)).ToList(); } }
+
+        public void Add(INode node) { ConsistentNode.Add(((IDataModelNode)node).ConsistentNode); }
+
+        /// <summary>Adds a copy of a value of another node (a consistent value has one parent).</summary>
+        public void Add(IValue value)
+        {
+            DataValue other = (DataValue)value;
+            AddValue(other.Name, other.Value, other.Unit, other.ReadOnly);
+        }
+
+        public void AddValue(string name, object value) { AddValue(name, value, null, false); }
+
+        public void AddValue(string name, object value, string unit) { AddValue(name, value, unit, false); }
+
+        public IValue AddValue(string name, object value, bool readOnly) { return AddValue(name, value, null, readOnly); }
+
+        /// <summary>Adds the value; one of that name already there is replaced.</summary>
         public IValue AddValue(string name, object value, string unit, bool readOnly)
         {
-            DataValue result = new DataValue(name, value, unit, readOnly);
-            values.Add(result);
-            return result;
+            ConsistentValue result = new ConsistentValue(name, unit, true, readOnly, value);
+            ConsistentNode.Remove(name);
+            ConsistentNode.Add(result);
+            return new DataValue(result);
         }
 
         public void AddOrUpdateValue(string name, object value)
@@ -52,7 +61,11 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
             if (existing == null) { AddValue(name, value); } else { existing.SetValue(value); }
         }
 
-        public IValue GetValue(string name) { return values.Find(v => v.Name == name); }
+        public IValue GetValue(string name)
+        {
+            IValue value;
+            return TryGetValue(name, out value) ? value : null;
+        }
 
         public INode GetNode(string path)
         {
@@ -62,72 +75,66 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public bool TryGetNode(string path, out INode node)
         {
-            node = this;
-            foreach (string name in path.Split('\\'))
-            {
-                DataNode current = node as DataNode;
-                node = current != null ? current.nodes.Find(n => n.Name == name) : node.GetNode(name);
-                if (node == null) { return false; }
-            }
-            return true;
+            IConsistentNode found;
+            node = ConsistentNode.TryGetNode(path, out found) ? new DataNode(found) : null;
+            return node != null;
         }
 
         public bool TryGetValue(string path, out IValue value)
         {
-            int split = path.LastIndexOf('\\');
-            INode node = this;
-            value = null;
-            if (split >= 0 && !TryGetNode(path.Substring(0, split), out node)) { return false; }
-            value = node.GetValue(path.Substring(split + 1));
+            IConsistentValue found;
+            value = ConsistentNode.TryGetValue(path, out found) ? new DataValue(found) : null;
             return value != null;
         }
 
         public INode AddNode(string name)
         {
             DataNode node = new DataNode(name);
-            nodes.Add(node);
+            Add(node);
             return node;
         }
 
+        /// <summary>Creates (does not add) a node that carries a version and the name of its migration.</summary>
         public INode AddVersionNode(string name, int version, string migrationName)
         {
-            DataNode node = (DataNode)AddNode(name);
-            node.Version = version;
-            node.MigrationName = migrationName;
+            DataNode node = new DataNode(name);
+            node.ConsistentNode.Tags["Version"] = version;
+            node.ConsistentNode.Tags["MigrationName"] = migrationName;
             return node;
         }
 
-        public bool Contains(string name) { return GetValue(name) != null || nodes.Exists(n => n.Name == name); }
+        public bool Contains(string name) { return ConsistentNode.Contains(name); }
 
         public override string ToString() { return Name; }
     }
 
-    /// <summary>A named value of a <see cref="DataNode"/>; a read-only value refuses <see cref="SetValue"/>.</summary>
-    public class DataValue : IValue
+    /// <summary>A named value of a <see cref="DataNode"/>: the frame's view of a consistent value; a read-only value
+    /// refuses <see cref="SetValue"/>.</summary>
+    public class DataValue : IDataModelValue
     {
-        public DataValue(string name, object value, string unit, bool readOnly)
+        public DataValue(IConsistentValue value)
         {
-            this.Name = name;
-            this.Value = value;
-            this.Unit = unit;
-            this.ReadOnly = readOnly;
+            this.ConsistentValue = value;
         }
 
-        public string Name { get; private set; }
+        public IConsistentValue ConsistentValue { get; private set; }
 
-        public object Value { get; private set; }
+        public string Name { get { return ConsistentValue.Name; } }
 
-        public string Unit { get; private set; }
+        public object Value { get { return ConsistentValue.Value; } }
 
-        public bool ReadOnly { get; private set; }
+        public string Unit { get { return ConsistentValue.Unit; } }
 
-        public IHardwareDescription HardwareDescription { get; set; }
+        public bool ReadOnly { get { return ConsistentValue.ReadOnly; } }
 
-        public void SetValue(object value)
+        /// <summary>Kept with the consistent value, so every view of it finds it.</summary>
+        public IHardwareDescription HardwareDescription
         {
-            if (ReadOnly) { throw new InvalidOperationException("The value " + Name + " is read-only."); }
-            this.Value = value;
+            get { object description; return ConsistentValue.Tags.TryGetValue("HardwareDescription", out description) ? (IHardwareDescription)description : null; }
+            set { ConsistentValue.Tags["HardwareDescription"] = value; }
         }
+
+        public void SetValue(object value) { ConsistentValue.Value = value; }
 
         public override string ToString() { return Name + "=" + Value; }
     }

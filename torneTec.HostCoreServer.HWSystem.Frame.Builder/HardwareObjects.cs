@@ -55,7 +55,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public ICollection SubTreeItems { get { return Topology.ChildrenOf(this); } }
 
-        public IConsistentNode Properties { get { return null; } }
+        public IConsistentNode Properties { get { DataStorage.IDataModelNode node = Data as DataStorage.IDataModelNode; return node != null ? node.ConsistentNode : null; } }
 
         public IList ExistingBlocks { get { return new ArrayList(); } }
 
@@ -121,7 +121,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
     public class HWModule : HardwareObject, Frame.IHWModule
     {
-        /// <summary>The configuration block of the module; null until one is given.</summary>
+        /// <summary>The configuration block of the module; its own until another is given.</summary>
         public IHWObjectConfiguration ConfigElement { get; set; }
 
         public IHWObjectConfiguration ExistingBlock { get { return ConfigElement; } }
@@ -133,7 +133,10 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         private readonly List<IConnectorPin> pins = new List<IConnectorPin>();
 
         public HWModule(string name, ModulePosition position, INode data, IDictionary<string, object> parameters, Topology topology)
-            : base(name, position, data, parameters, topology, position.ModuleType ?? "HWModule") { }
+            : base(name, position, data, parameters, topology, position.ModuleType ?? "HWModule")
+        {
+            ConfigElement = new ModuleConfiguration(this);
+        }
 
         public IList<IHWChannel> Channels { get { return channels; } }
 

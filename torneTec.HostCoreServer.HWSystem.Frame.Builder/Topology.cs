@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using torneTec.HostCoreServer.AssemblyLoad;
+using torneTec.HostCoreServer.HWSystem.Log;
 using torneTec.HostCoreServer.HWSystem.Plugin;
 using torneTec.HostCoreServer.HWSystem.RapidProPlugin;
 using torneTec.HostCoreServer.SystemConfiguration;
@@ -19,6 +21,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
     public class Topology : HardwareObject, ITopology
     {
         private readonly List<HardwareObject> elements = new List<HardwareObject>();
+        private readonly Dictionary<HardwareObject, ICollection<ITask>> tasks = new Dictionary<HardwareObject, ICollection<ITask>>();
+        private readonly ILogger logger = LoggerFactory.GetLogger(typeof(Topology));
         private readonly DataEventBroker dataEventBroker = new DataEventBroker();
         private IDevicePlugin devicePlugin;
 
@@ -49,16 +53,46 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         internal void Add(HardwareObject element) { elements.Add(element); }
 
         /// <summary>Hangs every object under the object whose position holds it: racks under the topology,
-        /// boards under their rack, modules and connectors under their board.</summary>
+        /// boards under their rack, modules and connectors under their board; then each object gets the task list
+        /// of the system's plugin loader and its "Init" tasks run.</summary>
         public void InitializeStructure()
         {
+            IPluginLoader loader = AssemblyLoader.CreateObjectHavingAttribute<IPluginLoader>(new PluginLoaderAttribute { System = DeviceName });
             foreach (HardwareObject element in elements)
             {
                 ModulePosition p = element.ModulePosition;
                 element.Parent = element is Rack ? (ITreeItem)this
                     : element is Board ? (ITreeItem)elements.Find(e => e is Rack && e.ModulePosition.Rack == p.Rack) ?? this
                     : (ITreeItem)GetBoard(p) ?? this;
+                tasks[element] = loader != null ? loader.GetPlugin((RapidProPosition)p) : new List<ITask>();
             }
+            RunTasks("Init");
+        }
+
+        /// <summary>Runs the tasks of the name (and below it) of every object, with the object, its properties, its
+        /// configuration element and the hardware access of the topology as parameters; returns the number run.
+        /// An object whose task fails is reported in the log, and the others still run.</summary>
+        public int RunTasks(string name)
+        {
+            int executed = 0;
+            foreach (KeyValuePair<HardwareObject, ICollection<ITask>> entry in tasks)
+            {
+                HWModule module = entry.Key as HWModule;
+                Dictionary<string, object> parameters = new Dictionary<string, object>
+                {
+                    { "HardwareObject", entry.Key }, { "Properties", entry.Key.Data }, { "HardwareAccess", HardwareAccess },
+                    { "ConfigurationElement", module != null ? module.ConfigElement : null }
+                };
+                try
+                {
+                    executed += TaskRunner.Run(entry.Value, name, parameters);
+                }
+                catch (Exception e)
+                {
+                    logger.Warn("Task " + name + " failed for " + entry.Key, e);
+                }
+            }
+            return executed;
         }
 
         internal ICollection ChildrenOf(HardwareObject parent)

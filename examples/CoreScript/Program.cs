@@ -128,6 +128,7 @@ namespace CoreScript
                 }
                 ((DeviceHandle)device).raise_OnDiagnosisMessage(device, new RapidProDiagnosisEventArgs(new DeviceMessageValues(4, 0, 104), new uint[] { 1, 1, 1, 1, 0, 5, 1 }));
                 Console.WriteLine("diagnosis message of the processor module: entries " + frame.GetElements("MC").First().DiagnoseHelper.GetDiagnosticEntries(1).Count);
+                HardwareJobs.Run(device, frame);
             }
             Console.WriteLine("unknown serial: " + (platformManager.RequestDeviceHandle("1") == null ? "no handle" : "handle"));
 

@@ -11,7 +11,8 @@
 #define SYSTEM_SERIAL 4711u
 #define FIRMWARE_VERSION "1.0.0"
 #define MODULES 4
-#define MODULE_MEMORY 4096
+#define MODULE_MEMORY 8192
+#define LAYERS 3
 #define ERR_NO_DEVICE 4356
 #define ERR_RANGE 5
 
@@ -20,8 +21,7 @@ typedef struct { uint32_t type, errorCodeLow, timestampHigh, timestampLow, ident
 static int opened;
 static int processorMode = 1; /* idle; run is 8 (RAM run), sleep 2 */
 static int locked;
-/* module memory by board (0 processor, 1 IO) and module number */
-static uint8_t memory[2][MODULES][MODULE_MEMORY];
+static uint8_t memory[LAYERS][MODULES][MODULE_MEMORY]; /* per layer (unit) and slot */
 
 /* The inventory: DSIM structures in 32 bit words, pointers are byte offsets into it. Each node is
  * an entry (structID 0x100, ClassID, VirClassID, pClass, PtrCnt, pPtr, NodeSize) pointing at its
@@ -80,7 +80,10 @@ static int module(int boardEntry, const char *text, uint32_t specialId, uint32_t
     inventory[m + 7] = dsNumber;
     inventory[m + 8] = slot;
     inventory[m + 9] = 1000 + slot;
-    inventory[m + 15] = slot;
+    inventory[m + 1] = 0x0200;    /* structVer 0.2, which carries the address */
+    inventory[m + 11] = 0x010400; /* SWVer 1.4 */
+    inventory[m + 14] = 1;        /* VariantVer */
+    inventory[m + 15] = slot + 1; /* Address: the module's memory on its layer */
     int e = entry(m, 0);
     child(boardEntry, e);
     return e;
@@ -129,12 +132,12 @@ static void buildInventory(void)
     routing(ioClass, 8);
     int io = entry(ioClass, 2);
     child(rack, io);
-    /* a signal conditioning module (VirClassID SC) in one slot with 8 channels, and a connector */
+    /* a signal conditioning module (VirClassID SC) in one slot with 4 channels, and a connector */
     int sc = module(io, "SCModule", 0x602, 1626, 0), scClass = (int)inventory[sc + 4] / 4, scSpecial = (int)inventory[scClass + 4] / 4;
     inventory[scClass + 3] = 65792;
     inventory[scSpecial + 9] = 1;  /* SlotCnt */
-    inventory[scSpecial + 10] = 8; /* ChnlCnt */
-    inventory[scSpecial + 14] = 8; /* ChnlCntSlot */
+    inventory[scSpecial + 10] = 4; /* ChnlCnt */
+    inventory[scSpecial + 14] = 4; /* ChnlCntSlot */
     module(io, "ConnectorModule", 0x605, 1672, 1);
 }
 
@@ -208,8 +211,8 @@ int HACC_readMessage(uint32_t event, me_device_message *message, char *info, int
 
 static uint8_t *cell(uint32_t system, uint32_t rack, uint32_t unit, uint32_t board, uint32_t module, uint32_t address, uint32_t size)
 {
-    if (system != 0 || rack != 0 || unit != 0 || board > 1 || module >= MODULES || address + size > MODULE_MEMORY) return 0;
-    return &memory[board][module][address];
+    if (system > 1 || rack > 1 || unit >= LAYERS || board > 1 || module >= MODULES || address + size > MODULE_MEMORY) return 0;
+    return &memory[unit][module][address];
 }
 
 int HACC_readModHWC(int handle, uint32_t system, uint32_t rack, uint32_t unit, uint32_t board, uint32_t module, uint32_t address, uint8_t *buffer, uint32_t size)
