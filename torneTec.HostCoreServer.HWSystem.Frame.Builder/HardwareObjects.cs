@@ -136,6 +136,33 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
             : base(name, position, data, parameters, topology, position.ModuleType ?? "HWModule")
         {
             ConfigElement = new ModuleConfiguration(this);
+            AddPins("AnaChnlMap", "Analog", null);
+            AddPins("DigChnlMap", "Digital", i => (Mask("DigInMask", i) | Mask("DigOutMask", i)));
+            AddPins("IopChnlMap", "Connector", null);
+        }
+
+        /// <summary>Adds a signal for each pin of an inventory channel map (one map a slot of the module, one entry a
+        /// pin, the entry the pin's channel), at the pin's board slot (counted from the module's slot) and 1-based
+        /// number; a pin mask, where given, selects the pins in use.</summary>
+        private void AddPins(string map, string portType, Func<int, uint> mask)
+        {
+            uint[][] slots = GetInventoryData(map) as uint[][] ?? new uint[0][];
+            for (int slot = 0; slot < slots.Length; slot++)
+            {
+                for (int pin = 0; slots[slot] != null && pin < slots[slot].Length; pin++)
+                {
+                    if (mask == null || (mask(slot) & (1u << pin)) != 0)
+                    {
+                        AddSignal(new SignalPosition(ModulePosition.Slot + (uint)slot, (uint)pin + 1, portType), new Dictionary<string, object> { { "ChannelNo", slots[slot][pin] } });
+                    }
+                }
+            }
+        }
+
+        private uint Mask(string name, int slot)
+        {
+            Array masks = GetInventoryData(name) as Array;
+            return masks != null && slot < masks.Length ? Convert.ToUInt32(masks.GetValue(slot)) : 0;
         }
 
         public IList<IHWChannel> Channels { get { return channels; } }
@@ -174,7 +201,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public void AddSignal(SignalPosition position, IDictionary<string, object> parameters) { pins.Add(new Signal(this, position, parameters)); }
 
-        public ISignal GetSignal(IPinPosition position) { return GetSignal(new SignalPosition(position.Slot, position.PinNumber, position.Type)); }
+        /// <summary>The pin of this connector (found by the position's slot) with the position's pin number and type.</summary>
+        public ISignal GetSignal(IPinPosition position) { return GetSignal(new SignalPosition(0, position.PinNumber, position.Type)); }
 
         public override ISignal GetSignal(SignalPosition position) { return Find(pins.ConvertAll(p => (Signal)p), position); }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using torneTec.HostCoreServer.AssemblyLoad;
 using torneTec.HostCoreServer.HWSystem.Log;
 using torneTec.HostCoreServer.HWSystem.Plugin;
@@ -54,11 +55,12 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         /// <summary>Hangs every object under the object whose position holds it: racks under the topology,
         /// boards under their rack, modules and connectors under their board; then each object gets the task list
-        /// of the system's plugin loader and its "Init" tasks run.</summary>
+        /// of the system's plugin loader and its "Init" tasks run, modules' before those of the boards and racks
+        /// that join them (routing).</summary>
         public void InitializeStructure()
         {
             IPluginLoader loader = AssemblyLoader.CreateObjectHavingAttribute<IPluginLoader>(new PluginLoaderAttribute { System = DeviceName });
-            foreach (HardwareObject element in elements)
+            foreach (HardwareObject element in elements.OrderBy(e => e is Rack ? 2 : e is Board ? 1 : 0))
             {
                 ModulePosition p = element.ModulePosition;
                 element.Parent = element is Rack ? (ITreeItem)this

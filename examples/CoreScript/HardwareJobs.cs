@@ -36,13 +36,17 @@ namespace CoreScript
             frame.RunTasks("Read.Configuration");
             Console.WriteLine("configuration read back, channel 2 output voltage: " + voltage.Value);
 
-            // routing: each board's routing tables from the inventory; the connector's pins from its plugin
-            foreach (Board board in frame.GetElements("Board"))
+            // routing (Init.Routing): the module's pins joined to the processor's signals through the IO board's
+            // routing table; the connector's pins from its plugin; the board's plugin routes no connector-type pin
+            Board io = (Board)frame.GetElements("Board").Last();
+            Console.WriteLine("routing table of " + io.Name + ", digital: " + string.Join(" ", io.DigitalRouting.Select(slot => string.Join(",", slot))));
+            IONode processor = (IONode)frame.GetElements("MC").First();
+            foreach (Signal signal in processor.Components.SelectMany(c => c.Channels).SelectMany(c => c.Signals).Where(s => s.RoutedSignals.Count > 0))
             {
-                Console.WriteLine("routing of " + board.Name + ": digital " + string.Join(" ", board.DigitalRouting.Select(slot => string.Join(",", slot))) + ", analog " + string.Join(" ", board.AnalogRouting.Select(slot => string.Join(",", slot))));
+                Console.WriteLine("  " + signal + " <- " + string.Join(", ", signal.RoutedSignals.Select(r => r.ToString())));
             }
             ConnectorObject connector = (ConnectorObject)frame.GetElements("CON").First();
-            Console.WriteLine("connector pins of " + connector.Name + ": " + connector.Pins.Count);
+            Console.WriteLine("connector pins of " + connector.Name + ": " + connector.Pins.Count + ", routed: " + connector.Pins.Cast<Signal>().Count(p => p.RoutedSignals.Count > 0));
         }
 
         private static string Values(IConsistentNode node)

@@ -89,17 +89,14 @@ static int module(int boardEntry, const char *text, uint32_t specialId, uint32_t
     return e;
 }
 
-/* the routing tables of a board (digital, analog): for each of two slots four pins, each byte
- * the processor signal that pin is routed to */
+/* the routing tables of a board (digital, analog): for each of two slots eight digital and four
+ * analog pins, each byte the processor signal (backplane pin) that pin is routed to */
 static void routing(int boardClass, uint32_t first)
 {
-    int dig = put(2), ana = put(2);
-    for (int i = 0; i < 8; i++)
-    {
-        inventory[dig + i / 4] |= (first + i) << (3 - i % 4) * 8;
-        inventory[ana + i / 4] |= (first + 32 + i) << (3 - i % 4) * 8;
-    }
-    inventory[boardClass + 24] = 4; inventory[boardClass + 25] = 8; inventory[boardClass + 26] = (uint32_t)dig * 4;
+    int dig = put(4), ana = put(2);
+    for (int i = 0; i < 16; i++) inventory[dig + i / 4] |= (first + i) << (3 - i % 4) * 8;
+    for (int i = 0; i < 8; i++) inventory[ana + i / 4] |= (first + 32 + i) << (3 - i % 4) * 8;
+    inventory[boardClass + 24] = 8; inventory[boardClass + 25] = 16; inventory[boardClass + 26] = (uint32_t)dig * 4;
     inventory[boardClass + 27] = 4; inventory[boardClass + 28] = 8; inventory[boardClass + 29] = (uint32_t)ana * 4;
 }
 
@@ -122,22 +119,31 @@ static void buildInventory(void)
     routing(cpuClass, 0);
     int cpu = entry(cpuClass, 2);
     child(rack, cpu);
-    module(cpu, "ProcessorModule", 0x601, 1511, 0);
+    module(cpu, "ProcessorModule", 0x601, 1603, 0);
     module(cpu, "ComModule", 0x603, 1512, 1);
 
     int ioClass = klass(0x500, 31, "IOBoard", 0x502, 5);
-    inventory[ioClass + 7] = 1402;
+    inventory[ioClass + 7] = 1621;
     inventory[ioClass + 8] = 2;
     inventory[ioClass + 9] = 2002;
     routing(ioClass, 8);
     int io = entry(ioClass, 2);
     child(rack, io);
-    /* a signal conditioning module (VirClassID SC) in one slot with 4 channels, and a connector */
-    int sc = module(io, "SCModule", 0x602, 1626, 0), scClass = (int)inventory[sc + 4] / 4, scSpecial = (int)inventory[scClass + 4] / 4;
+    /* a signal conditioning module (VirClassID SC) in slot 2 with 4 channels on 4 analog pins, 4 digital
+     * input pins and 4 IO pins (per-pin channel maps), and a connector in slot 1 */
+    int sc = module(io, "SCModule", 0x602, 1626, 2), scClass = (int)inventory[sc + 4] / 4, scSpecial = (int)inventory[scClass + 4] / 4;
     inventory[scClass + 3] = 65792;
     inventory[scSpecial + 9] = 1;  /* SlotCnt */
     inventory[scSpecial + 10] = 4; /* ChnlCnt */
+    inventory[scSpecial + 11] = 4; /* AnaPinCnt */
+    inventory[scSpecial + 12] = 0x0F; /* DigInMask: digital pins 1..4 */
     inventory[scSpecial + 14] = 4; /* ChnlCntSlot */
+    for (int i = 0; i < 4; i++)
+    {
+        inventory[scSpecial + 15 + i] = i; /* AnaChnlMap */
+        inventory[scSpecial + 23 + i] = i; /* DigChnlMap */
+        inventory[scSpecial + 31 + i] = i; /* IopChnlMap */
+    }
     module(io, "ConnectorModule", 0x605, 1672, 1);
 }
 

@@ -104,7 +104,7 @@ namespace Security.Tests
             Assert.All(io.Connectors, c => Assert.Equal(1672u, c.DSNumber));
             IHardwareObject mc = Assert.Single(topology.GetElements("MC"));
             Assert.Equal("ProcessorBoard", ((IHardwareObject)mc.Parent).Name);
-            Assert.Equal(1511u, mc.DSNumber);
+            Assert.Equal(1603u, mc.DSNumber);
             Assert.Single(topology.GetElements("COM"));
         }
     }

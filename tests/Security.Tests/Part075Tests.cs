@@ -110,5 +110,21 @@ namespace Security.Tests
             Assert.Equal("CPU board", board.Data.GetValue("General\\Name").Value);
             manager.Disconnect();
         }
+    
+
+        [Fact]
+        public void TheIOBoardsRoutingTaskJoinsTheModulesDigitalPinsToTheProcessorSignalsOfItsRoutingTable()
+        {
+            CorePlatformManager manager = new CorePlatformManager(true);
+            Topology topology = StandInTopology(manager);
+            IONode processor = (IONode)topology.GetElements("MC").Single();
+            Board io = (Board)topology.GetElements("Board").Single(b => b.Name == "IOBoard");
+
+            // the SC module's digital pins 1..4 sit in board slot 2: row 1 of the IO board's digital table
+            var routed = processor.Components.SelectMany(c => c.Channels).SelectMany(c => c.Signals).Where(s => s.RoutedSignals.Count > 0).ToList();
+            Assert.Equal(io.DigitalRouting[1].Take(4), routed.Select(s => s.SignalPosition.SlotPinNumber));
+            Assert.All(routed, s => Assert.Equal("SC", ((Signal)Assert.Single(s.RoutedSignals)).Pin.SlotType));
+            manager.Disconnect();
+        }
     }
 }
