@@ -23,10 +23,6 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public string Name { get { return ConsistentNode.Name; } }
 
-        public int Version { get { object version; return ConsistentNode.Tags.TryGetValue("Version", out version) ? (int)version : 0; } }
-
-        public string MigrationName { get { object name; return ConsistentNode.Tags.TryGetValue("MigrationName", out name) ? (string)name : null; } }
-
         public IEnumerable<IValue> Values { get { return ConsistentNode.OfType<IConsistentValue>().Select(v => (IValue)new DataValue(v)).ToList(); } }
 
         public IEnumerable<INode> Nodes { get { return ConsistentNode.OfType<IConsistentNode>().Select(n => (INode)new DataNode(n)).ToList(); } }
