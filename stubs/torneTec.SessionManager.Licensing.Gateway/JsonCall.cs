@@ -1,170 +1,114 @@
-using System;
-using System.Configuration;
+// Stand-in for the licence gateway client (torneTec.SessionManager.Licensing.Gateway, not in this code
+// base), the web service client of the maker's licence server. No licence server can be reached from
+// here: every call answers InterfaceError ("cannot connect"), the refusal its callers (038, 047) handle,
+// and gives no answer object. The response types are the data its callers read.
 using System.IO;
-using System.Net;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
-using System.Text;
 
 namespace torneTec.SessionManager.Licensing.Gateway
 {
     /// <summary>
-    /// Calls of the licence gateway web service: each posts a JSON request to
-    /// &lt;gateway&gt;/&lt;method&gt; and reads the JSON answer. The gateway address is the appSetting
-    /// 'LicenseGatewayUrl' (default: this machine).
+    /// Calls of the licence gateway web service; the licence server cannot be reached, so each call
+    /// is refused.
     /// </summary>
     public class JsonCall
     {
-        private readonly string gatewayUrl = ConfigurationManager.AppSettings["LicenseGatewayUrl"] ?? "http://127.0.0.1:22380/gateway/";
-
         public CallResult GetRelevantTickets(string context, out JsonGetTicketsByContext result)
         {
-            return this.Call("GetTicketsByContext", new JsonRequest { Context = context }, out result);
+            return this.Call(out result);
         }
 
         public CallResult GetTicketInformation(string ticketNo, out JsonGetTicketInformation result)
         {
-            return this.Call("GetTicketInformation", new JsonRequest { TicketNo = ticketNo }, out result);
+            return this.Call(out result);
         }
 
         public CallResult GetTicketInformation(string[] ticketNos, out JsonGetTicketsInformation result)
         {
-            return this.Call("GetTicketsInformation", new JsonRequest { TicketNos = ticketNos }, out result);
+            return this.Call(out result);
         }
 
         public CallResult GetTicketGroupInformation(string ticketGroupNo, out JsonGetTicketsInformation result)
         {
-            return this.Call("GetTicketGroupInformation", new JsonRequest { TicketNo = ticketGroupNo }, out result);
+            return this.Call(out result);
         }
 
         public CallResult GetContextInformation(string context, out JsonGetContextInformation result)
         {
-            return this.Call("GetContextInformation", new JsonRequest { Context = context }, out result);
+            return this.Call(out result);
         }
 
         public CallResult GetTicketForIdTornetec(string context, out JsonGetTicketForIdTornetec result)
         {
-            return this.Call("GetTicketForIdTornetec", new JsonRequest { Context = context }, out result);
+            return this.Call(out result);
         }
 
         public CallResult ActivateTicket(string ticketNo, string context, out JsonActivateTicket result)
         {
-            return this.Call("ActivateTicket", new JsonRequest { TicketNo = ticketNo, Context = context }, out result);
+            return this.Call(out result);
         }
 
         public CallResult DeactivateTickets(string[] ticketNos, string context, out JsonActivateTicket result)
         {
-            return this.Call("DeactivateTickets", new JsonRequest { TicketNos = ticketNos, Context = context }, out result);
+            return this.Call(out result);
         }
 
         public CallResult PerformDongleMigrationStep(string contextDongle2, string contextDongle3, out JsonPerformDongleMigration result)
         {
-            return this.Call("PerformDongleMigration", new JsonRequest { Context = contextDongle2, Context2 = contextDongle3 }, out result);
+            return this.Call(out result);
         }
 
         public CallResult GetServiceStatus(out JsonGetServiceStatus result)
         {
-            return this.Call("GetServiceStatus", new JsonRequest(), out result);
+            return this.Call(out result);
         }
 
         public CallResult MigrateToUfc(string nonUfcContext, string ufcContext, out JsonMigrateToUfc result)
         {
-            return this.Call("MigrateToUfc", new JsonRequest { Context = nonUfcContext, Context2 = ufcContext }, out result);
+            return this.Call(out result);
         }
 
         public CallResult ConfirmLicenseUpdate(string context, string activationIds, out JsonConfirmLicenseUpdate result)
         {
-            return this.Call("ConfirmLicenseUpdate", new JsonRequest { Context = context, ActivationIds = activationIds }, out result);
+            return this.Call(out result);
         }
 
         public CallResult GetLicenseUpdateAgain(string ticketNo, string serialNo, out JsonGetLicenseUpdateAgain result)
         {
-            return this.Call("GetLicenseUpdateAgain", new JsonRequest { TicketNo = ticketNo, SerialNo = serialNo }, out result);
+            return this.Call(out result);
         }
 
         public CallResult GetLegacyInstallationFiles(System.Collections.Generic.List<uint> productCodes, string release, out JsonGetLegacyInstallationFiles result)
         {
-            return this.Call("GetLegacyInstallationFiles", new JsonRequest { ProductCodes = productCodes?.ToArray(), Release = release }, out result);
+            return this.Call(out result);
         }
 
         public CallResult GetInvalidationStatus(string wibuKeyContext, out JsonGetInvalidationStatus result)
         {
-            return this.Call("GetInvalidationStatus", new JsonRequest { Context = wibuKeyContext }, out result);
+            return this.Call(out result);
         }
 
         public CallResult GetDummyWibuKeyEntry(string wibuKeyContext, out JsonGetWibuKeyUpdateContext result)
         {
-            return this.Call("GetDummyWibuKeyEntry", new JsonRequest { Context = wibuKeyContext }, out result);
+            return this.Call(out result);
         }
 
         public CallResult ConfirmWibuKeyInvalidation(string wibuKeyContext, out JsonConfirmWibuKeyInvalidation result)
         {
-            return this.Call("ConfirmWibuKeyInvalidation", new JsonRequest { Context = wibuKeyContext }, out result);
+            return this.Call(out result);
         }
 
         public CallResult GetInvalidatedWibuKeyContext(string wibuKeyContext, out JsonGetWibuKeyUpdateContext result)
         {
-            return this.Call("GetInvalidatedWibuKeyContext", new JsonRequest { Context = wibuKeyContext }, out result);
+            return this.Call(out result);
         }
 
-        private CallResult Call<T>(string method, JsonRequest request, out T result) where T : JsonResponse
+        private CallResult Call<T>(out T result) where T : JsonResponse
         {
             result = null;
-            string answer;
-            try
-            {
-                var webRequest = (HttpWebRequest)WebRequest.Create(this.gatewayUrl + method);
-                webRequest.Method = "POST";
-                webRequest.ContentType = "application/json";
-                using (Stream stream = webRequest.GetRequestStream())
-                {
-                    new DataContractJsonSerializer(typeof(JsonRequest)).WriteObject(stream, request);
-                }
-
-                using (var response = webRequest.GetResponse())
-                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-                {
-                    answer = reader.ReadToEnd();
-                }
-            }
-            catch (Exception ex)
-            {
-                SessionManagerLogging.WriteExceptionLogEntry(typeof(JsonCall), false, ex, method);
-                return new CallResult(CallResultType.InterfaceError, "The licence gateway could not be reached.", ex);
-            }
-
-            try
-            {
-                using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(answer)))
-                {
-                    result = (T)new DataContractJsonSerializer(typeof(T)).ReadObject(stream);
-                }
-            }
-            catch (Exception ex)
-            {
-                return new CallResult(CallResultType.ResponseFormatError, "The licence gateway answered in an unknown format.", ex);
-            }
-
-            if (result.ReturnMessage != null && result.ReturnMessage.ReturnCode != 0)
-            {
-                return new CallResult(CallResultType.InterfaceError, result.ReturnMessage.GenerateMessageString());
-            }
-
-            return new CallResult(CallResultType.Ok);
+            return new CallResult(CallResultType.InterfaceError, "The licence gateway could not be reached.");
         }
-    }
-
-    [DataContract]
-    public class JsonRequest
-    {
-        [DataMember(EmitDefaultValue = false)] public string Context { get; set; }
-        [DataMember(EmitDefaultValue = false)] public string Context2 { get; set; }
-        [DataMember(EmitDefaultValue = false)] public string TicketNo { get; set; }
-        [DataMember(EmitDefaultValue = false)] public string[] TicketNos { get; set; }
-        [DataMember(EmitDefaultValue = false)] public string ActivationIds { get; set; }
-        [DataMember(EmitDefaultValue = false)] public string SerialNo { get; set; }
-        [DataMember(EmitDefaultValue = false)] public uint[] ProductCodes { get; set; }
-        [DataMember(EmitDefaultValue = false)] public string Release { get; set; }
     }
 
     [DataContract]
