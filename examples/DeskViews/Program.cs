@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
+using torneTec.Common.Foundation.BasicDataStructures.Containers;
 using torneTec.Common.Foundation.BasicDataStructures.LevelledForest;
 using torneTec.Common.Foundation.GUIDataStructures.Column;
 using torneTec.Common.Foundation.GUIDataStructures.Menus;
@@ -132,49 +133,40 @@ namespace DeskViews
             ITreeViewData view = DataModel.TreeViewData("HardwareView");
             Display display = new Display();
             MessageWrapper.InstallDisplay(display);
-            SystemConfigurationChangerMenuItems.HilApplicationFunctor = () => true;
-            SystemConfigurationChangerMenuItems.ConfigurationExistFunctor = () => true;
+            // the host's hooks answer what the application is: a HIL application is a "BDH" one (034's HIL comparer
+            // serves that context), and whether a configuration exists is the system configuration's to say
+            SystemConfigurationChangerMenuItems.HilApplicationFunctor = () => sc.ApplicationType == "BDH";
+            SystemConfigurationChangerMenuItems.ConfigurationExistFunctor = () => sc.ConfigurationExists;
             IChangeSet<object> selection = DataModel.StandardChangeSet("HardwareSelection");
             selection.Clear();
             ContextMenuStrip menu = view.ContextMenu(null, null);
-            Console.WriteLine("context menu of HardwareView: " + string.Join(", ", menu.Items.OfType<ToolStripItem>().Select(i => i.Text)));
+            Console.WriteLine("context menu of HardwareView in the " + sc.ApplicationType + " application (topology editing only in a HIL application): " + string.Join(", ", menu.Items.OfType<ToolStripItem>().Select(i => i.Text)));
 
-            // the licence stand-in says no: the start's licence gate refuses the gated items
-            GeneralMenuItem createChild = menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "CreateChild");
-            createChild.FillDropDownItems();
-            Console.WriteLine("  CreateChild: " + string.Join(", ", createChild.DropDownItems.OfType<ToolStripItem>().Select(i => i.Text)));
+            // 054's topology items for the builder: the licence stand-in says no, so the start's licence gate refuses each
             builder.CreateElement(Builder.Class, null, null);
             selection.Add(builder.Elements[0]);
-            menu = view.ContextMenu(null, null);
-            GeneralMenuItem delete = menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "DeleteFromTopology");
+            List<object> items = new List<object>();
+            SystemConfigurationChangerMenuItems.AddCreateChildTopologyElementSubMenu(items, "DeskViews", builder, new Set<object>(), true);
+            SystemConfigurationChangerMenuItems.AddDeleteFromTopologyMenuItem(items, "DeskViews", builder, selection, true);
+            GeneralMenuItem createChild = (GeneralMenuItem)items[0];
+            createChild.FillDropDownItems();
+            List<GeneralMenuItem> gated = createChild.DropDownItems.OfType<GeneralMenuItem>().Concat(items.Skip(1).OfType<GeneralMenuItem>()).ToList();
+            Console.WriteLine("topology items: CreateChild (" + string.Join(", ", createChild.DropDownItems.OfType<GeneralMenuItem>().Select(i => i.Text)) + "), " + ((GeneralMenuItem)items[1]).Text);
             EventHandler<LicenseMessageEventArgs> licenceMessage = (s, e) => Console.WriteLine("licence message: " + e.RequestedMessage + " for \"" + e.MenuText + "\", required " + e.RequiredLicense + ", current " + e.CurrentLicense);
             HcsProviderLicenseHelper.LicenseHelper.LicenseMessage += licenceMessage;
-            delete.PerformClick();
+            foreach (GeneralMenuItem item in gated)
+                item.PerformClick();
             HcsProviderLicenseHelper.LicenseHelper.LicenseMessage -= licenceMessage;
-            Console.WriteLine("DeleteFromTopology of " + ((IBlock)builder.Elements[0]).Name + " with the start's licence gate: " + (builder.Elements.Count == 1 ? "refused, element kept" : "ran"));
+            Console.WriteLine("elements after the refused items: " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
             selection.Clear();
-            GeneralMenuItem.LicenseAvailableFunctor = null;
-            GeneralMenuItem.MenuItemExecutedFunctor = null;
-            MenuHelper.LicenseAvailableFunctor = null;
-            Console.WriteLine("licence gate taken off for the host's own menu run");
 
-            // "new elements": the number dialog (054) is answered from a timer
-            menu = view.ContextMenu(null, null);
-            createChild = menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "CreateChild");
-            createChild.FillDropDownItems();
-            int before = builder.Elements.Count;
-            AnswerNewElements("2");
-            createChild.DropDownItems.OfType<GeneralMenuItem>().First(i => i.OriginalText.StartsWith("Multiple")).PerformClick();
-            Console.WriteLine("new elements (2 asked in the dialog): " + (builder.Elements.Count - before) + " created; elements " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
+            // behind the check: the builder's calls that the items' actions make
+            builder.CreateElement(Builder.Class, null, null);
+            builder.CreateElement(Builder.Class, null, null);
+            Console.WriteLine("behind the check, 2 elements created through the builder: " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
             PrintViews();
-
-            ITopologyElement first = builder.Elements[0];
-            selection.Add(first);
-            menu = view.ContextMenu(null, null);
-            Console.WriteLine("context menu with " + ((IBlock)first).Name + " selected: " + string.Join(", ", menu.Items.OfType<ToolStripItem>().Select(i => i.Text)));
-            menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "DeleteFromTopology").PerformClick();
-            Console.WriteLine("delete from topology (asked: " + display.Messages.Last().GetType().Name + ", answered yes): left " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
-            selection.Clear();
+            builder.DeleteElement(builder.Elements[0]);
+            Console.WriteLine("the first deleted through the builder: left " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
             MessageWrapper.RemoveDisplay(display);
         }
 
@@ -255,24 +247,6 @@ namespace DeskViews
             }
         }
 
-        // Types the number into the open number dialog, takes its picture and presses OK.
-        private static void AnswerNewElements(string number)
-        {
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += delegate
-            {
-                NewElementsDialog dialog = Application.OpenForms.OfType<NewElementsDialog>().FirstOrDefault();
-                if (dialog == null)
-                    return;
-                timer.Stop();
-                Control[] all = Flatten(dialog).ToArray();
-                all.OfType<NumericUpDown>().First().Text = number;
-                Shot(dialog, "NewElementsDialog");
-                all.OfType<Button>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
-            };
-            timer.Start();
-        }
-
         // Adds a custom forest named name in the custom forest dialog (031) and confirms.
         private static void AddCustomForest(string name)
         {
@@ -301,16 +275,6 @@ namespace DeskViews
                 }
             };
             timer.Start();
-        }
-
-        private static IEnumerable<Control> Flatten(Control c)
-        {
-            foreach (Control child in c.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in Flatten(child))
-                    yield return grandChild;
-            }
         }
 
         /// <summary>Prints the submitted messages and answers questions with yes.</summary>
