@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using torneTec.Common.Foundation.GUIDataStructures.Menus;
 using torneTec.Common.LicenseSet;
 using torneTec.Common.MessageHandler;
 using torneTec.Common.MessageHandler.MessageWrapper;
@@ -53,9 +52,6 @@ namespace Security.Tests
             finally
             {
                 MessageWrapper.RemoveDisplay(collector);
-                GeneralMenuItem.LicenseAvailableFunctor = null;
-                GeneralMenuItem.MenuItemExecutedFunctor = null;
-                MenuHelper.LicenseAvailableFunctor = null;
             }
         }
     }

@@ -12,7 +12,7 @@ using Xunit;
 namespace Security.Tests
 {
     // Init.Apply sets the process-wide solution creator (shared with Part015/022/025/066) and the
-    // menu licence gate (Part025 clicks menu items), so these run one after the other with them.
+    // menu licence gate, which stays in force, so these run one after the other with them.
     [Collection("CfgDeskSolution")]
     public class Part013Tests
     {
@@ -23,25 +23,11 @@ namespace Security.Tests
             Init.Apply();
         }
 
-        private static void RestoreMenuGates()
-        {
-            GeneralMenuItem.LicenseAvailableFunctor = null;
-            GeneralMenuItem.MenuItemExecutedFunctor = null;
-            MenuHelper.LicenseAvailableFunctor = null;
-        }
-
         [Fact]
         public void ApplyRegistersTheSolutionCreatorAndTheTypeFactory()
         {
             CfgDeskSolution.CfgDeskSolutionCreationFunctor = null;
-            try
-            {
-                ApplyAsTheStartDoes();
-            }
-            finally
-            {
-                RestoreMenuGates();
-            }
+            ApplyAsTheStartDoes();
             Assert.NotNull(CfgDeskSolution.CfgDeskSolutionCreationFunctor);
             Assert.NotNull(CfgDeskSolution.Create(null).DataAccessAspect);
             // Only type and assembly of a qualified name count, each trimmed.
@@ -73,7 +59,6 @@ namespace Security.Tests
             finally
             {
                 HcsProviderLicenseHelper.LicenseHelper.LicenseMessage -= handler;
-                RestoreMenuGates();
             }
 
             Assert.Equal(new[] { "Copy" }, ran);

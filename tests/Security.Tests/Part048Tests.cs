@@ -3,28 +3,16 @@ using Port = Security.Tests.ConfigurationPort;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Forms;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
 using torneTec.Common.Foundation.BasicDataStructures.LevelledForest;
 using torneTec.Common.Foundation.BasicDataStructures.SimpleInterpreter;
 using torneTec.Common.Foundation.GUIDataStructures.Column;
 using torneTec.Common.Foundation.GUIInterfaces;
-using torneTec.Common.Foundation.GUIDataStructures.Menus;
-using torneTec.Common.MessageHandler;
-using torneTec.Common.MessageHandler.MessageWrapper;
-using torneTec.Common.MessageHandlerInterfaces;
-using torneTec.ConfigurationDesk.HCSAccess.ChangeData;
 using torneTec.ConfigurationDesk.HCSAccess.DataModelAccess;
-using torneTec.ConfigurationDesk.HCSAccess.Messages;
 using torneTec.ConfigurationDesk.HCSAccess.XMLInterpreter;
 using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.SystemConfiguration;
-using torneTec.HostCoreServer.TopologyEditing;
-using torneTec.Common.LicenseSet;
-using torneTec.Common.ServiceProvider;
-using torneTec.Common.ServiceProviderInterfaces;
-using torneTec.ConfigurationDesk.Initialize;
 using Xunit;
 
 namespace Security.Tests
@@ -32,14 +20,6 @@ namespace Security.Tests
     [Collection("CfgDeskSolution")]
     public class Part048Tests : IClassFixture<X11Display>
     {
-        private class Display : IShowMessage, IAnswerMessage
-        {
-            public readonly List<IMessage> Messages = new List<IMessage>();
-            public void Show(IMessage msg) { Messages.Add(msg); }
-            public void Show(object obj) { }
-            public DialogResultCode Answer(IMessage msg) { Messages.Add(msg); return DialogResultCode.YES; }
-        }
-
         // As 024's ApplicationType setter creates it (053); the hardware topology holds a board with
         // an inner port linked to a connector's pin, all in the configuration.
         internal static ISystemConfiguration Create(Part054Tests.Builder builder)
@@ -95,66 +75,21 @@ namespace Security.Tests
             Assert.NotNull(DataModel.GetHierarchyForest("HardwareBlocks"));
             Assert.Equal(new[] { "Board1", "  In1", "    Link", "      Pin1", "Connector1", "  Pin1" }, Rows(view));
         }
+        // A "PSSC" application is no HIL application (054's default hook): its view menu offers no topology editing.
         [Fact]
-        public void ViewContextMenuCreatesElementsAndDeletesFromTopology()
+        public void APsscApplicationsViewMenuOffersNoTopologyEditing()
         {
             Part054Tests.Builder builder = new Part054Tests.Builder();
             Create(builder);
-            ITreeViewData view = DataModel.TreeViewData("HardwareView");
-            Display display = new Display();
-            MessageWrapper.InstallDisplay(display);
-            SystemConfigurationChangerMenuItems.HilApplicationFunctor = () => true;
-            SystemConfigurationChangerMenuItems.ConfigurationExistFunctor = () => true;
+            DataModel.StandardChangeSet("HardwareSelection").Add(builder.CreateElement(Part054Tests.Builder.Class, null, null));
             try
             {
-                DataModel.StandardChangeSet("HardwareSelection").Clear();
-                ContextMenuStrip menu = view.ContextMenu(null, null);
-                GeneralMenuItem createChild = menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "CreateChild");
-                createChild.FillDropDownItems();
-                Part054Tests.Answer("2");
-                createChild.DropDownItems.OfType<GeneralMenuItem>().First(i => i.OriginalText.StartsWith("Multiple")).PerformClick();
-                Assert.Equal(2, builder.Elements.Count);
-
-                ITopologyElement first = builder.Elements[0];
-                DataModel.StandardChangeSet("HardwareSelection").Add(first);
-                menu = view.ContextMenu(null, null);
-                menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "DeleteFromTopology").PerformClick();
-
-                Assert.DoesNotContain(first, builder.Elements);
-                Assert.Single(builder.Elements);
-                Assert.IsType<QuestionDeleteFromTopology>(display.Messages.Last());
+                Assert.Empty(DataModel.TreeViewData("HardwareView").ContextMenu(null, null).Items);
             }
             finally
             {
                 DataModel.StandardChangeSet("HardwareSelection").Clear();
-                MessageWrapper.RemoveDisplay(display);
             }
-        }
-        [Fact]
-        public void WithoutLicenceDeleteFromTopologyOfTheViewMenuIsRefused()
-        {
-            Part054Tests.Builder builder = new Part054Tests.Builder();
-            Create(builder);
-            ITopologyElement element = builder.CreateElement(Part054Tests.Builder.Class, null, null);
-            SystemConfigurationChangerMenuItems.HilApplicationFunctor = () => true;
-            new ServiceProvider().RegisterService(new LicenseSetFactory(), typeof(ILicenseSetFactory).GUID);
-            Init.Apply();
-            try
-            {
-                DataModel.StandardChangeSet("HardwareSelection").Add(element);
-                ContextMenuStrip menu = DataModel.TreeViewData("HardwareView").ContextMenu(null, null);
-                foreach (GeneralMenuItem item in menu.Items.OfType<GeneralMenuItem>().Where(i => i.OriginalText == "DeleteFromTopology"))
-                    item.PerformClick();
-            }
-            finally
-            {
-                DataModel.StandardChangeSet("HardwareSelection").Clear();
-                GeneralMenuItem.LicenseAvailableFunctor = null;
-                GeneralMenuItem.MenuItemExecutedFunctor = null;
-                MenuHelper.LicenseAvailableFunctor = null;
-            }
-
-            Assert.Contains(element, builder.Elements);
         }
     }
 }

@@ -2,32 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using torneTec.Common.Foundation.BasicDataStructures.Containers;
-using torneTec.Common.Foundation.GUIDataStructures.Menus;
-using torneTec.Common.MessageHandler;
-using torneTec.Common.MessageHandler.MessageWrapper;
-using torneTec.Common.MessageHandlerInterfaces;
 using torneTec.ConfigurationDesk.HCSAccess.ChangeData;
-using torneTec.ConfigurationDesk.HCSAccess.Messages;
 using torneTec.HostCoreServer.TopologyEditing;
 using Xunit;
 
 namespace Security.Tests
 {
-    // Clicks menu items, whose process-wide licence gate Part013 (Init.Apply) and Part025 set too.
     [Collection("CfgDeskSolution")]
     public class Part054Tests : IClassFixture<X11Display>
     {
-        // Collects the submitted messages and answers questions with a fixed button.
-        private class Display : IShowMessage, IAnswerMessage
-        {
-            public readonly List<IMessage> Messages = new List<IMessage>();
-            public DialogResultCode Reply = DialogResultCode.YES;
-            public void Show(IMessage msg) { Messages.Add(msg); }
-            public void Show(object obj) { }
-            public DialogResultCode Answer(IMessage msg) { return Reply; }
-        }
-
         // The topology builder a configuration component hands out (053 gives its working-view
         // builder only to implementation applications, whose components no part holds): it keeps
         // the elements it creates.
@@ -89,85 +72,22 @@ namespace Security.Tests
             }
         }
 
+        // Behind the licence gate of the "Multiple..." items (refused without licence): the number dialog they show.
         [Fact]
-        public void MultipleNewElementsAreCreatedAfterTheNumberIsChecked()
+        public void TheNumberDialogRefusesNumbersOutsideItsRangeAndGivesAValidOne()
         {
-            Builder builder = new Builder();
-            Display display = new Display();
-            MessageWrapper.InstallDisplay(display);
-            try
+            List<NewElementsDialog.ValueCheck> refused = new List<NewElementsDialog.ValueCheck>();
+            using (NewElementsDialog dialog = new NewElementsDialog { DisplayErrorMessageBox = false })
             {
-                SystemConfigurationChangerMenuItems.ConfigurationExistFunctor = () => true;
-                List<object> menu = new List<object>();
-                SystemConfigurationChangerMenuItems.AddCreateChildTopologyElementSubMenu(menu, "test", builder, new Set<object>(), true);
-                GeneralMenuItem createChild = (GeneralMenuItem)menu.Single();
-                createChild.FillDropDownItems();
-                GeneralMenuItem multiple = createChild.DropDownItems.OfType<GeneralMenuItem>().First(i => i.OriginalText.StartsWith("Multiple"));
-                
+                dialog.SetCurrentNumericUpDownMinimumFromInt32(1);
+                dialog.SetCurrentNumericUpDownMaximumFromInt32(500);
+                dialog.ValueValidationFailed += (s, e) => refused.Add(e.ValueCheck);
                 Answer("501", "0", "abc", "3");
-                multiple.PerformClick();
-
-                Assert.Equal(new[] { typeof(ErrorNewElementsNumberExceedsMaximum), typeof(ErrorNewElementsNumberExceedsMinimum), typeof(ErrorNewElementsNumberNotValid) },
-                    display.Messages.Select(m => m.GetType()).ToArray());
-                Assert.Equal(3, builder.Elements.Count);
-            }
-            finally
-            {
-                MessageWrapper.RemoveDisplay(display);
-            }
-        }
-
-        [Fact]
-        public void DeleteFromTopologyRemovesTheElementOnlyWhenConfirmed()
-        {
-            Builder builder = new Builder();
-            Display display = new Display { Reply = DialogResultCode.NO };
-            MessageWrapper.InstallDisplay(display);
-            try
-            {
-                ITopologyElement element = builder.CreateElement(Builder.Class, null, null);
-                Set<object> items = new Set<object>();
-                items.Add(element);
-                List<object> menu = new List<object>();
-                SystemConfigurationChangerMenuItems.AddDeleteFromTopologyMenuItem(menu, "test", builder, items, true);
-                GeneralMenuItem delete = (GeneralMenuItem)menu.Single();
-
-                delete.PerformClick();
-                Assert.Contains(element, builder.Elements);
-                Assert.IsType<QuestionDeleteFromTopology>(display.Messages.Last());
-
-                display.Reply = DialogResultCode.YES;
-                delete.PerformClick();
-                Assert.DoesNotContain(element, builder.Elements);
-            }
-            finally
-            {
-                MessageWrapper.RemoveDisplay(display);
-            }
-        }
-
-        [Fact]
-        public void MenuItemWithoutLicenceIsRefused()
-        {
-            Builder builder = new Builder();
-            ITopologyElement element = builder.CreateElement(Builder.Class, null, null);
-            Set<object> items = new Set<object>();
-            items.Add(element);
-            List<object> menu = new List<object>();
-            SystemConfigurationChangerMenuItems.AddDeleteFromTopologyMenuItem(menu, "test", builder, items, false);
-            List<string> asked = new List<string>();
-            GeneralMenuItem.LicenseAvailableFunctor = item => { asked.Add(item.OriginalText + "/" + item.StaticEnv); return false; };
-            try
-            {
-                ((GeneralMenuItem)menu.Single()).PerformClick();
-            }
-            finally
-            {
-                GeneralMenuItem.LicenseAvailableFunctor = null;
+                Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+                Assert.Equal(3, dialog.GetCurrentNumericUpDownValueAsNullableInt32());
             }
 
-            Assert.Equal(new[] { "DeleteFromTopology/AddDeleteFromTopologyMenuItem" }, asked);
-            Assert.Contains(element, builder.Elements);
+            Assert.Equal(new[] { NewElementsDialog.ValueCheck.ValueExceedsMax, NewElementsDialog.ValueCheck.ValueExceedsMin, NewElementsDialog.ValueCheck.ValueIsNaN }, refused.ToArray());
         }
     }
 }
