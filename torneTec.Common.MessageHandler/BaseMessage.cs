@@ -43,6 +43,13 @@ namespace torneTec.Common.MessageHandler
             return parameters.Count == 0 ? text : text + ": " + string.Join(", ", parameters.Select(p => Convert.ToString(p)));
         }
 
+        /// <summary>The text of a format string (a message text resource) with the parameters filled in;
+        /// where no text resource holds the message (null), the text above.</summary>
+        public string GetMessageText(string formatString)
+        {
+            return formatString == null ? GetMessageText() : string.Format(formatString, parameters.ToArray());
+        }
+
         public override string ToString()
         {
             return (ModuleName != null ? "[" + ModuleName + "] " : "") + GetMessageText();

@@ -63,11 +63,9 @@ namespace torneTec.HostCoreServer
             // for the calling thread's UI culture, so the same message can give different text on
             // different threads.
             var messageFormatString = resourceContainer.GetMessageText(mainModuleNumber, subModuleNumber, messageCode, currentUILanguage);
-            // Read but not applied; the resource text is returned as a raw format string without
-            // its parameters filled in.
-            var messageParameters = baseMessage.Parameters;
 
-            return messageFormatString;
+            // The message's parameters are filled into the format string.
+            return baseMessage.GetMessageText(messageFormatString);
         }
         #endregion
     }

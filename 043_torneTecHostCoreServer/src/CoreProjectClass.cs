@@ -111,18 +111,13 @@ namespace torneTec.HostCoreServer
 				ICoreSerializeAttribute nameAttr = node.Attributes.Item("Name");
 				this.Name = nameAttr.Value.ToString();
 
-				// Each child node becomes one application, created through its ProgId; if that
-				// ProgId is not registered, the child is skipped without an error.
+				// Each child node becomes one application, created through the applications collection
+				// with the name and the system configuration's type that Write wrote; a name given
+				// twice gives the collection's duplicate-name error.
 				foreach (ICoreSerializeNode n in node.Nodes)
 				{
-					Type t = AssemblyLoader.GetTypeFromProgID("torneTecCore.CoreApplication");
-					if (t != null)
-					{
-						ICoreApplication app = (ICoreApplication)Activator.CreateInstance(t);
-						((ICoreSerialize)app).Read(n);
-
-						this.applications.Add(app);
-					}
+					ICoreApplication app = this.applications.Create(n.Attributes.Item("Name").Value, n.Nodes.Item(0).Attributes.Item("type").Value);
+					((ICoreSerialize)app).Read(n);
 				}
 			}
 		}

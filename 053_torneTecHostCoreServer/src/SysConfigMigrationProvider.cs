@@ -36,22 +36,10 @@ namespace torneTec.HostCoreServer
             newSystemConfigNode.Version = 2;
             newSystemConfigNode.Attributes.Create("type").Value = "PSSC";
 
-            // Migrate model/library
-            {
-                ICoreSerializeNode componentsNode = newSystemConfigNode.Nodes.Create("Components");
-
-                ICoreSerializeNode componentNode = new CoreSerializeNodeClass("Component");
-
-                componentNode.Attributes.Create("type").Value = ComponentType.Library.ToString();
-                componentsNode.Nodes.Add(componentNode);
-
-                // Only the second child of the old node is carried over; its children become the
-                // library component's content and any other old children are dropped.
-                foreach (ICoreSerializeNode node in oldSystemConfigNode.Nodes.Item(1).Nodes)
-                {
-                    componentNode.Nodes.Add(node);
-                }
-            }
+            // Migrate model/library: a PSSC configuration holds only the hardware topology, whose
+            // component keeps nothing in the configuration, so the old model and library content
+            // is not carried over.
+            newSystemConfigNode.Nodes.Create("Components");
 
             // Sets dummys for device management
             {
@@ -65,10 +53,9 @@ namespace torneTec.HostCoreServer
 
             {
                 ICoreSerializeNode blockCollectionsNode = newSystemConfigNode.Nodes.Create("BlockCollections");
-                // The block collection name and its componentType attribute must both equal the
-                // Library component name.
-                ICoreSerializeNode blockCollection = blockCollectionsNode.Nodes.Create(ComponentType.Library.ToString());
-                blockCollection.Attributes.Create("componentType").Value = ComponentType.Library.ToString();
+                // The block collection of the hardware topology, the one component of PSSC.
+                ICoreSerializeNode blockCollection = blockCollectionsNode.Nodes.Create(ComponentType.HardwareTopology.ToString());
+                blockCollection.Attributes.Create("componentType").Value = ComponentType.HardwareTopology.ToString();
             }
 
             newSystemConfigNode.Nodes.Create("WorkingViews");

@@ -62,7 +62,7 @@ namespace Security.Tests
                 project.Save(projectFile);
                 ICoreProject reopened = new CoreProjectsClass().Open(projectFile);
                 Assert.Equal(1, reopened.Applications.Count);
-                ICoreApplication opened = reopened.Applications.Open("A", "PSSC");
+                ICoreApplication opened = reopened.Applications.Item("A");
                 Assert.True(((ISerializeApplication)opened).ImportConfiguration(stored));
             }
             finally

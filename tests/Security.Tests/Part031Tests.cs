@@ -83,6 +83,9 @@ namespace Security.Tests
             IBlock connector = blocks[1];
             Assert.Equal("", DataModel.GetObjectStateInfo(sc, connector));
             Assert.Null(DataModel.GetObjectStateInfo(sc, "not an element"));
+            // a link's status text: no texts file holds its state's message, which shows with its name and parameters
+            ILink link = sc.GetLinksFromBlock(connector).Single();
+            Assert.StartsWith("Error 211/39/15 MappingPortCombinationErrorMsg: ", DataModel.GetObjectStateInfo(sc, link));
 
             string line = string.Join(" ", Enumerable.Repeat("status", 36));
             string[] wrapped = DataModel.Beautify(line).Split(new[] { Environment.NewLine }, StringSplitOptions.None);

@@ -54,13 +54,13 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void MessageTextIsTheRawFormatStringOfTheResource()
+        public void MessageTextIsTheResourceTextWithItsParameters()
         {
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Part037Tests.MessageTexts.xml");
             File.WriteAllText(file, "<MessageTexts MainModuleNumber=\"213\" SubModuleNumber=\"1\"><Message Code=\"1\">Link {0} is open.</Message></MessageTexts>");
             try
             {
-                Assert.Equal("Link {0} is open.", new CoreMessageContainer(new LinkMessage(Severity.Warning, 1)).MessageText);
+                Assert.Equal("Link L1 is open.", new CoreMessageContainer(new LinkMessage(Severity.Warning, 1)).MessageText);
             }
             finally
             {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
 using torneTec.HostCoreServer;
+using torneTec.HostCoreServer.ApplicationFrame;
 using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.Serialization;
 using torneTec.HostCoreServer.SystemConfiguration;
@@ -212,7 +213,9 @@ namespace Security.Tests
             Assert.Equal(2, v2.Version);
             Assert.Equal("PSSC", v2.Attributes.Item("type").Value);
             Assert.Equal(new[] { "Components", "Configuration", "BlockCollections", "WorkingViews" }, Names(v2.Nodes));
-            Assert.Equal("Function", v2.Nodes.Item(0).Nodes.Item(0).Nodes.Item(0).Name);
+            // PSSC holds only the hardware topology: its block collection, none of the old library
+            Assert.Equal(0, v2.Nodes.Item(0).Nodes.Count);
+            Assert.Equal(ComponentType.HardwareTopology, Enum.Parse(typeof(ComponentType), v2.Nodes.Item(2).Nodes.Item(0).Attributes.Item("componentType").Value));
 
             ISystemConfiguration sc = Create("PSSC");
             Block[] blocks = Topology(sc);
@@ -223,6 +226,33 @@ namespace Security.Tests
             ConsistentValue mode = new ConsistentValue("Mode", DayOfWeek.Friday);
             node.Add(mode);
             Assert.Equal("Friday", sc.GetTranslation(mode, context, TranslatableProperty.Value));
+        }
+
+        [Fact]
+        public void VersionOneConfigurationFileIsImportedIntoAPsscApplication()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "Part053-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                ICoreSerializeNode stored = new CoreSerializeNodeClass("Application");
+                stored.Attributes.Create("Name").Value = "Old";
+                ICoreSerializeNode v1 = stored.Nodes.Create("SystemConfiguration");
+                v1.Version = 1;
+                v1.Nodes.Create("Models");
+                v1.Nodes.Create("Library").Nodes.Create("Function");
+                string file = Path.Combine(folder, "Old.cfg");
+                using (StreamWriter writer = new StreamWriter(file))
+                    new XmlSerializer().Write(writer, stored);
+
+                ICoreManagement core = new CoreManagement();
+                ICoreApplication application = ((ICoreProjectManager)core.Components.Item("CoreProjectManagement")).Projects.Create("P", folder).Applications.Create("A", "PSSC");
+                Assert.True(((ISerializeApplication)application).ImportConfiguration(file));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
 
         [Fact]
