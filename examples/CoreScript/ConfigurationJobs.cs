@@ -45,6 +45,8 @@ namespace CoreScript
             Export(sc, folder);
             MigrateAndTranslate(sc);
             Compare(application, folder);
+            ImportVersionOne(application, folder);
+            Reopen(projects, folder);
             Store(folder);
             TopologyTable();
             projects.Remove("Jobs");
@@ -150,6 +152,70 @@ namespace CoreScript
             FrameModulePosition[] modules = { new FrameModulePosition(1, 1, 2, 0, 5, 0, "CON"), new FrameModulePosition(1, 1, 2, 0, 3, 0, "COM"), new FrameModulePosition(1, 1, 2, 0, 4, 1635, "PS"), carrier, new FrameModulePosition(1, 1, 2, 0, 2, 0, "CON") };
             IModulePositionCompare positions = ModulePositionCompareFactory.GetComparer();
             Console.WriteLine("modules of the carrier, sorted: " + string.Join(", ", new List<FrameModulePosition>(positions.GetDirectSubelements(modules, carrier)).ConvertAll(p => p.GetId())));
+        }
+
+        // 5b: version 1 configuration files of an application, with and without library content, imported into the
+        // PSSC application: migrated (026, 053) to what a PSSC configuration holds
+        private static void ImportVersionOne(ICoreApplication application, string folder)
+        {
+            foreach (bool library in new[] { true, false })
+            {
+                ICoreSerializeNode stored = new CoreSerializeNodeClass("Application");
+                stored.Attributes.Create("Name").Value = "Old";
+                ICoreSerializeNode v1 = stored.Nodes.Create("SystemConfiguration");
+                v1.Version = 1;
+                v1.Nodes.Create("Models");
+                if (library)
+                    v1.Nodes.Create("Library").Nodes.Create("Function");
+                string file = Path.Combine(folder, "Old.cfg");
+                using (StreamWriter writer = new StreamWriter(file))
+                    new XmlSerializer().Write(writer, stored);
+                Console.WriteLine("version 1 configuration " + (library ? "with" : "without") + " library content imported: " + ((ISerializeApplication)application).ImportConfiguration(file));
+            }
+            ((ISerializeApplication)application).ExportConfiguration(Path.Combine(folder, "Migrated.cfg"));
+            Console.WriteLine("migrated configuration: " + string.Join("", File.ReadAllLines(Path.Combine(folder, "Migrated.cfg"))).Replace("  ", ""));
+        }
+
+        // 5c: a project with two applications, each with blocks, a link and a working view, saved and reopened (043):
+        // each application is created again with its name and type and reads its own configuration; a file naming
+        // an application twice is refused
+        private static void Reopen(ICoreProjects projects, string folder)
+        {
+            ICoreProject project = projects.Create("Bench", folder);
+            foreach (string name in new[] { "RigAlpha", "RigBeta" })
+            {
+                ISystemConfiguration sc = (ISystemConfiguration)project.Applications.Create(name, "PSSC").SystemConfigurationComp;
+                Block board = (Block)sc.CreateBlock(new Block(name + "Board", BlockType.SubBlock));
+                Block connector = (Block)sc.CreateBlock(new Block(name + "Connector", BlockType.Port));
+                Port input = new Port(board, "In1", true);
+                Port pin = new Port(connector, "Pin1", false);
+                sc.NewConfiguration();
+                sc.AddToConfiguration(board);
+                sc.AddToConfiguration(connector);
+                sc.CreateLink(pin, input);
+                sc.CreateArrangement("View_" + name).Add(board);
+            }
+            string file = Path.Combine(folder, "Bench.xml");
+            project.Save(file);
+            Console.WriteLine("project Bench saved: " + string.Join("", File.ReadAllLines(file)).Replace("  ", ""));
+            projects.Remove("Bench");
+            ICoreProject reopened = projects.Open(file);
+            foreach (string name in (string[])reopened.Applications.Names)
+            {
+                ISystemConfiguration sc = (ISystemConfiguration)reopened.Applications.Item(name).SystemConfigurationComp;
+                Console.WriteLine("reopened application " + name + ": working views " + string.Join(", ", new List<IArrangement>(sc.GetArrangements()).ConvertAll(a => a.Name + " (" + a.Ports.Count + " port(s))"))
+                    + ", configuration blocks " + sc.GetAllBlocks().Count);
+            }
+            projects.Remove("Bench");
+            File.WriteAllText(file, File.ReadAllText(file).Replace("RigBeta", "RigAlpha"));
+            try
+            {
+                projects.Open(file);
+            }
+            catch (ArgumentException e)
+            {
+                Console.WriteLine("project naming RigAlpha twice: " + e.GetType().Name + ": " + e.Message + "; projects: " + projects.Count);
+            }
         }
 
         // 6: a package zipped and unzipped; a storage transaction committed and one aborted (046)

@@ -67,7 +67,7 @@ namespace CoreScript
             projects.Remove("Demo");
             ICoreProject reopened = projects.Open(projectFile);
             Console.WriteLine("project reopened: " + reopened.Name + " with " + reopened.Applications.Count + " application(s); projects: " + string.Join(", ", (string[])projects.Names));
-            ICoreApplication opened = reopened.Applications.Open("Appl1", "PSSC");
+            ICoreApplication opened = reopened.Applications.Item("Appl1");
             Console.WriteLine("application opened: " + opened.Name + ", its configuration imported from the package: " + ((ISerializeApplication)opened).ImportConfiguration(configurationFile));
             projects.Remove("Demo");
             Console.WriteLine("project closed; projects: " + projects.Count);

@@ -59,10 +59,12 @@ namespace Security.Tests
                     ConfigurationBlock board = new ConfigurationBlock(name + "Board");
                     ConfigurationBlock connector = new ConfigurationBlock(name + "Connector", BlockType.Port);
                     ((HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology)).Blocks.AddRange(new IBlock[] { board, connector });
+                    ConfigurationPort input = new ConfigurationPort(board, "In1", true);
+                    ConfigurationPort pin = new ConfigurationPort(connector, "Pin1", false);
                     sc.NewConfiguration();
                     sc.AddToConfiguration(board);
                     sc.AddToConfiguration(connector);
-                    sc.CreateLink(new ConfigurationPort(connector, "Pin1", false), new ConfigurationPort(board, "In1", true));
+                    sc.CreateLink(pin, input);
                     sc.CreateArrangement("View_" + name).Add(board);
                 }
                 string file = Path.Combine(folder, "Bench.xml");
