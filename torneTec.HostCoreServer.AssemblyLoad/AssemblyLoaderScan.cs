@@ -70,31 +70,6 @@ namespace torneTec.HostCoreServer
             return default(T);
         }
 
-        /// <summary>The class that carries the ProgId (<see cref="System.Runtime.InteropServices.ProgIdAttribute"/>) among the
-        /// base directory's assemblies, or null: what the COM registry answers for an in-process class where there is none.</summary>
-        public static Type GetTypeFromProgID(string progID)
-        {
-            foreach (Type type in TypesOfBaseDirectory())
-            {
-                try
-                {
-                    foreach (CustomAttributeData attribute in type.GetCustomAttributesData())
-                    {
-                        if (attribute.AttributeType.FullName == "System.Runtime.InteropServices.ProgIdAttribute"
-                            && string.Equals((string)attribute.ConstructorArguments[0].Value, progID, StringComparison.OrdinalIgnoreCase))
-                        {
-                            return type;
-                        }
-                    }
-                }
-                catch (Exception)
-                {
-                    // a type that cannot be loaded here is passed over
-                }
-            }
-            return null;
-        }
-
         /// <summary>The types of every assembly (.dll, .exe) in the application's base directory that can be loaded.</summary>
         private static IEnumerable<Type> TypesOfBaseDirectory()
         {
