@@ -28,6 +28,7 @@ namespace torneTec.HostCoreServer.HWSystem
             this.systemConfiguration = systemConfiguration;
             DigitalRouting = new List<HardwareRouting>();
             AnalogRouting = new List<HardwareRouting>();
+            TopologyBuilder = new HardwareTopologyBuilder(this, systemConfiguration);
         }
 
         /// <summary>The blocks of this component.</summary>
@@ -85,8 +86,8 @@ namespace torneTec.HostCoreServer.HWSystem
 
         public string MigrateHtfFile { get { return null; } }
 
-        /// <summary>Builds new elements of the topology; none unless the host sets one (the hardware comes from the devices).</summary>
-        public ITopologyBuilder TopologyBuilder { get; set; }
+        /// <summary>The component's own builder: it puts the module blocks of the devices' topologies into the configuration.</summary>
+        public ITopologyBuilder TopologyBuilder { get; private set; }
 
         public ICoreSignalChainBuilder SignalChainBuilder { get { return null; } }
 
@@ -95,20 +96,43 @@ namespace torneTec.HostCoreServer.HWSystem
         public event CompatibilityChecker CompatibilityChecked;
         public event HardwareProgressEventHandler Progress;
 
-        public void Init() { }
+        /// <summary>From now on the channels of this component's blocks are marked used while they are part of the configuration.</summary>
+        public void Init()
+        {
+            ISystemConfigurationEvents events = systemConfiguration as ISystemConfigurationEvents;
+            if (events != null)
+                events.ConfigurationElementsChanged += (sender, e) => blocks.ForEach(block => MarkUsedChannels(block, true));
+        }
 
-        /// <summary>A hardware block is its tree item: only a tree item that is a block and can be created gives one.</summary>
+        /// <summary>A hardware block is its tree item, or the block that exists for it (a module's block): only a tree
+        /// item that a block can be created for gives one.</summary>
         public IBlock CreateBlock(ITreeItem treeItem)
         {
-            IBlock block = treeItem as IBlock;
-            if (block == null || !treeItem.IsBlockCreatable())
+            IBlock block = null;
+            if (treeItem.IsBlockCreatable())
+                block = treeItem as IBlock ?? (treeItem.ExistingBlocks.Count > 0 ? treeItem.ExistingBlocks[0] as IBlock : null);
+            if (block == null)
                 throw new InvalidBlockTypeException("No hardware block can be created for " + treeItem.TreeItemType + " '" + treeItem.Name + "'.");
             if (!blocks.Contains(block))
                 blocks.Add(block);
+            MarkUsedChannels(block, true);
             return block;
         }
 
-        public void DeleteBlock(IBlock block) { blocks.Remove(block); }
+        public void DeleteBlock(IBlock block)
+        {
+            blocks.Remove(block);
+            MarkUsedChannels(block, false);
+        }
+
+        /// <summary>A channel of a block is used while the block is one of this component's and the channel part of the configuration.</summary>
+        private void MarkUsedChannels(IBlock block, bool isComponentBlock)
+        {
+            if (block.SubBlocks != null)
+                foreach (object subBlock in block.SubBlocks)
+                    if (subBlock is IChannel)
+                        ((IChannel)subBlock).IsUsed = isComponentBlock && systemConfiguration.IsPartOfConfiguration((ISubBlock)subBlock);
+        }
 
         public IBlock GetBlock(string id) { return blocks.Find(b => b.Id == id); }
 
@@ -119,9 +143,27 @@ namespace torneTec.HostCoreServer.HWSystem
         private ICorePort FindPort(string id, bool inner)
         {
             foreach (IBlock block in blocks)
-                foreach (ICorePort port in inner ? block.InnerPorts : block.OuterPorts)
-                    if (port.GetId() == id)
+            {
+                ICorePort port = FindPort(block, id, inner);
+                if (port != null)
+                    return port;
+            }
+            return null;
+        }
+
+        /// <summary>The port of the id of the block or of one of its sub blocks (a module's channels).</summary>
+        private static ICorePort FindPort(ISubBlock block, string id, bool inner)
+        {
+            foreach (ICorePort port in inner ? block.InnerPorts : block.OuterPorts)
+                if (port.GetId() == id)
+                    return port;
+            if (block.SubBlocks != null)
+                foreach (ISubBlock subBlock in block.SubBlocks)
+                {
+                    ICorePort port = FindPort(subBlock, id, inner);
+                    if (port != null)
                         return port;
+                }
             return null;
         }
 
@@ -150,7 +192,7 @@ namespace torneTec.HostCoreServer.HWSystem
                 RemoveFromTopology(root);
         }
 
-        private static void Visit(ITreeItem item, Action<IBlock> visit)
+        internal static void Visit(ITreeItem item, Action<IBlock> visit)
         {
             if (item.ExistingBlocks != null)
                 foreach (IBlock block in item.ExistingBlocks)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using torneTec.HostCoreServer.HWSystem.Plugin;
 using torneTec.HostCoreServer.SystemConfiguration;
 
@@ -57,7 +58,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public IConsistentNode Properties { get { DataStorage.IDataModelNode node = Data as DataStorage.IDataModelNode; return node != null ? node.ConsistentNode : null; } }
 
-        public IList ExistingBlocks { get { return new ArrayList(); } }
+        public virtual IList ExistingBlocks { get { return new ArrayList(); } }
 
         public string TreeItemType { get; private set; }
 
@@ -65,7 +66,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public ItemState State { get { return ItemState.Persistent; } }
 
-        public bool IsBlockCreatable() { return false; }
+        public virtual bool IsBlockCreatable() { return false; }
 
         /// <summary>Sets an inventory value of the object (also in its data node).</summary>
         public void Add(string name, object value)
@@ -135,11 +136,19 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         public HWModule(string name, ModulePosition position, INode data, IDictionary<string, object> parameters, Topology topology)
             : base(name, position, data, parameters, topology, position.ModuleType ?? "HWModule")
         {
-            ConfigElement = new ModuleConfiguration(this);
             AddPins("AnaChnlMap", "Analog", null);
             AddPins("DigChnlMap", "Digital", i => (Mask("DigInMask", i) | Mask("DigOutMask", i)));
             AddPins("IopChnlMap", "Connector", null);
+            ModuleConfiguration configuration = new ModuleConfiguration(this);
+            configuration.AddPorts(signals.ConvertAll(s => (Signal)s));
+            channels.AddRange(configuration.Channels.Cast<IHWChannel>());
+            ConfigElement = configuration;
         }
+
+        /// <summary>The module's block is its configuration element, when that is a block.</summary>
+        public override IList ExistingBlocks { get { return ConfigElement is IBlock ? new ArrayList { ConfigElement } : new ArrayList(); } }
+
+        public override bool IsBlockCreatable() { return ConfigElement is IBlock; }
 
         /// <summary>Adds a signal for each pin of an inventory channel map (one map a slot of the module, one entry a
         /// pin, the entry the pin's channel), at the pin's board slot (counted from the module's slot) and 1-based
@@ -159,7 +168,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
             }
         }
 
-        private uint Mask(string name, int slot)
+        internal uint Mask(string name, int slot)
         {
             Array masks = GetInventoryData(name) as Array;
             return masks != null && slot < masks.Length ? Convert.ToUInt32(masks.GetValue(slot)) : 0;
@@ -189,7 +198,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public IHWChannel GetHWChannel(uint channelNo)
         {
-            return channelNo < channels.Count ? channels[(int)channelNo] : null;
+            return channels.Find(c => c.ChannelNo == channelNo);
         }
     }
 

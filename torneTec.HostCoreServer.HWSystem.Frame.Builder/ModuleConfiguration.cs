@@ -4,7 +4,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 {
     /// <summary>The configuration element of a module of a topology: its configuration data (filled by the module's
     /// init tasks and plugin, written to and read from the module's memory) beside the module's properties.</summary>
-    public class ModuleConfiguration : IModuleConfiguration
+    public partial class ModuleConfiguration : IModuleConfiguration
     {
         private readonly HWModule module;
         private readonly INode configData = new DataNode("Configuration");
@@ -39,7 +39,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
     }
 
     /// <summary>A channel of a module's configuration element, with its own configuration data.</summary>
-    public class ModuleChannel : IModuleChannel
+    public partial class ModuleChannel : IModuleChannel
     {
         public ModuleChannel(int channelNo, uint relativeSlot)
         {

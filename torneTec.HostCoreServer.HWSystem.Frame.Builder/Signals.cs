@@ -25,9 +25,9 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         public override string ToString() { return SlotType + " " + System + "/" + Rack + "/" + Layer + "/" + Board + "/" + Slot + " pin " + PinNumber + " (" + Type + ")"; }
     }
 
-    /// <summary>A signal (or connector pin) of a hardware object with the values its creator gave; signals
-    /// routed to each other are added to each other.</summary>
-    public class Signal : IHWSignal, IConnectorPin, IUpdateInventory
+    /// <summary>A signal (or connector pin, or a computation node's signal at its backplane pin) of a hardware object
+    /// with the values its creator gave; signals routed to each other are added to each other.</summary>
+    public class Signal : IHWSignal, IConnectorPin, ICNSignal, IUpdateInventory
     {
         private readonly HardwareObject owner;
         private readonly IDictionary<string, object> values;
@@ -74,6 +74,12 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         public string SignalName { get { return Get<string>("SignalName"); } }
 
         public string SignalDescription { get { return Get<string>("SignalDescription"); } }
+
+        public string Desc { get { return Get<string>("Desc"); } }
+
+        public int BackplanePinNumber { get { return (int)SignalPosition.SlotPinNumber; } }
+
+        public PortType SigType { get { return Type; } }
 
         public ConnectorPinType ConnectorPinType { get { return Get<ConnectorPinType>("ConnectorPinType"); } }
 

@@ -76,8 +76,14 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         /// An object whose task fails is reported in the log, and the others still run.</summary>
         public int RunTasks(string name)
         {
+            return RunTasks(name, null);
+        }
+
+        /// <summary>Runs the tasks of the name of one object (null: of every object).</summary>
+        internal int RunTasks(string name, HardwareObject only)
+        {
             int executed = 0;
-            foreach (KeyValuePair<HardwareObject, ICollection<ITask>> entry in tasks)
+            foreach (KeyValuePair<HardwareObject, ICollection<ITask>> entry in tasks.Where(t => only == null || t.Key == only))
             {
                 HWModule module = entry.Key as HWModule;
                 Dictionary<string, object> parameters = new Dictionary<string, object>
@@ -143,10 +149,19 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
                 && e.ModulePosition.Layer == pos.Layer && e.ModulePosition.Board == pos.Board);
         }
 
-        /// <summary>Routed signals are joined by the routing of the device; this topology holds no routing of controller signals.</summary>
-        public ICNSignal GetRoutedCNSignal(IHWSignal hwSignal) { return null; }
+        /// <summary>The computation node's signal that the device's routing joined the module's signal to; null if none.</summary>
+        public ICNSignal GetRoutedCNSignal(IHWSignal hwSignal)
+        {
+            return elements.OfType<IONode>().SelectMany(n => n.Components).SelectMany(c => c.Channels).SelectMany(c => c.Signals)
+                .FirstOrDefault(s => s.RoutedSignals.Contains(hwSignal as ISignal));
+        }
 
-        public IHWSignal[] GetRoutedHWSignals(ICNSignal cnSignal) { return new IHWSignal[0]; }
+        /// <summary>The modules' signals that the device's routing joined to the computation node's signal.</summary>
+        public IHWSignal[] GetRoutedHWSignals(ICNSignal cnSignal)
+        {
+            Signal signal = cnSignal as Signal;
+            return signal == null ? new IHWSignal[0] : signal.RoutedSignals.OfType<IHWSignal>().ToArray();
+        }
 
         public void SetDevicePlugin(IDevicePlugin plugin) { devicePlugin = plugin; }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.ApplicationFrame;
@@ -12,6 +13,10 @@ using torneTec.HostCoreServer.Serialization;
 using torneTec.HostCoreServer.SystemConfiguration;
 using torneTec.HostCoreServer.Translation;
 using FrameModulePosition = torneTec.HostCoreServer.HWSystem.Frame.ModulePosition;
+using IHWSystem = torneTec.HostCoreServer.HWSystem.IHWSystem;
+using IModuleBlock = torneTec.HostCoreServer.HWSystem.IModuleBlock;
+using IModuleChannel = torneTec.HostCoreServer.HWSystem.IModuleChannel;
+using IModulePort = torneTec.HostCoreServer.HWSystem.IModulePort;
 
 namespace CoreScript
 {
@@ -28,6 +33,11 @@ namespace CoreScript
             {
                 deviceTopology = deviceTopology ?? device.Device as torneTec.HostCoreServer.HWSystem.ITopology;
             }
+            if (deviceTopology == null)
+            {
+                Console.WriteLine("no device: no hardware for the configuration jobs");
+                return;
+            }
             string folder = Path.Combine(Path.GetTempPath(), "CoreScript-cfg-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             ICoreProjects projects = ((ICoreProjectManager)core.Components.Item("CoreProjectManagement")).Projects;
@@ -36,13 +46,12 @@ namespace CoreScript
             ISystemConfiguration sc = (ISystemConfiguration)application.SystemConfigurationComp;
             ISystemConfigurationComponent hardware = sc.GetComponent(ComponentType.HardwareTopology);
             Console.WriteLine("hardware component: " + hardware.GetType().FullName + " (" + hardware.Name + ")");
-            if (deviceTopology != null)
-            {
-                ((ITopologyComponent)hardware).AddToTopology(deviceTopology);
-            }
+            ((ITopologyComponent)hardware).AddToTopology(deviceTopology);
 
-            Edit(sc, deviceTopology);
+            IModuleBlock module = Edit(sc, deviceTopology);
             Export(sc, folder);
+            sc.RemoveFromConfiguration(module);
+            Console.WriteLine(((IBlock)module).Name + " removed: still a hardware block " + (((ICoreSystemConfigurationComponent)hardware).GetBlock(module.Id) != null) + ", in the hardware configuration " + ((IHWSystem)hardware).HWConfig.Cast<object>().Count() + ", links left: " + module.Channels[0].ModulePorts.Sum(p => p.Links.Count));
             MigrateAndTranslate(sc);
             Compare(application, folder);
             Store(folder);
@@ -51,25 +60,29 @@ namespace CoreScript
             Directory.Delete(folder, true);
         }
 
-        // 2: blocks and ports, a link, link states, an arrangement, a removed block; a duplicate name and an invalid block type
-        private static void Edit(ISystemConfiguration sc, torneTec.HostCoreServer.HWSystem.ITopology deviceTopology)
+        // 2: the device's DS1626 module block with two of its channels in the configuration (053), a link between ports of a
+        // channel and a second one to the single-link port, an arrangement; a duplicate name; a tree item that is no module
+        private static IModuleBlock Edit(ISystemConfiguration sc, torneTec.HostCoreServer.HWSystem.ITopology deviceTopology)
         {
-            Block board = (Block)sc.CreateBlock(new Block("Board1", BlockType.SubBlock));
-            Port input = new Port(board, "In1", true);
-            Block connector = (Block)sc.CreateBlock(new Block("Connector1", BlockType.Port));
-            Port pin = new Port(connector, "Pin1", false);
+            torneTec.HostCoreServer.HWSystem.IHWModule ds1626 = deviceTopology.SCModules.First(m => m.DSNumber == 1626);
+            IModuleBlock module = (IModuleBlock)sc.CreateBlock(ds1626);
+            Console.WriteLine("module block " + ((IBlock)module).Name + " (class " + ((torneTec.HostCoreServer.TopologyEditing.ITopologyElement)module).GetTopologyClass().Name + ") of the tree item " + ds1626 + ", channels:");
+            foreach (IModuleChannel channel in module.Channels)
+            {
+                Console.WriteLine("  " + channel.Name + ": inner ports " + string.Join(", ", channel.InnerPorts.Cast<IModulePort>().Select(p => p.Name + " (" + p.OwnType + " pin " + p.SignalPosition.SlotPinNumber + ", " + p.Direction + ")"))
+                    + "; outer ports " + string.Join(", ", channel.ConnectorPorts.Select(p => p.Name + " (pin " + p.GetConnectorPin().Name + ")")));
+            }
             sc.NewConfiguration();
-            sc.AddToConfiguration(board);
-            sc.AddToConfiguration(pin);
-            ILink link = sc.CreateLink(pin, input);
-            ILink second = sc.CreateLink(pin, input);
+            sc.AddToConfiguration(module.Channels[0]);
+            sc.AddToConfiguration(module.Channels[2]);
+            Console.WriteLine("configuration blocks: " + string.Join(", ", sc.GetAllBlocks().Select(b => b.Name)) + "; channels used: " + string.Join(", ", module.Channels.Where(c => c.IsUsed).Select(c => c.Name)));
+            IModulePort digital = module.Channels[0].ModulePorts.First(p => p.SignalPosition.PortType == PortType.Digital);
+            ILink link = sc.CreateLink(digital, module.Channels[0].ConnectorPorts[0]);
+            ILink second = sc.CreateLink(digital, module.Channels[2].ConnectorPorts[0]);
+            Console.WriteLine("link " + link.OuterPort.Name + " -> " + link.InnerPort.Name + ": " + link.State + "; second link to the single-link port: " + second.State + "; links at " + digital.Name + ": " + digital.Links.Count);
             IArrangement view = sc.CreateArrangement("View_1");
-            view.Add(board);
-            Console.WriteLine("configuration blocks: " + string.Join(", ", new List<IBlock>(sc.GetAllBlocks()).ConvertAll(b => b.Name)));
-            Console.WriteLine("link " + link.OuterPort.Name + " -> " + link.InnerPort.Name + ": " + link.State + "; second link to the single-link port: " + second.State);
+            view.Add(module);
             Console.WriteLine("arrangement " + sc.GetArrangementByName("View_1").Name + " ports: " + view.Ports.Count);
-            sc.RemoveFromConfiguration(connector);
-            Console.WriteLine("Connector1 removed: still a hardware block " + (((ICoreSystemConfigurationComponent)sc.GetComponent(ComponentType.HardwareTopology)).GetBlock("Connector1") != null) + ", links left at In1: " + input.Links.Count);
             try
             {
                 sc.CreateArrangement("View_1");
@@ -80,25 +93,31 @@ namespace CoreScript
             }
             try
             {
-                sc.CreateBlock(deviceTopology != null ? (ITreeItem)deviceTopology : new Block("NoBlock", BlockType.SubBlock) { Creatable = false });
+                sc.CreateBlock((ITreeItem)deviceTopology.SubTreeItems.Cast<object>().First());
             }
             catch (InvalidBlockTypeException e)
             {
                 Console.WriteLine("invalid block type: " + e.GetType().Name + ": " + e.Message);
             }
+            return module;
         }
 
-        // 3: CSV, HWT and XLS export of the configuration's hardware (023); a missing path
+        // 3: CSV (used channels only and complete), HWT (used channels) and XLS export of the configuration's hardware (023); a missing path
         private static void Export(ISystemConfiguration sc, string folder)
         {
             Environment.SetEnvironmentVariable("TORNETEC_ROOT", folder);
-            foreach (string type in new[] { "Csv", "Xls", "Hwt" })
+            foreach (string type in new[] { "Csv", "Csv complete", "Hwt", "Xls" })
             {
-                string file = Path.Combine(folder, "wiring." + type.ToLowerInvariant());
+                string file = Path.Combine(folder, "wiring." + type.Split(' ')[0].ToLowerInvariant());
                 try
                 {
-                    bool exported = sc.ExportFile(type, file, true);
-                    Console.WriteLine(type + " export: " + exported + (exported ? ", " + File.ReadAllLines(file).Length + " line(s): " + File.ReadAllLines(file)[0] : ""));
+                    bool exported = sc.ExportFile(type.Split(' ')[0], file, type.EndsWith("complete"));
+                    Console.WriteLine(type + " export: " + exported);
+                    string[] lines = exported ? File.ReadAllLines(file) : new string[0];
+                    int routing = Array.IndexOf(lines, "[I/O Routing]");
+                    foreach (string line in routing < 0 ? lines : lines.Skip(routing).TakeWhile(l => l != "[Diagnosis]:"))
+                        if (line.Length > 0)
+                            Console.WriteLine("  " + line);
                 }
                 catch (Exception e)
                 {
@@ -206,66 +225,6 @@ namespace CoreScript
             string text = table.GetAlignedContents().ToString();
             Console.Write("board summary:" + Environment.NewLine + text.Replace('\t', '|'));
             Console.WriteLine("CRC-32: 0x" + CommonHelper.CalculateCRC(Encoding.UTF8.GetBytes(text)).ToString("X8"));
-        }
-
-        /// <summary>A block made by the script: a tree item that a block can be created for.</summary>
-        private sealed class Block : IBlock, ITreeItem
-        {
-            public readonly ArrayList Inner = new ArrayList();
-            public readonly ArrayList Outer = new ArrayList();
-            public Block(string id, BlockType type) { Id = id; Name = id; BlockType = type; Creatable = true; }
-            public bool Creatable { get; set; }
-            public string Id { get; }
-            public BlockType BlockType { get; }
-            public BlockState BlockState { get { return BlockState.Ok; } }
-            public string Name { get; }
-            public ComponentType Component { get { return ComponentType.HardwareTopology; } }
-            public ITreeItem TreeItem { get { return this; } }
-            public ICollection SubBlocks { get { return null; } }
-            public ICollection InnerPorts { get { return Inner; } }
-            public ICollection OuterPorts { get { return Outer; } }
-            public IConsistentNode ConfigData { get { return null; } }
-            public bool Visible { get { return true; } }
-            public ISubBlock ParentBlock { get { return null; } }
-            public bool IsDeletable { get { return true; } }
-            public bool IsBlockCreatable() { return Creatable; }
-            public ITreeItem Parent { get { return null; } }
-            public ICollection SubTreeItems { get { return new ArrayList(); } }
-            public IConsistentNode Properties { get { return null; } }
-            public IList ExistingBlocks { get { return new ArrayList { this }; } }
-            public string TreeItemType { get { return BlockType.ToString(); } }
-            public ItemState State { get { return ItemState.Persistent; } }
-        }
-
-        private sealed class Port : ICorePort
-        {
-            private readonly ArrayList links = new ArrayList();
-            private readonly Block block;
-            public Port(Block block, string name, bool inner)
-            {
-                this.block = block;
-                IsInnerPort = inner;
-                Name = name;
-                (inner ? block.Inner : block.Outer).Add(this);
-            }
-            public string Name { get; }
-            public ICollection Links { get { return links; } }
-            public string OwnType { get { return "Analog"; } }
-            public SignalDirection Direction { get { return SignalDirection.In; } }
-            public int Width { get { return 1; } }
-            public bool MultipleLinksAllowed { get { return false; } }
-            public IConsistentNode Properties { get { return null; } }
-            public PortState PortState { get { return default(PortState); } }
-            public PortDirection ViewDirection { get { return PortDirection.In; } }
-            public bool Enabled { get { return true; } }
-            public ISubBlock Parent { get { return block; } }
-            public IBlock MainBlock { get { return block; } }
-            public bool IsInnerPort { get; }
-            public bool IsDeletable { get { return true; } }
-            public void AddLink(ILink link) { links.Add(link); }
-            public void LinkCreated(ILink link) { }
-            public void RemoveLink(ILink link) { links.Remove(link); }
-            public string GetId() { return block.Id + "/" + Name; }
         }
     }
 }

@@ -69,20 +69,13 @@ namespace DeskViews
             HWSysSpec hardware = (HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology);
             if (deviceTopology != null)
                 hardware.AddToTopology(deviceTopology);
-            Console.WriteLine("hardware component " + hardware.GetType().FullName + ": tree roots " + hardware.TreeRoots.Count + ", blocks from the device topology " + hardware.Blocks.Count);
+            Console.WriteLine("hardware component " + hardware.GetType().FullName + ": tree roots " + hardware.TreeRoots.Count + ", blocks from the device topology " + string.Join(", ", hardware.Blocks.Select(b => b.Name)));
+            // the device's DS1626 module block with two of its channels in the configuration, a channel's digital port linked to its I/O port
             sc.NewConfiguration();
-            if (hardware.Blocks.Count == 0)
-            {
-                // the device's hardware objects are no blocks: a board and a connector through the hardware component
-                Block board = (Block)sc.CreateBlock(new Block("Board1"));
-                Block connector = (Block)sc.CreateBlock(new Block("Connector1"));
-                sc.AddToConfiguration(board);
-                sc.AddToConfiguration(connector);
-                sc.CreateLink(new Port(connector, "Pin1", false), new Port(board, "In1", true));
-            }
-            // the hardware component hands out no topology builder for a PSSC application: the host's one
-            Builder builder = new Builder(sc);
-            hardware.TopologyBuilder = builder;
+            IModuleBlock module = (IModuleBlock)sc.CreateBlock(deviceTopology.SCModules.First(m => m.DSNumber == 1626));
+            sc.AddToConfiguration(module.Channels[0]);
+            sc.AddToConfiguration(module.Channels[1]);
+            sc.CreateLink(module.Channels[0].ModulePorts.First(p => p.SignalPosition.PortType == PortType.Digital), module.Channels[0].ConnectorPorts[0]);
 
             // the desk host's start
             new ServiceProvider().RegisterService(new LicenseSetFactory(), typeof(ILicenseSetFactory).GUID);
@@ -94,7 +87,7 @@ namespace DeskViews
             new Interpreter(sc).Interpret("Layout/ConfigurationDeskViews.xml");
             PrintViews();
 
-            Menus(sc, builder);
+            Menus(sc, hardware, module);
             Forests(sc, hardware, deviceTopology);
             Settings(sc, folder);
             StatusTexts(sc, hardware);
@@ -127,7 +120,7 @@ namespace DeskViews
             }
         }
 
-        private static void Menus(ISystemConfiguration sc, Builder builder)
+        private static void Menus(ISystemConfiguration sc, HWSysSpec hardware, IModuleBlock module)
         {
             ITreeViewData view = DataModel.TreeViewData("HardwareView");
             Display display = new Display();
@@ -136,46 +129,43 @@ namespace DeskViews
             SystemConfigurationChangerMenuItems.ConfigurationExistFunctor = () => true;
             IChangeSet<object> selection = DataModel.StandardChangeSet("HardwareSelection");
             selection.Clear();
+            selection.Add(module);
             ContextMenuStrip menu = view.ContextMenu(null, null);
-            Console.WriteLine("context menu of HardwareView: " + string.Join(", ", menu.Items.OfType<ToolStripItem>().Select(i => i.Text)));
+            Console.WriteLine("context menu of HardwareView with " + Name(module) + " selected: " + string.Join(", ", menu.Items.OfType<ToolStripItem>().Select(i => i.Text)));
 
             // the licence stand-in says no: the start's licence gate refuses the gated items
-            GeneralMenuItem createChild = menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "CreateChild");
-            createChild.FillDropDownItems();
-            Console.WriteLine("  CreateChild: " + string.Join(", ", createChild.DropDownItems.OfType<ToolStripItem>().Select(i => i.Text)));
-            builder.CreateElement(Builder.Class, null, null);
-            selection.Add(builder.Elements[0]);
-            menu = view.ContextMenu(null, null);
             GeneralMenuItem delete = menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "DeleteFromTopology");
             EventHandler<LicenseMessageEventArgs> licenceMessage = (s, e) => Console.WriteLine("licence message: " + e.RequestedMessage + " for \"" + e.MenuText + "\", required " + e.RequiredLicense + ", current " + e.CurrentLicense);
             HcsProviderLicenseHelper.LicenseHelper.LicenseMessage += licenceMessage;
             delete.PerformClick();
             HcsProviderLicenseHelper.LicenseHelper.LicenseMessage -= licenceMessage;
-            Console.WriteLine("DeleteFromTopology of " + ((IBlock)builder.Elements[0]).Name + " with the start's licence gate: " + (builder.Elements.Count == 1 ? "refused, element kept" : "ran"));
-            selection.Clear();
+            Console.WriteLine("DeleteFromTopology of " + Name(module) + " with the start's licence gate: " + (Configured(hardware) == Name(module) ? "refused, element kept" : "ran"));
             GeneralMenuItem.LicenseAvailableFunctor = null;
             GeneralMenuItem.MenuItemExecutedFunctor = null;
             MenuHelper.LicenseAvailableFunctor = null;
             Console.WriteLine("licence gate taken off for the host's own menu run");
 
-            // "new elements": the number dialog (054) is answered from a timer
             menu = view.ContextMenu(null, null);
-            createChild = menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "CreateChild");
+            menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "DeleteFromTopology").PerformClick();
+            Console.WriteLine("delete from topology (asked: " + display.Messages.Last().GetType().Name + ", answered yes): hardware configuration \"" + Configured(hardware) + "\"");
+            selection.Clear();
+
+            // "new elements": the hardware component's builder offers the device's module classes; the number dialog (054) is answered from a timer
+            menu = view.ContextMenu(null, null);
+            Console.WriteLine("context menu of HardwareView: " + string.Join(", ", menu.Items.OfType<ToolStripItem>().Select(i => i.Text)));
+            GeneralMenuItem createChild = menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "CreateChild");
             createChild.FillDropDownItems();
-            int before = builder.Elements.Count;
+            Console.WriteLine("  CreateChild: " + string.Join(", ", createChild.DropDownItems.OfType<ToolStripItem>().Select(i => i.Text)));
             AnswerNewElements("2");
             createChild.DropDownItems.OfType<GeneralMenuItem>().First(i => i.OriginalText.StartsWith("Multiple")).PerformClick();
-            Console.WriteLine("new elements (2 asked in the dialog): " + (builder.Elements.Count - before) + " created; elements " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
+            Console.WriteLine("new elements (2 asked in the dialog): hardware configuration \"" + Configured(hardware) + "\"");
             PrintViews();
-
-            ITopologyElement first = builder.Elements[0];
-            selection.Add(first);
-            menu = view.ContextMenu(null, null);
-            Console.WriteLine("context menu with " + ((IBlock)first).Name + " selected: " + string.Join(", ", menu.Items.OfType<ToolStripItem>().Select(i => i.Text)));
-            menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "DeleteFromTopology").PerformClick();
-            Console.WriteLine("delete from topology (asked: " + display.Messages.Last().GetType().Name + ", answered yes): left " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
-            selection.Clear();
             MessageWrapper.RemoveDisplay(display);
+        }
+
+        private static string Configured(HWSysSpec hardware)
+        {
+            return string.Join(", ", hardware.HWConfig.Cast<IBlock>().Select(b => b.Name));
         }
 
         private static void Forests(ISystemConfiguration sc, HWSysSpec hardware, ITopology deviceTopology)
@@ -320,104 +310,6 @@ namespace DeskViews
             public void Show(IMessage msg) { Messages.Add(msg); Console.WriteLine("message: " + msg.GetType().Name + ": " + msg); }
             public void Show(object obj) { Console.WriteLine("message: " + obj); }
             public DialogResultCode Answer(IMessage msg) { Messages.Add(msg); Console.WriteLine("question: " + msg.GetType().Name + ": " + msg + " -> yes"); return DialogResultCode.YES; }
-        }
-
-        /// <summary>
-        /// The host's topology builder of the hardware component: it creates signal blocks in the configuration
-        /// (through the hardware component) and deletes them again.
-        /// </summary>
-        private sealed class Builder : ITopologyBuilder
-        {
-            private sealed class TopologyClass : ITopologyClass
-            {
-                public string Name { get { return "Signal"; } }
-                public override string ToString() { return Name; }
-            }
-            public static readonly ITopologyClass Class = new TopologyClass();
-            private readonly ISystemConfiguration sc;
-            public readonly List<ITopologyElement> Elements = new List<ITopologyElement>();
-            private int count;
-            public Builder(ISystemConfiguration sc) { this.sc = sc; }
-            public ICollection<ITopologyClass> GetCreatableElementClasses(ITopologyElement parent, ITopologyElement follower) { return new[] { Class }; }
-            public ITopologyElement CreateElement(ITopologyClass topologyClass, ITopologyElement parent, ITopologyElement follower)
-            {
-                Block block = (Block)sc.CreateBlock(new Block(topologyClass.Name + (++count)));
-                sc.AddToConfiguration(block);
-                Elements.Add(block);
-                return block;
-            }
-            public bool IsDeletable(ITopologyElement element) { return Elements.Contains(element); }
-            public void DeleteElement(ITopologyElement element)
-            {
-                sc.RemoveFromConfiguration((IBlock)element);
-                ((ICoreSystemConfigurationComponent)sc.GetComponent(ComponentType.HardwareTopology)).DeleteBlock((IBlock)element);
-                Elements.Remove(element);
-            }
-            public bool IsInsertable(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { return false; }
-            public void MoveElement(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { }
-            public ITopologyElement CopyElement(ITopologyElement element, ITopologyElement parent, ITopologyElement follower, bool deepCopy) { return null; }
-            public bool IsMovable(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { return false; }
-            public bool IsPasteable(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { return false; }
-        }
-
-        /// <summary>A block made by the host: a tree item that the hardware component creates a block for.</summary>
-        private sealed class Block : IBlock, ITreeItem, ITopologyElement
-        {
-            public readonly ArrayList Inner = new ArrayList();
-            public readonly ArrayList Outer = new ArrayList();
-            public Block(string id) { Id = id; Name = id; }
-            public string Id { get; }
-            public BlockType BlockType { get { return BlockType.SubBlock; } }
-            public BlockState BlockState { get { return BlockState.Ok; } }
-            public string Name { get; }
-            public ComponentType Component { get { return ComponentType.HardwareTopology; } }
-            public ITreeItem TreeItem { get { return this; } }
-            public ICollection SubBlocks { get { return new ArrayList(); } }
-            public ICollection InnerPorts { get { return Inner; } }
-            public ICollection OuterPorts { get { return Outer; } }
-            public IConsistentNode ConfigData { get { return null; } }
-            public bool Visible { get { return true; } }
-            public ISubBlock ParentBlock { get { return null; } }
-            public bool IsDeletable { get { return true; } }
-            public bool IsBlockCreatable() { return true; }
-            public ITreeItem Parent { get { return null; } }
-            public ICollection SubTreeItems { get { return new ArrayList(); } }
-            public IConsistentNode Properties { get { return null; } }
-            public IList ExistingBlocks { get { return new ArrayList { this }; } }
-            public string TreeItemType { get { return BlockType.ToString(); } }
-            public ItemState State { get { return ItemState.Persistent; } }
-            public ITopologyClass GetTopologyClass() { return Builder.Class; }
-        }
-
-        private sealed class Port : ICorePort
-        {
-            private readonly ArrayList links = new ArrayList();
-            private readonly Block block;
-            public Port(Block block, string name, bool inner)
-            {
-                this.block = block;
-                IsInnerPort = inner;
-                Name = name;
-                (inner ? block.Inner : block.Outer).Add(this);
-            }
-            public string Name { get; }
-            public ICollection Links { get { return links; } }
-            public string OwnType { get { return "Analog"; } }
-            public SignalDirection Direction { get { return SignalDirection.In; } }
-            public int Width { get { return 1; } }
-            public bool MultipleLinksAllowed { get { return false; } }
-            public IConsistentNode Properties { get { return null; } }
-            public PortState PortState { get { return default(PortState); } }
-            public PortDirection ViewDirection { get { return PortDirection.In; } }
-            public bool Enabled { get { return true; } }
-            public ISubBlock Parent { get { return block; } }
-            public IBlock MainBlock { get { return block; } }
-            public bool IsInnerPort { get; }
-            public bool IsDeletable { get { return true; } }
-            public void AddLink(ILink link) { links.Add(link); }
-            public void LinkCreated(ILink link) { }
-            public void RemoveLink(ILink link) { links.Remove(link); }
-            public string GetId() { return block.Id + "/" + Name; }
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.Remoting;
@@ -192,6 +193,45 @@ namespace Security.Tests
             {
                 Environment.SetEnvironmentVariable("TORNETEC_ROOT", root);
                 MessageWrapper.RemoveDisplay(collector);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ExportsOfTheDeviceConfigurationListItsUsedChannelsWithTheirPinsAndRouting()
+        {
+            string folder = Folder();
+            CorePlatformManager manager = new CorePlatformManager(true);
+            try
+            {
+                ITopology topology = Part075Tests.StandInTopology(manager);
+                object[] args = { CfgDeskApplicationId.GetId(new object()), "PSSC" };
+                ISystemConfiguration sc = AssemblyLoader.CreateObjectFromAssembly<ISystemConfiguration>("torneTec.HostCoreServer.SystemConfiguration.SystemConfiguration", "torneTec.Hcs.SystemConfiguration.dll", args);
+                ((ITopologyComponent)sc.GetComponent(ComponentType.HardwareTopology)).AddToTopology(topology);
+                IModuleBlock module = (IModuleBlock)sc.CreateBlock(topology.SCModules.Single(m => m.DSNumber == 1626));
+                sc.NewConfiguration();
+                sc.AddToConfiguration(module.Channels[1]);
+                sc.AddToConfiguration(module.Channels[3]);
+                string file = Path.Combine(folder, "wiring.csv");
+
+                // channel, signal and its pin or controller signal of each row
+                Func<string[]> rows = () => File.ReadAllLines(file).Skip(1).Where(l => l.Length > 0).Select(l => l.Substring(1, l.Length - 2).Split(new[] { "\",\"" }, StringSplitOptions.None))
+                    .Select(f => f[4] + " " + f[2] + " " + f[0] + f[1]).ToArray();
+                Assert.True(sc.ExportFile("Csv", file, false));
+                Assert.Equal(new[] { "2 SCIO1 IO002", "2 ANA not usable", "2 D_IN PLD Bit I/O, Ch17", "4 SCIO1 IO004", "4 ANA not usable", "4 D_IN PLD Bit I/O, Ch19" }, rows());
+                Assert.True(sc.ExportFile("Csv", file, true));
+                Assert.Equal(new[] { "1", "2", "3", "4" }, rows().Select(r => r.Split(' ')[0]).Distinct());
+
+                file = Path.Combine(folder, "wiring.hwt");
+                Assert.True(sc.ExportFile("Hwt", file, false));
+                string[] routing = File.ReadAllLines(file).Where(l => l.StartsWith(": ") && Fields(l).Length > 9).ToArray();
+                Assert.Equal(new[] { "Ch2", "Ch4" }, routing.Select(l => Fields(l)[7]).Distinct());
+                Assert.Contains(routing, l => l.StartsWith(": DI,") && Fields(l)[1] == "IO-2" && l.EndsWith("PLD Bit I/O, Ch17"));
+                Assert.Contains(routing, l => l.StartsWith(": DI,") && Fields(l)[1] == "IO-4" && l.EndsWith("PLD Bit I/O, Ch19"));
+            }
+            finally
+            {
+                manager.Disconnect();
                 Directory.Delete(folder, true);
             }
         }

@@ -53,7 +53,7 @@ namespace Security.Tests
             SerializeHelper.SetFileName("HardwareBlocks", "HardwareViews.xml");
             try
             {
-                ISystemConfiguration sc = Part048Tests.Create(new Part054Tests.Builder());
+                ISystemConfiguration sc = Part048Tests.Create();
                 DataModel model = DataModel.GetDataModel("HardwareBlocks");
 
                 AddCustomForest("ByType");
@@ -77,10 +77,10 @@ namespace Security.Tests
         [Fact]
         public void StatusTextsOfConfigurationElements()
         {
-            ISystemConfiguration sc = Part048Tests.Create(new Part054Tests.Builder());
+            ISystemConfiguration sc = Part048Tests.Create();
             List<IBlock> blocks = ((HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology)).Blocks;
             // the stand-in component reports no messages: a configuration's block has an empty status text
-            IBlock connector = blocks[1];
+            IBlock connector = blocks.Single(b => b.Name == "Connector1");
             Assert.Equal("", DataModel.GetObjectStateInfo(sc, connector));
             Assert.Null(DataModel.GetObjectStateInfo(sc, "not an element"));
 

@@ -40,14 +40,12 @@ namespace Security.Tests
             public DialogResultCode Answer(IMessage msg) { Messages.Add(msg); return DialogResultCode.YES; }
         }
 
-        // As 024's ApplicationType setter creates it (053); the hardware topology holds a board with
-        // an inner port linked to a connector's pin, all in the configuration.
-        internal static ISystemConfiguration Create(Part054Tests.Builder builder)
+        // As 024's ApplicationType setter creates it (053), with a topology of two modules (Part054Tests.Hardware);
+        // the hardware component holds a board with an inner port linked to a connector's pin, all in the configuration.
+        internal static ISystemConfiguration Create()
         {
-            object[] args = new object[2] { CfgDeskApplicationId.GetId(new object()), "PSSC" };
-            ISystemConfiguration sc = AssemblyLoader.CreateObjectFromAssembly<ISystemConfiguration>("torneTec.HostCoreServer.SystemConfiguration.SystemConfiguration", "torneTec.Hcs.SystemConfiguration.dll", args);
+            ISystemConfiguration sc = Part054Tests.Hardware(2);
             HWSysSpec hardware = (HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology);
-            hardware.TopologyBuilder = builder;
             Block board = new Block("Board1");
             Block connector = new Block("Connector1");
             hardware.Blocks.Add(board);
@@ -88,7 +86,7 @@ namespace Security.Tests
         [Fact]
         public void LayoutFileGivesViewWithColumnsAndRowsOfBlocksPortsAndLinks()
         {
-            Create(new Part054Tests.Builder());
+            Create();
 
             ITreeViewData view = DataModel.TreeViewData("HardwareView");
             Assert.Equal(new[] { "Name", "Type", "Direction" }, view.Columns.Cast<PropertyColumn<object>>().Select(c => c.Caption));
@@ -98,8 +96,7 @@ namespace Security.Tests
         [Fact]
         public void ViewContextMenuCreatesElementsAndDeletesFromTopology()
         {
-            Part054Tests.Builder builder = new Part054Tests.Builder();
-            Create(builder);
+            ISystemConfiguration sc = Create();
             ITreeViewData view = DataModel.TreeViewData("HardwareView");
             Display display = new Display();
             MessageWrapper.InstallDisplay(display);
@@ -113,15 +110,14 @@ namespace Security.Tests
                 createChild.FillDropDownItems();
                 Part054Tests.Answer("2");
                 createChild.DropDownItems.OfType<GeneralMenuItem>().First(i => i.OriginalText.StartsWith("Multiple")).PerformClick();
-                Assert.Equal(2, builder.Elements.Count);
+                Assert.Equal(2, Part054Tests.Configured(sc));
 
-                ITopologyElement first = builder.Elements[0];
+                ITopologyElement first = ((HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology)).HWConfig.Cast<ITopologyElement>().First();
                 DataModel.StandardChangeSet("HardwareSelection").Add(first);
                 menu = view.ContextMenu(null, null);
                 menu.Items.OfType<GeneralMenuItem>().Single(i => i.OriginalText == "DeleteFromTopology").PerformClick();
 
-                Assert.DoesNotContain(first, builder.Elements);
-                Assert.Single(builder.Elements);
+                Assert.Equal(1, Part054Tests.Configured(sc));
                 Assert.IsType<QuestionDeleteFromTopology>(display.Messages.Last());
             }
             finally
@@ -133,9 +129,9 @@ namespace Security.Tests
         [Fact]
         public void WithoutLicenceDeleteFromTopologyOfTheViewMenuIsRefused()
         {
-            Part054Tests.Builder builder = new Part054Tests.Builder();
-            Create(builder);
-            ITopologyElement element = builder.CreateElement(Part054Tests.Builder.Class, null, null);
+            ISystemConfiguration sc = Create();
+            ITopologyBuilder builder = sc.GetTopologyBuilder(ComponentType.HardwareTopology);
+            ITopologyElement element = builder.CreateElement(builder.GetCreatableElementClasses(null, null).First(), null, null);
             SystemConfigurationChangerMenuItems.HilApplicationFunctor = () => true;
             new ServiceProvider().RegisterService(new LicenseSetFactory(), typeof(ILicenseSetFactory).GUID);
             Init.Apply();
@@ -154,7 +150,7 @@ namespace Security.Tests
                 MenuHelper.LicenseAvailableFunctor = null;
             }
 
-            Assert.Contains(element, builder.Elements);
+            Assert.Equal(1, Part054Tests.Configured(sc));
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
 using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.HWSystem;
@@ -133,38 +134,51 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void HardwareComponentOfAnApplicationHoldsTheBlocksOfItsTopologyAndIsExported()
+        public void ModulesOfTheDeviceTopologyAreModuleBlocksOfTheHardwareComponent()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "Part053-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            CorePlatformManager manager = new CorePlatformManager(true);
             try
             {
-                ICoreManagement core = new CoreManagement();
-                ICoreProject project = ((ICoreProjectManager)core.Components.Item("CoreProjectManagement")).Projects.Create("P", folder);
-                ISystemConfiguration sc = (ISystemConfiguration)project.Applications.Create("A", "PSSC").SystemConfigurationComp;
-                HWSysSpec hardware = Assert.IsType<HWSysSpec>(sc.GetComponent(ComponentType.HardwareTopology));
-                Block board = new Block("Board1", BlockType.SubBlock);
-                new Port(board, "Out1", false);
-                object unit = FakeHardware.Create("ModulePosition", new ModulePosition(0, 1, 1, 0, 0, new uint[0], 0, 0, 1281, "Board"),
-                    "Properties", new ConsistentNode("Properties"), "SubTreeItems", new ArrayList(), "ExistingBlocks", new ArrayList(), "Connectors", new List<IConnector>());
-                object rack = FakeHardware.Create("Name", "Rack", "SubTreeItems", new ArrayList { unit }, "ExistingBlocks", new ArrayList { board });
-                object topology = FakeHardware.Create("Name", "System", "SubTreeItems", new ArrayList { rack }, "ExistingBlocks", new ArrayList());
+                ITopology topology = Part075Tests.StandInTopology(manager);
+                ISystemConfiguration sc = Create("PSSC");
+                HWSysSpec hardware = (HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology);
+                hardware.AddToTopology(topology);
 
-                hardware.AddToTopology((ITopology)topology);
+                // the DS1626's block: one channel per inventory channel, its analog and digital pins inner ports, its I/O pin the outer one
+                IHWModule ds1626 = topology.SCModules.Single(m => m.DSNumber == 1626);
+                IModuleBlock module = Assert.IsAssignableFrom<IModuleBlock>(Assert.Single(hardware.Blocks));
+                Assert.Same(module, sc.CreateBlock(ds1626));
+                Assert.Throws<InvalidBlockTypeException>(() => sc.CreateBlock((ITreeItem)topology.SubTreeItems.Cast<object>().First()));
+                Assert.Equal(new[] { "Channel 1", "Channel 2", "Channel 3", "Channel 4" }, module.Channels.Select(c => c.Name));
+                IModuleChannel channel = module.Channels[1];
+                Assert.Equal(new[] { "ANA Analog 2", "D_IN Digital 2" }, channel.ModulePorts.Select(p => p.Name + " " + p.OwnType + " " + p.SignalPosition.SlotPinNumber));
+                IConnectorPort io = Assert.Single(channel.ConnectorPorts);
+                Assert.Equal("IO002", io.GetConnectorPin().Name);
+                Assert.Same(io, hardware.GetOuterPort(((ICorePort)io).GetId()));
 
-                Assert.Same(topology, hardware.Topology);
-                Assert.Same(board.Outer[0], hardware.GetOuterPort("Board1/Out1"));
-                Assert.Throws<InvalidBlockTypeException>(() => sc.CreateBlock((ITreeItem)rack));
-                string file = Path.Combine(folder, "hardware.csv");
-                Assert.True(sc.ExportFile("Csv", file, true));
-                Assert.StartsWith("\"F-Connector, Pin\"", File.ReadAllLines(file)[0]);
-                hardware.RemoveFromTopology((ITopology)topology);
-                Assert.Null(hardware.GetBlock("Board1"));
+                // a channel in the configuration: its module is configured, the channel used; a link between its ports
+                sc.NewConfiguration();
+                sc.AddToConfiguration(channel);
+                Assert.Same(module, Assert.Single(hardware.HWConfig.Cast<IModuleBlock>()));
+                Assert.Equal(new[] { false, true, false, false }, module.Channels.Select(c => c.IsUsed));
+                ILink link = sc.CreateLink(channel.ModulePorts[1], io);
+                Assert.Same(link, Assert.Single(io.Links.Cast<ILink>()));
+
+                // the component's builder takes the module out of the configuration and offers it again
+                ITopologyBuilder builder = sc.GetTopologyBuilder(ComponentType.HardwareTopology);
+                Assert.Empty(builder.GetCreatableElementClasses(null, null));
+                builder.DeleteElement((ITopologyElement)module);
+                Assert.Empty(hardware.HWConfig);
+                Assert.DoesNotContain(module.Channels, c => c.IsUsed);
+                Assert.Empty(io.Links);
+                Assert.Equal("DS1626", Assert.Single(builder.GetCreatableElementClasses(null, null)).Name);
+
+                hardware.RemoveFromTopology(topology);
                 Assert.Null(hardware.Topology);
             }
             finally
             {
-                Directory.Delete(folder, true);
+                manager.Disconnect();
             }
         }
 

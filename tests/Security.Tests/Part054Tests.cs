@@ -9,7 +9,14 @@ using torneTec.Common.MessageHandler.MessageWrapper;
 using torneTec.Common.MessageHandlerInterfaces;
 using torneTec.ConfigurationDesk.HCSAccess.ChangeData;
 using torneTec.ConfigurationDesk.HCSAccess.Messages;
+using torneTec.HostCoreServer;
+using torneTec.HostCoreServer.HWSystem;
+using torneTec.HostCoreServer.SystemConfiguration;
 using torneTec.HostCoreServer.TopologyEditing;
+using ITopology = torneTec.HostCoreServer.HWSystem.ITopology;
+using ModulePosition = torneTec.HostCoreServer.HWSystem.ModulePosition;
+using DataNode = torneTec.HostCoreServer.HWSystem.Frame.Builder.DataNode;
+using TopologyBuilder = torneTec.HostCoreServer.HWSystem.Frame.Builder.TopologyBuilder;
 using Xunit;
 
 namespace Security.Tests
@@ -28,36 +35,28 @@ namespace Security.Tests
             public DialogResultCode Answer(IMessage msg) { return Reply; }
         }
 
-        // The topology builder a configuration component hands out (053 gives its working-view
-        // builder only to implementation applications, whose components no part holds): it keeps
-        // the elements it creates.
-        internal class Builder : ITopologyBuilder
+        // A PSSC configuration (053) whose hardware component holds a topology with the given number of DS1626
+        // modules of one channel, built as the inventory reader builds a device's (063): its topology builder
+        // offers their module blocks.
+        internal static ISystemConfiguration Hardware(int modules)
         {
-            private class Element : ITopologyElement
-            {
-                public ITopologyClass GetTopologyClass() { return Class; }
-            }
-            private class TopologyClass : ITopologyClass
-            {
-                public string Name { get { return "Signal"; } }
-                public override string ToString() { return Name; }
-            }
-            public static readonly ITopologyClass Class = new TopologyClass();
-            public readonly List<ITopologyElement> Elements = new List<ITopologyElement>();
-            public ICollection<ITopologyClass> GetCreatableElementClasses(ITopologyElement parent, ITopologyElement follower) { return new[] { Class }; }
-            public ITopologyElement CreateElement(ITopologyClass topologyClass, ITopologyElement parent, ITopologyElement follower)
-            {
-                Element e = new Element();
-                Elements.Add(e);
-                return e;
-            }
-            public bool IsDeletable(ITopologyElement element) { return Elements.Contains(element); }
-            public void DeleteElement(ITopologyElement element) { Elements.Remove(element); }
-            public bool IsInsertable(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { return false; }
-            public void MoveElement(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { }
-            public ITopologyElement CopyElement(ITopologyElement element, ITopologyElement parent, ITopologyElement follower, bool deepCopy) { return null; }
-            public bool IsMovable(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { return false; }
-            public bool IsPasteable(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { return false; }
+            object[] args = new object[2] { CfgDeskApplicationId.GetId(new object()), "PSSC" };
+            ISystemConfiguration sc = AssemblyLoader.CreateObjectFromAssembly<ISystemConfiguration>("torneTec.HostCoreServer.SystemConfiguration.SystemConfiguration", "torneTec.Hcs.SystemConfiguration.dll", args);
+            TopologyBuilder builder = new TopologyBuilder();
+            ITopology topology = builder.CreateTopology("RapidPro", new ModulePosition(1, 0, 0, 0, 0, new uint[0], 0, 0, 0, "System"));
+            builder.CreateRack("Rack", new ModulePosition(1, 1, 0, 0, 0, new uint[0], 0, 0, 0, "Rack"), new DataNode("Rack"));
+            builder.CreateBoard("IOBoard", new ModulePosition(1, 1, 1, 1, 0, new uint[0], 1621, 0, 0, "Board"), new DataNode("IOBoard"), null);
+            for (uint slot = 1; slot <= modules; slot++)
+                builder.CreateHWModule("SCModule" + slot, new DataNode("SCModule" + slot), new ModulePosition(1, 1, 1, 1, slot, new uint[] { slot }, 1626, 1, 0, "SC"),
+                    new Dictionary<string, object> { { "ChnlCnt", new uint[] { 1 } } });
+            topology.InitializeStructure();
+            ((HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology)).AddToTopology(topology);
+            return sc;
+        }
+
+        internal static int Configured(ISystemConfiguration sc)
+        {
+            return ((HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology)).HWConfig.Cast<object>().Count();
         }
 
         // Types each text into the open number dialog and presses OK.
@@ -92,7 +91,8 @@ namespace Security.Tests
         [Fact]
         public void MultipleNewElementsAreCreatedAfterTheNumberIsChecked()
         {
-            Builder builder = new Builder();
+            ISystemConfiguration sc = Hardware(3);
+            ITopologyBuilder builder = sc.GetTopologyBuilder(ComponentType.HardwareTopology);
             Display display = new Display();
             MessageWrapper.InstallDisplay(display);
             try
@@ -108,8 +108,8 @@ namespace Security.Tests
                 multiple.PerformClick();
 
                 Assert.Equal(new[] { typeof(ErrorNewElementsNumberExceedsMaximum), typeof(ErrorNewElementsNumberExceedsMinimum), typeof(ErrorNewElementsNumberNotValid) },
-                    display.Messages.Select(m => m.GetType()).ToArray());
-                Assert.Equal(3, builder.Elements.Count);
+                    display.Messages.Select(m => m.GetType()).Where(t => t.Namespace == typeof(ErrorNewElementsNumberNotValid).Namespace).ToArray());
+                Assert.Equal(3, Configured(sc));
             }
             finally
             {
@@ -120,12 +120,13 @@ namespace Security.Tests
         [Fact]
         public void DeleteFromTopologyRemovesTheElementOnlyWhenConfirmed()
         {
-            Builder builder = new Builder();
+            ISystemConfiguration sc = Hardware(1);
+            ITopologyBuilder builder = sc.GetTopologyBuilder(ComponentType.HardwareTopology);
             Display display = new Display { Reply = DialogResultCode.NO };
             MessageWrapper.InstallDisplay(display);
             try
             {
-                ITopologyElement element = builder.CreateElement(Builder.Class, null, null);
+                ITopologyElement element = builder.CreateElement(builder.GetCreatableElementClasses(null, null).Single(), null, null);
                 Set<object> items = new Set<object>();
                 items.Add(element);
                 List<object> menu = new List<object>();
@@ -133,12 +134,12 @@ namespace Security.Tests
                 GeneralMenuItem delete = (GeneralMenuItem)menu.Single();
 
                 delete.PerformClick();
-                Assert.Contains(element, builder.Elements);
+                Assert.Equal(1, Configured(sc));
                 Assert.IsType<QuestionDeleteFromTopology>(display.Messages.Last());
 
                 display.Reply = DialogResultCode.YES;
                 delete.PerformClick();
-                Assert.DoesNotContain(element, builder.Elements);
+                Assert.Equal(0, Configured(sc));
             }
             finally
             {
@@ -149,8 +150,9 @@ namespace Security.Tests
         [Fact]
         public void MenuItemWithoutLicenceIsRefused()
         {
-            Builder builder = new Builder();
-            ITopologyElement element = builder.CreateElement(Builder.Class, null, null);
+            ISystemConfiguration sc = Hardware(1);
+            ITopologyBuilder builder = sc.GetTopologyBuilder(ComponentType.HardwareTopology);
+            ITopologyElement element = builder.CreateElement(builder.GetCreatableElementClasses(null, null).Single(), null, null);
             Set<object> items = new Set<object>();
             items.Add(element);
             List<object> menu = new List<object>();
@@ -167,7 +169,7 @@ namespace Security.Tests
             }
 
             Assert.Equal(new[] { "DeleteFromTopology/AddDeleteFromTopologyMenuItem" }, asked);
-            Assert.Contains(element, builder.Elements);
+            Assert.Equal(1, Configured(sc));
         }
     }
 }

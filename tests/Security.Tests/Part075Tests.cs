@@ -39,7 +39,7 @@ namespace Security.Tests
         }
 
         /// <summary>The topology the platform manager built of the stand-in device; its "Init" tasks have run.</summary>
-        private static Topology StandInTopology(CorePlatformManager manager)
+        internal static Topology StandInTopology(CorePlatformManager manager)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while ((manager.DeviceList.Count == 0 || manager.DeviceList.First().Device == null) && watch.ElapsedMilliseconds < 10000)
