@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -27,7 +26,6 @@ using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.ApplicationFrame;
 using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.SystemConfiguration;
-using torneTec.HostCoreServer.TopologyEditing;
 
 namespace DeskViews
 {
