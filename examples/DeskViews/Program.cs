@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -7,8 +6,8 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
-using torneTec.Common.Foundation.BasicDataStructures.Containers;
 using torneTec.Common.Foundation.BasicDataStructures.LevelledForest;
+using torneTec.Common.Foundation.BasicDataStructures.Containers;
 using torneTec.Common.Foundation.GUIDataStructures.Column;
 using torneTec.Common.Foundation.GUIDataStructures.Menus;
 using torneTec.Common.Foundation.GUIInterfaces;
@@ -70,20 +69,13 @@ namespace DeskViews
             HWSysSpec hardware = (HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology);
             if (deviceTopology != null)
                 hardware.AddToTopology(deviceTopology);
-            Console.WriteLine("hardware component " + hardware.GetType().FullName + ": tree roots " + hardware.TreeRoots.Count + ", blocks from the device topology " + hardware.Blocks.Count);
+            Console.WriteLine("hardware component " + hardware.GetType().FullName + ": tree roots " + hardware.TreeRoots.Count + ", blocks from the device topology " + string.Join(", ", hardware.Blocks.Select(b => b.Name)));
+            // the device's DS1626 module block with two of its channels in the configuration, a channel's digital port linked to its I/O port
             sc.NewConfiguration();
-            if (hardware.Blocks.Count == 0)
-            {
-                // the device's hardware objects are no blocks: a board and a connector through the hardware component
-                Block board = (Block)sc.CreateBlock(new Block("Board1"));
-                Block connector = (Block)sc.CreateBlock(new Block("Connector1"));
-                sc.AddToConfiguration(board);
-                sc.AddToConfiguration(connector);
-                sc.CreateLink(new Port(connector, "Pin1", false), new Port(board, "In1", true));
-            }
-            // the hardware component hands out no topology builder for a PSSC application: the host's one
-            Builder builder = new Builder(sc);
-            hardware.TopologyBuilder = builder;
+            IModuleBlock module = (IModuleBlock)sc.CreateBlock(deviceTopology.SCModules.First(m => m.DSNumber == 1626));
+            sc.AddToConfiguration(module.Channels[0]);
+            sc.AddToConfiguration(module.Channels[1]);
+            sc.CreateLink(module.Channels[0].ModulePorts.First(p => p.SignalPosition.PortType == PortType.Digital), module.Channels[0].ConnectorPorts[0]);
 
             // the desk host's start
             new ServiceProvider().RegisterService(new LicenseSetFactory(), typeof(ILicenseSetFactory).GUID);
@@ -95,7 +87,7 @@ namespace DeskViews
             new Interpreter(sc).Interpret("Layout/ConfigurationDeskViews.xml");
             PrintViews();
 
-            Menus(sc, builder);
+            Menus(sc, hardware, module);
             Forests(sc, hardware, deviceTopology);
             Settings(sc, folder);
             StatusTexts(sc, hardware);
@@ -128,7 +120,7 @@ namespace DeskViews
             }
         }
 
-        private static void Menus(ISystemConfiguration sc, Builder builder)
+        private static void Menus(ISystemConfiguration sc, HWSysSpec hardware, IModuleBlock module)
         {
             ITreeViewData view = DataModel.TreeViewData("HardwareView");
             Display display = new Display();
@@ -139,35 +131,45 @@ namespace DeskViews
             SystemConfigurationChangerMenuItems.ConfigurationExistFunctor = () => sc.ConfigurationExists;
             IChangeSet<object> selection = DataModel.StandardChangeSet("HardwareSelection");
             selection.Clear();
+            selection.Add(module);
             ContextMenuStrip menu = view.ContextMenu(null, null);
-            Console.WriteLine("context menu of HardwareView in the " + sc.ApplicationType + " application (topology editing only in a HIL application): " + string.Join(", ", menu.Items.OfType<ToolStripItem>().Select(i => i.Text)));
+            Console.WriteLine("context menu of HardwareView with " + Name(module) + " selected in the " + sc.ApplicationType + " application (topology editing only in a HIL application): " + string.Join(", ", menu.Items.OfType<ToolStripItem>().Select(i => i.Text)));
 
-            // 054's topology items for the builder: the licence stand-in says no, so the start's licence gate refuses each
-            builder.CreateElement(Builder.Class, null, null);
-            selection.Add(builder.Elements[0]);
-            List<object> items = new List<object>();
-            SystemConfigurationChangerMenuItems.AddCreateChildTopologyElementSubMenu(items, "DeskViews", builder, new Set<object>(), true);
-            SystemConfigurationChangerMenuItems.AddDeleteFromTopologyMenuItem(items, "DeskViews", builder, selection, true);
-            GeneralMenuItem createChild = (GeneralMenuItem)items[0];
-            createChild.FillDropDownItems();
-            List<GeneralMenuItem> gated = createChild.DropDownItems.OfType<GeneralMenuItem>().Concat(items.Skip(1).OfType<GeneralMenuItem>()).ToList();
-            Console.WriteLine("topology items: CreateChild (" + string.Join(", ", createChild.DropDownItems.OfType<GeneralMenuItem>().Select(i => i.Text)) + "), " + ((GeneralMenuItem)items[1]).Text);
+            // 054's topology items for the hardware component's own builder: the licence stand-in says no, so the start's licence gate refuses each
+            ITopologyBuilder builder = hardware.TopologyBuilder;
             EventHandler<LicenseMessageEventArgs> licenceMessage = (s, e) => Console.WriteLine("licence message: " + e.RequestedMessage + " for \"" + e.MenuText + "\", required " + e.RequiredLicense + ", current " + e.CurrentLicense);
             HcsProviderLicenseHelper.LicenseHelper.LicenseMessage += licenceMessage;
-            foreach (GeneralMenuItem item in gated)
-                item.PerformClick();
-            HcsProviderLicenseHelper.LicenseHelper.LicenseMessage -= licenceMessage;
-            Console.WriteLine("elements after the refused items: " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
+            List<object> items = new List<object>();
+            SystemConfigurationChangerMenuItems.AddDeleteFromTopologyMenuItem(items, "DeskViews", builder, selection, true);
+            ((GeneralMenuItem)items[0]).PerformClick();
+            Console.WriteLine(((GeneralMenuItem)items[0]).Text + " of " + Name(module) + " refused: hardware configuration \"" + Configured(hardware) + "\"");
             selection.Clear();
 
-            // behind the check: the builder's calls that the items' actions make
-            builder.CreateElement(Builder.Class, null, null);
-            builder.CreateElement(Builder.Class, null, null);
-            Console.WriteLine("behind the check, 2 elements created through the builder: " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
+            // behind the check: the builder's call that the item's action makes
+            builder.DeleteElement((ITopologyElement)module);
+            Console.WriteLine("behind the check, " + Name(module) + " deleted through the builder: hardware configuration \"" + Configured(hardware) + "\"");
+
+            items.Clear();
+            SystemConfigurationChangerMenuItems.AddCreateChildTopologyElementSubMenu(items, "DeskViews", builder, new Set<object>(), true);
+            GeneralMenuItem createChild = (GeneralMenuItem)items[0];
+            createChild.FillDropDownItems();
+            Console.WriteLine("CreateChild offers: " + string.Join(", ", createChild.DropDownItems.OfType<GeneralMenuItem>().Select(i => i.Text)));
+            foreach (GeneralMenuItem item in createChild.DropDownItems.OfType<GeneralMenuItem>().ToList())
+                item.PerformClick();
+            HcsProviderLicenseHelper.LicenseHelper.LicenseMessage -= licenceMessage;
+            Console.WriteLine("hardware configuration after the refused items: \"" + Configured(hardware) + "\"");
+
+            // behind the check: the builder's call that the items' actions make
+            ITopologyClass moduleClass = builder.GetCreatableElementClasses(null, null).First();
+            builder.CreateElement(moduleClass, null, null);
+            Console.WriteLine("behind the check, a " + moduleClass.Name + " created through the builder: hardware configuration \"" + Configured(hardware) + "\"");
             PrintViews();
-            builder.DeleteElement(builder.Elements[0]);
-            Console.WriteLine("the first deleted through the builder: left " + string.Join(", ", builder.Elements.Select(e => ((IBlock)e).Name)));
             MessageWrapper.RemoveDisplay(display);
+        }
+
+        private static string Configured(HWSysSpec hardware)
+        {
+            return string.Join(", ", hardware.HWConfig.Cast<IBlock>().Select(b => b.Name));
         }
 
         private static void Forests(ISystemConfiguration sc, HWSysSpec hardware, ITopology deviceTopology)
@@ -284,104 +286,6 @@ namespace DeskViews
             public void Show(IMessage msg) { Messages.Add(msg); Console.WriteLine("message: " + msg.GetType().Name + ": " + msg); }
             public void Show(object obj) { Console.WriteLine("message: " + obj); }
             public DialogResultCode Answer(IMessage msg) { Messages.Add(msg); Console.WriteLine("question: " + msg.GetType().Name + ": " + msg + " -> yes"); return DialogResultCode.YES; }
-        }
-
-        /// <summary>
-        /// The host's topology builder of the hardware component: it creates signal blocks in the configuration
-        /// (through the hardware component) and deletes them again.
-        /// </summary>
-        private sealed class Builder : ITopologyBuilder
-        {
-            private sealed class TopologyClass : ITopologyClass
-            {
-                public string Name { get { return "Signal"; } }
-                public override string ToString() { return Name; }
-            }
-            public static readonly ITopologyClass Class = new TopologyClass();
-            private readonly ISystemConfiguration sc;
-            public readonly List<ITopologyElement> Elements = new List<ITopologyElement>();
-            private int count;
-            public Builder(ISystemConfiguration sc) { this.sc = sc; }
-            public ICollection<ITopologyClass> GetCreatableElementClasses(ITopologyElement parent, ITopologyElement follower) { return new[] { Class }; }
-            public ITopologyElement CreateElement(ITopologyClass topologyClass, ITopologyElement parent, ITopologyElement follower)
-            {
-                Block block = (Block)sc.CreateBlock(new Block(topologyClass.Name + (++count)));
-                sc.AddToConfiguration(block);
-                Elements.Add(block);
-                return block;
-            }
-            public bool IsDeletable(ITopologyElement element) { return Elements.Contains(element); }
-            public void DeleteElement(ITopologyElement element)
-            {
-                sc.RemoveFromConfiguration((IBlock)element);
-                ((ICoreSystemConfigurationComponent)sc.GetComponent(ComponentType.HardwareTopology)).DeleteBlock((IBlock)element);
-                Elements.Remove(element);
-            }
-            public bool IsInsertable(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { return false; }
-            public void MoveElement(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { }
-            public ITopologyElement CopyElement(ITopologyElement element, ITopologyElement parent, ITopologyElement follower, bool deepCopy) { return null; }
-            public bool IsMovable(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { return false; }
-            public bool IsPasteable(ITopologyElement element, ITopologyElement parent, ITopologyElement follower) { return false; }
-        }
-
-        /// <summary>A block made by the host: a tree item that the hardware component creates a block for.</summary>
-        private sealed class Block : IBlock, ITreeItem, ITopologyElement
-        {
-            public readonly ArrayList Inner = new ArrayList();
-            public readonly ArrayList Outer = new ArrayList();
-            public Block(string id) { Id = id; Name = id; }
-            public string Id { get; }
-            public BlockType BlockType { get { return BlockType.SubBlock; } }
-            public BlockState BlockState { get { return BlockState.Ok; } }
-            public string Name { get; }
-            public ComponentType Component { get { return ComponentType.HardwareTopology; } }
-            public ITreeItem TreeItem { get { return this; } }
-            public ICollection SubBlocks { get { return new ArrayList(); } }
-            public ICollection InnerPorts { get { return Inner; } }
-            public ICollection OuterPorts { get { return Outer; } }
-            public IConsistentNode ConfigData { get { return null; } }
-            public bool Visible { get { return true; } }
-            public ISubBlock ParentBlock { get { return null; } }
-            public bool IsDeletable { get { return true; } }
-            public bool IsBlockCreatable() { return true; }
-            public ITreeItem Parent { get { return null; } }
-            public ICollection SubTreeItems { get { return new ArrayList(); } }
-            public IConsistentNode Properties { get { return null; } }
-            public IList ExistingBlocks { get { return new ArrayList { this }; } }
-            public string TreeItemType { get { return BlockType.ToString(); } }
-            public ItemState State { get { return ItemState.Persistent; } }
-            public ITopologyClass GetTopologyClass() { return Builder.Class; }
-        }
-
-        private sealed class Port : ICorePort
-        {
-            private readonly ArrayList links = new ArrayList();
-            private readonly Block block;
-            public Port(Block block, string name, bool inner)
-            {
-                this.block = block;
-                IsInnerPort = inner;
-                Name = name;
-                (inner ? block.Inner : block.Outer).Add(this);
-            }
-            public string Name { get; }
-            public ICollection Links { get { return links; } }
-            public string OwnType { get { return "Analog"; } }
-            public SignalDirection Direction { get { return SignalDirection.In; } }
-            public int Width { get { return 1; } }
-            public bool MultipleLinksAllowed { get { return false; } }
-            public IConsistentNode Properties { get { return null; } }
-            public PortState PortState { get { return default(PortState); } }
-            public PortDirection ViewDirection { get { return PortDirection.In; } }
-            public bool Enabled { get { return true; } }
-            public ISubBlock Parent { get { return block; } }
-            public IBlock MainBlock { get { return block; } }
-            public bool IsInnerPort { get; }
-            public bool IsDeletable { get { return true; } }
-            public void AddLink(ILink link) { links.Add(link); }
-            public void LinkCreated(ILink link) { }
-            public void RemoveLink(ILink link) { links.Remove(link); }
-            public string GetId() { return block.Id + "/" + Name; }
         }
     }
 }

@@ -13,6 +13,7 @@ using torneTec.ConfigurationDesk.HCSAccess.XMLInterpreter;
 using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.SystemConfiguration;
+using torneTec.HostCoreServer.TopologyEditing;
 using Xunit;
 
 namespace Security.Tests
@@ -20,14 +21,12 @@ namespace Security.Tests
     [Collection("CfgDeskSolution")]
     public class Part048Tests : IClassFixture<X11Display>
     {
-        // As 024's ApplicationType setter creates it (053); the hardware topology holds a board with
-        // an inner port linked to a connector's pin, all in the configuration.
-        internal static ISystemConfiguration Create(Part054Tests.Builder builder)
+        // As 024's ApplicationType setter creates it (053), with a topology of two modules (Part054Tests.Hardware);
+        // the hardware component holds a board with an inner port linked to a connector's pin, all in the configuration.
+        internal static ISystemConfiguration Create()
         {
-            object[] args = new object[2] { CfgDeskApplicationId.GetId(new object()), "PSSC" };
-            ISystemConfiguration sc = AssemblyLoader.CreateObjectFromAssembly<ISystemConfiguration>("torneTec.HostCoreServer.SystemConfiguration.SystemConfiguration", "torneTec.Hcs.SystemConfiguration.dll", args);
+            ISystemConfiguration sc = Part054Tests.Hardware(2);
             HWSysSpec hardware = (HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology);
-            hardware.TopologyBuilder = builder;
             Block board = new Block("Board1");
             Block connector = new Block("Connector1");
             hardware.Blocks.Add(board);
@@ -68,7 +67,7 @@ namespace Security.Tests
         [Fact]
         public void LayoutFileGivesViewWithColumnsAndRowsOfBlocksPortsAndLinks()
         {
-            Create(new Part054Tests.Builder());
+            Create();
 
             ITreeViewData view = DataModel.TreeViewData("HardwareView");
             Assert.Equal(new[] { "Name", "Type", "Direction" }, view.Columns.Cast<PropertyColumn<object>>().Select(c => c.Caption));
@@ -79,9 +78,8 @@ namespace Security.Tests
         [Fact]
         public void APsscApplicationsViewMenuOffersNoTopologyEditing()
         {
-            Part054Tests.Builder builder = new Part054Tests.Builder();
-            Create(builder);
-            DataModel.StandardChangeSet("HardwareSelection").Add(builder.CreateElement(Part054Tests.Builder.Class, null, null));
+            ITopologyBuilder builder = Create().GetTopologyBuilder(ComponentType.HardwareTopology);
+            DataModel.StandardChangeSet("HardwareSelection").Add(builder.CreateElement(builder.GetCreatableElementClasses(null, null).First(), null, null));
             try
             {
                 Assert.Empty(DataModel.TreeViewData("HardwareView").ContextMenu(null, null).Items);
