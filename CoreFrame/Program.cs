@@ -64,6 +64,10 @@ namespace torneTec.Hcs.CoreFrame
                 System.Threading.Thread.Sleep(50);
             }
             Console.WriteLine("platform manager: " + platformManager.DeviceList.Count + " device(s)");
+            foreach (IDeviceHandle device in platformManager.DeviceList)
+            {
+                PrintTopology(device);
+            }
             Console.WriteLine("serving; close standard input to shut down");
             Console.Out.Flush();
             while (Console.In.ReadLine() != null)
@@ -80,6 +84,27 @@ namespace torneTec.Hcs.CoreFrame
             }
             Console.WriteLine("shut down, core was running: " + provider.DisconnectMethod());
             return 0;
+        }
+
+        /// <summary>Prints the hardware objects of the device's topology (its inventory, read at start-up) with the plugin
+        /// whose "Init" tasks ran for each.</summary>
+        private static void PrintTopology(IDeviceHandle device)
+        {
+            for (int wait = 0; wait < 200 && device.Device == null; wait++)
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+            HostCoreServer.HWSystem.ITopology topology = device.Device as HostCoreServer.HWSystem.ITopology;
+            if (topology == null)
+            {
+                return;
+            }
+            foreach (HostCoreServer.HWSystem.IHardwareObject element in topology.GetElements(null))
+            {
+                var plugin = HostCoreServer.AssemblyLoad.AssemblyLoader.CreateObject<HostCoreServer.HWSystem.Plugin.IVersionCompare>(
+                    HostCoreServer.HWSystem.HWSystemClassStrings.BuildPluginString(element.DSNumber.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+                Console.WriteLine("  " + element.ModulePosition.ModuleType + " " + element.Name + " DS" + element.DSNumber + (plugin == null ? "" : ", plugin " + plugin.GetType().Name));
+            }
         }
 
         /// <summary>Prints every submitted message.</summary>

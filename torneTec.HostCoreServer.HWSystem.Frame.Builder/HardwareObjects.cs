@@ -137,21 +137,22 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         {
             ConfigElement = new ModuleConfiguration(this);
             AddPins("AnaChnlMap", "Analog", null);
-            AddPins("DigChnlMap", "Digital", i => (Mask("DigInMask", i) | Mask("DigOutMask", i)));
-            AddPins("IopChnlMap", "Connector", null);
+            AddPins("DigChnlMap", "Digital", (slot, pin, channel) => ((Mask("DigInMask", slot) | Mask("DigOutMask", slot)) & (1u << pin)) != 0);
+            // an IO pin whose entry names no channel of its slot is not in use
+            AddPins("IopChnlMap", "Connector", (slot, pin, channel) => channel < Mask("ChnlCnt", slot));
         }
 
         /// <summary>Adds a signal for each pin of an inventory channel map (one map a slot of the module, one entry a
         /// pin, the entry the pin's channel), at the pin's board slot (counted from the module's slot) and 1-based
-        /// number; a pin mask, where given, selects the pins in use.</summary>
-        private void AddPins(string map, string portType, Func<int, uint> mask)
+        /// number; a test of slot, pin and channel, where given, selects the pins in use.</summary>
+        private void AddPins(string map, string portType, Func<int, int, uint, bool> used)
         {
             uint[][] slots = GetInventoryData(map) as uint[][] ?? new uint[0][];
             for (int slot = 0; slot < slots.Length; slot++)
             {
                 for (int pin = 0; slots[slot] != null && pin < slots[slot].Length; pin++)
                 {
-                    if (mask == null || (mask(slot) & (1u << pin)) != 0)
+                    if (used == null || used(slot, pin, slots[slot][pin]))
                     {
                         AddSignal(new SignalPosition(ModulePosition.Slot + (uint)slot, (uint)pin + 1, portType), new Dictionary<string, object> { { "ChannelNo", slots[slot][pin] } });
                     }

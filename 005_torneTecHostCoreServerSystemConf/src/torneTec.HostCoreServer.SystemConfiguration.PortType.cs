@@ -22,7 +22,6 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         /// </summary>
         Unknown = 300,
         CAN,
-        DIO,
         DigitalIn,
         DigitalOut,
         Power,

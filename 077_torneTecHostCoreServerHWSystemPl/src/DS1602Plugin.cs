@@ -80,22 +80,22 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         /// </summary>
         public void CreateMCModule(ICollection<ICNComponent> components, CreateMCComponent CreateMCComp)
         {
-            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("BIT", "PLD Bit I/O", "BIT_IO", 1, 1, 40, 0, SystemConfiguration.PortType.DIO, SystemConfiguration.PortDirection.I_O))));
-            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("TPU_A", "TPU A", "TPU", 41, 1, 16, 0, SystemConfiguration.PortType.DIO, SystemConfiguration.PortDirection.I_O))));
-            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("TPU_B", "TPU B", "TPU", 57, 2, 16, 0, SystemConfiguration.PortType.DIO, SystemConfiguration.PortDirection.I_O))));
-            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("TPU_C", "TPU C", "TPU", 73, 3, 16, 0, SystemConfiguration.PortType.DIO, SystemConfiguration.PortDirection.I_O))));
+            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("BIT", "PLD Bit I/O", "BIT_IO", 1, 1, 40, 0, SystemConfiguration.PortType.Digital, SystemConfiguration.PortDirection.I_O))));
+            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("TPU_A", "TPU A", "TPU", 41, 1, 16, 0, SystemConfiguration.PortType.Digital, SystemConfiguration.PortDirection.I_O))));
+            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("TPU_B", "TPU B", "TPU", 57, 2, 16, 0, SystemConfiguration.PortType.Digital, SystemConfiguration.PortDirection.I_O))));
+            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("TPU_C", "TPU C", "TPU", 73, 3, 16, 0, SystemConfiguration.PortType.Digital, SystemConfiguration.PortDirection.I_O))));
             {
                 // The MIOS parent has no pins and no channels of its own; it only groups PWMSM and
                 // DASM, which continue the numbering at 89.
-                ICNComponent part = CreateMCComp(BuildComponentList(GetMCCompPart("MIOS", "MIOS", "MIOS", 0, 1, 0, 0, SystemConfiguration.PortType.DIO, SystemConfiguration.PortDirection.I_O)));
-                part.SubComponents.Add(CreateMCComp(BuildComponentList(GetMCCompPart("PWMSM", "PWMSM", "MIOS", 89, 1, 12, 0, SystemConfiguration.PortType.DIO, SystemConfiguration.PortDirection.I_O))));
-                part.SubComponents.Add(CreateMCComp(BuildComponentList(GetMCCompPart("DASM", "DASM", "MIOS", 101, 1, 10, 0, SystemConfiguration.PortType.DIO, SystemConfiguration.PortDirection.I_O))));
+                ICNComponent part = CreateMCComp(BuildComponentList(GetMCCompPart("MIOS", "MIOS", "MIOS", 0, 1, 0, 0, SystemConfiguration.PortType.Digital, SystemConfiguration.PortDirection.I_O)));
+                part.SubComponents.Add(CreateMCComp(BuildComponentList(GetMCCompPart("PWMSM", "PWMSM", "MIOS", 89, 1, 12, 0, SystemConfiguration.PortType.Digital, SystemConfiguration.PortDirection.I_O))));
+                part.SubComponents.Add(CreateMCComp(BuildComponentList(GetMCCompPart("DASM", "DASM", "MIOS", 101, 1, 10, 0, SystemConfiguration.PortType.Digital, SystemConfiguration.PortDirection.I_O))));
                 // The parent is added only after both sub-blocks are attached.
                 components.Add(part);
             }
             // SER covers 113..116 and ADCTRIG covers 119..120, which is input only.
-            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("SER", "DSSER I/O", "SER", 113, 1, 4, 0, SystemConfiguration.PortType.DIO, SystemConfiguration.PortDirection.I_O))));
-            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("ADCTRIG", "QADC Trigger", "ADCTRIG", 119, 1, 2, 0, SystemConfiguration.PortType.DIO, SystemConfiguration.PortDirection.Input))));
+            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("SER", "DSSER I/O", "SER", 113, 1, 4, 0, SystemConfiguration.PortType.Digital, SystemConfiguration.PortDirection.I_O))));
+            components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("ADCTRIG", "QADC Trigger", "ADCTRIG", 119, 1, 2, 0, SystemConfiguration.PortType.Digital, SystemConfiguration.PortDirection.Input))));
             // From QADC on, start pins begin again at 1, apart from the numbering above.
             components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("QADC", "QADC", "QADC", 1, 1, 40, 0, SystemConfiguration.PortType.Analog, SystemConfiguration.PortDirection.Input))));
             components.Add(CreateMCComp(BuildComponentList(GetMCCompPart("TouCAN_A", "CAN_A", "CAN", 1, 1, 1, 0, SystemConfiguration.PortType.CAN, SystemConfiguration.PortDirection.I_O))));
@@ -119,9 +119,9 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                 {
                     for (int i = 0; i < connector.Pins.Count; i++)
                     {
-                        // A pin is described only when the name table gives an index for its
-                        // position, and it is then marked as a power pin.
-                        int iNameIndex = Array.IndexOf(FCSystemPinName, i);
+                        // A pin is described only when the slot-pin table lists its position,
+                        // and it is then marked as a power pin.
+                        int iNameIndex = Array.IndexOf(FCSystemSlotPins, i);
                         if (iNameIndex != -1)
                         {
                             setPinProperties(connector.Pins[i], FCSystemPinName[iNameIndex], FCSystemPinDesc[iNameIndex], ConnectorPinType.Power);

@@ -1,7 +1,8 @@
 /* Stand-in for HACC.dll, the native access layer of the RapidPro real-time hardware that
  * 011 (torneTec.HostCoreServer.HWAccess) calls. It holds one plugged device (type 44) with a
- * small rack: one processor board, one IO board and a few modules. Each module has a memory
- * that reads back what was written; the inventory describes the rack. */
+ * small rack: a processor board, an IO board, a control board and a power board with the
+ * modules and connectors of the plugins the parts provide. Each module has a memory that reads
+ * back what was written; the inventory describes the rack. */
 #include <string.h>
 #include <stdint.h>
 
@@ -10,9 +11,9 @@
 #define DEVICE_SERIAL "HACC-0001"
 #define SYSTEM_SERIAL 4711u
 #define FIRMWARE_VERSION "1.0.0"
-#define MODULES 4
+#define MODULES 7
 #define MODULE_MEMORY 8192
-#define LAYERS 3
+#define LAYERS 5
 #define ERR_NO_DEVICE 4356
 #define ERR_RANGE 5
 
@@ -26,10 +27,10 @@ static uint8_t memory[LAYERS][MODULES][MODULE_MEMORY]; /* per layer (unit) and s
 /* The inventory: DSIM structures in 32 bit words, pointers are byte offsets into it. Each node is
  * an entry (structID 0x100, ClassID, VirClassID, pClass, PtrCnt, pPtr, NodeSize) pointing at its
  * class structure (system 0x200, rack 0x300, board 0x500, module 0x600), whose words 4..6 are
- * pSpecial, NameSize and pName; the special structure names the kind (0x501 processor board,
- * 0x502 IO board, 0x601 processor module, 0x602 signal conditioning module, 0x603 COM module,
- * 0x605 connector module). */
-#define INVENTORY_WORDS 1024
+ * pSpecial, NameSize and pName; the special structure names the kind (0x501 processor or control
+ * board, 0x502 IO (signal conditioning) board, 0x503 power board, 0x601 processor module, 0x602
+ * signal conditioning or power stage module, 0x603 COM module, 0x605 connector module). */
+#define INVENTORY_WORDS 2048
 static uint32_t inventory[INVENTORY_WORDS];
 static int inventoryLength;
 
@@ -89,15 +90,48 @@ static int module(int boardEntry, const char *text, uint32_t specialId, uint32_t
     return e;
 }
 
-/* the routing tables of a board (digital, analog): for each of two slots eight digital and four
+/* the routing tables of a board (digital, analog): for each of six slots eight digital and four
  * analog pins, each byte the processor signal (backplane pin) that pin is routed to */
 static void routing(int boardClass, uint32_t first)
 {
-    int dig = put(4), ana = put(2);
-    for (int i = 0; i < 16; i++) inventory[dig + i / 4] |= (first + i) << (3 - i % 4) * 8;
-    for (int i = 0; i < 8; i++) inventory[ana + i / 4] |= (first + 32 + i) << (3 - i % 4) * 8;
-    inventory[boardClass + 24] = 8; inventory[boardClass + 25] = 16; inventory[boardClass + 26] = (uint32_t)dig * 4;
-    inventory[boardClass + 27] = 4; inventory[boardClass + 28] = 8; inventory[boardClass + 29] = (uint32_t)ana * 4;
+    int dig = put(12), ana = put(6);
+    for (int i = 0; i < 48; i++) inventory[dig + i / 4] |= (first + i) << (3 - i % 4) * 8;
+    for (int i = 0; i < 24; i++) inventory[ana + i / 4] |= (first + 32 + i) << (3 - i % 4) * 8;
+    inventory[boardClass + 24] = 8; inventory[boardClass + 25] = 48; inventory[boardClass + 26] = (uint32_t)dig * 4;
+    inventory[boardClass + 27] = 4; inventory[boardClass + 28] = 24; inventory[boardClass + 29] = (uint32_t)ana * 4;
+}
+
+/* a board of the rack on its layer with its routing tables and room for the given number of modules */
+static int board(int rack, const char *text, uint32_t specialId, int specialWords, uint32_t dsNumber, uint32_t layer, uint32_t first, int modules)
+{
+    int c = klass(0x500, 31, text, specialId, specialWords);
+    inventory[c + 7] = dsNumber;
+    inventory[c + 8] = layer;
+    inventory[c + 9] = 2000 + layer; /* SerialNo */
+    routing(c, first);
+    int e = entry(c, modules);
+    child(rack, e);
+    return e;
+}
+
+/* a signal conditioning (VirClassID SC) or power stage (PS) module of one slot with its channels on as many
+ * digital input and IO pins and the given number of analog pins (per-pin channel maps); an IO pin that
+ * carries no channel is marked 0xFF */
+static void channels(int board, const char *text, uint32_t virClass, uint32_t dsNumber, uint32_t slot, int count, int analogPins)
+{
+    int m = module(board, text, 0x602, dsNumber, slot), c = (int)inventory[m + 4] / 4, special = (int)inventory[c + 4] / 4;
+    inventory[c + 3] = virClass;
+    inventory[special + 9] = 1;                      /* SlotCnt */
+    inventory[special + 10] = (uint32_t)count;       /* ChnlCnt */
+    inventory[special + 11] = (uint32_t)analogPins;  /* AnaPinCnt */
+    inventory[special + 12] = (1u << count) - 1;     /* DigInMask */
+    inventory[special + 14] = (uint32_t)count;       /* ChnlCntSlot */
+    for (int i = 0; i < 9; i++)
+    {
+        if (i < analogPins) inventory[special + 15 + i] = (uint32_t)i; /* AnaChnlMap */
+        if (i < 8) inventory[special + 23 + i] = (uint32_t)i;         /* DigChnlMap */
+        inventory[special + 31 + i] = i < count ? (uint32_t)i : 0xFF; /* IopChnlMap */
+    }
 }
 
 static void buildInventory(void)
@@ -107,44 +141,35 @@ static void buildInventory(void)
     inventory[system + 4] = (uint32_t)klass(0x200, 10, "RapidPro", 0x200, 2) * 4;
     int rackClass = klass(0x300, 12, "Rack", 0x300, 2);
     inventory[rackClass + 7] = 1; /* ConfigID */
-    inventory[rackClass + 8] = 1; /* MaxUnitCnt */
-    inventory[rackClass + 11] = 1; /* RealUnitCnt */
-    int rack = entry(rackClass, 2);
+    inventory[rackClass + 8] = 4; /* MaxUnitCnt */
+    inventory[rackClass + 11] = 4; /* RealUnitCnt */
+    int rack = entry(rackClass, 4);
     child(system, rack);
 
-    int cpuClass = klass(0x500, 31, "ProcessorBoard", 0x501, 10);
-    inventory[cpuClass + 7] = 1401; /* DsNumber */
-    inventory[cpuClass + 8] = 1;    /* Layer */
-    inventory[cpuClass + 9] = 2001; /* SerialNo */
-    routing(cpuClass, 0);
-    int cpu = entry(cpuClass, 2);
-    child(rack, cpu);
+    int cpu = board(rack, "ProcessorBoard", 0x501, 10, 1401, 1, 0, 3);
     module(cpu, "ProcessorModule", 0x601, 1603, 0);
     module(cpu, "ComModule", 0x603, 1512, 1);
+    module(cpu, "RearConnector", 0x605, 1693, 2); /* the processor's rear connector */
 
-    int ioClass = klass(0x500, 31, "IOBoard", 0x502, 5);
-    inventory[ioClass + 7] = 1621;
-    inventory[ioClass + 8] = 2;
-    inventory[ioClass + 9] = 2002;
-    routing(ioClass, 8);
-    int io = entry(ioClass, 2);
-    child(rack, io);
-    /* a signal conditioning module (VirClassID SC) in slot 2 with 4 channels on 4 analog pins, 4 digital
-     * input pins and 4 IO pins (per-pin channel maps), and a connector in slot 1 */
-    int sc = module(io, "SCModule", 0x602, 1626, 2), scClass = (int)inventory[sc + 4] / 4, scSpecial = (int)inventory[scClass + 4] / 4;
-    inventory[scClass + 3] = 65792;
-    inventory[scSpecial + 9] = 1;  /* SlotCnt */
-    inventory[scSpecial + 10] = 4; /* ChnlCnt */
-    inventory[scSpecial + 11] = 4; /* AnaPinCnt */
-    inventory[scSpecial + 12] = 0x0F; /* DigInMask: digital pins 1..4 */
-    inventory[scSpecial + 14] = 4; /* ChnlCntSlot */
-    for (int i = 0; i < 4; i++)
-    {
-        inventory[scSpecial + 15 + i] = i; /* AnaChnlMap */
-        inventory[scSpecial + 23 + i] = i; /* DigChnlMap */
-        inventory[scSpecial + 31 + i] = i; /* IopChnlMap */
-    }
+    int io = board(rack, "IOBoard", 0x502, 5, 1621, 2, 8, 5);
+    /* signal conditioning modules: in slot 2 4 channels on 4 analog, 4 digital input and 4 IO pins; the others
+     * with their plugins' channels; the connector of the board's backplane in slot 1 */
+    channels(io, "SCModule", 65792, 1626, 2, 4, 4);
+    channels(io, "SCModule2", 65792, 1631, 3, 2, 0);
+    channels(io, "SCModule3", 65792, 1635, 4, 2, 0);
+    channels(io, "SCModule4", 65792, 1638, 5, 8, 0);
     module(io, "ConnectorModule", 0x605, 1672, 1);
+
+    /* a control board with a second processor module, a signal conditioning module and its screw connector */
+    int control = board(rack, "ControlBoard", 0x501, 10, 1601, 3, 56, 3);
+    module(control, "ProcessorModule2", 0x601, 1602, 0);
+    channels(control, "SCModule5", 65792, 1615, 2, 2, 0);
+    module(control, "ConnectorModule2", 0x605, 1671, 1);
+
+    /* a power board with a power stage module (VirClassID PS) and its power connector */
+    int power = board(rack, "PowerBoard", 0x503, 5, 1651, 4, 64, 2);
+    channels(power, "PSModule", 66048, 1662, 2, 6, 0);
+    module(power, "ConnectorModule3", 0x605, 1673, 1);
 }
 
 int HACC_getDeviceCount(void) { return 1; }

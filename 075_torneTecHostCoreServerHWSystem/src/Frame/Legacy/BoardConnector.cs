@@ -10,7 +10,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Legacy
     using IConsistentNode = torneTec.HostCoreServer.IConsistentNode;
 
     /// <summary>
-    /// Wraps a plugin-side connector, copying its position, a connector type and the pins once at
+    /// Wraps a plugin-side connector, copying its position, its connector type and the pins once at
     /// construction. Later changes to the source are not reflected.
     /// </summary>
     internal class BoardConnector : HostCoreServer.HWSystem.IConnector
@@ -32,12 +32,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Legacy
             // throws InvalidCastException.
             position = ModulePositionWrapper.Convert((RapidProPosition)connector.ModulePosition);
 
-            // Any name containing "FC" anywhere counts as FC. Every other name, including one
-            // without any match, falls back to CMC. Connector uses a stricter "FCON" prefix test.
-            if (connector.Name.Contains("FC"))
-                type = ConnectorType.FC;
-            else
-                type = ConnectorType.CMC;
+            // The type is the connector's own, as its board's plugin gave it.
+            type = connector.ConnectorType;
             // Pins keep the source order. Each one is wrapped, so the list holds BoardConnectorPin
             // objects, not the source pins.
             foreach (IConnectorPin pin in connector.Pins)

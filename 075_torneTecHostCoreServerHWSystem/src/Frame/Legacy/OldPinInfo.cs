@@ -13,9 +13,29 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Legacy
             Parent = parent; SlotType = slotType; Finished = finished;
         }
 
+        /// <summary>A pin of the frame's topology as the routing plugin of the board <paramref name="parent"/> sees it:
+        /// a module's IO pin (frame type "Connector") takes the port type under which that board routes it.</summary>
         internal OldPinInfo(Frame.IPinPosition pin, HWSystem.IHardwareObject parent)
             : this(pin.System, pin.Rack, pin.Layer, pin.Board, pin.Slot, pin.PinNumber, pin.Type, parent, pin.SlotType)
         {
+            if (Type == PortType.Connector)
+            {
+                Type = IOPinType(parent.ModulePosition.BoardType);
+            }
+        }
+
+        /// <summary>The port type of a module's IO pin on a board of the kind (the inventory's board structure): a
+        /// consistency control output on a control board, a backplane connector pin on a signal conditioning board,
+        /// a power pin on a power board.</summary>
+        private static PortType IOPinType(int boardType)
+        {
+            switch (boardType)
+            {
+                case 0x501: return PortType.ConsistencyControlOut;
+                case 0x502: return PortType.BackplaneConnectorPin;
+                case 0x503: return PortType.Power;
+                default: return PortType.Connector;
+            }
         }
 
         public uint System { get; private set; }

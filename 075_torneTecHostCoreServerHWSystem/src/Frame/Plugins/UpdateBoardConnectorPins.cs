@@ -55,6 +55,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins
                 // out.
                 if (connModule.ModulePosition.Layer == this.module.ModulePosition.Layer)
                 {
+                    // The board's plugin gives each of its connectors its type.
+                    connector.Add("ConnectorType", this.plugin.GetConnectorType(connector));
                     yield return new Legacy.BoardConnector(connector);
                 }
             }
