@@ -97,14 +97,16 @@ namespace Security.Tests
             Assert.Equal("RapidPro", topology.DeviceName);
             IHardwareObject rack = Assert.Single(topology.GetElements("Rack"));
             Assert.Same(topology, rack.Parent);
-            Assert.Equal(new[] { "IOBoard", "ProcessorBoard" }, topology.GetElements("Board").Select(b => b.Name).OrderBy(n => n));
+            Assert.Equal(new uint[] { 1401, 1621, 1601, 1651 }, topology.GetElements("Board").Select(b => b.DSNumber));
             IBoard io = topology.GetBoard(topology.GetElements("Board").First(b => b.Name == "IOBoard").ModulePosition);
             Assert.Same(rack, io.Parent);
             Assert.Equal(new uint[] { 1 }, io.Connectors.Select(c => c.ModulePosition.Slot));
             Assert.All(io.Connectors, c => Assert.Equal(1672u, c.DSNumber));
-            IHardwareObject mc = Assert.Single(topology.GetElements("MC"));
-            Assert.Equal("ProcessorBoard", ((IHardwareObject)mc.Parent).Name);
-            Assert.Equal(1603u, mc.DSNumber);
+            // the processor modules DS1603 on the processor board, DS1602 on the control board
+            Assert.Equal(new[] { "1603 ProcessorBoard", "1602 ControlBoard" }, topology.GetElements("MC").Select(mc => mc.DSNumber + " " + ((IHardwareObject)mc.Parent).Name));
+            Assert.Equal(new uint[] { 1626, 1631, 1635, 1638, 1615 }, topology.GetElements("SC").Select(m => m.DSNumber));
+            Assert.Equal(1662u, Assert.Single(topology.GetElements("PS")).DSNumber);
+            Assert.Equal(new uint[] { 1693, 1672, 1671, 1673 }, topology.GetElements("CON").Select(c => c.DSNumber));
             Assert.Single(topology.GetElements("COM"));
         }
     }

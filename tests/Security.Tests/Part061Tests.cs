@@ -183,7 +183,7 @@ namespace Security.Tests
                 // the device type 44 plugin (027) gave the topology the handler of its system, which hands out the helpers
                 var topology = (torneTec.HostCoreServer.HWSystem.Frame.Builder.Topology)device.Device;
                 var handler = Assert.IsType<DiagnosisHandler>(topology.DiagnosisHandler);
-                IHardwareObject mc = topology.GetElements("MC").Single();
+                IHardwareObject mc = topology.GetElements("MC").First();
                 Assert.Same(handler.GetModuleHandler(mc), mc.DiagnoseHelper);
 
                 // monitoring on (run) and off (idle): the device's polling reports each change through the hardware access

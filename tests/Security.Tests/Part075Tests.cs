@@ -55,7 +55,7 @@ namespace Security.Tests
         {
             CorePlatformManager manager = new CorePlatformManager(true);
             ITopology topology = StandInTopology(manager);
-            IHardwareObject module = Assert.Single(topology.GetElements("SC"));
+            IHardwareObject module = topology.GetElements("SC").First();
             RapidProPosition position = (RapidProPosition)module.ModulePosition;
             IPluginLoader loader = new PluginLoader();
 
@@ -73,13 +73,13 @@ namespace Security.Tests
         {
             CorePlatformManager manager = new CorePlatformManager(true);
             Topology topology = StandInTopology(manager);
-            HWModule module = (HWModule)topology.GetElements("SC").Single();
+            HWModule module = (HWModule)topology.GetElements("SC").First();
 
             topology.RunTasks("Read.Mounting");
             IConsistentNode mounting = module.Properties.GetNode("Mounting Parameters");
             mounting.GetValue("UMIN").Value = 2.0;
             mounting.GetValue("UMAX").Value = 9.0;
-            Assert.Equal(1, topology.RunTasks("Write.Mounting"));
+            Assert.Equal(6, topology.RunTasks("Write.Mounting"));
             mounting.GetValue("UMIN").Value = 0.0;
             topology.RunTasks("Read.Mounting");
             Assert.Equal(2.0, System.Convert.ToDouble(module.Properties.GetValue("Mounting Parameters\\UMIN").Value));
@@ -87,7 +87,7 @@ namespace Security.Tests
 
             IConsistentValue voltage = ((IDataModelNode)module.ConfigElement.ConfigData).ConsistentNode.GetValue("Channel 3\\Configuration\\Output Voltage");
             voltage.Value = 4.0;
-            Assert.Equal(1, topology.RunTasks("Write.Configuration"));
+            Assert.Equal(6, topology.RunTasks("Write.Configuration"));
             voltage.Value = 0.0;
             topology.RunTasks("Read.Configuration");
             Assert.Equal(4.0, System.Convert.ToDouble(voltage.Value));
@@ -102,10 +102,10 @@ namespace Security.Tests
             IDeviceHandle device = manager.DeviceList.First();
 
             // the stand-in's modules carry firmware 1.4, which the DS1626 plugin requires
-            Assert.False(topology.GetElements("SC").Single().UpdateRequired);
-            Assert.Equal(104, ((ConnectorObject)topology.GetElements("CON").Single()).Pins.Count);
+            Assert.False(topology.GetElements("SC").First().UpdateRequired);
+            Assert.Equal(104, ((ConnectorObject)topology.GetElements("CON").Single(c => c.DSNumber == 1672)).Pins.Count);
             device.WriteModHWC(1, 1, 1, 1, 0, 0x1000, System.Text.Encoding.UTF8.GetBytes("CPU board\0"));
-            Assert.Equal(4, topology.RunTasks("Init.Name"));
+            Assert.Equal(6, topology.RunTasks("Init.Name"));
             Board board = (Board)topology.GetElements("Board").Single(b => b.Name == "ProcessorBoard");
             Assert.Equal("CPU board", board.Data.GetValue("General\\Name").Value);
             manager.Disconnect();
@@ -117,13 +117,47 @@ namespace Security.Tests
         {
             CorePlatformManager manager = new CorePlatformManager(true);
             Topology topology = StandInTopology(manager);
-            IONode processor = (IONode)topology.GetElements("MC").Single();
+            // the last processor of the topology, the DS1602, whose signals are digital like the DS1603's
+            IONode processor = (IONode)topology.GetElements("MC").Last();
             Board io = (Board)topology.GetElements("Board").Single(b => b.Name == "IOBoard");
+            HWModule sc = (HWModule)topology.GetElements("SC").First();
 
-            // the SC module's digital pins 1..4 sit in board slot 2: row 1 of the IO board's digital table
-            var routed = processor.Components.SelectMany(c => c.Channels).SelectMany(c => c.Signals).Where(s => s.RoutedSignals.Count > 0).ToList();
+            // the DS1626's digital pins 1..4 sit in board slot 2: row 1 of the IO board's digital table
+            var routed = processor.Components.SelectMany(c => c.Channels).SelectMany(c => c.Signals).Where(s => s.RoutedSignals.Any(r => ((Signal)r).Owner == sc)).ToList();
+            Assert.Equal(1602u, processor.DSNumber);
             Assert.Equal(io.DigitalRouting[1].Take(4), routed.Select(s => s.SignalPosition.SlotPinNumber));
-            Assert.All(routed, s => Assert.Equal("SC", ((Signal)Assert.Single(s.RoutedSignals)).Pin.SlotType));
+            Assert.All(routed, s => Assert.Equal("Digital", s.SignalPosition.PortType));
+            manager.Disconnect();
+        }
+
+        [Fact]
+        public void EachBoardsRoutingPluginJoinsTheModulesIOPinsToThePinsOfItsConnectorThatNameTheirSlotAndPin()
+        {
+            CorePlatformManager manager = new CorePlatformManager(true);
+            Topology topology = StandInTopology(manager);
+
+            // the modules in slot 2 of the IO, control and power boards: their IO pins, as many as their channel
+            // maps name channels (the DS1626: 4 of 9 entries), each carried by the connector pin S2_IO<pin> of their board
+            var modules = topology.GetElements(null).OfType<HWModule>().Where(m => m.ModulePosition.Slot == 2).ToList();
+            Assert.Equal(new uint[] { 1626, 1615, 1662 }, modules.Select(m => m.DSNumber));
+            Assert.Equal(new[] { 4, 2, 6 }, modules.Select(m => m.Signals.Count(s => ((Signal)s).SignalPosition.PortType == "Connector")));
+            foreach (HWModule module in modules)
+            {
+                foreach (Signal io in module.Signals.Cast<Signal>().Where(s => s.SignalPosition.PortType == "Connector"))
+                {
+                    Signal pin = (Signal)Assert.Single(io.RoutedSignals);
+                    Assert.Equal("S2_IO" + io.SignalPosition.SlotPinNumber, pin.SignalName);
+                    Assert.Same(module.Parent, ((IHardwareObject)pin.Owner).Parent);
+                    Assert.Same(io, Assert.Single(pin.RoutedSignals));
+                }
+            }
+
+            // each board's plugin typed its connector, and the IO board's names the USB pins of its backplane connector;
+            // the processor board has no plugin: its connector keeps the type of its name
+            Assert.Equal(new[] { ConnectorType.MC, ConnectorType.BackplanePin, ConnectorType.ScreewStandard, ConnectorType.Power },
+                topology.GetElements("CON").Select(c => ((ConnectorObject)c).ConnectorType).ToArray());
+            ConnectorObject backplane = (ConnectorObject)topology.GetElements("CON").Single(c => c.DSNumber == 1672);
+            Assert.Equal(new[] { "USB_VBUS", "USB_D+", "USB_D-", "USB_GND" }, backplane.Pins.Skip(100).Select(p => p.SignalName));
             manager.Disconnect();
         }
     }
