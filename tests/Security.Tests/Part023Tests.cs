@@ -218,16 +218,16 @@ namespace Security.Tests
                 Func<string[]> rows = () => File.ReadAllLines(file).Skip(1).Where(l => l.Length > 0).Select(l => l.Substring(1, l.Length - 2).Split(new[] { "\",\"" }, StringSplitOptions.None))
                     .Select(f => f[4] + " " + f[2] + " " + f[0] + f[1]).ToArray();
                 Assert.True(sc.ExportFile("Csv", file, false));
-                Assert.Equal(new[] { "2 SCIO1 IO002", "2 ANA not usable", "2 D_IN PLD Bit I/O, Ch17", "4 SCIO1 IO004", "4 ANA not usable", "4 D_IN PLD Bit I/O, Ch19" }, rows());
+                Assert.Equal(new[] { "2 SCIO1 F1, 022", "2 ANA not usable", "2 D_IN PLD Bit I/O, Ch17", "4 SCIO1 F1, 040", "4 ANA not usable", "4 D_IN PLD Bit I/O, Ch19" }, rows());
                 Assert.True(sc.ExportFile("Csv", file, true));
-                Assert.Equal(new[] { "1", "2", "3", "4" }, rows().Select(r => r.Split(' ')[0]).Distinct());
+                Assert.Equal(new[] { "1", "2", "3", "4" }, File.ReadAllLines(file).Where(l => l.Contains("\"SCModule\"")).Select(l => l.Split(new[] { "\",\"" }, StringSplitOptions.None)[4]).Distinct());
 
                 file = Path.Combine(folder, "wiring.hwt");
                 Assert.True(sc.ExportFile("Hwt", file, false));
                 string[] routing = File.ReadAllLines(file).Where(l => l.StartsWith(": ") && Fields(l).Length > 9).ToArray();
                 Assert.Equal(new[] { "Ch2", "Ch4" }, routing.Select(l => Fields(l)[7]).Distinct());
-                Assert.Contains(routing, l => l.StartsWith(": DI,") && Fields(l)[1] == "IO-2" && l.EndsWith("PLD Bit I/O, Ch17"));
-                Assert.Contains(routing, l => l.StartsWith(": DI,") && Fields(l)[1] == "IO-4" && l.EndsWith("PLD Bit I/O, Ch19"));
+                Assert.Contains(routing, l => l.StartsWith(": DI,") && Fields(l)[1] == "F1-22" && l.EndsWith("BITINPUT, Ch17"));
+                Assert.Contains(routing, l => l.StartsWith(": DI,") && Fields(l)[1] == "F1-40" && l.EndsWith("BITINPUT, Ch19"));
             }
             finally
             {

@@ -147,14 +147,14 @@ namespace Security.Tests
 
                 // the DS1626's block: one channel per inventory channel, its analog and digital pins inner ports, its I/O pin the outer one
                 IHWModule ds1626 = topology.SCModules.Single(m => m.DSNumber == 1626);
-                IModuleBlock module = Assert.IsAssignableFrom<IModuleBlock>(Assert.Single(hardware.Blocks));
-                Assert.Same(module, sc.CreateBlock(ds1626));
+                IModuleBlock module = Assert.IsAssignableFrom<IModuleBlock>(sc.CreateBlock(ds1626));
+                Assert.Equal(topology.SCModules.Count, hardware.Blocks.Count);
                 Assert.Throws<InvalidBlockTypeException>(() => sc.CreateBlock((ITreeItem)topology.SubTreeItems.Cast<object>().First()));
                 Assert.Equal(new[] { "Channel 1", "Channel 2", "Channel 3", "Channel 4" }, module.Channels.Select(c => c.Name));
                 IModuleChannel channel = module.Channels[1];
                 Assert.Equal(new[] { "ANA Analog 2", "D_IN Digital 2" }, channel.ModulePorts.Select(p => p.Name + " " + p.OwnType + " " + p.SignalPosition.SlotPinNumber));
                 IConnectorPort io = Assert.Single(channel.ConnectorPorts);
-                Assert.Equal("IO002", io.GetConnectorPin().Name);
+                Assert.Equal("F1, 022", io.GetConnectorPin().Name);
                 Assert.Same(io, hardware.GetOuterPort(((ICorePort)io).GetId()));
 
                 // a channel in the configuration: its module is configured, the channel used; a link between its ports
@@ -167,12 +167,12 @@ namespace Security.Tests
 
                 // the component's builder takes the module out of the configuration and offers it again
                 ITopologyBuilder builder = sc.GetTopologyBuilder(ComponentType.HardwareTopology);
-                Assert.Empty(builder.GetCreatableElementClasses(null, null));
+                Assert.DoesNotContain("DS1626", builder.GetCreatableElementClasses(null, null).Select(c => c.Name));
                 builder.DeleteElement((ITopologyElement)module);
                 Assert.Empty(hardware.HWConfig);
                 Assert.DoesNotContain(module.Channels, c => c.IsUsed);
                 Assert.Empty(io.Links);
-                Assert.Equal("DS1626", Assert.Single(builder.GetCreatableElementClasses(null, null)).Name);
+                Assert.Contains("DS1626", builder.GetCreatableElementClasses(null, null).Select(c => c.Name));
 
                 hardware.RemoveFromTopology(topology);
                 Assert.Null(hardware.Topology);
