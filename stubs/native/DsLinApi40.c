@@ -290,7 +290,7 @@ int DSLIN_STUB_TransmitFrame(int handle, uint8_t id, const uint8_t *data, uint8_
         if (want != 250 && want != len) { f.FrameFlags |= FLAG_ERR_DLC; rx->stats.DetectedResponseErrors++; rx->stats.RxResponseErrors++; }
         DSLIN_CheckLinFrameChecksum(id, data, len, (uint8_t)rx->rxChecksum[id], &sum, &ok);
         if (!ok) { f.FrameFlags |= FLAG_ERR_CHECKSUM; rx->stats.DetectedResponseErrors++; rx->stats.RxResponseErrors++; }
-        else rx->stats.RxResponses++;
+        else if (!(f.FrameFlags & FLAG_ERR_DLC)) rx->stats.RxResponses++;
     }
     enqueue(rx, &f);
     return NoError;

@@ -93,7 +93,7 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void BusStatisticsCountResponsesAndChecksumErrors()
+        public void BusStatisticsCountResponsesAndChecksumAndLengthErrors()
         {
             int tx = Open("LIN1"), rx = Open("LIN2");
             try
@@ -102,16 +102,20 @@ namespace Security.Tests
                 Assert.Equal(ErrorCode.NoError, Functions.SetRxChecksumType(rx, 0x11, ChecksumType.Classic));
                 DSLIN_STUB_TransmitFrame(tx, 0x10, new byte[] { 1, 2 }, 2);
                 DSLIN_STUB_TransmitFrame(tx, 0x11, new byte[] { 3, 4 }, 2);
+                // a response of the wrong length is an error only, even with a good checksum
+                Assert.Equal(ErrorCode.NoError, Functions.SetRxDLC(rx, 0x12, 4));
+                DSLIN_STUB_TransmitFrame(tx, 0x12, new byte[] { 5, 6 }, 2);
 
                 BusData[] data;
                 BusStatistics statistics;
                 Assert.Equal(ErrorCode.NoError, Functions.ReadReceiveQueueEx(rx, out data));
-                Assert.Equal(3, data.Length);
+                Assert.Equal(4, data.Length);
                 Assert.Equal((uint)FrameFlag.ErrChecksum, data[1].FrameFlags & (uint)FrameFlag.ErrChecksum);
-                Assert.Equal(BusDataType.BusStatistics, data[2].BusDataType);
-                Assert.Equal(ErrorCode.NoError, Functions.EncodeBusStatistics(data[2], out statistics));
+                Assert.Equal((uint)FrameFlag.ErrDlc, data[2].FrameFlags & (uint)(FrameFlag.ErrDlc | FrameFlag.ErrChecksum));
+                Assert.Equal(BusDataType.BusStatistics, data[3].BusDataType);
+                Assert.Equal(ErrorCode.NoError, Functions.EncodeBusStatistics(data[3], out statistics));
                 Assert.Equal(1u, statistics.RxResponses);
-                Assert.Equal(1u, statistics.RxResponseErrors);
+                Assert.Equal(2u, statistics.RxResponseErrors);
                 Assert.Equal(19200u, statistics.MeasuredBaudrate);
                 Assert.Equal(152, Marshal.SizeOf(typeof(BusStatistics)));
             }
