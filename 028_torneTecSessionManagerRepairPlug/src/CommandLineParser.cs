@@ -127,6 +127,11 @@ namespace torneTec.SessionManager.RepairPlugins
                             // empty value leaves LogFilePath as an empty string.
                             LogFilePath = arg.Substring("-LogFilePath:".Length);
                             LogFilePathRequested = true;
+                            // From here on the log is written to the given file.
+                            if (LogFilePath.Length != 0)
+                            {
+                                SessionManager.Logging.Logger.Instance.LogFilePath = System.IO.Path.GetFullPath(LogFilePath);
+                            }
                         }
                         else if (patternHelp.IsMatch(arg))
                         {

@@ -85,6 +85,17 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void LogFilePathTakesTheLogOfTheRun()
+        {
+            string programData = MakeSets(out string plugin);
+            string log = Path.Combine(programData, "logs", "repair.log");
+            Assert.Equal(0, Run(programData, "-LogFilePath:" + log + " -Command:info", out string output));
+            string text = File.ReadAllText(log);
+            Assert.Contains("(Command:info): The following files would be replaced", text);
+            Assert.Contains(plugin, text);
+        }
+
+        [Fact]
         public void UnknownOptionAndSecondCommandAreSyntaxErrors()
         {
             string programData = MakeSets(out string plugin);
