@@ -1,45 +1,44 @@
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
+using torneTec.Common.PlatformNavigator;
 using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.HWSystem;
 
 namespace FrameHost
 {
     /// <summary>
-    /// The host's device nodes that the platform navigator (071) shows: one root node per device of
-    /// the platform manager, below it the device's topology (racks, boards, modules, connectors) as
-    /// the device type plugin built it. Node names are the device's serial and the objects' positions.
+    /// The host's device nodes of one device of the platform manager, as the platform navigator (071)
+    /// reads them: a root node of the navigator's node type "Device", below it the device's topology
+    /// (racks, boards, modules, connectors) as the device type plugin built it, named by position.
+    /// The device's state for the navigator's filter is read from the device handle: a device that
+    /// does not answer has no response and is at error level; no device is in an experiment here.
     /// </summary>
-    public class DeviceNodes : INavigatorNodes
+    public class DeviceNodes : INavigatorNodes, IDeviceState2, IDeviceProperties2
     {
-        private readonly List<string> roots = new List<string>();
+        private const string Root = "Device";
+        private readonly IDeviceHandle device;
         private readonly Dictionary<string, string> texts = new Dictionary<string, string>();
         private readonly Dictionary<string, List<string>> children = new Dictionary<string, List<string>>();
 
-        public DeviceNodes(IPlatformManager platformManager)
+        public DeviceNodes(IDeviceHandle device)
         {
-            foreach (IDeviceHandle device in platformManager.DeviceList)
+            this.device = device;
+            texts[Root] = "Device " + device.SerialNumber + " (type " + device.DeviceType + ")";
+            children[Root] = new List<string>();
+            ITopology topology = device.Device as ITopology;
+            foreach (IHardwareObject element in topology == null ? new IHardwareObject[0] : topology.GetElements(null).Cast<IHardwareObject>())
             {
-                string root = "Device" + device.SerialNumber;
-                roots.Add(root);
-                texts[root] = "Device " + device.SerialNumber + " (type " + device.DeviceType + ")";
-                children[root] = new List<string>();
-                ITopology topology = device.Device as ITopology;
-                foreach (IHardwareObject element in topology == null ? new IHardwareObject[0] : topology.GetElements(null).Cast<IHardwareObject>())
-                {
-                    string name = element.ModulePosition.GetId();
-                    texts[name] = element.Name + " DS" + element.DSNumber;
-                    string parent = element.Parent is IHardwareObject && element.Parent != topology ? ((IHardwareObject)element.Parent).ModulePosition.GetId() : root;
-                    if (!children.ContainsKey(parent)) children[parent] = new List<string>();
-                    children[parent].Add(name);
-                }
+                string name = element.ModulePosition.GetId();
+                texts[name] = element.Name + " DS" + element.DSNumber;
+                string parent = element.Parent is IHardwareObject && element.Parent != topology ? ((IHardwareObject)element.Parent).ModulePosition.GetId() : Root;
+                if (!children.ContainsKey(parent)) children[parent] = new List<string>();
+                children[parent].Add(name);
             }
         }
 
-        public void GetFirstRootNode(ref long index, ref string nodeName) { index = -1; Next(roots, ref index, ref nodeName); }
-        public void GetNextRootNode(ref long index, ref string nodeName) { Next(roots, ref index, ref nodeName); }
+        public void GetFirstRootNode(ref long index, ref string nodeName) { index = -1; GetNextRootNode(ref index, ref nodeName); }
+        public void GetNextRootNode(ref long index, ref string nodeName) { Next(new List<string> { Root }, ref index, ref nodeName); }
         public void GetFirstSubNode(string nodeName, ref long index, ref string subNodeName) { index = -1; GetNextSubNode(nodeName, ref index, ref subNodeName); }
 
         public void GetNextSubNode(string parentNodeName, ref long index, ref string subNodeName)
@@ -53,6 +52,18 @@ namespace FrameHost
             index++;
             if (index < list.Count) { name = list[(int)index]; }
             else { index = -1; name = ""; }
+        }
+
+        public void GetState(int stateId, out object value)
+        {
+            value = stateId == (int)Axd2GetState.ADST_STATUS ? (device.Available ? 0 : (int)Axd2State.ADS_NO_RESPONSE)
+                : stateId == (int)Axd2GetState.ADST_ERROR_LEVEL ? (int)(device.Available ? Axd2ErrorLevel.ADLE_NONE : Axd2ErrorLevel.ADLE_ERROR)
+                : 0;
+        }
+
+        public void GetProperty(string name, out object value)
+        {
+            value = name == "IsDeviceInExperiment" ? (object)(int)DeviceContextMenu.Experiment.notInExperiment : null;
         }
 
         public void GetNodeText(string nodeName, out string text) { texts.TryGetValue(nodeName, out text); }

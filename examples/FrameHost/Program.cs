@@ -1,6 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -115,7 +115,7 @@ namespace FrameHost
         /// <summary>
         /// Embeds the platform navigator (071), created by its ProgId, into a tab of the frame and
         /// shows its device tree (the devices of the platform manager with their topology), its
-        /// context menu and its filter dialog.
+        /// context menu and its filter dialog: a filter that keeps the device, then one that hides it.
         /// </summary>
         private static void PlatformNavigator(string folder)
         {
@@ -126,57 +126,87 @@ namespace FrameHost
             navigator.UseTreeListView(false, false);
             navigator.Create(page.Handle.ToInt32(), null);
             navigator.SetContentSize(page.ClientSize.Width, page.ClientSize.Height);
-            // the host hands the navigator its device nodes: the devices of the core's platform manager
+            // the host hands the navigator the device nodes of each device of the core's platform manager
             IPlatformManager platformManager = new CorePlatformManager(true);
             for (int wait = 0; wait < 200 && (platformManager.DeviceList.Count == 0 || platformManager.DeviceList.First().Device == null); wait++)
             {
                 Thread.Sleep(50);
             }
-            navigator.AddDevice(new DeviceNodes(platformManager));
+            foreach (IDeviceHandle device in platformManager.DeviceList)
+            {
+                navigator.AddDevice(new DeviceNodes(device));
+            }
             navigator.UpdateTree();
             Pump(500);
-            foreach (TreeView tree in All(page).OfType<TreeView>())
-            {
-                PrintNodes(tree.Nodes, "  ");
-            }
+            PrintTree(page);
             string text;
             string name = navigator.SelectedDevice(out text);
             Console.WriteLine("platform navigator: selected node '" + text + "' (" + name + "), type " + navigator.SelectedDeviceName());
             Screenshot("framehost-navigator.png");
 
-            // a right click on the root row opens the context menu there; the user picks its first
-            // entry, Filter..., and the filter dialog opens
-            var click = new Point(60, 10);
-            Point firstEntry = page.PointToScreen(new Point(click.X + 40, click.Y + 12));
+            // the device is not in an experiment: the experiment filter shows devices in and out of one
+            Filter(navigator, page, "Devices In Experiment", "framehost-navigator-menu.png", "framehost-navigator-filter.png");
+            Screenshot("framehost-navigator-filtered.png");
+            // the device answers without error: the filter of the second box (the error level) hides it
+            Filter(navigator, page, "Connected Devices", null, null);
+            Screenshot("framehost-navigator-hidden.png");
+            Console.WriteLine("destroyed: " + navigator.DestroyPlatformNavigator());
+        }
+
+        /// <summary>
+        /// Opens the context menu on the selected row (the menu key), picks its Filter entry,
+        /// checks only the one box in the filter dialog, presses OK and prints the tree.
+        /// </summary>
+        private static void Filter(IPlatformNavigator4 navigator, TabPage page, string box, string menuShot, string dialogShot)
+        {
+            var menus = new MenuWatcher();
+            Application.AddMessageFilter(menus);
             var menuTimer = new System.Windows.Forms.Timer { Interval = 700 };
             menuTimer.Tick += (sender, args) =>
             {
                 menuTimer.Stop();
-                Screenshot("framehost-navigator-menu.png");
-                var filterTimer = new System.Windows.Forms.Timer { Interval = 700 };
-                filterTimer.Tick += (s, a) =>
+                Screenshot(menuShot);
+                var dialogTimer = new System.Windows.Forms.Timer { Interval = 700 };
+                dialogTimer.Tick += (s, a) =>
                 {
-                    filterTimer.Stop();
-                    Screenshot("framehost-navigator-filter.png");
-                    // the user checks "Devices In Experiment" and presses OK
+                    dialogTimer.Stop();
+                    Screenshot(dialogShot);
                     foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Name == "dsTreeFilter").ToArray())
                     {
                         Control[] controls = All(dialog).ToArray();
-                        controls.OfType<CheckBox>().First(c => c.Text == "Devices In Experiment").Checked = true;
+                        foreach (CheckBox check in controls.OfType<CheckBox>())
+                        {
+                            check.Checked = check.Text == box;
+                        }
                         controls.OfType<Button>().First(b => b.Text == "&OK").PerformClick();
-                        Console.WriteLine("  filter dialog '" + dialog.Text + "': Devices In Experiment, OK");
+                        Console.WriteLine("  filter dialog '" + dialog.Text + "': " + box + ", OK");
                     }
                 };
-                filterTimer.Start();
-                ClickAt(firstEntry);
+                dialogTimer.Start();
+                ToolStripItem entry = menus.Menu?.Items.Cast<ToolStripItem>().First(i => i.Text == "Filter...");
+                Console.WriteLine("  context menu: " + string.Join(", ", menus.Menu?.Items.Cast<ToolStripItem>().Where(i => i.Text != "").Select(i => i.Text) ?? new string[0]) + "; picked " + entry?.Text);
+                // the click closes the menu and runs the entry
+                menus.Menu?.Close(ToolStripDropDownCloseReason.ItemClicked);
+                entry?.PerformClick();
             };
             menuTimer.Start();
-            Console.WriteLine("context menu shown: " + navigator.ShowContext(click.X, click.Y, true));
+            Console.WriteLine("context menu shown: " + navigator.ShowContext(0, 0, false));
             Pump(2500);
-            name = navigator.SelectedDevice(out text);
-            Console.WriteLine("filtered tree: selected node '" + text + "' (" + name + "), filter label '" + string.Join("", All(page).OfType<Label>().Select(l => l.Text)) + "'");
-            Screenshot("framehost-navigator-filtered.png");
-            Console.WriteLine("destroyed: " + navigator.DestroyPlatformNavigator());
+            Application.RemoveMessageFilter(menus);
+            Console.WriteLine("filtered tree, filter label '" + string.Join("", All(page).OfType<Label>().Select(l => l.Text)) + "':");
+            PrintTree(page);
+        }
+
+        private static void PrintTree(TabPage page)
+        {
+            foreach (TreeView tree in All(page).OfType<TreeView>())
+            {
+                if (tree.Nodes.Count == 0)
+                {
+                    Console.WriteLine("  (no rows shown)");
+                }
+                PrintNodes(tree.Nodes, "  ");
+            }
         }
 
         private static void PrintNodes(TreeNodeCollection nodes, string indent)
@@ -200,15 +230,6 @@ namespace FrameHost
             }
         }
 
-        /// <summary>Clicks the screen point, as the user does.</summary>
-        private static void ClickAt(Point point)
-        {
-            using (Process xdotool = Process.Start("xdotool", string.Format("mousemove {0} {1} click 1", point.X, point.Y)))
-            {
-                xdotool.WaitForExit();
-            }
-        }
-
         private static void Pump(int milliseconds)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
@@ -221,15 +242,21 @@ namespace FrameHost
 
         private static void Screenshot(string name)
         {
-            if (shots == null)
+            if (shots == null || name == null)
             {
                 return;
             }
             Directory.CreateDirectory(shots);
             string file = Path.Combine(shots, name);
-            using (Process import = Process.Start("import", "-window root " + file))
+            // the whole screen of the display, as the X server holds it
+            Rectangle screen = Screen.PrimaryScreen.Bounds;
+            using (var bitmap = new Bitmap(screen.Width, screen.Height))
             {
-                import.WaitForExit();
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.CopyFromScreen(screen.Location, Point.Empty, screen.Size);
+                }
+                bitmap.Save(file, ImageFormat.Png);
             }
             Console.WriteLine("screenshot " + file);
         }
@@ -249,6 +276,18 @@ namespace FrameHost
                 }
             };
             timer.Start();
+        }
+
+        /// <summary>Notes the drop-down menu that the messages of the application's loop go to.</summary>
+        private sealed class MenuWatcher : IMessageFilter
+        {
+            public ToolStripDropDown Menu { get; private set; }
+
+            public bool PreFilterMessage(ref Message m)
+            {
+                Menu = Control.FromHandle(m.HWnd) as ToolStripDropDown ?? Menu;
+                return false;
+            }
         }
 
         private sealed class CoreStarted : BaseMessage
