@@ -74,6 +74,9 @@ namespace FrameHost
             IDocumentWindow opened = frame.OpenDocument(page);
             Pump(500);
             Console.WriteLine("opened " + page + ": caption '" + frame.ActiveWindow.Caption + "', tab tooltip " + ((XDeskFrame.DocumentWindowSite)frame.ActiveWindow).Tooltip);
+            // the user presses F1 in the page: the component asks the frame's help manager for its topic
+            Message f1 = Message.Create(((Control)opened).Handle, 0x0100, (IntPtr)0x70, IntPtr.Zero);
+            Console.WriteLine("F1 in the page: handled " + ((Control)opened).PreProcessMessage(ref f1) + ", " + frame.Record.Last());
             frame.OpenDocument(Path.Combine(work, "notes.txt"));
 
             var service = (IDsHtmlViewComponent)new ServiceProvider().GetService(typeof(IDsHtmlViewComponent).GUID);

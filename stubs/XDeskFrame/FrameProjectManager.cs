@@ -150,7 +150,7 @@ namespace torneTec.XDeskFrameLib2
             ppCP = sinks;
         }
 
-        private static COMException NotServed()
+        internal static COMException NotServed()
         {
             return new COMException("Not served by the stand-in frame", unchecked((int)0x80004001));
         }

@@ -1,7 +1,8 @@
 // Stand-in for the frame host program (the outside XDesk frame): creates components by ProgId,
 // hands each its site, builds their user interface, shows their WinForms windows as tabs of a form
-// (tool windows on the right, documents on the left), opens documents and executes commands.
-// Everything it does is recorded in Record.
+// (tool windows on the right, documents on the left), opens documents and executes commands, serves
+// its help manager and keeps the backstage windows of its ribbon. Everything it does is recorded in
+// Record.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -11,6 +12,8 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using torneTec.Common.FrameComponent;
+using torneTec.Common.HelpAccess;
+using torneTec.Common.ServiceProvider;
 
 namespace torneTec.XDeskFrameLib2
 {
@@ -23,6 +26,8 @@ namespace torneTec.XDeskFrameLib2
         private readonly List<ComponentSite> sites = new List<ComponentSite>();
         private readonly List<DocumentType> documentTypes = new List<DocumentType>();
         private readonly List<WindowSite> windows = new List<WindowSite>();
+        private readonly Dictionary<int, Func<int, object>> backstageFactories = new Dictionary<int, Func<int, object>>();
+        private readonly Dictionary<int, IBackstageWindow> backstageWindows = new Dictionary<int, IBackstageWindow>();
 
         public XDeskFrame()
         {
@@ -32,6 +37,8 @@ namespace torneTec.XDeskFrameLib2
             DocumentTabs = new TabControl { Dock = DockStyle.Fill, ShowToolTips = true };
             Form.Controls.Add(DocumentTabs);
             Form.Controls.Add(ToolTabs);
+            // the frame's services, found by the components through the service provider
+            new ServiceProvider().RegisterService(new FrameHelpManager(this), typeof(IHelpManager).GUID);
         }
 
         public Form Form { get; private set; }
@@ -183,7 +190,25 @@ namespace torneTec.XDeskFrameLib2
             {
                 site.RaiseShutdown();
             }
+            new ServiceProvider().UnregisterService(typeof(IHelpManager).GUID);
             Form.Close();
+        }
+
+        /// <summary>
+        /// The user opens the ribbon's backstage page: its window is made by the component's factory
+        /// the first time and gets its site.
+        /// </summary>
+        public IBackstageWindow ShowBackstage(int id)
+        {
+            IBackstageWindow window;
+            if (!backstageWindows.TryGetValue(id, out window))
+            {
+                window = (IBackstageWindow)backstageFactories[id](id);
+                window.SetSite(new BackstageSite(this));
+                backstageWindows.Add(id, window);
+            }
+            Record.Add("backstage window " + id + " shown");
+            return window;
         }
 
         private void Show(WindowSite site, TabControl tabs)
@@ -279,10 +304,28 @@ namespace torneTec.XDeskFrameLib2
                 return type;
             }
 
-            /// <summary>The stand-in frame has no ribbon: it records the backstage page and never creates it.</summary>
+            /// <summary>The ribbon keeps the factory of the backstage page; the page is made when it is first shown.</summary>
             public override void AddRibbonBackstageWindow(int id, Func<int, object> frameFactory)
             {
+                frame.backstageFactories[id] = frameFactory;
                 frame.Record.Add("backstage window " + id);
+            }
+        }
+
+        private sealed class BackstageSite : IBackstageWindowSite
+        {
+            private readonly XDeskFrame frame;
+
+            internal BackstageSite(XDeskFrame frame)
+            {
+                this.frame = frame;
+            }
+
+            public int HelpID { get; set; }
+
+            public void CloseBackstage()
+            {
+                frame.Record.Add("backstage closed");
             }
         }
 

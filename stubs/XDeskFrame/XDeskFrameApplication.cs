@@ -1,6 +1,6 @@
 // Stand-in for the frame host program (the outside XDesk frame): the application object its
 // components reach through their site (name, version, status bar, application variables, view
-// sets, File commands and recent files). The stand-in frame has no ribbon.
+// sets, File commands and recent files) and its ribbon, which holds the components' backstage pages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +36,7 @@ namespace torneTec.XDeskFrameLib2
             public IRibbon Ribbon { get { return this; } }
             public IDocumentCommands DocumentCommands { get { return this; } }
             public string Text { get; set; }
-            public bool Exists { get { return false; } }
+            public bool Exists { get { return true; } }
             public int MaximalNumberOfRecentFiles { get; set; } = 4;
             public string[] RecentFiles { get { return recentFiles.Take(MaximalNumberOfRecentFiles).ToArray(); } }
 
