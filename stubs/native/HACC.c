@@ -74,6 +74,20 @@ static void child(int parentAt, int childAt)
     inventory[inventory[parentAt + 6] / 4 + inventory[parentAt + 5]++] = (uint32_t)childAt * 4;
 }
 
+/* the header of a module's memory (its first 32 bytes), which the access layer reads for the bases of the
+ * module's regions, 16 bit little endian: specific at 6, user at 10, specific read/write at 12, virtual
+ * (channel names) at 28; each region has its own base, so no region overlaps another */
+static void header(uint32_t layer, uint32_t index)
+{
+    static const uint16_t bases[][2] = { { 6, 0x100 }, { 10, 0x200 }, { 12, 0x300 }, { 28, 0x400 } };
+    if (layer >= LAYERS || index >= MODULES) return;
+    for (int i = 0; i < 4; i++)
+    {
+        memory[layer][index][bases[i][0]] = (uint8_t)bases[i][1];
+        memory[layer][index][bases[i][0] + 1] = (uint8_t)(bases[i][1] >> 8);
+    }
+}
+
 static int module(int boardEntry, const char *text, uint32_t specialId, uint32_t dsNumber, uint32_t slot)
 {
     int m = klass(0x600, 17, text, specialId, 43);
@@ -84,6 +98,7 @@ static int module(int boardEntry, const char *text, uint32_t specialId, uint32_t
     inventory[m + 11] = 0x010400; /* SWVer 1.4 */
     inventory[m + 14] = 1;        /* VariantVer */
     inventory[m + 15] = slot + 1; /* Address: the module's memory on its layer */
+    header(inventory[inventory[boardEntry + 4] / 4 + 8], slot + 1); /* on the layer of its board */
     int e = entry(m, 0);
     child(boardEntry, e);
     return e;
@@ -140,9 +155,9 @@ static void buildInventory(void)
     inventory[scSpecial + 14] = 4; /* ChnlCntSlot */
     for (int i = 0; i < 4; i++)
     {
-        inventory[scSpecial + 15 + i] = i; /* AnaChnlMap */
-        inventory[scSpecial + 23 + i] = i; /* DigChnlMap */
-        inventory[scSpecial + 31 + i] = i; /* IopChnlMap */
+        inventory[scSpecial + 15 + i] = i + 1; /* AnaChnlMap: channel of the pin (1..4, 0 for none) */
+        inventory[scSpecial + 23 + i] = i + 1; /* DigChnlMap */
+        inventory[scSpecial + 31 + i] = i + 1; /* IopChnlMap */
     }
     module(io, "ConnectorModule", 0x605, 1672, 1);
 }
