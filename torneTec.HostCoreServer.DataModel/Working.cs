@@ -30,7 +30,7 @@ namespace torneTec.HostCoreServer
         /// <summary>Gets the consistent element this working element shows.</summary>
         IConsistentElement ConsistentElement { get; }
 
-        /// <summary>Checks the pending values (range); <see cref="CheckResultCode.None"/> if nothing fails.</summary>
+        /// <summary>Checks the pending values (range and attached checks); <see cref="CheckResultCode.None"/> if nothing fails.</summary>
         CheckResultCode Check();
 
         /// <summary>Writes the pending values to the consistent model; false if the check fails.</summary>
@@ -317,9 +317,29 @@ namespace torneTec.HostCoreServer
             }
         }
 
+        /// <summary>Checks a pending value against the range and the checks attached to the consistent value (their
+        /// references are found from this value's node); <see cref="CheckResultCode.Failed"/> if one fails.</summary>
         public override CheckResultCode Check()
         {
-            return !hasPendingValue || Range == null || Range.Check(pendingValue) ? CheckResultCode.None : CheckResultCode.Failed;
+            if (!hasPendingValue)
+            {
+                return CheckResultCode.None;
+            }
+
+            if (Range != null && !Range.Check(pendingValue))
+            {
+                return CheckResultCode.Failed;
+            }
+
+            foreach (CheckBase check in Consistent.Checks)
+            {
+                if (check.Check(this) == CheckResultCode.Failed)
+                {
+                    return CheckResultCode.Failed;
+                }
+            }
+
+            return CheckResultCode.None;
         }
 
         public override bool Commit()

@@ -21,7 +21,9 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
     ///       default="0" unit="V" min="0" max="10" items="a;b" pack="PackX" tidy="TidyX"/&gt;
     /// </code>
     /// A channel parameter stands once per channel n in a node "Channel n", at start + (n-1)*stride.
-    /// Pack/Tidy name public static methods of the plugin's assembly. The text resources
+    /// Pack/Tidy name public static methods of the plugin's assembly. A parameter may name a check of the
+    /// plugin's assembly (a CheckBase with a constructor (IConsistentElement, string[] references)), attached to
+    /// it with the references given, paths from its node: check="UMinUMaxChecker" references="UMIN;UMAX". The text resources
     /// "Channel_Name_n_*" and "Channel_Desc_n_*" (ChannelSU_ for single units) name the channels.
     /// </summary>
     public class PluginDataManager
@@ -323,6 +325,19 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             var region = (RapidProMemoryRegion)Enum.Parse(typeof(RapidProMemoryRegion), (string)definition.Attribute("region") ?? "SpecificReadWrite");
             uint start = ((uint?)definition.Attribute("start") ?? 0) + channelIndex * ((uint?)definition.Attribute("stride") ?? 0);
             created.Location = new RapidProMemoryBlockLocation((byte)((uint?)definition.Attribute("slot") ?? 0), region, start);
+            string check = (string)definition.Attribute("check");
+            if (check != null)
+            {
+                Type checkType = pluginAssembly.GetTypes().FirstOrDefault(t => t.Name == check && typeof(CheckBase).IsAssignableFrom(t));
+                if (checkType == null)
+                {
+                    throw new MissingMemberException(identifier, check);
+                }
+
+                string[] references = ((string)definition.Attribute("references") ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                created.AddCheck((CheckBase)Activator.CreateInstance(checkType, created, references));
+            }
+
             return created;
         }
 
