@@ -50,11 +50,17 @@ namespace torneTec.HostCoreServer.AssemblyLoad
         /// answers true ends the run. Returns the number of tasks executed.</summary>
         public static int Run(IEnumerable<ITask> tasks, string name, IDictionary<string, object> parameters)
         {
+            return Run(tasks, parameters, name);
+        }
+
+        /// <summary>Runs the tasks that carry one of the names or a name below one, in the order of the task list.</summary>
+        public static int Run(IEnumerable<ITask> tasks, IDictionary<string, object> parameters, params string[] names)
+        {
             int executed = 0;
             foreach (ITask task in tasks)
             {
                 string fullName = task.FullName;
-                if ((fullName == name || fullName.StartsWith(name + ".", StringComparison.Ordinal)) && SetParameters(task, parameters))
+                if (Array.Exists(names, name => fullName == name || fullName.StartsWith(name + ".", StringComparison.Ordinal)) && SetParameters(task, parameters))
                 {
                     executed++;
                     if (task.Execute())

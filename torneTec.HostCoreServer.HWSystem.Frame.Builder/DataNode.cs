@@ -1,14 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using torneTec.HostCoreServer.DataModelActions;
 using torneTec.HostCoreServer.HWSystem.DataStorage;
 
 namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 {
     /// <summary>A data model node of a hardware object: the frame's view of a consistent data model node, so the
-    /// plugins see (and fill) the same values; paths separate node names by '\'.</summary>
+    /// plugins see (and fill) the same values; paths separate node names by '\'. A value added here that is then
+    /// committed from the working model is handed to the data event broker kept on its root node.</summary>
     public class DataNode : IDataModelNode
     {
+        /// <summary>The tag of a root node that holds the <see cref="DataEventBroker"/> of its values.</summary>
+        public const string BrokerTag = "DataEventBroker";
+
         public DataNode(string name)
             : this(new ConsistentNode(name))
         {
@@ -42,13 +47,37 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public IValue AddValue(string name, object value, bool readOnly) { return AddValue(name, value, null, readOnly); }
 
-        /// <summary>Adds the value; one of that name already there is replaced.</summary>
+        /// <summary>Adds the value; one of that name already there is replaced. A path ("Version\PluginVersion") adds
+        /// the value to the node of the path, made where missing.</summary>
         public IValue AddValue(string name, object value, string unit, bool readOnly)
         {
+            int split = name.LastIndexOf('\\');
+            if (split >= 0)
+            {
+                DataNode node = this;
+                foreach (string part in name.Substring(0, split).Split('\\'))
+                {
+                    node = (DataNode)(node.GetNode(part) ?? node.AddNode(part));
+                }
+                return node.AddValue(name.Substring(split + 1), value, unit, readOnly);
+            }
+
             ConsistentValue result = new ConsistentValue(name, unit, true, readOnly, value);
+            result.ActionEvent += Committed;
             ConsistentNode.Remove(name);
             ConsistentNode.Add(result);
             return new DataValue(result);
+        }
+
+        [Action(ActionTarget.ValueCommitted)]
+        private static void Committed(object sender, ActionEventArgs e)
+        {
+            IConsistentValue value = (sender as IWorkingElement)?.ConsistentElement as IConsistentValue;
+            object broker;
+            if (value != null && value.Root.Tags.TryGetValue(BrokerTag, out broker))
+            {
+                ((DataEventBroker)broker).OnValuesModified(new ValuesModifiedEventArgs(new IValue[] { new DataValue(value) }));
+            }
         }
 
         public void AddOrUpdateValue(string name, object value)

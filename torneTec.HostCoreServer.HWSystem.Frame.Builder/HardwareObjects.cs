@@ -106,7 +106,13 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
     public class Board : HardwareObject, IBoard
     {
         public Board(string name, ModulePosition position, INode data, IDictionary<string, object> parameters, Topology topology)
-            : base(name, position, data, parameters, topology, "Board") { }
+            : base(name, position, data, parameters, topology, "Board")
+        {
+            ConfigElement = new ModuleConfiguration(this);
+        }
+
+        /// <summary>The configuration element of the board, as modules have one.</summary>
+        public IHWObjectConfiguration ConfigElement { get; set; }
 
         public string BoardType { get { return Name; } }
 
@@ -135,15 +141,15 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         public HWModule(string name, ModulePosition position, INode data, IDictionary<string, object> parameters, Topology topology)
             : base(name, position, data, parameters, topology, position.ModuleType ?? "HWModule")
         {
-            ConfigElement = new ModuleConfiguration(this);
             AddPins("AnaChnlMap", "Analog", null);
             AddPins("DigChnlMap", "Digital", i => (Mask("DigInMask", i) | Mask("DigOutMask", i)));
             AddPins("IopChnlMap", "Connector", null);
+            ConfigElement = new ModuleConfiguration(this);
         }
 
         /// <summary>Adds a signal for each pin of an inventory channel map (one map a slot of the module, one entry a
-        /// pin, the entry the pin's channel), at the pin's board slot (counted from the module's slot) and 1-based
-        /// number; a pin mask, where given, selects the pins in use.</summary>
+        /// pin, the entry the pin's channel), at the pin's slot counted from the module's first (its pin position
+        /// counts it on the board) and 1-based number; a pin mask, where given, selects the pins in use.</summary>
         private void AddPins(string map, string portType, Func<int, uint> mask)
         {
             uint[][] slots = GetInventoryData(map) as uint[][] ?? new uint[0][];
@@ -153,13 +159,13 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
                 {
                     if (mask == null || (mask(slot) & (1u << pin)) != 0)
                     {
-                        AddSignal(new SignalPosition(ModulePosition.Slot + (uint)slot, (uint)pin + 1, portType), new Dictionary<string, object> { { "ChannelNo", slots[slot][pin] } });
+                        AddSignal(new SignalPosition((uint)slot, (uint)pin + 1, portType), new Dictionary<string, object> { { "ChannelNo", slots[slot][pin] } });
                     }
                 }
             }
         }
 
-        private uint Mask(string name, int slot)
+        internal uint Mask(string name, int slot)
         {
             Array masks = GetInventoryData(name) as Array;
             return masks != null && slot < masks.Length ? Convert.ToUInt32(masks.GetValue(slot)) : 0;

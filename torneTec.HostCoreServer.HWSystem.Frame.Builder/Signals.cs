@@ -4,13 +4,14 @@ using torneTec.HostCoreServer.SystemConfiguration;
 
 namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 {
-    /// <summary>Where a pin of the topology sits: the position of its object, the slot and pin of its signal.</summary>
+    /// <summary>Where a pin of the topology sits: the position of its object, the board slot (the object's slot and
+    /// the signal's slot counted from it) and pin of its signal.</summary>
     public class PinPosition : IPinPosition
     {
         public PinPosition(HWSystem.ModulePosition position, SignalPosition signal)
         {
             System = position.System; Rack = position.Rack; Layer = position.Layer; Board = position.Board;
-            Slot = signal.Slot; PinNumber = signal.SlotPinNumber; Type = signal.PortType; SlotType = position.ModuleType;
+            Slot = position.Slot + signal.Slot; PinNumber = signal.SlotPinNumber; Type = signal.PortType; SlotType = position.ModuleType;
         }
 
         public uint System { get; private set; }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using torneTec.HostCoreServer.AssemblyLoad;
+using torneTec.HostCoreServer.HWSystem.DataStorage;
 using torneTec.HostCoreServer.HWSystem.Log;
 using torneTec.HostCoreServer.HWSystem.Plugin;
 using torneTec.HostCoreServer.HWSystem.RapidProPlugin;
@@ -56,7 +57,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         /// <summary>Hangs every object under the object whose position holds it: racks under the topology,
         /// boards under their rack, modules and connectors under their board; then each object gets the task list
         /// of the system's plugin loader and its "Init" tasks run, modules' before those of the boards and racks
-        /// that join them (routing).</summary>
+        /// that join them (routing), with the reading of the mounting where its list has it (before the
+        /// configuration, whose ranges come from the mounting).</summary>
         public void InitializeStructure()
         {
             IPluginLoader loader = AssemblyLoader.CreateObjectHavingAttribute<IPluginLoader>(new PluginLoaderAttribute { System = DeviceName });
@@ -68,33 +70,56 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
                     : (ITreeItem)GetBoard(p) ?? this;
                 tasks[element] = loader != null ? loader.GetPlugin((RapidProPosition)p) : new List<ITask>();
             }
-            RunTasks("Init");
+            RunTasks("Init", "Read.Mounting");
         }
 
-        /// <summary>Runs the tasks of the name (and below it) of every object, with the object, its properties, its
-        /// configuration element and the hardware access of the topology as parameters; returns the number run.
-        /// An object whose task fails is reported in the log, and the others still run.</summary>
-        public int RunTasks(string name)
+        /// <summary>Runs the tasks of the names (and below them) of every object, in the order of its task list, with
+        /// the object, its properties, its configuration element and the hardware access of the topology as
+        /// parameters, and as "Monitoring" the working view of its configuration's signal monitoring (else of its
+        /// configuration); the tasks that take a monitoring node run again for each channel's signal monitoring, with
+        /// the channel's number. Returns the number run. An object whose task fails is reported in the log, and the
+        /// others still run.</summary>
+        public int RunTasks(params string[] names)
         {
             int executed = 0;
             foreach (KeyValuePair<HardwareObject, ICollection<ITask>> entry in tasks)
             {
-                HWModule module = entry.Key as HWModule;
+                IHWObjectConfiguration configuration = entry.Key is HWModule ? ((HWModule)entry.Key).ConfigElement : entry.Key is Board ? ((Board)entry.Key).ConfigElement : null;
                 Dictionary<string, object> parameters = new Dictionary<string, object>
                 {
                     { "HardwareObject", entry.Key }, { "Properties", entry.Key.Data }, { "HardwareAccess", HardwareAccess },
-                    { "ConfigurationElement", module != null ? module.ConfigElement : null }
+                    { "ConfigurationElement", configuration }
                 };
                 try
                 {
-                    executed += TaskRunner.Run(entry.Value, name, parameters);
+                    IWorkingNode monitoring = configuration == null ? null : (IWorkingNode)((IDataModelNode)configuration.ConfigData).ConsistentNode.CreateWorking();
+                    IWorkingNode signals;
+                    if (monitoring != null)
+                    {
+                        parameters["Monitoring"] = monitoring.TryGetNode("Signal Monitoring", out signals) ? signals : monitoring;
+                    }
+                    executed += TaskRunner.Run(entry.Value, parameters, names);
+                    foreach (IModuleChannel channel in configuration is IModuleConfiguration ? ((IModuleConfiguration)configuration).Channels : new IModuleChannel[0])
+                    {
+                        if (monitoring.TryGetNode(channel.ConfigData.Name + "\\Signal Monitoring", out signals))
+                        {
+                            Dictionary<string, object> ofChannel = new Dictionary<string, object>(parameters) { { "Channel", channel.ChannelNo } };
+                            ofChannel["Monitoring"] = signals;
+                            executed += TaskRunner.Run(entry.Value.Where(TakesMonitoring), ofChannel, names);
+                        }
+                    }
                 }
                 catch (Exception e)
                 {
-                    logger.Warn("Task " + name + " failed for " + entry.Key, e);
+                    logger.Warn("Task " + string.Join(", ", names) + " failed for " + entry.Key, e);
                 }
             }
             return executed;
+        }
+
+        private static bool TakesMonitoring(ITask task)
+        {
+            return task.GetType().GetProperties().Any(p => p.GetCustomAttributes(typeof(ParameterAttribute), true).Cast<ParameterAttribute>().Any(a => a.Name == "Monitoring"));
         }
 
         internal ICollection ChildrenOf(HardwareObject parent)
@@ -184,9 +209,16 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
             return topology;
         }
 
+        /// <summary>Adds the element to the topology; a value of its data committed from the working model is handed to
+        /// the topology's data event broker (see <see cref="DataNode"/>).</summary>
         private T Add<T>(T element) where T : HardwareObject
         {
             topology.Add(element);
+            DataNode data = element.Data as DataNode;
+            if (data != null)
+            {
+                data.ConsistentNode.Tags[DataNode.BrokerTag] = topology.DataEventBroker;
+            }
             return element;
         }
 

@@ -450,7 +450,7 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
                 foreach (RapidProMemoryBlock block in blocksToRead)
                 {
                     uint memoryOffset = GetMemoryOffset(startAddresses, block);
-                    ReadHardware(ModulePosition, ModulePosition.Address[block.Slot - 1], memoryOffset + block.Start,
+                    ReadHardware(ModulePosition, GetSlotToWriteTo(ModulePosition, block), memoryOffset + block.Start,
                         (uint) block.Content.Length).CopyTo(block.Content, 0);
                 }
             }
