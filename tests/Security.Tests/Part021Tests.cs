@@ -134,7 +134,7 @@ namespace Security.Tests
             Assert.Equal(16u, block.Start);
             Assert.Equal(new byte[1], block.Content);
             Assert.Empty(plugin.GetMeasurementDataMemory(null, "Signal Monitoring", position));
-            Assert.Equal(2u, Assert.Single(plugin.GetMeasurementDataMemory(ModuleBlockDouble.Channel(3), "Signal Monitoring", position)).Start);
+            Assert.Equal(10u, Assert.Single(plugin.GetMeasurementDataMemory(ModuleBlockDouble.Channel(3), "Signal Monitoring", position)).Start);
             Assert.Null(plugin.GetMeasurementDataMemory(ModuleBlockDouble.Channel(1), "System Monitoring", position));
             Assert.Null(plugin.GetMeasurementDataMemory(null, "Unknown", position));
             Assert.Null(plugin.GetMeasurementDataMemory(null, null, position));
@@ -167,24 +167,27 @@ namespace Security.Tests
         private delegate void TidyByte(byte input, ref double output, IConsistentValue value);
 
         [Fact]
-        public void UMinAboveUMaxFailsWithTheModuleMessage()
+        public void CommittingUMinAboveUMaxIsRefusedWithTheModuleMessageAndLeavesTheMounting()
         {
-            object plugin = ModuleBlockDouble.Load<object>("DS1626");
-            Type checker = plugin.GetType().Assembly.GetType("torneTec.HostCoreServer.HWSystem.Plugin.UMinUMaxChecker");
-            var mounting = new ConsistentNode("Mounting Parameters");
-            mounting.Add(new ConsistentValue("UMIN", "V", true, false, 5.0));
-            mounting.Add(new ConsistentValue("UMAX", "V", true, false, 1.0));
-            var check = (CheckBase)Activator.CreateInstance(checker, mounting, new[] { "UMIN", "UMAX" });
-            IWorkingElement working = mounting.CreateWorking();
+            var plugin = ModuleBlockDouble.Load<IHWModulePlugin>("DS1626");
+            ModuleBlockDouble.Create(1626, 1, 4, out IConsistentNode properties);
+            plugin.InitMountingParameters(plugin.GetMountingParameterMemory(properties), properties);
+            IConsistentNode mounting = properties.GetNode("Mounting Parameters");
+            var working = (IWorkingNode)mounting.CreateWorking();
+            var check = Assert.Single(mounting.GetValue("UMIN").Checks);
 
-            Assert.Equal(CheckResultCode.Failed, check.Check(working));
+            working.GetValue("UMIN").Value = 9.5;
+            working.GetValue("UMAX").Value = 1.0;
+            Assert.False(working.Commit());
+            Assert.Equal(0.0, mounting.GetValue("UMIN").Value);
             var message = Assert.IsAssignableFrom<torneTec.Common.MessageHandler.IMessage>(check.LastCheckMessage);
             Assert.Equal(3, message.MessageCode);
             Assert.Equal(213, message.MainModuleNumber);
-            Assert.Equal(new object[] { "UMIN", "UMAX", "SC-SENS 4/1", "UMIN(=5V) <= UMAX(=1V)" }, message.Parameters);
+            Assert.Equal(new object[] { "UMIN", "UMAX", "SC-SENS 4/1", "UMIN(=9.5V) <= UMAX(=1V)" }, message.Parameters);
 
-            ((IWorkingNode)working).GetValue("UMAX").Value = 6.0;
-            Assert.Equal(CheckResultCode.Suceeded, check.Check(working));
+            working.GetValue("UMAX").Value = 10.0;
+            Assert.True(working.Commit());
+            Assert.Equal(9.5, mounting.GetValue("UMIN").Value);
             Assert.Null(check.LastCheckMessage);
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
@@ -128,21 +129,18 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void NameValueModifiedInTheDataModelIsWrittenToNameMemory()
+        public void ABoardNameCommittedInTheDataModelIsWrittenToItsNameMemory()
         {
-            var handle = new MemoryDeviceHandle();
-            var topology = new TopologyDouble();
-            var slave = new HardwareSlave(topology.Topology, handle);
+            var manager = new CorePlatformManager(true);
+            var board = (torneTec.HostCoreServer.HWSystem.Frame.Builder.Board)Part075Tests.StandInTopology(manager).GetElements("Board").Single(b => b.Name == "IOBoard");
+            var general = (IWorkingNode)board.Properties.GetNode("General").CreateWorking();
 
-            topology.Broker.OnValuesModified(new ValuesModifiedEventArgs(new IValue[]
-            {
-                new NameValue { Value = "ignored" },
-                new NameValue { Value = "Ch1", HardwareDescription = new NameMemory(2, 0x1000) },
-            }));
+            general.GetValue("Name").Value = "Rack unit 2";
+            Assert.True(general.Commit());
 
-            byte[] name = slave.ReadHardware(new RapidProPosition(1, 1, 2, 1, 0, null, 0, 1, 0, ""), 0, 0x1000, 0x40);
-            Assert.Equal(new byte[] { (byte)'C', (byte)'h', (byte)'1', 0 }, new[] { name[0], name[1], name[2], name[3] });
-            Assert.Equal(64, name.Length);
+            byte[] name = manager.DeviceList.First().ReadModHWC(1, 1, 2, 1, 0, 0x1000, 64);
+            Assert.Equal("Rack unit 2", System.Text.Encoding.UTF8.GetString(name).TrimEnd('\0'));
+            manager.Disconnect();
         }
 
         [Fact]

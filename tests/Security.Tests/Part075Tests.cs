@@ -39,7 +39,7 @@ namespace Security.Tests
         }
 
         /// <summary>The topology the platform manager built of the stand-in device; its "Init" tasks have run.</summary>
-        private static Topology StandInTopology(CorePlatformManager manager)
+        internal static Topology StandInTopology(CorePlatformManager manager)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while ((manager.DeviceList.Count == 0 || manager.DeviceList.First().Device == null) && watch.ElapsedMilliseconds < 10000)
@@ -85,12 +85,87 @@ namespace Security.Tests
             Assert.Equal(2.0, System.Convert.ToDouble(module.Properties.GetValue("Mounting Parameters\\UMIN").Value));
             Assert.Equal(9.0, System.Convert.ToDouble(module.Properties.GetValue("Mounting Parameters\\UMAX").Value));
 
+            topology.RunTasks("Init.Configuration");
             IConsistentValue voltage = ((IDataModelNode)module.ConfigElement.ConfigData).ConsistentNode.GetValue("Channel 3\\Configuration\\Output Voltage");
             voltage.Value = 4.0;
-            Assert.Equal(1, topology.RunTasks("Write.Configuration"));
-            voltage.Value = 0.0;
+            Assert.Equal(2, topology.RunTasks("Write.Configuration"));
+            voltage.Value = 2.0;
             topology.RunTasks("Read.Configuration");
             Assert.Equal(4.0, System.Convert.ToDouble(voltage.Value));
+            manager.Disconnect();
+        }
+
+        [Fact]
+        public void TheOutputVoltageTakesItsRangeFromTheMountingReadAtStartUpAndRefusesAValueOutsideIt()
+        {
+            CorePlatformManager manager = new CorePlatformManager(true);
+            IConsistentNode mounting = ((HWModule)StandInTopology(manager).GetElements("SC").Single()).Properties.GetNode("Mounting Parameters");
+            mounting.GetValue("UMIN").Value = 2.5;
+            mounting.GetValue("UMAX").Value = 7.5;
+            StandInTopology(manager).RunTasks("Write.Mounting");
+            manager.Disconnect();
+
+            // started again, the device's topology reads the mounting before its configuration is initialised
+            manager = new CorePlatformManager(true);
+            HWModule module = (HWModule)StandInTopology(manager).GetElements("SC").Single();
+            IConsistentNode channel = ((IDataModelNode)module.ConfigElement.ConfigData).ConsistentNode.GetNode("Channel 3");
+            Assert.Same(channel, ((IDataModelNode)((torneTec.HostCoreServer.HWSystem.Frame.IModuleConfiguration)module.ConfigElement).Channels[2].ConfigData).ConsistentNode);
+            var range = Assert.IsType<MinMaxRange<double>>(channel.GetValue("Configuration\\Output Voltage").Range);
+            Assert.Equal(new[] { 2.5, 7.5 }, new[] { range.MinValue, range.MaxValue });
+            IWorkingValue voltage = (IWorkingValue)channel.GetValue("Configuration\\Output Voltage").CreateWorking();
+            voltage.Value = 12.0;
+            Assert.False(voltage.Commit());
+            manager.Disconnect();
+        }
+
+        [Fact]
+        public void TheIOBoardsConfigurationElementIsSetUpByItsPluginAndWrittenAndReadWithTheModules()
+        {
+            CorePlatformManager manager = new CorePlatformManager(true);
+            Topology topology = StandInTopology(manager);
+            Board io = (Board)topology.GetElements("Board").Single(b => b.Name == "IOBoard");
+            IConsistentNode configuration = ((IDataModelNode)io.ConfigElement.ConfigData).ConsistentNode;
+
+            // DS1621's InitBoardTask ran: its migrate version stands, and on a rack board it keeps no watchdog
+            Assert.Equal(1, configuration.GetValue("ModuleMigrateVersion").Value);
+            Assert.True(configuration.Contains("System Monitoring"));
+            Assert.False(configuration.Contains("Configuration\\Watchdog enable"));
+            Assert.Equal(2, topology.RunTasks("Write.Configuration"));
+            Assert.Equal(2, topology.RunTasks("Read.Configuration"));
+            manager.Disconnect();
+        }
+
+        [Fact]
+        public void MonitoringEnablesTheAnalogChannelsReadsTemperatureAndChannelMonitorsAndDisablesThemAgain()
+        {
+            CorePlatformManager manager = new CorePlatformManager(true);
+            Topology topology = StandInTopology(manager);
+            IDeviceHandle device = manager.DeviceList.First();
+            HWModule module = (HWModule)topology.GetElements("SC").Single();
+            IConsistentNode configuration = ((IDataModelNode)module.ConfigElement.ConfigData).ConsistentNode;
+            uint specific = System.BitConverter.ToUInt16(device.ReadModHWC(1, 1, 2, 1, 3, 0, 32), 6);
+            device.WriteModHWC(1, 1, 2, 1, 3, specific + 16, new byte[] { 41 });
+            device.WriteModHWC(1, 1, 2, 1, 3, specific + 8, new byte[] { 10, 33, 0, 0 });
+
+            topology.RunTasks("Monitoring.Activation.Analog");
+            Assert.Equal(0x0F, device.ReadModHWC(1, 1, 2, 1, 0, 0x1A2, 1)[0]);
+            topology.RunTasks("Monitoring.Execution.System Monitoring");
+            topology.RunTasks("Monitoring.Execution.Signal Monitoring");
+            Assert.Equal(41.0, configuration.GetValue("System Monitoring\\Actual Temperature").Value);
+            Assert.Equal(3.3, configuration.GetValue("Channel 2\\Signal Monitoring\\Output Voltage Monitor").Value);
+            topology.RunTasks("Monitoring.Deactivation.Analog");
+            Assert.Equal(0, device.ReadModHWC(1, 1, 2, 1, 0, 0x1A2, 1)[0]);
+            manager.Disconnect();
+        }
+
+        [Fact]
+        public void ThePluginVersionStandsInTheVersionNodeOfTheModule()
+        {
+            CorePlatformManager manager = new CorePlatformManager(true);
+            HWModule module = (HWModule)StandInTopology(manager).GetElements("SC").Single();
+
+            Assert.NotNull(module.Properties.GetNode("Version").GetValue("PluginVersion"));
+            Assert.DoesNotContain(module.Properties, e => e.Name.Contains("\\"));
             manager.Disconnect();
         }
 
