@@ -136,6 +136,10 @@ namespace CoreScript
             ConfigurationJobs.Run(core, platformManager);
             platformManager.Disconnect();
             Console.WriteLine("platform manager shut down: devices " + platformManager.DeviceList.Count);
+            // the routing of the layers the last writes changed is still activated on pool threads for some seconds: the
+            // process ends them as .NET Framework ends background threads, where returning from Main would have Mono abort
+            // them into the hardware access's handlers, which report each aborted activation as a routing failure
+            Environment.Exit(0);
             return 0;
         }
 
