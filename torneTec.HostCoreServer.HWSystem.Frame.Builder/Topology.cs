@@ -76,8 +76,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         /// <summary>Runs the tasks of the names (and below them) of every object, in the order of its task list, with
         /// the object, its properties, its configuration element and the hardware access of the topology as
         /// parameters, and as "Monitoring" the working view of its configuration's signal monitoring (else of its
-        /// configuration); the tasks that take a monitoring node run again for each channel's signal monitoring, with
-        /// the channel's number. Returns the number run. An object whose task fails is reported in the log, and the
+        /// configuration), "Channel" 0; the tasks that take a monitoring node run again for each channel's signal
+        /// monitoring, with the channel's number. Returns the number run. An object whose task fails is reported in the log, and the
         /// others still run.</summary>
         public int RunTasks(params string[] names)
         {
@@ -88,7 +88,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
                 Dictionary<string, object> parameters = new Dictionary<string, object>
                 {
                     { "HardwareObject", entry.Key }, { "Properties", entry.Key.Data }, { "HardwareAccess", HardwareAccess },
-                    { "ConfigurationElement", configuration }
+                    { "ConfigurationElement", configuration }, { "Channel", 0u }
                 };
                 try
                 {
@@ -103,7 +103,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
                     {
                         if (monitoring.TryGetNode(channel.ConfigData.Name + "\\Signal Monitoring", out signals))
                         {
-                            Dictionary<string, object> ofChannel = new Dictionary<string, object>(parameters) { { "Channel", channel.ChannelNo } };
+                            Dictionary<string, object> ofChannel = new Dictionary<string, object>(parameters);
+                            ofChannel["Channel"] = channel.ChannelNo;
                             ofChannel["Monitoring"] = signals;
                             executed += TaskRunner.Run(entry.Value.Where(TakesMonitoring), ofChannel, names);
                         }

@@ -115,13 +115,13 @@ namespace CoreScript
             uint specific = BitConverter.ToUInt16(device.ReadModHWC(1, 1, 2, 1, 3, 0, 32), 6);
             device.WriteModHWC(1, 1, 2, 1, 3, specific + 16, new byte[] { 38 });
             device.WriteModHWC(1, 1, 2, 1, 3, specific + 8, new byte[] { 25, 51, 0, 74 });
-            Console.WriteLine("monitoring on: " + frame.RunTasks("Monitoring.Activation.Analog") + " task(s), analog enable register 0x" + device.ReadModHWC(1, 1, 2, 1, 0, 0x1A2, 1)[0].ToString("X2"));
+            Console.WriteLine("monitoring of " + sc.Name + " on: " + frame.RunTasks("Monitoring.Activation.Analog") + " task(s), analog enable register 0x" + device.ReadModHWC(1, 1, 2, 1, 0, 0x1A2, 1)[0].ToString("X2"));
             IConsistentNode configuration = ((IDataModelNode)sc.ConfigElement.ConfigData).ConsistentNode;
             frame.RunTasks("Monitoring.Execution.System Monitoring");
             frame.RunTasks("Monitoring.Execution.Signal Monitoring");
             Console.WriteLine("monitoring values read: temperature " + configuration.GetValue("System Monitoring\\Actual Temperature").Value + " degC, output voltage monitors "
                 + string.Join(", ", Enumerable.Range(1, 4).Select(n => configuration.GetValue("Channel " + n + "\\Signal Monitoring\\Output Voltage Monitor").Value + " V")));
-            Console.WriteLine("monitoring off: " + frame.RunTasks("Monitoring.Deactivation.Analog") + " task(s), analog enable register 0x" + device.ReadModHWC(1, 1, 2, 1, 0, 0x1A2, 1)[0].ToString("X2"));
+            Console.WriteLine("monitoring of " + sc.Name + " off: " + frame.RunTasks("Monitoring.Deactivation.Analog") + " task(s), analog enable register 0x" + device.ReadModHWC(1, 1, 2, 1, 0, 0x1A2, 1)[0].ToString("X2"));
         }
 
         private static string Values(IConsistentNode node)
