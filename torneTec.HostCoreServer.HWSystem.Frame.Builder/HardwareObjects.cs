@@ -107,7 +107,13 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
     public class Board : HardwareObject, IBoard
     {
         public Board(string name, ModulePosition position, INode data, IDictionary<string, object> parameters, Topology topology)
-            : base(name, position, data, parameters, topology, "Board") { }
+            : base(name, position, data, parameters, topology, "Board")
+        {
+            ConfigElement = new ModuleConfiguration(this);
+        }
+
+        /// <summary>The configuration element of the board, as modules have one.</summary>
+        public IHWObjectConfiguration ConfigElement { get; set; }
 
         public string BoardType { get { return Name; } }
 
@@ -138,8 +144,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         {
             AddPins("AnaChnlMap", "Analog", null);
             AddPins("DigChnlMap", "Digital", (slot, pin, channel) => ((Mask("DigInMask", slot) | Mask("DigOutMask", slot)) & (1u << pin)) != 0);
-            // an IO pin whose entry names no channel of its slot is not in use
-            AddPins("IopChnlMap", "Connector", (slot, pin, channel) => channel < Mask("ChnlCnt", slot));
+            // an IO pin whose entry names no channel is not in use
+            AddPins("IopChnlMap", "Connector", (slot, pin, channel) => channel != 0);
             ModuleConfiguration configuration = new ModuleConfiguration(this);
             configuration.AddPorts(signals.ConvertAll(s => (Signal)s));
             channels.AddRange(configuration.Channels.Cast<IHWChannel>());
@@ -152,8 +158,9 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         public override bool IsBlockCreatable() { return ConfigElement is IBlock; }
 
         /// <summary>Adds a signal for each pin of an inventory channel map (one map a slot of the module, one entry a
-        /// pin, the entry the pin's channel), at the pin's board slot (counted from the module's slot) and 1-based
-        /// number; a test of slot, pin and channel, where given, selects the pins in use.</summary>
+        /// pin, the entry the pin's channel, counted from 1), at the pin's slot counted from the module's first (its pin
+        /// position counts it on the board) and 1-based number; a test of slot, pin and channel, where given, selects
+        /// the pins in use.</summary>
         private void AddPins(string map, string portType, Func<int, int, uint, bool> used)
         {
             uint[][] slots = GetInventoryData(map) as uint[][] ?? new uint[0][];
@@ -163,7 +170,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
                 {
                     if (used == null || used(slot, pin, slots[slot][pin]))
                     {
-                        AddSignal(new SignalPosition(ModulePosition.Slot + (uint)slot, (uint)pin + 1, portType), new Dictionary<string, object> { { "ChannelNo", slots[slot][pin] } });
+                        AddSignal(new SignalPosition((uint)slot, (uint)pin + 1, portType), new Dictionary<string, object> { { "ChannelNo", slots[slot][pin] } });
                     }
                 }
             }

@@ -22,8 +22,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
     public partial class ModuleConfiguration : IModuleBlock, ITopologyElement
     {
         /// <summary>Gives each channel a port for each pin that the inventory's channel map puts into it (the map names
-        /// the channel by its place, from 0, among the channels of the pin's slot). A connector-type pin without a name
-        /// is named by its number ("IO001").</summary>
+        /// the channel by its number, from 1). A connector-type pin without a name is named by its number ("IO001").</summary>
         internal void AddPorts(IEnumerable<Signal> pins)
         {
             foreach (ModuleChannel channel in Channels)
@@ -32,11 +31,12 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
             }
             foreach (Signal pin in pins)
             {
-                uint slot = pin.SignalPosition.Slot - module.ModulePosition.Slot;
-                ModuleChannel channel = Channels.Cast<ModuleChannel>().Where(c => c.RelativeSlot == slot).ElementAtOrDefault((int)pin.ChannelNo);
+                ModuleChannel channel = Channels.Cast<ModuleChannel>().FirstOrDefault(c => c.ChannelNo == pin.ChannelNo);
                 if (channel == null) { continue; }
                 if (pin.Type == PortType.Connector && pin.Name == null) { pin.Update("Name", "IO" + pin.SignalPosition.SlotPinNumber.ToString("D3")); }
-                channel.ModulePorts.Add(new ModulePort(channel, pin));
+                ModulePort port = new ModulePort(channel, pin, "Port " + (channel.ModulePorts.Count + 1));
+                channel.ModulePorts.Add(port);
+                AllModulePorts.Add(port);
             }
         }
 
@@ -114,15 +114,15 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
             return values == null ? null : values.Cast<object>().Select(v => Convert.ToInt32(v)).ToArray();
         }
 
-        public HWSystem.IHWModule FindSCModule() { return module; }
+        public HWSystem.IHWModule FindSCModule() { return module as HWSystem.IHWModule; }
 
         public IHardwareObject FindHardwareObject() { return module; }
 
         /// <summary>Runs the module's "Read.Configuration" tasks: its configuration is read from its memory.</summary>
-        public void ReadConfiguration() { module.Topology.RunTasks("Read.Configuration", module); }
+        public void ReadConfiguration() { module.Topology.RunTasks(module, "Read.Configuration"); }
 
         /// <summary>Runs the module's "Write.Configuration" tasks: its configuration is written to its memory.</summary>
-        public void WriteConfiguration() { module.Topology.RunTasks("Write.Configuration", module); }
+        public void WriteConfiguration() { module.Topology.RunTasks(module, "Write.Configuration"); }
 
         /// <summary>Module blocks are of the class of their module's type, e.g. "DS1626".</summary>
         public ITopologyClass GetTopologyClass() { return new HardwareClass("DS" + module.DSNumber); }
@@ -146,7 +146,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
     {
         public ModuleConfiguration Block { get; internal set; }
 
-        public string Id { get { return Block.Id + "/" + Name; } }
+        public string Id { get { return Block.Id + "/Channel " + ChannelNo; } }
 
         public string Address { get { return "Slot " + (Block.ModulePosition.Slot + RelativeSlot) + " Ch" + ChannelNo; } }
 
@@ -211,11 +211,13 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         private readonly ArrayList links = new ArrayList();
         private readonly ModuleChannel channel;
 
-        public ModulePort(ModuleChannel channel, Signal signal)
+        /// <summary>The port's data node has the port's name within its channel ("Port k", counted in the order of the
+        /// module's signals), by which the monitoring finds the port's signal.</summary>
+        public ModulePort(ModuleChannel channel, Signal signal, string name)
         {
             this.channel = channel;
             this.Signal = signal;
-            this.Properties = new DataNode(signal.SignalPosition.PortType + " " + signal.SignalPosition.SlotPinNumber);
+            this.Properties = new DataNode(name);
         }
 
         public Signal Signal { get; private set; }
@@ -232,7 +234,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         /// <summary>The pin's slot, counted from the module's first slot, its number and type.</summary>
         public HWSystem.SignalPosition Position
         {
-            get { return new HWSystem.SignalPosition(Signal.SignalPosition.Slot - Signal.Owner.ModulePosition.Slot, Signal.SignalPosition.SlotPinNumber, Signal.Type); }
+            get { return new HWSystem.SignalPosition(Signal.SignalPosition.Slot, Signal.SignalPosition.SlotPinNumber, Signal.Type); }
         }
 
         HWSystem.SignalPosition HWSystem.IModulePort.SignalPosition { get { return Position; } }

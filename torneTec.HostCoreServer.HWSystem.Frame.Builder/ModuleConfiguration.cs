@@ -2,23 +2,27 @@ using System.Collections.Generic;
 
 namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 {
-    /// <summary>The configuration element of a module of a topology: its configuration data (filled by the module's
-    /// init tasks and plugin, written to and read from the module's memory) beside the module's properties.</summary>
+    /// <summary>The configuration element of a module or board of a topology: its configuration data (named after
+    /// it, filled by its init tasks and plugin, written to and read from its memory) beside its properties.</summary>
     public partial class ModuleConfiguration : IModuleConfiguration
     {
-        private readonly HWModule module;
-        private readonly INode configData = new DataNode("Configuration");
+        private readonly HardwareObject module;
+        private readonly DataNode configData;
+        private readonly List<IModulePort> modulePorts = new List<IModulePort>();
 
-        /// <summary>One channel for each channel the inventory counts in the module's slots.</summary>
-        public ModuleConfiguration(HWModule module)
+        /// <summary>One channel for each channel the inventory counts in the module's slots, whose data is the
+        /// configuration's node "Channel n"; the ports come from the module's pins (<see cref="AddPorts"/>).</summary>
+        public ModuleConfiguration(HardwareObject module)
         {
             this.module = module;
+            configData = new DataNode(module.Name);
             uint[] channelCounts = module.GetInventoryData("ChnlCnt") as uint[] ?? new uint[0];
             for (uint slot = 0; slot < channelCounts.Length; slot++)
             {
                 for (uint channel = 0; channel < channelCounts[slot]; channel++)
                 {
-                    Channels.Add(new ModuleChannel(Channels.Count + 1, slot));
+                    int channelNo = Channels.Count + 1;
+                    Channels.Add(new ModuleChannel(channelNo, slot, configData.AddNode("Channel " + channelNo)));
                 }
             }
         }
@@ -33,22 +37,34 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public IList<IModuleChannel> Channels { get; } = new List<IModuleChannel>();
 
+        /// <summary>The ports of the module and of its channels.</summary>
         public ICollection<IModulePort> AllModulePorts { get; } = new List<IModulePort>();
 
-        public ICollection<IModulePort> ModulePorts { get { return AllModulePorts; } }
+        /// <summary>The ports that belong to no channel.</summary>
+        public ICollection<IModulePort> ModulePorts { get { return modulePorts; } }
     }
 
-    /// <summary>A channel of a module's configuration element, with its own configuration data.</summary>
+    /// <summary>A channel of a module's configuration element: its node of the configuration data and its ports.</summary>
     public partial class ModuleChannel : IModuleChannel
     {
-        public ModuleChannel(int channelNo, uint relativeSlot)
+        private const string NamePath = @"Configuration\GlobalConfiguration\Name";
+
+        public ModuleChannel(int channelNo, uint relativeSlot, INode configData)
         {
             this.ChannelNo = (uint)channelNo;
             this.RelativeSlot = relativeSlot;
-            this.ConfigData = new DataNode(Name);
+            this.ConfigData = configData;
         }
 
-        public string Name { get { return "Channel " + ChannelNo; } }
+        /// <summary>The channel's configured name (the one written to and read from the module), "Channel n" until it has one.</summary>
+        public string Name
+        {
+            get
+            {
+                IValue name;
+                return ConfigData.TryGetValue(NamePath, out name) && name.Value is string ? (string)name.Value : "Channel " + ChannelNo;
+            }
+        }
 
         public uint ChannelNo { get; private set; }
 

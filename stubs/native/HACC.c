@@ -75,6 +75,20 @@ static void child(int parentAt, int childAt)
     inventory[inventory[parentAt + 6] / 4 + inventory[parentAt + 5]++] = (uint32_t)childAt * 4;
 }
 
+/* the header of a module's memory (its first 32 bytes), which the access layer reads for the bases of the
+ * module's regions, 16 bit little endian: specific at 6, user at 10, specific read/write at 12, virtual
+ * (channel names) at 28; each region has its own base, so no region overlaps another */
+static void header(uint32_t layer, uint32_t index)
+{
+    static const uint16_t bases[][2] = { { 6, 0x100 }, { 10, 0x200 }, { 12, 0x300 }, { 28, 0x400 } };
+    if (layer >= LAYERS || index >= MODULES) return;
+    for (int i = 0; i < 4; i++)
+    {
+        memory[layer][index][bases[i][0]] = (uint8_t)bases[i][1];
+        memory[layer][index][bases[i][0] + 1] = (uint8_t)(bases[i][1] >> 8);
+    }
+}
+
 static int module(int boardEntry, const char *text, uint32_t specialId, uint32_t dsNumber, uint32_t slot)
 {
     int m = klass(0x600, 17, text, specialId, 43);
@@ -85,6 +99,7 @@ static int module(int boardEntry, const char *text, uint32_t specialId, uint32_t
     inventory[m + 11] = 0x010400; /* SWVer 1.4 */
     inventory[m + 14] = 1;        /* VariantVer */
     inventory[m + 15] = slot + 1; /* Address: the module's memory on its layer */
+    header(inventory[inventory[boardEntry + 4] / 4 + 8], slot + 1); /* on the layer of its board */
     int e = entry(m, 0);
     child(boardEntry, e);
     return e;
@@ -115,8 +130,8 @@ static int board(int rack, const char *text, uint32_t specialId, int specialWord
 }
 
 /* a signal conditioning (VirClassID SC) or power stage (PS) module of one slot with its channels on as many
- * digital input and IO pins and the given number of analog pins (per-pin channel maps); an IO pin that
- * carries no channel is marked 0xFF */
+ * digital input and IO pins and the given number of analog pins (per-pin channel maps: the channel of the
+ * pin, counted from 1; 0 for a pin that carries no channel) */
 static void channels(int board, const char *text, uint32_t virClass, uint32_t dsNumber, uint32_t slot, int count, int analogPins)
 {
     int m = module(board, text, 0x602, dsNumber, slot), c = (int)inventory[m + 4] / 4, special = (int)inventory[c + 4] / 4;
@@ -128,9 +143,9 @@ static void channels(int board, const char *text, uint32_t virClass, uint32_t ds
     inventory[special + 14] = (uint32_t)count;       /* ChnlCntSlot */
     for (int i = 0; i < 9; i++)
     {
-        if (i < analogPins) inventory[special + 15 + i] = (uint32_t)i; /* AnaChnlMap */
-        if (i < 8) inventory[special + 23 + i] = (uint32_t)i;         /* DigChnlMap */
-        inventory[special + 31 + i] = i < count ? (uint32_t)i : 0xFF; /* IopChnlMap */
+        if (i < analogPins) inventory[special + 15 + i] = (uint32_t)i + 1; /* AnaChnlMap */
+        if (i < 8) inventory[special + 23 + i] = i < count ? (uint32_t)i + 1 : 0; /* DigChnlMap */
+        inventory[special + 31 + i] = i < count ? (uint32_t)i + 1 : 0;        /* IopChnlMap */
     }
 }
 

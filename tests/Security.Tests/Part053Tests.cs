@@ -150,7 +150,7 @@ namespace Security.Tests
                 IModuleBlock module = Assert.IsAssignableFrom<IModuleBlock>(sc.CreateBlock(ds1626));
                 Assert.Equal(topology.SCModules.Count, hardware.Blocks.Count);
                 Assert.Throws<InvalidBlockTypeException>(() => sc.CreateBlock((ITreeItem)topology.SubTreeItems.Cast<object>().First()));
-                Assert.Equal(new[] { "Channel 1", "Channel 2", "Channel 3", "Channel 4" }, module.Channels.Select(c => c.Name));
+                Assert.Equal(new[] { "SCModule Ch01", "SCModule Ch02", "SCModule Ch03", "SCModule Ch04" }, module.Channels.Select(c => c.Name));
                 IModuleChannel channel = module.Channels[1];
                 Assert.Equal(new[] { "ANA Analog 2", "D_IN Digital 2" }, channel.ModulePorts.Select(p => p.Name + " " + p.OwnType + " " + p.SignalPosition.SlotPinNumber));
                 IConnectorPort io = Assert.Single(channel.ConnectorPorts);
