@@ -36,9 +36,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Functions,
         InputSignalProcessing,
         OutputSignalProcessing,
-        PlatformSetupComponent,
         TraceBusComponent,
-        LinkTraceComponent,
         TargetMachine,
         InterfaceSetup,
 
@@ -48,6 +46,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         Device = DeviceTopology,
         Wiring = ExternalWiring,
         HardwareResourceAllocation = IOFunctionLib,
+        // The consistency inspector's: the signal chain is closed once these two have their topology files.
+        PlatformSetupComponent = DeviceTopology, LinkTraceComponent = ExternalWiring,
         // The names the configuration desk's editing layer (054) uses.
         ModelManager = ModelTopology, FunctionManager = IOFunctionLib, Processor = ModelTopology,
         SignalPath = IOFunctionLib, Node = DeviceTopology, Unknown = None,

@@ -134,6 +134,7 @@ namespace CoreScript
 
             // the system configuration jobs of an application (issue 4), on the hardware topology of the device
             ConfigurationJobs.Run(core, platformManager);
+            BdhJobs.Run(core, platformManager.DeviceList.Cast<IDeviceHandle>().Select(d => d.Device).OfType<torneTec.HostCoreServer.HWSystem.ITopology>().FirstOrDefault());
             platformManager.Disconnect();
             Console.WriteLine("platform manager shut down: devices " + platformManager.DeviceList.Count);
             return 0;

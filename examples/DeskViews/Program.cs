@@ -27,6 +27,7 @@ using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.ApplicationFrame;
 using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.SystemConfiguration;
+using torneTec.HostCoreServer.SystemConfigurationComponents;
 using torneTec.HostCoreServer.TopologyEditing;
 
 namespace DeskViews
@@ -91,6 +92,7 @@ namespace DeskViews
             Forests(sc, hardware, deviceTopology);
             Settings(sc, folder);
             StatusTexts(sc, hardware);
+            WorkingViews(project, sc);
 
             SerializeHelper.RemoveFileName("HardwareBlocks");
             projects.Remove("Desk");
@@ -227,6 +229,59 @@ namespace DeskViews
                 Console.WriteLine("status text of " + block.Name + ": \"" + DataModel.GetObjectStateInfo(sc, block) + "\"");
             Console.WriteLine("status text of a string: " + (DataModel.GetObjectStateInfo(sc, "not an element") ?? "null"));
             Console.WriteLine("beautified:" + Environment.NewLine + DataModel.Beautify(string.Join(" ", Enumerable.Repeat("status", 36))));
+        }
+
+        // issue 20: a "BDH" (HIL) application of the project becomes the desk's application; its working views in the
+        // WorkingView view, whose items (054, through 053's working-view builder) the start's licence gate refuses; then
+        // what they would do, called behind the check
+        private static void WorkingViews(ICoreProject project, ISystemConfiguration pssc)
+        {
+            ISystemConfiguration rig = (ISystemConfiguration)project.Applications.Create("Rig", "BDH").SystemConfigurationComp;
+            rig.NewConfiguration();
+            IBlock device = (IBlock)rig.GetTopologyBuilder(ComponentType.DeviceTopology).CreateElement(new ElementClass(ComponentType.DeviceTopology, "Sensor").AddPort("Out", SignalDirection.Outport, "Analog", true), null, null);
+            IBlock function = (IBlock)rig.GetTopologyBuilder(ComponentType.FunctionLibrary).CreateElement(new ElementClass(ComponentType.FunctionLibrary, "VoltageIn").AddPort("Signal", SignalDirection.Outport, "Analog", false), null, null);
+            ILink link = rig.CreateLink(device.InnerPorts.Cast<IPort>().First(), function.OuterPorts.Cast<IPort>().First());
+            ITopologyBuilder builder = rig.ArrangementBuilder;
+            ITopologyClass viewClass = builder.GetCreatableElementClasses(null, null).First(c => c.Name == "Arrangement");
+            ITopologyClass groupClass = builder.GetCreatableElementClasses(null, null).First(c => c.Name == "ArrangementGroup");
+            IArrangement view = (IArrangement)builder.CreateElement(viewClass, null, null);
+            view.Add(link);
+
+            DataModel.RemoveSystemConfigurationComponents(pssc);
+            DataModel.AddSystemConfigurationComponents(rig);
+            new Interpreter(rig).Interpret("Layout/ConfigurationDeskViews.xml");
+            SystemConfigurationChangerMenuItems.HilApplicationFunctor = () => rig.ApplicationType == "BDH";
+            SystemConfigurationChangerMenuItems.ConfigurationExistFunctor = () => rig.ConfigurationExists;
+            Console.WriteLine("the desk's application: " + rig.ApplicationType + " application Rig, blocks " + string.Join(", ", rig.GetAllBlocks().Select(b => b.Name)) + ", link " + Name(link) + " " + link.State);
+            PrintViews();
+
+            Display display = new Display();
+            MessageWrapper.InstallDisplay(display);
+            EventHandler<LicenseMessageEventArgs> licenceMessage = (s, e) => Console.WriteLine("licence message: " + e.RequestedMessage + " for \"" + e.MenuText + "\", required " + e.RequiredLicense + ", current " + e.CurrentLicense);
+            HcsProviderLicenseHelper.LicenseHelper.LicenseMessage += licenceMessage;
+            IChangeSet<object> selection = DataModel.StandardChangeSet("WorkingViewSelection");
+            selection.Clear();
+            selection.Add(view);
+            ContextMenuStrip menu = DataModel.TreeViewData("WorkingView").ContextMenu(null, null);
+            List<GeneralMenuItem> items = menu.Items.OfType<GeneralMenuItem>().ToList();
+            Console.WriteLine("context menu of WorkingView with " + view.Name + " selected in the HIL application: " + string.Join(", ", items.Select(i => i.Text)));
+            foreach (GeneralMenuItem item in items)
+            {
+                item.FillDropDownItems();
+                foreach (GeneralMenuItem leaf in item.DropDownItems.Count == 0 ? new[] { item } : item.DropDownItems.OfType<GeneralMenuItem>().ToArray())
+                    leaf.PerformClick();
+            }
+            HcsProviderLicenseHelper.LicenseHelper.LicenseMessage -= licenceMessage;
+            MessageWrapper.RemoveDisplay(display);
+            Console.WriteLine("working views after the refused items: " + string.Join(", ", rig.GetTopLevelArrangementGroups().Select(g => g.Name)));
+
+            // behind the check: the builder's calls that the items' actions make
+            IArrangement second = (IArrangement)builder.CreateElement(viewClass, null, null);
+            IArrangementGroup group = (IArrangementGroup)builder.CreateElement(groupClass, null, null);
+            builder.DeleteElement(view);
+            Console.WriteLine("behind the check, through " + builder.GetType().Name + ": " + second.Name + " and " + group.Name + " created, " + view.Name + " deleted: working views "
+                + string.Join(", ", rig.GetTopLevelArrangementGroups().Select(g => g.Name)));
+            PrintViews();
         }
 
         private static string Name(object o)

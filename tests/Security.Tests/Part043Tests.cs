@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using torneTec.Hcs.CoreFrame;
 using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.SystemConfiguration;
+using torneTec.HostCoreServer.SystemConfigurationComponents;
 using Xunit;
 
 namespace Security.Tests
@@ -87,6 +89,44 @@ namespace Security.Tests
                 File.WriteAllText(twice, File.ReadAllText(file).Replace("RigBeta", "RigAlpha"));
                 Assert.Throws<ArgumentException>(() => projects.Open(twice));
                 Assert.Equal(1, projects.Count);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void BdhApplicationReopensWithItsComponentsBlocksLinkAndWorkingView()
+        {
+            ICoreManagement core = new CoreManagement();
+            ICoreProjects projects = ((ICoreProjectManager)core.Components.Item("CoreProjectManagement")).Projects;
+            string folder = Path.Combine(Path.GetTempPath(), "Part043-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                ICoreProject project = projects.Create("Hil", folder);
+                ISystemConfiguration sc = (ISystemConfiguration)project.Applications.Create("Rig", "BDH").SystemConfigurationComp;
+                sc.NewConfiguration();
+                IBlock device = (IBlock)sc.GetTopologyBuilder(ComponentType.DeviceTopology).CreateElement(new ElementClass(ComponentType.DeviceTopology, "Sensor").AddPort("Out", SignalDirection.Outport, "Analog", true), null, null);
+                IBlock function = (IBlock)sc.GetTopologyBuilder(ComponentType.FunctionLibrary).CreateElement(new ElementClass(ComponentType.FunctionLibrary, "VoltageIn").AddPort("Signal", SignalDirection.Outport, "Analog", false), null, null);
+                sc.CreateLink(device.InnerPorts.Cast<IPort>().Single(), function.OuterPorts.Cast<IPort>().Single());
+                sc.CreateArrangement("View_Rig").Add(function);
+                string file = Path.Combine(folder, "Hil.xml");
+                project.Save(file);
+                projects.Remove("Hil");
+
+                // the components are created again by the application type written and read their blocks back, so the
+                // configured ports, the link and the working view find them
+                ISystemConfiguration reopened = (ISystemConfiguration)projects.Open(file).Applications.Item("Rig").SystemConfigurationComp;
+                Assert.Equal("BDH", reopened.ApplicationType);
+                Assert.Equal(new[] { "VoltageIn_1", "Sensor_1" }, reopened.GetAllBlocks().Select(b => b.Name));
+                IPort signal = reopened.GetAllBlocks().First().OuterPorts.Cast<IPort>().Single();
+                Assert.True(reopened.IsPartOfConfiguration(signal));
+                ILink link = Assert.Single(signal.Links.Cast<ILink>());
+                Assert.Equal("Out", link.InnerPort.Name);
+                Assert.Equal(LinkState.Okay, link.State);
+                Assert.Equal(new[] { signal }, reopened.GetArrangementByName("View_Rig").Ports);
             }
             finally
             {

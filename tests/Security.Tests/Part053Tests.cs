@@ -9,6 +9,7 @@ using torneTec.HostCoreServer.ApplicationFrame;
 using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.Serialization;
 using torneTec.HostCoreServer.SystemConfiguration;
+using torneTec.HostCoreServer.SystemConfigurationComponents;
 using torneTec.HostCoreServer.TopologyEditing;
 using torneTec.HostCoreServer.Translation;
 using Xunit;
@@ -181,6 +182,76 @@ namespace Security.Tests
             {
                 manager.Disconnect();
             }
+        }
+
+        // A device block and a function block of a "BDH" configuration, made by their components' builders.
+        private static IBlock[] DeviceAndFunction(ISystemConfiguration sc, SignalDirection signal)
+        {
+            sc.NewConfiguration();
+            IBlock device = (IBlock)sc.GetTopologyBuilder(ComponentType.DeviceTopology).CreateElement(new ElementClass(ComponentType.DeviceTopology, "Sensor")
+                .AddPort("Out", SignalDirection.Outport, "Analog", true).AddPort("Level", SignalDirection.OutportNegated, "Analog", true), null, null);
+            IBlock function = (IBlock)sc.GetTopologyBuilder(ComponentType.FunctionLibrary).CreateElement(new ElementClass(ComponentType.FunctionLibrary, "VoltageIn")
+                .AddPort("Signal", signal, "Analog", false).AddPort("Inverted", SignalDirection.OutportInverted, "Analog", false).AddPort("In", SignalDirection.InportPort, "Analog", false), null, null);
+            return new[] { device, function };
+        }
+
+        private static IPort PortOf(IBlock block, string name)
+        {
+            return block.InnerPorts.Cast<IPort>().Concat(block.OuterPorts.Cast<IPort>()).Single(p => p.Name == name);
+        }
+
+        [Fact]
+        public void DevicePortToSignalPortLinkIsDecidedByTheirDirections()
+        {
+            ISystemConfiguration sc = Create("BDH");
+            IBlock[] blocks = DeviceAndFunction(sc, SignalDirection.Outport);
+            IPort deviceOut = PortOf(blocks[0], "Out"), level = PortOf(blocks[0], "Level");
+
+            // the device-to-signal extension of the link manager: outport to inverted outport is an error, a negated
+            // outport to an inverted one or to an inport a warning, same directions fit
+            Assert.Equal(LinkState.Error, sc.CheckPortCombination(deviceOut, PortOf(blocks[1], "Inverted")));
+            Assert.Equal(LinkState.Warning, sc.CheckPortCombination(level, PortOf(blocks[1], "Inverted")));
+            Assert.Equal(LinkState.Warning, sc.CheckPortCombination(deviceOut, PortOf(blocks[1], "In")));
+            ILink link = sc.CreateLink(PortOf(blocks[1], "Signal"), deviceOut);
+            Assert.Same(deviceOut, link.InnerPort);
+            Assert.Equal(LinkState.Okay, link.State);
+            Assert.Equal(new[] { link }, sc.GetLinksFromBlock(blocks[1]));
+
+            // a signal port must have a direction
+            IBlock[] undefined = DeviceAndFunction(sc, SignalDirection.Undefined);
+            Assert.Throws<SystemConfigurationException>(() => sc.CheckPortCombination(PortOf(undefined[0], "Out"), PortOf(undefined[1], "Signal")));
+        }
+
+        [Fact]
+        public void WorkingViewsAreMadeMovedAndDeletedByTheWorkingViewBuilder()
+        {
+            ISystemConfiguration sc = Create("BDH");
+            IBlock[] blocks = DeviceAndFunction(sc, SignalDirection.Outport);
+            ITopologyBuilder builder = sc.ArrangementBuilder;
+            Assert.Null(Create("PSSC").ArrangementBuilder);
+            ITopologyClass[] classes = builder.GetCreatableElementClasses(null, null).ToArray();
+            Assert.Equal(new[] { "Arrangement", "ArrangementGroup" }, classes.Select(c => c.Name));
+
+            IArrangementGroup group = (IArrangementGroup)builder.CreateElement(classes[1], null, null);
+            IArrangement view = (IArrangement)builder.CreateElement(classes[0], (ITopologyElement)group, null);
+            view.Add(blocks[1]);
+            Assert.Equal("View Group_001", group.Name);
+            Assert.Same(view, Assert.Single(group.SubGroups));
+            Assert.Empty(builder.GetCreatableElementClasses(view, null));
+            Assert.Equal(new[] { blocks[1] }, view.Blocks);
+
+            // a working view made at the top moves into the group; a group is not moved into its own working view, a
+            // group named Global at the top stays
+            IArrangement top = (IArrangement)builder.CreateElement(classes[0], null, null);
+            Assert.Equal("View_002", top.Name);
+            Assert.False(builder.IsMovable((ITopologyElement)group, view, null));
+            builder.MoveElement(top, (ITopologyElement)group, null);
+            Assert.Equal(new[] { view, top }, group.SubGroups);
+            Assert.Equal(new[] { group }, sc.GetTopLevelArrangementGroups());
+            group.Name = "Global";
+            Assert.False(builder.IsDeletable((ITopologyElement)group));
+            builder.DeleteElement(view);
+            Assert.Equal(new[] { top }, sc.GetArrangements());
         }
 
         [Fact]

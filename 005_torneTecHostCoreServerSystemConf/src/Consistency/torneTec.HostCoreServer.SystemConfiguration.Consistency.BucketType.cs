@@ -11,10 +11,11 @@ namespace torneTec.HostCoreServer.SystemConfiguration.Consistency
         SignalPorts,
         IODevicePort = DevicePorts,
         IOFunctionPort = SignalPorts,
+        // The link manager's: the function ports and the device ports joined through the external wiring.
+        Inner = SignalPorts,
+        Outer = DevicePorts,
 
         // Further node sets the system configuration's inspector and link rules ask for.
-        Inner,
-        Outer,
         Model,
         Hardware,
         Functions,
