@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
 using torneTec.HostCoreServer.DataStoring;
 using torneTec.HostCoreServer.SystemConfiguration;
@@ -13,9 +14,9 @@ namespace torneTec.HostCoreServer.HWSystem
     /// created by the system configuration with itself as argument. Its tree roots are the hardware
     /// topologies added to it; its blocks are the existing blocks of their tree items and the blocks
     /// created for them (a module block is a tree item of its own) or given to it. The hardware configuration is the module blocks
-    /// that are part of the system configuration.
+    /// that are part of the system configuration. It keeps the inventory of each device topology with the configuration.
     /// </summary>
-    public class HWSysSpec : IHWSystem, IHwConfigurationComponent
+    public class HWSysSpec : IHWSystem, IHwConfigurationComponent, ICoreSerialize
     {
         private readonly ISystemConfiguration systemConfiguration;
         private readonly ArrayList treeRoots = new ArrayList();
@@ -246,7 +247,37 @@ namespace torneTec.HostCoreServer.HWSystem
 
         public void ApplyDataSet(ISignalChainElement entity, IConsistentNode data) { }
 
-        /// <summary>The hardware topology comes from the platform's devices (AddToTopology); no topology file is read or written here.</summary>
+        /// <summary>Writes the inventory of each device topology among the tree roots, from which <see cref="Read"/> builds it again.</summary>
+        public void Write(ICoreSerializeNode node)
+        {
+            foreach (Frame.Builder.Topology topology in treeRoots.OfType<Frame.Builder.Topology>())
+                if (topology.Inventory != null)
+                    node.Nodes.Create("Topology").Elements.Create("Inventory").Value = string.Join(" ", topology.Inventory);
+        }
+
+        /// <summary>Builds each topology written again from its inventory (063's reader, offline: without hardware access) and
+        /// makes the topologies read the component's own trees in place of those it held: their module blocks have the ids
+        /// of the blocks written, so the configuration's ports, links and working views are read back to them. A component
+        /// written without a device topology keeps what it holds.</summary>
+        public void Read(ICoreSerializeNode node)
+        {
+            if (node.Nodes.Count > 0)
+            {
+                ClearTopology();
+                blocks.Clear();
+            }
+            foreach (ICoreSerializeNode topologyNode in node.Nodes)
+            {
+                uint[] inventory = Array.ConvertAll(Convert.ToString(topologyNode.Elements.Item("Inventory").Value).Split(' '), uint.Parse);
+                Frame.Builder.Topology topology = (Frame.Builder.Topology)new InventoryReader(inventory).CreateTopology();
+                topology.Inventory = inventory;
+                topology.InitializeStructure();
+                AddToTopology(topology);
+            }
+        }
+
+        /// <summary>The hardware topology comes from the platform's devices (AddToTopology) and is kept with the configuration
+        /// (Write/Read); no topology file is read or written here.</summary>
         public void LoadTopology(IStoragePart context) { throw new NotSupportedException("No hardware topology file is read: the topology is added from the devices."); }
 
         public void SaveTopology(ITransactionToken transactionToken) { throw new NotSupportedException("No hardware topology file is written: the topology is added from the devices."); }

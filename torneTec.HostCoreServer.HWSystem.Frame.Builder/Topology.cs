@@ -35,6 +35,10 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public string DeviceName { get { return Name; } }
 
+        /// <summary>The inventory the topology was built from (063's InventoryReader); the hardware component writes it
+        /// with its configuration and builds the same topology from it again, offline.</summary>
+        public uint[] Inventory { get; set; }
+
         /// <summary>Hands out the diagnosis helpers of the objects of this topology; null when none is set.</summary>
         public IDiagnosisHandler DiagnosisHandler { get; set; }
 

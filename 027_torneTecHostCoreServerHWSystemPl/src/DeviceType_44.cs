@@ -51,6 +51,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
       }
       IInventoryReader inventoryReader = AssemblyLoader.CreateObject<IInventoryReader>(null, inventory);
       ITopology topology = inventoryReader.CreateTopology();
+      ((Frame.Builder.Topology)topology).Inventory = inventory;
 
       // This can be null, because a failed creation is only logged as a warning.
       topology.HardwareAccess = CreateHardwareAccess(topology.DeviceName, topology, handle);

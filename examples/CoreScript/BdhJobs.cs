@@ -78,7 +78,8 @@ namespace CoreScript
                     Console.WriteLine("signal chain column " + column + ": " + block.Name + ", pins " + string.Join(", ", chain.LeftPinsOfBlock(block).TopNodes.Concat(chain.RightPinsOfBlock(block).TopNodes).Cast<IPort>()
                         .Select(p => p.Name + string.Concat(chain.ConnectionsOfPin(p).Cast<ILink>().Select(l => " [" + string.Join(" - ", chain.PinsOfConnection(l).Cast<IPort>().Select(q => q.MainBlock.Name + "/" + q.Name)) + "]")))));
 
-            // the project saved and reopened (043): the application, its components' blocks, links and working views come back
+            // the project saved and reopened (043): the application, its components' blocks, links and working views come back, and
+            // the signal's channel, on the hardware topology that the application reads back from the device's inventory
             string file = Path.Combine(folder, "Hil.xml");
             project.Save(file);
             projects.Remove("Hil");
@@ -87,13 +88,9 @@ namespace CoreScript
                 + "; links " + string.Join(", ", reopened.GetAllBlocks().SelectMany(reopened.GetLinksFromBlock).Distinct().Select(l => l.InnerPort.Name + " -> " + l.OuterPort.Name + " " + l.State))
                 + "; working views " + string.Join(", ", reopened.GetArrangements().Select(a => a.Name + " (" + a.Ports.Count + " port(s))")));
             IChannelRequest reopenedRequest = reopened.HwResourceManagement.Requirements.GetHwRequirements(reopened.GetAllBlocks().First(b => b.Name == function.Name)).First(r => r.SignalName == "Signal");
-            Console.WriteLine("channel of " + reopenedRequest.SignalName + " after reopening: " + (reopened.HwResourceManagement.GetMappedChannel(reopenedRequest) ?? (object)"none, the hardware has no blocks"));
-            if (deviceTopology != null)
-            {
-                ((ITopologyComponent)reopened.GetComponent(ComponentType.HardwareTopology)).AddToTopology(deviceTopology);
-                reopened.CreateBlock(deviceTopology.SCModules.First(m => m.DSNumber == 1626));
-                Console.WriteLine("channel of " + reopenedRequest.SignalName + " once the device's DS1626 block is made again: " + reopened.HwResourceManagement.GetMappedChannel(reopenedRequest));
-            }
+            IHwResourceManagement reopenedResources = reopened.HwResourceManagement;
+            Console.WriteLine("channel of " + reopenedRequest.SignalName + " after reopening: " + reopenedResources.GetMappedChannel(reopenedRequest) + " (" + reopenedResources.GetMappingState(reopenedRequest) + ") of the application's own hardware topology "
+                + (reopened.GetComponent(ComponentType.HardwareTopology).TreeRoots[0] != deviceTopology) + ", its pins " + string.Join(", ", reopenedResources.GetMappedConnectorPins(Port(reopened.GetAllBlocks().First(b => b.Name == function.Name), "Signal")).Select(p => p.Name)));
             projects.Remove("Hil");
             Directory.Delete(folder, true);
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.ApplicationFrame;
 using torneTec.HostCoreServer.DataAccess.ImportExportHelper;
@@ -191,12 +192,12 @@ namespace CoreScript
                 Console.WriteLine("version 1 configuration " + (library ? "with" : "without") + " library content imported: " + ((ISerializeApplication)application).ImportConfiguration(file));
             }
             ((ISerializeApplication)application).ExportConfiguration(Path.Combine(folder, "Migrated.cfg"));
-            Console.WriteLine("migrated configuration: " + string.Join("", File.ReadAllLines(Path.Combine(folder, "Migrated.cfg"))).Replace("  ", ""));
+            Console.WriteLine("migrated configuration: " + Shown(Path.Combine(folder, "Migrated.cfg")));
         }
 
         // 5c: a project with two applications, each with blocks, a link and a working view, saved and reopened (043):
-        // each application is created again with its name and type and reads its own configuration; a file naming
-        // an application twice is refused
+        // each application is created again with its name and type and reads its own configuration, its hardware topology
+        // built again from the device's inventory written with it; a file naming an application twice is refused
         private static void Reopen(ICoreProjects projects, string folder, torneTec.HostCoreServer.HWSystem.ITopology deviceTopology)
         {
             ICoreProject project = projects.Create("Bench", folder);
@@ -214,14 +215,17 @@ namespace CoreScript
             }
             string file = Path.Combine(folder, "Bench.xml");
             project.Save(file);
-            Console.WriteLine("project Bench saved: " + string.Join("", File.ReadAllLines(file)).Replace("  ", ""));
+            Console.WriteLine("project Bench saved: " + Shown(file));
             projects.Remove("Bench");
             ICoreProject reopened = projects.Open(file);
             foreach (string name in (string[])reopened.Applications.Names)
             {
                 ISystemConfiguration sc = (ISystemConfiguration)reopened.Applications.Item(name).SystemConfigurationComp;
-                Console.WriteLine("reopened application " + name + ": working views " + string.Join(", ", new List<IArrangement>(sc.GetArrangements()).ConvertAll(a => a.Name + " (" + a.Ports.Count + " port(s))"))
-                    + ", configuration blocks " + sc.GetAllBlocks().Count);
+                ICollection<IBlock> blocks = sc.GetAllBlocks();
+                Console.WriteLine("reopened application " + name + ": configuration blocks " + string.Join(", ", blocks.Select(b => b.Name + " (channels used " + string.Join(", ", ((IModuleBlock)b).Channels.Where(c => c.IsUsed).Select(c => c.Name)) + ")"))
+                    + "; links " + string.Join(", ", blocks.SelectMany(sc.GetLinksFromBlock).Distinct().Select(l => l.OuterPort.Name + " -> " + l.InnerPort.Name + " " + l.State))
+                    + "; working views " + string.Join(", ", sc.GetArrangements().Select(a => a.Name + " (ports " + string.Join(", ", a.Ports.Select(p => p.Name)) + ")"))
+                    + "; its own hardware topology: " + (sc.GetComponent(ComponentType.HardwareTopology).TreeRoots[0] != deviceTopology));
             }
             projects.Remove("Bench");
             File.WriteAllText(file, File.ReadAllText(file).Replace("RigBeta", "RigAlpha"));
@@ -233,6 +237,12 @@ namespace CoreScript
             {
                 Console.WriteLine("project naming RigAlpha twice: " + e.GetType().Name + ": " + e.Message + "; projects: " + projects.Count);
             }
+        }
+
+        // a stored file on one line, the inventories of its hardware topologies (thousands of numbers) only counted
+        private static string Shown(string file)
+        {
+            return Regex.Replace(string.Join("", File.ReadAllLines(file)).Replace("  ", ""), "(Name=\"Inventory\">)([0-9 ]+)", m => m.Groups[1].Value + "(" + m.Groups[2].Value.Split(' ').Length + " words)");
         }
 
         // 6: a package zipped and unzipped; a storage transaction committed and one aborted (046)

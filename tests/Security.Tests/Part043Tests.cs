@@ -50,38 +50,47 @@ namespace Security.Tests
         {
             ICoreManagement core = new CoreManagement();
             ICoreProjects projects = ((ICoreProjectManager)core.Components.Item("CoreProjectManagement")).Projects;
+            CorePlatformManager manager = new CorePlatformManager(true);
             string folder = Path.Combine(Path.GetTempPath(), "Part043-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             try
             {
+                // both applications take a channel of the device's DS1626 module block into their configuration, link its
+                // digital port to its connector port and show the channel in a working view
+                ITopology device = Part075Tests.StandInTopology(manager);
                 ICoreProject project = projects.Create("Bench", folder);
-                foreach (string name in new[] { "RigAlpha", "RigBeta" })
+                string[] names = { "RigAlpha", "RigBeta" };
+                for (int i = 0; i < 2; i++)
                 {
-                    ISystemConfiguration sc = (ISystemConfiguration)project.Applications.Create(name, "PSSC").SystemConfigurationComp;
-                    ConfigurationBlock board = new ConfigurationBlock(name + "Board");
-                    ConfigurationBlock connector = new ConfigurationBlock(name + "Connector", BlockType.Port);
-                    ((HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology)).Blocks.AddRange(new IBlock[] { board, connector });
-                    ConfigurationPort input = new ConfigurationPort(board, "In1", true);
-                    ConfigurationPort pin = new ConfigurationPort(connector, "Pin1", false);
+                    ISystemConfiguration sc = (ISystemConfiguration)project.Applications.Create(names[i], "PSSC").SystemConfigurationComp;
+                    ((ITopologyComponent)sc.GetComponent(ComponentType.HardwareTopology)).AddToTopology(device);
+                    IModuleChannel channel = ((IModuleBlock)sc.CreateBlock(device.SCModules.Single(m => m.DSNumber == 1626))).Channels[i + 1];
                     sc.NewConfiguration();
-                    sc.AddToConfiguration(board);
-                    sc.AddToConfiguration(connector);
-                    sc.CreateLink(pin, input);
-                    sc.CreateArrangement("View_" + name).Add(board);
+                    sc.AddToConfiguration(channel);
+                    sc.CreateLink(channel.ModulePorts.Single(p => p.SignalPosition.PortType == PortType.Digital), channel.ConnectorPorts[0]);
+                    sc.CreateArrangement("View_" + names[i]).Add(channel);
                 }
                 string file = Path.Combine(folder, "Bench.xml");
                 project.Save(file);
-                Assert.Contains("<Element Name=\"InnerPort\" id=\"RigBetaBoard/In1\"", File.ReadAllText(file));
                 projects.Remove("Bench");
 
+                // each application builds its own topology from the inventory written, so its module block, ports, link and
+                // working view are found again by their ids
                 ICoreProject reopened = projects.Open(file);
-                Assert.Equal(new[] { "RigAlpha", "RigBeta" }, (string[])reopened.Applications.Names);
-                foreach (string name in new[] { "RigAlpha", "RigBeta" })
+                Assert.Equal(names, (string[])reopened.Applications.Names);
+                for (int i = 0; i < 2; i++)
                 {
-                    // each application reads its own node into the configuration of the type written
-                    ISystemConfiguration sc = (ISystemConfiguration)reopened.Applications.Item(name).SystemConfigurationComp;
-                    Assert.NotNull(sc.GetArrangementByName("View_" + name));
-                    Assert.Null(sc.GetArrangementByName("View_" + (name == "RigAlpha" ? "RigBeta" : "RigAlpha")));
+                    ISystemConfiguration sc = (ISystemConfiguration)reopened.Applications.Item(names[i]).SystemConfigurationComp;
+                    IModuleBlock module = Assert.IsAssignableFrom<IModuleBlock>(Assert.Single(sc.GetAllBlocks()));
+                    Assert.Equal(((IBlock)device.SCModules.Single(m => m.DSNumber == 1626).ExistingBlocks[0]).Id, ((IBlock)module).Id);
+                    Assert.NotSame(device, module.FindSCModule().HWTopology);
+                    IModuleChannel channel = module.Channels[i + 1];
+                    Assert.Equal(new[] { channel }, module.Channels.Where(c => c.IsUsed));
+                    ILink link = Assert.Single(channel.ConnectorPorts[0].Links.Cast<ILink>());
+                    Assert.Same(channel.ModulePorts.Single(p => p.SignalPosition.PortType == PortType.Digital), link.InnerPort);
+                    Assert.Equal(channel.ModulePorts.Cast<IPort>().Concat(channel.ConnectorPorts).Select(p => ((ICorePort)p).GetId()).OrderBy(id => id),
+                        sc.GetArrangementByName("View_" + names[i]).Ports.Select(p => ((ICorePort)p).GetId()).OrderBy(id => id));
+                    Assert.Null(sc.GetArrangementByName("View_" + names[1 - i]));
                 }
 
                 // a file naming an application twice gives the collection's duplicate-name error and adds no project
@@ -92,6 +101,7 @@ namespace Security.Tests
             }
             finally
             {
+                manager.Disconnect();
                 Directory.Delete(folder, true);
             }
         }
