@@ -8,7 +8,6 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
     {
         private readonly HardwareObject module;
         private readonly DataNode configData;
-        private readonly List<IModulePort> modulePorts = new List<IModulePort>();
 
         /// <summary>One channel for each channel the inventory counts in the module's slots, whose data is the
         /// configuration's node "Channel n"; the ports come from the module's pins (<see cref="AddPorts"/>).</summary>
@@ -41,7 +40,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         public ICollection<IModulePort> AllModulePorts { get; } = new List<IModulePort>();
 
         /// <summary>The ports that belong to no channel.</summary>
-        public ICollection<IModulePort> ModulePorts { get { return modulePorts; } }
+        public ICollection<IModulePort> ModulePorts { get; } = new List<IModulePort>();
     }
 
     /// <summary>A channel of a module's configuration element: its node of the configuration data and its ports.</summary>
