@@ -93,6 +93,10 @@ namespace Security.Tests
             string text = File.ReadAllText(log);
             Assert.Contains("(Command:info): The following files would be replaced", text);
             Assert.Contains(plugin, text);
+
+            // A log path under a plain file cannot be written: the run goes on as with a good path.
+            Assert.Equal(0, Run(programData, "-LogFilePath:" + Path.Combine(log, "repair.log") + " -Command:info", out string unlogged));
+            Assert.Equal(output, unlogged);
         }
 
         [Fact]

@@ -40,12 +40,22 @@ namespace torneTec.SessionManager.Logging
 
             lock (sync)
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(LogFilePath));
-                // Other writers (another logger, another process) may hold the file open too.
-                using (var writer = new StreamWriter(new FileStream(LogFilePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite)))
+                // Callers log in their catch blocks too: a write that fails is dropped, never thrown.
+                try
                 {
-                    writer.WriteLine("{0:yyyy-MM-dd HH:mm:ss.ffff} Type={1,-7}ProcID={2,-8}Message={3}",
-                        DateTime.Now, type, Process.GetCurrentProcess().Id, message);
+                    Directory.CreateDirectory(Path.GetDirectoryName(LogFilePath));
+                    // Other writers (another logger, another process) may hold the file open too.
+                    using (var writer = new StreamWriter(new FileStream(LogFilePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite)))
+                    {
+                        writer.WriteLine("{0:yyyy-MM-dd HH:mm:ss.ffff} Type={1,-7}ProcID={2,-8}Message={3}",
+                            DateTime.Now, type, Process.GetCurrentProcess().Id, message);
+                    }
+                }
+                catch (IOException)
+                {
+                }
+                catch (UnauthorizedAccessException)
+                {
                 }
             }
         }
