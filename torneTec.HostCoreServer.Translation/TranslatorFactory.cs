@@ -58,7 +58,8 @@ namespace torneTec.HostCoreServer.Translation
     /// <summary>
     /// Picks the plugin for an entity: a plugin registered for the requested domain and the
     /// entity's type (or a base type or interface of it, nearest first), else the default plugin
-    /// for that type. Without a plugin the translation is the entity's text and false.
+    /// for that type. Without a plugin the translation is the entity's text and false, as where the
+    /// plugin gives nothing for a property it does not support (a port's PortName, Description).
     /// </summary>
     internal class TranslationContext : ITranslationContext
     {
@@ -97,7 +98,9 @@ namespace torneTec.HostCoreServer.Translation
                 return false;
             }
 
-            return plugin.Translate(entity, property, domain, this, out translation);
+            bool found = plugin.Translate(entity, property, domain, this, out translation);
+            translation = translation ?? (plugin.IsPropertySupported(property) ? null : entity.ToString());
+            return found;
         }
     }
 

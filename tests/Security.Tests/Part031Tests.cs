@@ -86,6 +86,11 @@ namespace Security.Tests
             // a link's status text: no texts file holds its state's message, which shows with its name and parameters
             ILink link = sc.GetLinksFromBlock(connector).Single();
             Assert.StartsWith("Error 211/39/15 MappingPortCombinationErrorMsg: ", DataModel.GetObjectStateInfo(sc, link));
+            // a BDH link's status text names its ports
+            ISystemConfiguration rig = Part053Tests.Create("BDH");
+            IBlock[] blocks2 = Part053Tests.DeviceAndFunction(rig, SignalDirection.Outport);
+            ILink warned = rig.CreateLink(Part053Tests.PortOf(blocks2[1], "Inverted"), Part053Tests.PortOf(blocks2[0], "Level"));
+            Assert.Equal("Warning 211/39/12 DevMappingPortDirectionWarningMsg: Level, Inverted", DataModel.GetObjectStateInfo(rig, warned));
 
             string line = string.Join(" ", Enumerable.Repeat("status", 36));
             string[] wrapped = DataModel.Beautify(line).Split(new[] { Environment.NewLine }, StringSplitOptions.None);

@@ -71,7 +71,7 @@ namespace Security.Tests
         }
 
         // As 024's ApplicationType setter creates it.
-        private static ISystemConfiguration Create(string applicationType)
+        internal static ISystemConfiguration Create(string applicationType)
         {
             object[] args = new object[2] { CfgDeskApplicationId.GetId(new object()), applicationType };
             return AssemblyLoader.CreateObjectFromAssembly<ISystemConfiguration>("torneTec.HostCoreServer.SystemConfiguration.SystemConfiguration", "torneTec.Hcs.SystemConfiguration.dll", args);
@@ -185,7 +185,7 @@ namespace Security.Tests
         }
 
         // A device block and a function block of a "BDH" configuration, made by their components' builders.
-        private static IBlock[] DeviceAndFunction(ISystemConfiguration sc, SignalDirection signal)
+        internal static IBlock[] DeviceAndFunction(ISystemConfiguration sc, SignalDirection signal)
         {
             sc.NewConfiguration();
             IBlock device = (IBlock)sc.GetTopologyBuilder(ComponentType.DeviceTopology).CreateElement(new ElementClass(ComponentType.DeviceTopology, "Sensor")
@@ -195,7 +195,7 @@ namespace Security.Tests
             return new[] { device, function };
         }
 
-        private static IPort PortOf(IBlock block, string name)
+        internal static IPort PortOf(IBlock block, string name)
         {
             return block.InnerPorts.Cast<IPort>().Concat(block.OuterPorts.Cast<IPort>()).Single(p => p.Name == name);
         }
@@ -216,6 +216,18 @@ namespace Security.Tests
             Assert.Same(deviceOut, link.InnerPort);
             Assert.Equal(LinkState.Okay, link.State);
             Assert.Equal(new[] { link }, sc.GetLinksFromBlock(blocks[1]));
+            // a link's message names its ports (here with a texts file for it)
+            string texts = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Part053Tests.MessageTexts.xml");
+            File.WriteAllText(texts, "<MessageTexts MainModuleNumber=\"211\" SubModuleNumber=\"39\"><Message Code=\"12\">Device port '{0}' cannot drive signal '{1}'</Message></MessageTexts>");
+            try
+            {
+                ILink warned = sc.CreateLink(PortOf(blocks[1], "Inverted"), level);
+                Assert.Equal(new[] { "Device port 'Level' cannot drive signal 'Inverted'" }, sc.GetStatusInformation(warned));
+            }
+            finally
+            {
+                File.Delete(texts);
+            }
 
             // a signal port must have a direction
             IBlock[] undefined = DeviceAndFunction(sc, SignalDirection.Undefined);
