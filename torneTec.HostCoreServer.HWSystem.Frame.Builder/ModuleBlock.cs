@@ -17,8 +17,10 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
     using ConfigurationPort = torneTec.HostCoreServer.SystemConfiguration.IPort;
 
     /// <summary>The module block of the hardware component: a module's configuration element, with one channel (a sub
-    /// block) per inventory channel whose ports are the module's pins of that channel. It is a tree item of its own,
-    /// under its module, and the element the hardware component's topology builder puts into the configuration.</summary>
+    /// block) per inventory channel whose inner ports are the module's pins of that channel; the channels' connector
+    /// pins are the block's outer ports, as the system configuration reads a block's ports (outer ports of the main
+    /// block, inner ports of the block and its sub blocks). It is a tree item of its own, under its module, and the
+    /// element the hardware component's topology builder puts into the configuration.</summary>
     public partial class ModuleConfiguration : IModuleBlock, ITopologyElement
     {
         /// <summary>Gives each channel a port for each pin that the inventory's channel map puts into it (the map names
@@ -65,7 +67,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public ICollection InnerPorts { get { return Ports<HWSystem.IModulePort>(ModulePorts, false); } }
 
-        public ICollection OuterPorts { get { return Ports<IConnectorPort>(ModulePorts, true); } }
+        public ICollection OuterPorts { get { return Ports<IConnectorPort>(AllModulePorts, true); } }
 
         IList<HWSystem.IModulePort> IModuleBlock.ModulePorts { get { return Ports<HWSystem.IModulePort>(ModulePorts, false); } }
 
@@ -140,8 +142,9 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         public override string ToString() { return Name; }
     }
 
-    /// <summary>A channel of a module block: a sub block whose ports are the module's pins of the channel, the channel
-    /// of the hardware module and the channel the desk's channel views list.</summary>
+    /// <summary>A channel of a module block: a sub block whose ports are the module's pins of the channel (its connector
+    /// ports are outer ports of the module block), the channel of the hardware module and the channel the desk's
+    /// channel views list.</summary>
     public partial class ModuleChannel : HWSystem.IModuleChannel, IChannel, IHWChannel
     {
         public ModuleConfiguration Block { get; internal set; }
@@ -157,7 +160,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
 
         public ICollection InnerPorts { get { return ModuleConfiguration.Ports<HWSystem.IModulePort>(ModulePorts, false); } }
 
-        public ICollection OuterPorts { get { return ModuleConfiguration.Ports<IConnectorPort>(ModulePorts, true); } }
+        public ICollection OuterPorts { get { return new ArrayList(); } }
 
         IList<HWSystem.IModulePort> HWSystem.IModuleChannel.ModulePorts { get { return ModuleConfiguration.Ports<HWSystem.IModulePort>(ModulePorts, false); } }
 
@@ -204,8 +207,8 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Builder
         public override string ToString() { return Name; }
     }
 
-    /// <summary>A port of a module block: a pin of the module, in the pin's channel. Connector-type pins are the outer
-    /// (connector) ports, the others the inner ports; the port is a pin of its channel too.</summary>
+    /// <summary>A port of a module block: a pin of the module, in the pin's channel. Connector-type pins are the block's
+    /// outer (connector) ports, the others the channel's inner ports; the port is a pin of its channel too.</summary>
     public class ModulePort : IModulePort, HWSystem.IModulePort, IConnectorPort, IPin
     {
         private readonly ArrayList links = new ArrayList();

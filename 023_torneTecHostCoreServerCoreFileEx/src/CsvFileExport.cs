@@ -235,7 +235,7 @@ namespace torneTec.HostCoreServer.CoreFileExport
                     }
                 }
 
-                foreach (IConnectorPort modSpecConnPort in mod.OuterPorts)
+                foreach (IConnectorPort modSpecConnPort in mod.ConnectorPorts)
                 {
                     string pinName = "";
                     if (modSpecConnPort.GetConnectorPin() != null)

@@ -11,12 +11,13 @@ using torneTec.HostCoreServer.DataStoring;
 using torneTec.HostCoreServer.HWSystem.Frame;
 using torneTec.HostCoreServer.Serialization;
 using torneTec.HostCoreServer.SystemConfiguration;
+using torneTec.HostCoreServer.TopologyEditing;
 using torneTec.HostCoreServer.Translation;
 using FrameModulePosition = torneTec.HostCoreServer.HWSystem.Frame.ModulePosition;
-using IHWSystem = torneTec.HostCoreServer.HWSystem.IHWSystem;
 using IModuleBlock = torneTec.HostCoreServer.HWSystem.IModuleBlock;
 using IModuleChannel = torneTec.HostCoreServer.HWSystem.IModuleChannel;
 using IModulePort = torneTec.HostCoreServer.HWSystem.IModulePort;
+using IPort = torneTec.HostCoreServer.SystemConfiguration.IPort;
 
 namespace CoreScript
 {
@@ -50,8 +51,7 @@ namespace CoreScript
 
             IModuleBlock module = Edit(sc, deviceTopology);
             Export(sc, folder);
-            sc.RemoveFromConfiguration(module);
-            Console.WriteLine(((IBlock)module).Name + " removed: still a hardware block " + (((ICoreSystemConfigurationComponent)hardware).GetBlock(module.Id) != null) + ", in the hardware configuration " + ((IHWSystem)hardware).HWConfig.Cast<object>().Count() + ", links left: " + module.Channels[0].ModulePorts.Sum(p => p.Links.Count));
+            TakeOutAndPutIn(sc, module);
             MigrateAndTranslate(sc);
             Compare(application, folder);
             ImportVersionOne(application, folder);
@@ -102,6 +102,35 @@ namespace CoreScript
                 Console.WriteLine("invalid block type: " + e.GetType().Name + ": " + e.Message);
             }
             return module;
+        }
+
+        // 3b: the DS1662 put in by the hardware component's builder, a link at its connector port (channel 3) to the DS1626's
+        // analog port among the block's links; the DS1662 taken out by the builder, the DS1626 by RemoveFromConfiguration,
+        // each with its links; both put in again by the builder
+        private static void TakeOutAndPutIn(ISystemConfiguration sc, IModuleBlock module)
+        {
+            ITopologyBuilder builder = sc.GetTopologyBuilder(ComponentType.HardwareTopology);
+            IModuleBlock ps = PutIn(builder, "DS1662");
+            IPort analog = module.Channels[0].ModulePorts.First(p => p.SignalPosition.PortType == PortType.Analog), psio = ps.Channels[2].ConnectorPorts[0];
+            sc.CreateLink(analog, psio);
+            Console.WriteLine(((IBlock)ps).Name + " put in by the builder: links of the block " + string.Join(", ", sc.GetLinksFromBlock(ps).Select(l => ((IModuleChannel)((ICorePort)l.OuterPort).Parent).Name + "/" + l.OuterPort.Name + " -> " + l.InnerPort.Name + " " + l.State)));
+            builder.DeleteElement((ITopologyElement)ps);
+            Console.WriteLine(((IBlock)ps).Name + " taken out by the builder: " + Membership(sc, ps) + ", links left at " + psio.Name + " " + psio.Links.Count + " and at " + analog.Name + " " + analog.Links.Count);
+            sc.RemoveFromConfiguration(module);
+            Console.WriteLine(((IBlock)module).Name + " taken out by RemoveFromConfiguration: " + Membership(sc, module) + ", still a hardware block " + (((ICoreSystemConfigurationComponent)sc.GetComponent(ComponentType.HardwareTopology)).GetBlock(module.Id) != null) + ", links left " + sc.GetLinksFromBlock(module).Count);
+            IModuleBlock[] again = { PutIn(builder, "DS1626"), PutIn(builder, "DS1662") };
+            Console.WriteLine("put in again by the builder: " + string.Join("; ", again.Select(b => ((IBlock)b).Name + " " + Membership(sc, b))));
+        }
+
+        private static IModuleBlock PutIn(ITopologyBuilder builder, string moduleClass)
+        {
+            return (IModuleBlock)builder.CreateElement(builder.GetCreatableElementClasses(null, null).Single(c => c.Name == moduleClass), null, null);
+        }
+
+        private static string Membership(ISystemConfiguration sc, IModuleBlock block)
+        {
+            return "part of the configuration " + sc.IsPartOfConfiguration(block) + ", configuration blocks (" + string.Join(", ", sc.GetAllBlocks().Select(b => b.Name))
+                + "), its channels used " + block.Channels.Count(c => c.IsUsed) + " of " + block.Channels.Count;
         }
 
         // 3: CSV (used channels only and complete), HWT (used channels) and XLS export of the configuration's hardware (023); a missing path
@@ -197,7 +226,8 @@ namespace CoreScript
 
         // 5c: a project with two applications, each with blocks, a link and a working view, saved and reopened (043):
         // each application is created again with its name and type and reads its own configuration, its hardware topology
-        // built again from the device's inventory written with it; a file naming an application twice is refused
+        // built again from the device's inventory written with it; the DS1662 put in, linked at its connector port and taken
+        // out before saving is not back, its channels free, and is put in again; a file naming an application twice is refused
         private static void Reopen(ICoreProjects projects, string folder, torneTec.HostCoreServer.HWSystem.ITopology deviceTopology)
         {
             ICoreProject project = projects.Create("Bench", folder);
@@ -212,6 +242,9 @@ namespace CoreScript
                 sc.AddToConfiguration(used);
                 sc.CreateLink(used.ModulePorts.First(p => p.SignalPosition.PortType == PortType.Digital), used.ConnectorPorts[0]);
                 sc.CreateArrangement("View_" + name).Add(used);
+                IModuleBlock ps = PutIn(sc.GetTopologyBuilder(ComponentType.HardwareTopology), "DS1662");
+                sc.CreateLink(used.ModulePorts.First(p => p.SignalPosition.PortType == PortType.Analog), ps.Channels[2].ConnectorPorts[0]);
+                sc.RemoveFromConfiguration(ps);
             }
             string file = Path.Combine(folder, "Bench.xml");
             project.Save(file);
@@ -225,7 +258,9 @@ namespace CoreScript
                 Console.WriteLine("reopened application " + name + ": configuration blocks " + string.Join(", ", blocks.Select(b => b.Name + " (channels used " + string.Join(", ", ((IModuleBlock)b).Channels.Where(c => c.IsUsed).Select(c => c.Name)) + ")"))
                     + "; links " + string.Join(", ", blocks.SelectMany(sc.GetLinksFromBlock).Distinct().Select(l => l.OuterPort.Name + " -> " + l.InnerPort.Name + " " + l.State))
                     + "; working views " + string.Join(", ", sc.GetArrangements().Select(a => a.Name + " (ports " + string.Join(", ", a.Ports.Select(p => p.Name)) + ")"))
-                    + "; its own hardware topology: " + (sc.GetComponent(ComponentType.HardwareTopology).TreeRoots[0] != deviceTopology));
+                    + "; its own hardware topology: " + (sc.GetComponent(ComponentType.HardwareTopology).TreeRoots[0] != deviceTopology)
+                    + "; channels used in its hardware: " + string.Join(", ", ((IHwConfigurationComponent)sc.GetComponent(ComponentType.HardwareTopology)).AllChannels.Where(c => c.IsUsed).Select(c => c.Name))
+                    + "; DS1662 put in again: " + sc.IsPartOfConfiguration(PutIn(sc.GetTopologyBuilder(ComponentType.HardwareTopology), "DS1662")));
             }
             projects.Remove("Bench");
             File.WriteAllText(file, File.ReadAllText(file).Replace("RigBeta", "RigAlpha"));

@@ -6,6 +6,7 @@ using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.SystemConfiguration;
 using torneTec.HostCoreServer.SystemConfigurationComponents;
+using torneTec.HostCoreServer.TopologyEditing;
 using Xunit;
 
 namespace Security.Tests
@@ -69,6 +70,14 @@ namespace Security.Tests
                     sc.AddToConfiguration(channel);
                     sc.CreateLink(channel.ModulePorts.Single(p => p.SignalPosition.PortType == PortType.Digital), channel.ConnectorPorts[0]);
                     sc.CreateArrangement("View_" + names[i]).Add(channel);
+
+                    // the DS1635 and DS1662 put in by the component's builder and taken out, the DS1662 with a link at its
+                    // connector port
+                    ITopologyBuilder builder = sc.GetTopologyBuilder(ComponentType.HardwareTopology);
+                    IModuleBlock[] taken = new[] { "DS1635", "DS1662" }.Select(ds => (IModuleBlock)builder.CreateElement(builder.GetCreatableElementClasses(null, null).Single(c => c.Name == ds), null, null)).ToArray();
+                    sc.CreateLink(channel.ModulePorts.Single(p => p.SignalPosition.PortType == PortType.Analog), taken[1].Channels[2].ConnectorPorts[0]);
+                    builder.DeleteElement((ITopologyElement)taken[0]);
+                    sc.RemoveFromConfiguration(taken[1]);
                 }
                 string file = Path.Combine(folder, "Bench.xml");
                 project.Save(file);
@@ -88,9 +97,18 @@ namespace Security.Tests
                     Assert.Equal(new[] { channel }, module.Channels.Where(c => c.IsUsed));
                     ILink link = Assert.Single(channel.ConnectorPorts[0].Links.Cast<ILink>());
                     Assert.Same(channel.ModulePorts.Single(p => p.SignalPosition.PortType == PortType.Digital), link.InnerPort);
-                    Assert.Equal(channel.ModulePorts.Cast<IPort>().Concat(channel.ConnectorPorts).Select(p => ((ICorePort)p).GetId()).OrderBy(id => id),
+                    Assert.Equal(channel.ModulePorts.Select(p => ((ICorePort)p).GetId()).OrderBy(id => id),
                         sc.GetArrangementByName("View_" + names[i]).Ports.Select(p => ((ICorePort)p).GetId()).OrderBy(id => id));
                     Assert.Null(sc.GetArrangementByName("View_" + names[1 - i]));
+
+                    // the modules taken out are not back: their channels are free, no link is left at the analog port; they are
+                    // put in again
+                    HWSysSpec hardware = (HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology);
+                    Assert.Equal(new object[] { channel }, hardware.AllChannels.Where(c => c.IsUsed));
+                    Assert.Empty(channel.ModulePorts.Single(p => p.SignalPosition.PortType == PortType.Analog).Links);
+                    ITopologyBuilder builder = hardware.TopologyBuilder;
+                    IBlock ds1662 = (IBlock)builder.CreateElement(builder.GetCreatableElementClasses(null, null).Single(c => c.Name == "DS1662"), null, null);
+                    Assert.True(sc.IsPartOfConfiguration(ds1662));
                 }
 
                 // a file naming an application twice gives the collection's duplicate-name error and adds no project

@@ -166,11 +166,29 @@ namespace Security.Tests
                 ILink link = sc.CreateLink(channel.ModulePorts[1], io);
                 Assert.Same(link, Assert.Single(io.Links.Cast<ILink>()));
 
-                // the component's builder takes the module out of the configuration and offers it again
+                // the builder puts the DS1662 in; a link at its connector port is the block's and goes with it, the block
+                // taken out is out of the configuration, and it is put in again
                 ITopologyBuilder builder = sc.GetTopologyBuilder(ComponentType.HardwareTopology);
+                ITopologyClass ds1662Class = builder.GetCreatableElementClasses(null, null).Single(c => c.Name == "DS1662");
+                IModuleBlock ds1662 = (IModuleBlock)builder.CreateElement(ds1662Class, null, null);
+                IConnectorPort psio = ds1662.Channels[2].ConnectorPorts[0];
+                ILink toPs = sc.CreateLink(channel.ModulePorts[0], psio);
+                Assert.Equal(new[] { toPs }, sc.GetLinksFromBlock(ds1662));
+                sc.RemoveFromConfiguration(ds1662);
+                Assert.False(sc.IsPartOfConfiguration(ds1662));
+                Assert.Equal(new IBlock[] { module }, sc.GetAllBlocks());
+                Assert.Empty(psio.Links);
+                Assert.Empty(channel.ModulePorts[0].Links);
+                Assert.DoesNotContain(ds1662.Channels, c => c.IsUsed);
+                Assert.Same(ds1662, builder.CreateElement(ds1662Class, null, null));
+                Assert.True(sc.IsPartOfConfiguration(ds1662.Channels[2]));
+
+                // the component's builder takes the module out of the configuration and offers it again
                 Assert.DoesNotContain("DS1626", builder.GetCreatableElementClasses(null, null).Select(c => c.Name));
                 builder.DeleteElement((ITopologyElement)module);
-                Assert.Empty(hardware.HWConfig);
+                Assert.False(sc.IsPartOfConfiguration(module));
+                Assert.Equal(new IBlock[] { ds1662 }, sc.GetAllBlocks());
+                Assert.Same(ds1662, Assert.Single(hardware.HWConfig.Cast<IModuleBlock>()));
                 Assert.DoesNotContain(module.Channels, c => c.IsUsed);
                 Assert.Empty(io.Links);
                 Assert.Contains("DS1626", builder.GetCreatableElementClasses(null, null).Select(c => c.Name));

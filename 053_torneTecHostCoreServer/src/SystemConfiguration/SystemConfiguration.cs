@@ -488,18 +488,6 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
             lock (syncRoot)
             {
-                // Configuration applications keep no block or port sets, so here only a main block
-                // is deleted. A sub block is ignored, and no element event is raised.
-                if(ApplicationType == "PSSC")
-                {
-                    IBlock mainBlock = block as IBlock;
-                    if (mainBlock != null)
-                    {
-                        DeleteBlock(mainBlock);
-                    }
-                    return;
-                }
-
                 List<ISignalChainElement> removedElements = RemoveFromConfigurationInternal(block);
                 RemoveFromArrangements(removedElements);
                 OnConfigurationElementsChanges(new ConfigurationElementsChangedEventArgs(null, removedElements));
