@@ -135,12 +135,14 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             }
         }
 
-        /// <summary>Moves the source's elements that the target lacks into it; with <paramref name="overwrite"/> the target's values take the source's.</summary>
+        /// <summary>Moves the source's elements that the target lacks into it; with <paramref name="overwrite"/> the target's values take the source's.
+        /// An element of the target is found by the name it was made with, whatever name it was given since (ForceName).</summary>
         internal static void Merge(IConsistentNode source, IConsistentNode target, bool overwrite)
         {
             foreach (IConsistentElement element in source.ToList())
             {
-                if (!target.TryGetElement(element.Name, out IConsistentElement present))
+                IConsistentElement present = target.OfType<ConsistentElement>().FirstOrDefault(e => e.Name == element.Name);
+                if (present == null)
                 {
                     source.Remove(element);
                     target.Add(element);

@@ -90,7 +90,7 @@ namespace CoreScript
             var values = new Dictionary<uint, KeyValuePair<string, object>>
             {
                 { 1626, new KeyValuePair<string, object>("Channel 3\\Configuration\\Output Voltage", 2.5) },
-                { 1631, new KeyValuePair<string, object>("Mounting Parameters\\Input Voltage Range", 2.5) },
+                { 1631, new KeyValuePair<string, object>("Configuration\\Input Voltage", "unipolar") },
                 { 1635, new KeyValuePair<string, object>("Channel 2\\Configuration\\Input Gain", 8) },
                 { 1638, new KeyValuePair<string, object>("Channel 2\\Configuration\\Thermocouple Type", "J") },
                 { 1662, new KeyValuePair<string, object>("Channel 2\\Configuration\\Clamping Voltage", "not equipped") },

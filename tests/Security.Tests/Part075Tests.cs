@@ -87,11 +87,24 @@ namespace Security.Tests
 
             topology.RunTasks("Init.Configuration");
             IConsistentValue voltage = ((IDataModelNode)module.ConfigElement.ConfigData).ConsistentNode.GetValue("Channel 3\\Configuration\\Output Voltage");
+            // DS1631's "Output Voltage Range", renamed "Input Voltage" by its first init, is attached once
+            IConsistentValue input = ((IDataModelNode)topology.GetElements("SC").Cast<HWModule>().Single(m => m.DSNumber == 1631).ConfigElement.ConfigData).ConsistentNode.GetValue("Configuration\\Input Voltage");
             voltage.Value = 4.0;
+            input.Value = "unipolar";
             Assert.Equal(9, topology.RunTasks("Write.Configuration"));
             voltage.Value = 2.0;
+            input.Value = "bipolar";
             topology.RunTasks("Read.Configuration");
             Assert.Equal(4.0, System.Convert.ToDouble(voltage.Value));
+            // the DS1631 shares the DS1626's layer: the device takes its block once the routing that the first write started ends
+            Stopwatch watch = Stopwatch.StartNew();
+            while ((string)input.Value != "unipolar" && watch.ElapsedMilliseconds < 10000)
+            {
+                Thread.Sleep(250);
+                topology.RunTasks("Read.Configuration");
+            }
+
+            Assert.Equal("unipolar", input.Value);
             manager.Disconnect();
         }
 
