@@ -21,7 +21,7 @@ namespace torneTec.HostCoreServer
   {
     /// <summary>
     /// Keys are item names taken at insert time, so renaming an item afterwards leaves it under its
-    /// old key and RemoveObject misses it.
+    /// old key.
     /// </summary>
     private Dictionary<string, ItemType> collection = new Dictionary<string, ItemType>(); // dictionary of all items
     
@@ -50,7 +50,8 @@ namespace torneTec.HostCoreServer
       // negative index counts down past zero, running until the enumerator is exhausted.
       do
       {
-        ppItem.MoveNext();
+        if (!ppItem.MoveNext())
+          break;
       }
       while (index-- != 0);
 
@@ -141,8 +142,7 @@ namespace torneTec.HostCoreServer
       lock (CriticalSection)
       {
         IEnumerator<ItemType> pItem = Find(index);        
-        // Removes by the found item's current Name, so an item renamed after insertion is not
-        // removed.
+        // Removes the found item under the key it was stored with.
         RemoveObject(pItem.Current);
       }
     }
@@ -164,7 +164,15 @@ namespace torneTec.HostCoreServer
       lock (CriticalSection)
       {
         string index = item.Name;
-        // Uses the item's current name, not the key it was stored under.
+        // Uses the key the item was stored under; falls back to its current name.
+        foreach (KeyValuePair<string, ItemType> entry in collection)
+        {
+          if (object.ReferenceEquals(entry.Value, item))
+          {
+            index = entry.Key;
+            break;
+          }
+        }
         collection.Remove(index);        
       }
     }
