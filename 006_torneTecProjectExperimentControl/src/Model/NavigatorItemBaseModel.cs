@@ -1845,7 +1845,7 @@ namespace torneTec.ProjectExperimentControls.Model
                     enabled = FeatureManager.IsFeatureEnabled("ProjectExperiment.RemoveElement");
                 }
 
-                return enabled && (Flags & (int)ItemFlags.FlagIsDeletableByUser) == 0;
+                return enabled && (Flags & (int)ItemFlags.FlagIsDeletableByUser) != 0;
             }
         }
 
@@ -2160,9 +2160,9 @@ namespace torneTec.ProjectExperimentControls.Model
 
                     bool itemHasFilterType = types.Find((int)childNavi.Type) >= 0;
 
-                    // Because of "|| !has", a matching item is hidden in exclusion mode and every
-                    // non-matching item is hidden in both modes.
-                    if ((itemHasFilterType && isExclusion) || !itemHasFilterType)
+                    // A matching item is hidden in exclusion mode and a non-matching item is
+                    // hidden in inclusion mode.
+                    if ((itemHasFilterType && isExclusion) || (!itemHasFilterType && !isExclusion))
                     {
                         childNavi.Hide();
                     }
@@ -2183,7 +2183,7 @@ namespace torneTec.ProjectExperimentControls.Model
                     bool itemHasFilterName = names.Find(childNavi.Name) >= 0;
 
                     // The same hiding rule as the type filter, applied to names.
-                    if ((itemHasFilterName && isExclusion) || !itemHasFilterName)
+                    if ((itemHasFilterName && isExclusion) || (!itemHasFilterName && !isExclusion))
                     {
                         childNavi.Hide();
                     }
