@@ -251,6 +251,7 @@ namespace torneTec.ProjectExperimentControls.Model
                         // Marks an import in progress; the next project eURObjectCopied event
                         // reloads the tree and clears this flag.
                         this.isImporting = true;
+                        this.itemAddedEventLocked = false;
                         break;
 
                     case UpdateReason.eURFileOpened:
