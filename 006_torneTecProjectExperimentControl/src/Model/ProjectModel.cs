@@ -229,9 +229,9 @@ namespace torneTec.ProjectExperimentControls.Model
         {
             ExperimentModel exp = new ExperimentModel() { TreeViewCallback = this.TreeViewCallback };
             // The host's Active flag decides which experiment becomes ActiveExperiment.
-            if (itemExp is IDSExperiment dsExp && dsExp.Active != 0)
+            bool hostActive = itemExp is IDSExperiment dsExp && dsExp.Active != 0;
+            if (hostActive)
             {
-                this.ActiveExperiment = exp;
                 exp.IsActive = true;
             }
             else
@@ -248,6 +248,15 @@ namespace torneTec.ProjectExperimentControls.Model
             {
                 this.Children.Add(exp);
                 this.Experiments.Add(exp);
+                if (hostActive)
+                {
+                    this.ActiveExperiment = exp;
+                }
+            }
+            else
+            {
+                exp.Unitialize();
+                exp.Dispose();
             }
         }
 
