@@ -136,6 +136,18 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Behavior
           }
         }
       }
+      else
+      {
+        var cb = sender as CheckBox;
+        var navigatorItem = (cb != null) ? cb.DataContext as NavigatorItemBaseViewModel : null;
+        if ((navigatorItem != null) && (viewModel != null)
+          && navigatorItem.IsItemChecked && (navigatorItem.SourceInterface != null)
+          && (CheckedItemList.Find(item => (item.SourceInterface != null) && (item.SourceInterface.EntityId == navigatorItem.SourceInterface.EntityId)) == null))
+        {
+          CheckedItemList.Add(navigatorItem);
+          SetCheckedList(targetTreeView, CheckedItemList);
+        }
+      }
     }
 
     /// <summary>
@@ -159,7 +171,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Behavior
           // without a null check.
           CheckedItemList.RemoveAll(item => item.SourceInterface == null);
 
-          CheckedItemList.RemoveAll(item => item.SourceInterface.EntityId == navigatorItem.SourceInterface.EntityId);
+          CheckedItemList.RemoveAll(item => (navigatorItem.SourceInterface != null) && (item.SourceInterface.EntityId == navigatorItem.SourceInterface.EntityId));
 
           SetCheckedList(targetTreeView, CheckedItemList);
         }
@@ -199,7 +211,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Behavior
         {
           // Entity ids keep the list free of duplicates when the same item is checked through
           // another row or is recreated.
-          if (CheckedItemList.Find(item => (item.SourceInterface != null) && (item.SourceInterface.EntityId == navigatorItem.SourceInterface.EntityId)) == null)
+          if (CheckedItemList.Find(item => (item == navigatorItem) || ((item.SourceInterface != null) && (navigatorItem.SourceInterface != null) && (item.SourceInterface.EntityId == navigatorItem.SourceInterface.EntityId))) == null)
           {
             CheckedItemList.Add(navigatorItem);
             SetCheckedList(targetTreeView, CheckedItemList);
