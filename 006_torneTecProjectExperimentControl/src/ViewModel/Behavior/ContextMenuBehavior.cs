@@ -131,6 +131,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Behavior
         // stops being a Point.
         if (e.NewValue is Point)
         {
+          treeView.ContextMenuOpening -= OnContextMenuOpening;
           treeView.ContextMenuOpening += OnContextMenuOpening;
         }
         else
