@@ -696,7 +696,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Behavior
                                         // here we are at a folder with a number of items with no children. We will go up to all parents
                                         // and check whether they have any other children to select.
                                         for (NavigatorItemBaseViewModel currentParentItem = parentItem;
-                                            currentParentItem != null;
+                                            currentParentItem?.Parent != null;
                                             currentParentItem = currentParentItem.Parent)
                                         {
                                             int indexOfCurrentItem = currentParentItem.SourceInterface.IndexOf();
