@@ -201,6 +201,23 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Behavior
       if (sender is TreeView treeView)
       {
         treeView.PreviewKeyDown -= TreeViewOnKeyDown;
+        treeView.Loaded -= TreeViewLoaded;
+        treeView.Loaded += TreeViewLoaded;
+      }
+    }
+
+    /// <summary>
+    /// Handle reloading of treeview.
+    /// </summary>
+    /// <param name="sender">Sender object.</param>
+    /// <param name="routedEventArgs">Event args.</param>
+    private static void TreeViewLoaded(object sender, RoutedEventArgs routedEventArgs)
+    {
+      if (sender is TreeView treeView)
+      {
+        treeView.Loaded -= TreeViewLoaded;
+        treeView.PreviewKeyDown -= TreeViewOnKeyDown;
+        treeView.PreviewKeyDown += TreeViewOnKeyDown;
       }
     }
 
