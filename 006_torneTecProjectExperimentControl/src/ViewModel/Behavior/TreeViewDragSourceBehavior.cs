@@ -163,10 +163,8 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Behavior
             TreeView treeView = sender as TreeView;
             if (treeView != null)
             {
-                // The point is relative to the event source but is hit-tested against the
-                // TreeView, so the two coordinate systems only agree when the source is the
-                // TreeView itself.
-                Point position = e.GetPosition(e.Source as IInputElement);
+                // The point is relative to the TreeView, which is also where it is hit-tested.
+                Point position = e.GetPosition(treeView);
                 var hitItem = treeView.InputHitTest(position) as DependencyObject;
                 if (hitItem != null)
                 {
@@ -210,9 +208,9 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Behavior
         private static void PreviewMouseMove(object sender, MouseEventArgs e)
         {
             TreeView currenTreeView = e.Source as TreeView;
-            // The position is relative to the window, while the start point was taken relative to
-            // the event source, so the distance checked below mixes two coordinate systems.
-            Point position = e.GetPosition(null);
+            // The position is relative to the TreeView, like the start point, so the distance
+            // checked below uses one coordinate system.
+            Point position = e.GetPosition(currenTreeView);
             if (startPoint.HasValue && currenTreeView != null)
             {
                 //You need to register dragging even if the user hovered over a new item
