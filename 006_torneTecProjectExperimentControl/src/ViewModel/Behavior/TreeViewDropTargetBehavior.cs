@@ -246,12 +246,18 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Behavior
     /// <param name="e">The event args.</param>
     private static void OnDropTargetPropertyChanged(DependencyObject source, DependencyPropertyChangedEventArgs e)
     {
-      // Handlers are attached for any non-null new value and removed only when the value becomes
-      // null.
+      // Handlers are attached once for any non-null new value other than false, and removed when
+      // the value becomes null or false.
       if (source is TreeView treeView)
       {
-        if (e.NewValue != null)
+        if (e.NewValue != null && !Equals(e.NewValue, false))
         {
+          treeView.Drop -= Drop;
+          treeView.DragEnter -= DragEnter;
+          treeView.DragLeave -= DragLeave;
+          treeView.DragOver -= DragOver;
+          treeView.GiveFeedback -= OnGiveFeedback;
+
           treeView.Drop += Drop;
           treeView.DragEnter += DragEnter;
           treeView.DragLeave += DragLeave;
