@@ -50,10 +50,9 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Behavior
         protected static ScrollViewer FindScrollViewer(DependencyObject element)
         {
             ScrollViewer scrollViewer = null;
-            // Every child is visited and each result overwrites the last, so the last match in
-            // depth-first order is returned, and a later branch without one resets the result to
-            // null.
-            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(element); i++)
+            // Children are visited until a match is found, so the first match in depth-first
+            // order is returned.
+            for (int i = 0; scrollViewer == null && i < VisualTreeHelper.GetChildrenCount(element); i++)
             {
                 DependencyObject child = VisualTreeHelper.GetChild(element, i);
                 if (child is ScrollViewer)
