@@ -347,7 +347,16 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Dialogs.ProjectSaveAs.Vie
         else
         {
           // check for an existing folder here to show the same error message like in combinations dialog (also in case that the ActiveConfigSet is loaded)
-          var existFolder = Directory.Exists(Path.Combine(SelectedRootDirectory, Name));
+          bool existFolder;
+          try
+          {
+            existFolder = Directory.Exists(Path.Combine(SelectedRootDirectory, Name));
+          }
+          catch (ArgumentException ex)
+          {
+            errorMessage = ex.Message;
+            return false;
+          }
           if (existFolder)
           {
             errorMessage = Properties.Resource.FolderAlreadyExists;
