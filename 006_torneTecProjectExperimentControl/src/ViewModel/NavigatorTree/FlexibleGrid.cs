@@ -255,8 +255,8 @@ namespace torneTec.ProjectExperimentControls.ViewModel.NavigatorTree
         }
 
         /// <summary>
-        /// Every assignment adds another pair of handlers to the splitter it is given. The children
-        /// are then added to the grid again once all three parts are set.
+        /// Every assignment adds another pair of handlers to the splitter it is given. A replaced part
+        /// leaves the grid, and parts not yet in the grid are added once all three parts are set.
         /// </summary>
         public GridSplitter Splitter
         {
@@ -267,6 +267,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel.NavigatorTree
 
             set
             {
+                this.Children.Remove(this.splitter);
                 this.splitter = value;
                 this.splitter.MouseDoubleClick += this.SplitterOnMouseDoubleClick;
                 this.splitter.DragCompleted += this.SplitterOnDragCompleted;
@@ -283,6 +284,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel.NavigatorTree
 
             set
             {
+                this.Children.Remove(this.firstChild);
                 this.firstChild = value;
                 this.CheckCompletion();
             }
@@ -297,6 +299,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel.NavigatorTree
 
             set
             {
+                this.Children.Remove(this.secondChild);
                 this.secondChild = value;
                 this.CheckCompletion();
             }
@@ -570,9 +573,9 @@ namespace torneTec.ProjectExperimentControls.ViewModel.NavigatorTree
 
         private void SplitterOnDragCompleted(object sender, DragCompletedEventArgs dragCompletedEventArgs)
         {
-            // Only drags that end with a positive horizontal or vertical change are stored; a drag
-            // toward the first pane, which gives negative values, is not stored.
-            if (0 < dragCompletedEventArgs.HorizontalChange || 0 < dragCompletedEventArgs.VerticalChange)
+            // Only drags that end with a non-zero horizontal or vertical change are stored, in
+            // either direction.
+            if (0 != dragCompletedEventArgs.HorizontalChange || 0 != dragCompletedEventArgs.VerticalChange)
             {
                 if (ProjectsViewModel.SplitterPositionTarget.Tree == this.SplitterPositionTarget)
                 {
@@ -774,18 +777,30 @@ namespace torneTec.ProjectExperimentControls.ViewModel.NavigatorTree
 
         private void CheckCompletion()
         {
-            // Runs on every setter call once all three parts exist, so setting another part later
-            // adds the same children again and subscribes to SizeChanged again.
+            // Runs on every setter call once all three parts exist; parts already in the grid are
+            // not added again and SizeChanged is subscribed only once.
             if (null != this.firstChild && null != this.splitter && null != this.secondChild)
             {
-                this.Children.Add(this.firstChild);
-                this.Children.Add(this.splitter);
-                this.Children.Add(this.secondChild);
+                if (!this.Children.Contains(this.firstChild))
+                {
+                    this.Children.Add(this.firstChild);
+                }
+
+                if (!this.Children.Contains(this.splitter))
+                {
+                    this.Children.Add(this.splitter);
+                }
+
+                if (!this.Children.Contains(this.secondChild))
+                {
+                    this.Children.Add(this.secondChild);
+                }
 
                 this.splitter.ResizeDirection = this.GridOrientation;
 
                 this.SetMinHeightOrWidth();
 
+                this.SizeChanged -= this.OnGridSizeChanged;
                 this.SizeChanged += this.OnGridSizeChanged;
 
                 this.OnPropertyChanged("FirstChildSize");
