@@ -54,8 +54,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel
             }
 
             // Assigning a new source runs the initial fill again. The handler on the previous
-            // source is not removed here, and the existing items are not cleared, so new view
-            // models are appended after the old ones.
+            // source is removed and the existing items are cleared first.
             set
             {
                 if (value == null)
@@ -63,6 +62,14 @@ namespace torneTec.ProjectExperimentControls.ViewModel
                     throw new ApplicationException(
                         "The source collection cannot not be null.");
                 }
+
+                var oldCollection = this.sourceCollection as INotifyCollectionChanged;
+                if (oldCollection != null)
+                {
+                    oldCollection.CollectionChanged -= this.SourceCollectionChanged;
+                }
+
+                this.ClearItems();
 
                 this.sourceCollection = value;
                 this.InitCollection();
@@ -110,15 +117,14 @@ namespace torneTec.ProjectExperimentControls.ViewModel
 
                 case NotifyCollectionChangedAction.Remove:
 
-                    // Removes at the same index for each old item while the index also advances.
-                    // With OldStartingIndex 1 and three old items, RemoveAt runs at 1, 2 and 3 of
-                    // a list that shrinks after each call. The bound check skips any index that
-                    // has run past the end.
+                    // Removes at the same index once for each old item, because the list shrinks
+                    // after each call. With OldStartingIndex 1 and three old items, RemoveAt runs
+                    // three times at 1. The bound check skips an index that has run past the end.
                     for (int index = 0; index < e.OldItems.Count; ++index)
                     {
-                        if (e.OldStartingIndex + index < Count)
+                        if (e.OldStartingIndex < Count)
                         {
-                            this.RemoveAt(e.OldStartingIndex + index);
+                            this.RemoveAt(e.OldStartingIndex);
                         }
                     }
 
