@@ -449,8 +449,8 @@ namespace torneTec.BusAccess.Can
       /// <returns>Value of type torneTec.BusAccess.Can.ErrorCode</returns>
       public static ErrorCode GetApiErrorText(uint ulIfHandle, uint ulApiErrorCode, out string cErrorTextRef)
       {
-         // Uses the same 124-character placeholder as GetErrorText, not MaxErrorStringLength.
-         cErrorTextRef = new String(' ', Constants.MaxUserStringLength);
+         // Placeholder sized to MaxErrorStringLength, so the unmanaged buffer holds the longest API error text.
+         cErrorTextRef = new String(' ', Constants.MaxErrorStringLength);
          return _GetApiErrorText(ulIfHandle, ulApiErrorCode, ref cErrorTextRef);
       }
     
