@@ -1423,6 +1423,7 @@ namespace torneTec.HostCoreServer
         /// </summary>
         public virtual void DeleteFlashApplication()
         {
+            int lErrorCode = 0;
             bool lockTaken = false;
 
             try
@@ -1430,10 +1431,14 @@ namespace torneTec.HostCoreServer
                 System.Threading.Monitor.TryEnter(m_gcMutex, 5000, ref lockTaken);
                 if (lockTaken)
                 {
-                    // The native result is ignored, and on a lock timeout nothing happens and no
-                    // exception is thrown.
-                    Module1.HACC_WipeFlash(m_lowlevelDeviceHandle);
+                    // A nonzero native result, or a lock timeout, ends in the exception below.
+                    lErrorCode = Module1.HACC_WipeFlash(m_lowlevelDeviceHandle);
+                    if (0 == lErrorCode)
+                    {
+                        return;
+                    }
                 }
+                ThrowErrorException(Messages.Create(MessageCode.ApplicationManagementMissing, Severity.Error, "DeleteFlashApplication"), lErrorCode);
             }
             finally
             {
