@@ -73,7 +73,7 @@ namespace torneTec.HostCoreServer
       }
       else
       {
-        // This path also ends in DestroyInstance, so both paths release the same resources.
+        // Managed objects may already be finalized here, so this path does not release them.
         FinalizeInstance();
       }
     }
@@ -206,8 +206,8 @@ namespace torneTec.HostCoreServer
 
     private void FinalizeInstance()
     {
-      Dispose(true);
-      GC.SuppressFinalize(this);
+      // Only managed objects are held; they are finalized on their own and the shared message
+      // wrapper stays with its other users.
     }
     #endregion
 
@@ -216,11 +216,20 @@ namespace torneTec.HostCoreServer
     {
       if (!m_timerPluggedDevicesBusy)
       {
-        // The flag is cleared right after queuing, before ProspectPluggedDevices finishes, so a
-        // later tick can queue another search while one is still running.
+        // The flag is cleared only after ProspectPluggedDevices finishes, so a later tick does
+        // not queue another search while one is still running.
         m_timerPluggedDevicesBusy = true;
-        ThreadPool.QueueUserWorkItem(new WaitCallback(this.ProspectPluggedDevices));
-        m_timerPluggedDevicesBusy = false;
+        ThreadPool.QueueUserWorkItem(new WaitCallback(delegate(object state)
+        {
+          try
+          {
+            this.ProspectPluggedDevices(state);
+          }
+          finally
+          {
+            m_timerPluggedDevicesBusy = false;
+          }
+        }));
       }
     }
     [return: MarshalAs(UnmanagedType.U1)]
