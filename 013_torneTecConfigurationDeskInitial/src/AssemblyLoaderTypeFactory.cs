@@ -60,12 +60,11 @@ namespace torneTec.ConfigurationDesk.Initialize
 
         public T CreateObjectFromCLSID<T>(Guid clsid, bool throwOnError)
         {
-            // Only the FullName of the type is passed on, so its assembly is not part of the
-            // lookup.
+            // The COM type found for the CLSID is instantiated directly.
             Type type = Type.GetTypeFromCLSID(clsid, throwOnError);
             if (type != null)
             {
-                return this.CreateObjectQualified<T>(type.FullName, throwOnError);
+                return CreateComObject<T>(type, throwOnError);
             }
             return default(T);
         }
@@ -75,7 +74,7 @@ namespace torneTec.ConfigurationDesk.Initialize
             Type type = Type.GetTypeFromProgID(progId, throwOnError);
             if (type != null)
             {
-                return this.CreateObjectQualified<T>(type.FullName, throwOnError);
+                return CreateComObject<T>(type, throwOnError);
             }
             return default(T);
         }
@@ -83,6 +82,26 @@ namespace torneTec.ConfigurationDesk.Initialize
         public T CreateObjectEx<T>(string typeName, bool throwOnError, params object[] constructorParams)
         {
             return this.CreateObjectQualified<T>(typeName, throwOnError, constructorParams);
+        }
+
+        /// <summary>
+        /// Creates the COM object; without throwOnError a failure yields default(T), as the other
+        /// non-throwing loaders do.
+        /// </summary>
+        private static T CreateComObject<T>(Type type, bool throwOnError)
+        {
+            try
+            {
+                return (T)Activator.CreateInstance(type);
+            }
+            catch (Exception)
+            {
+                if (throwOnError)
+                {
+                    throw;
+                }
+                return default(T);
+            }
         }
 
         /// <summary>
