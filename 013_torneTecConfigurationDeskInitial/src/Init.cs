@@ -123,9 +123,8 @@ namespace torneTec.ConfigurationDesk.Initialize
                 }
             );
 
-            // This sets the value type on simpleProperty again; simpleProperty1 gets no value type
-            // here.
-            simpleProperty.SetValueTypeFunction(delegate { return ITypeServicePoint.imageType; });
+            // This sets the value type on simpleProperty1.
+            simpleProperty1.SetValueTypeFunction(delegate { return ITypeServicePoint.imageType; });
 
             Interpreter.AddInterpreterInitializer(
                 delegate(SimpleInterpreter simpleInterpreter)
