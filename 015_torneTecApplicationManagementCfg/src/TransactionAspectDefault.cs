@@ -56,6 +56,7 @@ namespace torneTec.ApplicationManagement.CfgDeskSolutionDefault
         public override void EndWriteTransaction(IAccessTransaction tA)
         {
             EndTransaction(tA);
+            m_IsChanged = true;
             // Raised after EndTransaction has released the lock, so handlers run outside it. The
             // event args are always null.
             OnChanged(null);
@@ -131,11 +132,18 @@ namespace torneTec.ApplicationManagement.CfgDeskSolutionDefault
                     return false;
                 }
                 int currentThreadID = Thread.CurrentThread.ManagedThreadId;
-                AccessTransaction tA = new AccessTransaction(false, currentThreadID);
+                AccessTransaction tA = new AccessTransaction(isWrite, currentThreadID);
                 transaction = tA;
                 m_OpenTransactions.Add(tA);
                 m_ThreadAllowingTransctionCountDict[currentThreadID]++;
-                m_CountActiveReadTransactions++;
+                if (isWrite)
+                {
+                    m_IsInWriteTransaction = true;
+                }
+                else
+                {
+                    m_CountActiveReadTransactions++;
+                }
                 return true;
             }
         }
