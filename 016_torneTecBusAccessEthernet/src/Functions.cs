@@ -418,9 +418,9 @@ namespace torneTec.BusAccess.Ethernet
 					framesArray[i].WriteToBuffer(transmitBuffer, bufferPosition);
 					bufferPosition += framesArray[i].Length;
 				}
-				// The frame count is passed, not the byte total. The native side finds each
+				// The byte total is passed, not the frame count. The native side finds each
 				// frame's bounds from the frame headers.
-				retVal = _TransmitFrames(interfaceHandle, (uint)framesArray.Length, transmitBuffer, out sentFramesCount);
+				retVal = _TransmitFrames(interfaceHandle, (uint)bufferPosition, transmitBuffer, out sentFramesCount);
 			}
 			//Values don't fit to buffer - return ErrorCode.BufferTooSmall
 			else
