@@ -106,9 +106,14 @@ namespace torneTec.HostCoreServer.HwResourceManagement
 
             foreach (ChannelGroup group in this.ChannelGroups)
             {
-                // Every group is counted, including groups of other channel types. With groups of
+                // Only groups of the requested channel type are counted. With groups of
                 // 8 and 4 channels, the method returns 12 when several groups are allowed and 8
                 // otherwise.
+                if (!object.Equals(group.Type, channelType))
+                {
+                    continue;
+                }
+
                 int count = group.NumberOfChannels;
 
                 countOfBiggestUnit = Math.Max(countOfBiggestUnit, count);
