@@ -61,7 +61,8 @@ namespace torneTec.HostCoreServer.HwResourceManagement
                 return false;
             }
 
-            // -1 marks that no assigned atom has been seen yet.
+            // startSet marks whether an assigned atom has been seen yet.
+            bool startSet = false;
             int startIndex = -1;
             int relativeIndex = -1;
             
@@ -76,8 +77,9 @@ namespace torneTec.HostCoreServer.HwResourceManagement
                 {
                     int foundIndex = mapped.Index;
 
-                    if (startIndex == -1)
+                    if (!startSet)
                     {
+                        startSet = true;
                         // The first assigned atom fixes the offset. If atom 1 maps to channel
                         // index 5, the start is 4, and atom 3 must then map to index 7.
                         startIndex = foundIndex - relativeIndex;
