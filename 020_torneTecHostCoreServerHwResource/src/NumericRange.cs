@@ -141,10 +141,10 @@ namespace torneTec.HostCoreServer.HwResourceManagement
             }
 
             // The remainder is measured from zero, not from MinValue, and lies in [-Resolution/2,
-            // Resolution/2]. Only positive remainders fail: with resolution 0.5, 1.2 gives 0.2 and
-            // fails, but 1.3 gives -0.2 and passes. Because double.Epsilon is the smallest
-            // positive double, any rounding error above zero also fails.
-            if (Math.IEEERemainder(desiredValue, this.Resolution) > double.Epsilon)
+            // Resolution/2]. Remainders of either sign fail: with resolution 0.5, 1.2 gives 0.2 and
+            // 1.3 gives -0.2, so both fail. A small relative tolerance absorbs floating rounding error.
+            double tolerance = Math.Max(Math.Abs(desiredValue), Math.Abs(this.Resolution)) * 1e-9;
+            if (Math.Abs(Math.IEEERemainder(desiredValue, this.Resolution)) > tolerance)
             {
                 return false;
             }
