@@ -316,6 +316,7 @@ namespace torneTec.HostCoreServer.HwResourceManagement
             {
 				return false;
             }
+			ReleaseResource(demand);
 			AssignResource(freeResources[0], demand);
 			return true;
 		}
