@@ -31,11 +31,11 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             string constraint = string.Format(CultureInfo.InvariantCulture, "{0}(={1}{2}) <= {3}(={4}{5})", new object[6]
             {
                 DmDisplay.getName(workingValue),
-                workingValue.Value,
-                workingValue.Unit,
+                workingValue?.Value,
+                workingValue?.Unit,
                 DmDisplay.getName(workingValue2),
-                workingValue2.Value,
-                workingValue2.Unit
+                workingValue2?.Value,
+                workingValue2?.Unit
             });
             Messages.ErrorModuleRelatedParameters message = new Messages.ErrorModuleRelatedParameters(DmDisplay.getName(workingValue), DmDisplay.getName(workingValue2), "SC-SENS 4/1", constraint);
             // The message handler instance is acquired before submitting. It is released right
