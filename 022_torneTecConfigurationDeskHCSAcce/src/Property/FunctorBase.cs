@@ -147,6 +147,10 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Property
             foreach (ISystemConfiguration sC in m_CurrentSystemConfigurations)
             {
                 registerEvent(this, sC);
+                foreach (ISystemConfigurationComponent sCC in m_CurrentSystemConfigurationComponents)
+                {
+                    sC.TreesChanged += ConfigurationComponentChanged;
+                }
             }
         }
         /// <summary>
@@ -158,6 +162,13 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Property
             if (m_CurrentSystemConfigurations == null)
             {
                 return;
+            }
+            foreach (ISystemConfiguration sC in m_CurrentSystemConfigurations)
+            {
+                foreach (ISystemConfigurationComponent sCC in m_CurrentSystemConfigurationComponents)
+                {
+                    sC.TreesChanged -= ConfigurationComponentChanged;
+                }
             }
             // If no unregister functor was given, the snapshot is kept, and the next registration
             // connects handlers on top of the old ones.
