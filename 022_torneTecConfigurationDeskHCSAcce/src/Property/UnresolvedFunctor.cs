@@ -59,10 +59,8 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Property {
 
 			torneTec.HostCoreServer.SystemConfiguration.IPort p = t as torneTec.HostCoreServer.SystemConfiguration.IPort;
 			if(p != null) {
-				// A port counts as resolved only when not all ErrorMask bits are set and not all
-				// ConsistentlyResolved bits are set.
-				return (((p.PortState & torneTec.HostCoreServer.SystemConfiguration.PortState.ErrorMask) != torneTec.HostCoreServer.SystemConfiguration.PortState.ErrorMask)
-						&& ((p.PortState & torneTec.HostCoreServer.SystemConfiguration.PortState.ConsistentlyResolved) != torneTec.HostCoreServer.SystemConfiguration.PortState.ConsistentlyResolved));
+				// A port counts as resolved when not all ErrorMask bits are set.
+				return ((p.PortState & torneTec.HostCoreServer.SystemConfiguration.PortState.ErrorMask) != torneTec.HostCoreServer.SystemConfiguration.PortState.ErrorMask);
 			}
 
 
