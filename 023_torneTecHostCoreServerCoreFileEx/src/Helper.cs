@@ -15,10 +15,10 @@ namespace torneTec.HostCoreServer.CoreFileExport
         #region Helper functions
         internal static ITreeItem GetFirstElement(ICollection collection)
         {
-            // Throws on an empty collection, because Current is invalid once MoveNext returns
-            // false.
+            // An empty collection gives null.
             IEnumerator enu = collection.GetEnumerator();
-            enu.MoveNext();
+            if (!enu.MoveNext())
+                return null;
             return (ITreeItem)enu.Current;
         }
 
