@@ -754,10 +754,9 @@ namespace torneTec.HostCoreServer.CoreFileExport
             const string globalEP = "GlobalErrorPattern";
             if (mod.Properties.Contains(channelEP) || mod.Properties.Contains(globalEP))
             {
-                // If only one of the two properties exists, GetValue on the other one is still
-                // called.
-                if ((mod.Properties.GetValue(channelEP).Value.ToString() != "0")
-                    || (mod.Properties.GetValue(globalEP).Value.ToString() != "0"))
+                // Only the properties that exist are read.
+                if ((mod.Properties.Contains(channelEP) && mod.Properties.GetValue(channelEP).Value.ToString() != "0")
+                    || (mod.Properties.Contains(globalEP) && mod.Properties.GetValue(globalEP).Value.ToString() != "0"))
                 {
                     return true;
                 }
