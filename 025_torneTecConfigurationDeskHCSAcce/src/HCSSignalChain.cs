@@ -183,13 +183,13 @@ namespace torneTec.ConfigurationDesk.HCSAccess.SignalChain
 		}
 
 		/// <summary>
-		/// The column filter is checked only when working views are set; without them every block
-		/// passes, whatever the columns argument says.
+		/// The column filter is always checked; without working views every block in the listed
+		/// columns passes.
 		/// </summary>
 		public bool BlockBelongsToSignalChain(IBlock block, IReadSet<int> columns)
 		{
 			if(m_WorkingViews == null)
-				return true;
+				return columns == null || columns.IsIn(ColumnIndexForBlock(block));
 			// check column
 			int columnIndex = ColumnIndexForBlock(block);
 			if(columns != null && !columns.IsIn(columnIndex))
@@ -433,7 +433,10 @@ namespace torneTec.ConfigurationDesk.HCSAccess.SignalChain
 
 		public IEnumerable<T> BlocksOfColumn(int c)
 		{
-			return m_Columns[c];
+			lock(this)
+			{
+				return new List<T>(m_Columns[c]);
+			}
 		}
 
 		public IEnumerable<IEnumerable<T>> BlocksOfColumn(IEnumerable<int> eN)
