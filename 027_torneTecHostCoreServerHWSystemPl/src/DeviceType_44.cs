@@ -41,8 +41,8 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
       }
       else
       {
-        // In application mode the inventory is never read, and the handle's Device is left unset.
-        AssemblyLoader.CreateObject<ITopology>(HWSystemClassStrings.Topology.Type, "Empty Topology", new ModulePosition(0, 0, 0, 0, 0, 0, null));
+        // In application mode the inventory is never read, and the handle's Device is set to an empty topology.
+        handle.Device = AssemblyLoader.CreateObject<ITopology>(HWSystemClassStrings.Topology.Type, "Empty Topology", new ModulePosition(0, 0, 0, 0, 0, 0, null));
         return;
       }
       if (inventory == null)
