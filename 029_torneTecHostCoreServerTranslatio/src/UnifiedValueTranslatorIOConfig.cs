@@ -70,10 +70,13 @@ namespace torneTec.HostCoreServer.Translation
                                 }
                                 else
                                 {
-                                    // A Direction outside InnerPorts leaves the key empty, so the
-                                    // empty string is looked up.
+                                    // Any other direction keeps its own value in the key.
                                     key = "Value_" + adapter.GetName(element) + "_" + adapter.GetValue(element);
                                 }
+                            }
+                            else
+                            {
+                                key = "Value_" + adapter.GetName(element) + "_" + adapter.GetValue(element);
                             }
                         }
                         else
