@@ -62,9 +62,9 @@ namespace torneTec.HostCoreServer.Translation
                 case TranslatableProperty.EnumFormatters:
                     foreach (object val in GetKnownCoreValues(unifier.GetValue(element), unifier.GetRange(element)))
                     {
-                        // Enum formatter keys use the plain element name, not the custom key base,
-                        // so renamed elements look up values under their raw name.
-                        key = "Value_" + unifier.GetName(element) + "_" + val.ToString();
+                        // Enum formatter keys use the same key base as value keys,
+                        // so renamed elements look up values under their custom key base.
+                        key = "Value_" + keyBase + "_" + val.ToString();
                         keysWithEnums.Add(val, key);
                     }
                     break;
