@@ -191,9 +191,9 @@ namespace torneTec.HostCoreServer
                             }
                             else
                             {
-                                // An unavailable device ends the method here, so no further
-                                // listener is called and PostInit never runs for its plugins.
-                                return;
+                                // An unavailable device is not announced to this listener; the
+                                // remaining listeners and PostInit still run.
+                                continue;
                             }
                         }
                         catch (Exception)
