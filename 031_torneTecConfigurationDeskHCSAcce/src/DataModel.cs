@@ -1366,7 +1366,16 @@ namespace torneTec.ConfigurationDesk.HCSAccess.DataModelAccess
             ExtendedDictionary<string, SwitchPropertyHelperClass1> propDict = GetSwitchPropertyDict(name);
             lock (propDict)
             {
-                SwitchPropertyHelperClass1 helper = propDict[switchName];
+                SwitchPropertyHelperClass1 helper;
+                if (propDict.ContainsKey(switchName))
+                {
+                    helper = propDict[switchName];
+                }
+                else
+                {
+                    helper = new SwitchPropertyHelperClass1();
+                    propDict[switchName] = helper;
+                }
                 // Detaches the handler from the previous property first. Otherwise replacing the
                 // property would leave the old one raising switch notices.
                 UnregisterSwitchPropertyInternalEventHandler(helper);
