@@ -273,14 +273,16 @@ namespace torneTec.ConfigurationDesk.HCSAccess.DataModelAccess
                 try
                 {
                     // write file
-                    StreamWriter text_writer = new StreamWriter(fullName);
+                    using (StreamWriter text_writer = new StreamWriter(fullName))
+                    {
                     // The serializer is built from the runtime type, so the file root matches the
                     // object's actual class, not the declared parameter type.
                     XmlSerializer tempSer = new XmlSerializer(ob.GetType());
                     tempSer.Serialize(text_writer, ob);
-                    // The writer is only closed on success; on a serialization error the file may
-                    // stay open and partly written. IO errors are not caught here.
+                    // The writer is closed also on a serialization error, though the file may be
+                    // left partly written. IO errors are not caught here.
                     text_writer.Close();
+                    }
                     return true;
                 }
                 catch (InvalidOperationException x)
