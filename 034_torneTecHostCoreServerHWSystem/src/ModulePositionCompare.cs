@@ -123,7 +123,8 @@ namespace torneTec.HostCoreServer.HWSystem
         public virtual ModulePosition GetParentOrDummy(IEnumerable<ModulePosition> realModules, ModulePosition child)
         {
             XmlDocument doc = LoadXmlDocument(this.filename);
-            return GetRealParent(realModules, GetParent(child, doc));
+            ModulePosition parent = GetParent(child, doc);
+            return parent == null ? null : GetRealParent(realModules, parent);
         }
 
         /// <summary>
