@@ -237,11 +237,12 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
 
     /// <summary>
     /// Fills the configuration node with the "System Monitoring" defaults for the module variant;
-    /// unlike the other entry points, variant 0 is passed on as it stands.
+    /// like the other entry points, variant 0 is treated as variant 1.
     /// </summary>
     public void SetDefaultValues(IConsistentNode configurationData, ModulePosition position)
     {
-      PluginAssistance.SynchronizeCoreValues(dataManager.GenerateParameters("System Monitoring", position.Variant), configurationData);
+      uint variant = (position.Variant == 0) ? 1 : position.Variant;
+      PluginAssistance.SynchronizeCoreValues(dataManager.GenerateParameters("System Monitoring", variant), configurationData);
     }
 
     #endregion
