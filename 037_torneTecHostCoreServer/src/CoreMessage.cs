@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace torneTec.HostCoreServer
 {
     /// <summary>
-    /// Base of the context tree; the constructors shown leave both fields unset, so Parent and
-    /// Message stay null.
+    /// Base of the context tree; the constructors store the given parent and message, which
+    /// Parent and Message return.
     /// </summary>
     internal class CoreMessage
     {
@@ -13,10 +13,13 @@ namespace torneTec.HostCoreServer
         private CoreMessageContext parent;
         internal CoreMessage(CoreMessageContext parent)
         {
+            this.parent = parent;
         }
 
         internal CoreMessage(BaseMessage message, CoreMessageContext parent)
         {
+            this.message = message;
+            this.parent = parent;
         }
 
         internal CoreMessageContext Parent
