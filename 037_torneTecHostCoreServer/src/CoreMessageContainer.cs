@@ -37,14 +37,14 @@ namespace torneTec.HostCoreServer
             // severity, including unknown values, to OK.
             switch (baseMessage.Severity)
             {
-                case Severity.error:
+                case Severity.Error:
                     messageStatus = CoreMessageStatus.Error;
                     break;
-                case Severity.warning:
+                case Severity.Warning:
                     messageStatus = CoreMessageStatus.Warning;
                     break;
-                case Severity.info:
-                case Severity.success:
+                case Severity.Info:
+                case Severity.Success:
                     messageStatus = CoreMessageStatus.OK;
                     break;
                 default:
