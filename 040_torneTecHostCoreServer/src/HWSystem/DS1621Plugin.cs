@@ -231,9 +231,9 @@ namespace torneTec.HostCoreServer.HWSystem
             /// </summary>
             public void SetDefaultValues(IConsistentNode configurationData, ModulePosition position)
             {
-                // The variant is passed through as it is here. The measurement and config paths
-                // instead map variant 0 to 1 first.
-                PluginAssistance.SynchronizeCoreValues(this.dataManager.GenerateParameters("System Monitoring", position.Variant), configurationData);
+                // As in the measurement and config paths, variant 0 is mapped to 1 first.
+                uint variant = (0 == position.Variant) ? 1u : position.Variant;
+                PluginAssistance.SynchronizeCoreValues(this.dataManager.GenerateParameters("System Monitoring", variant), configurationData);
             }
 
             /// <summary>
