@@ -142,7 +142,7 @@ namespace torneTec.HostCoreServer.HWSystem
     /// <returns>Hash code.</returns>
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      return unchecked((int)(mSlot * 397u) ^ (int)mSlotPinNo);
     }
 
     /// <summary>
