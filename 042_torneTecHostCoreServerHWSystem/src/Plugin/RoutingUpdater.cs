@@ -153,6 +153,10 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                         {
                             layers.Add(position.Layer);
                         }
+                        else
+                        {
+                            modified = true;
+                        }
                     }
                     finally
                     {
@@ -336,6 +340,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             }
             catch (Exception)
             {
+                SetRoutingInactiveForLayer(position.Layer);
                 ApplyRoutingFailed message = new ApplyRoutingFailed(position.Layer);
                 MessageFactory.MessageManager.Submit(message);
             }
