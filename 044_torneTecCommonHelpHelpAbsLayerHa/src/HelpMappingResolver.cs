@@ -255,10 +255,12 @@ namespace torneTec.Common.Help.HelpAbsLayerHandler
                     {
                         case HelpDeskTypeType.CHM:
                             helpdeskTypeValid = true;
+                            command.IsValid = true;
                             command.InternalHelpDeskType = InternalHelpDeskType.Chm;
                             break;
                         case HelpDeskTypeType.HTML:
                             helpdeskTypeValid = true;
+                            command.IsValid = true;
                             command.InternalHelpDeskType = InternalHelpDeskType.Cobrili;
                             break;
                         case HelpDeskTypeType.Online:
@@ -755,7 +757,7 @@ namespace torneTec.Common.Help.HelpAbsLayerHandler
                 command.OpenInNewWindow = false;
 
                 ////"http://localhost/HelpServer.html?masterhelpsetid={14d96a82-aab7-427e-9024-ea5789c35e5c}&helpsetid={193b816a-70af-400c-aaa4-413ddacb9032}&externalid=PageHelpSetTmplRlsCommon"
-                var scheme = destination.AbsPath.ToLower();
+                var scheme = Uri.UriSchemeHttp;
 
                 var masterHelpSetId = $"masterhelpsetid={destination.AbsPath}&";
                 var helpsetId = $"helpsetid={command.HelpsetId}&";
@@ -763,8 +765,8 @@ namespace torneTec.Common.Help.HelpAbsLayerHandler
                 // The query is the master helpset id, the helpset id and then ExternalId appended
                 // as raw text, so ExternalId adds keys only through its own name=value content.
                 // For example, an ExternalId of "externalid=Page1&anchor=a2" yields ExternalId
-                // "Page1" and Anchor "a2". An AbsPath that is not a valid URI scheme makes the Uri
-                // constructor throw; the catch below logs it and leaves the command as it was.
+                // "Page1" and Anchor "a2". A text that the Uri constructor rejects makes it
+                // throw; the catch below logs it and leaves the command as it was.
                 var uri = new Uri(scheme + "://" + scheme + "?" + masterHelpSetId + helpsetId + command.ExternalId);
                 var query = HttpUtility.ParseQueryString(uri.Query);
 
