@@ -53,7 +53,7 @@ namespace torneTec.Common.Help.HelpAbsLayerHandler
                         // validate, so later segments are still matched.
                         if (!validate)
                         {
-                            switch (segment)
+                            switch (segment.TrimEnd('/'))
                             {
                                 case "Open":
                                     parsedCommand.CommandType = CommandType.Open;
