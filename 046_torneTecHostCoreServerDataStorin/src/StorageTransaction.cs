@@ -85,6 +85,7 @@ namespace torneTec.HostCoreServer.DataStoring
             {
                 this.closed = true;
                 this.rootPackage.Abort(this);
+                DataStorageManager.RemoveTempFolder(this);
             }
         }
     }
