@@ -58,7 +58,7 @@ namespace torneTec.InstallationManager.Licensing.ViewModels
 
         public override string DisplayNameFinish => CurrentLegacyInstallationStrategy.DisplayNameFinish;
         public bool Failed => !CurrentLegacyInstallationStrategy.Succeeded;
-        public bool Finished => !CurrentLegacyInstallationStrategy.Finished;
+        public bool Finished => CurrentLegacyInstallationStrategy.Finished;
         public string Result => CurrentLegacyInstallationStrategy.Result;
 
         public string LongDescriptionInstallationFile => string.Empty;
