@@ -965,10 +965,10 @@ namespace torneTec.InstallationManager.Licensing.ViewModels
             }
             catch(Exception ex)
             {
-                // An exception in the checks is logged and then falls through to
-                // continuationCallback(true), so a failure during validation lets the navigation
-                // proceed.
+                // An exception in the checks is logged and the navigation is refused.
                 SessionManagerLogging.WriteExceptionLogEntry(GetType(), true, ex, "ConfirmNavigationRequest");
+                continuationCallback(false);
+                return;
             }
             continuationCallback(true);
         }
