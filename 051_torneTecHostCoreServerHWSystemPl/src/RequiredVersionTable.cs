@@ -32,14 +32,14 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
       string result = "";
       lock (lockTable)
       {
-        // An unknown identifier leaves result null after TryGetValue, so callers get null rather
-        // than the empty string set above.
+        // An unknown identifier leaves result null after TryGetValue, so the empty string is
+        // returned explicitly below.
         if (table.TryGetValue(dsIdentifier, out result))
         {
           return result;
         }
       }
-      return result;
+      return "";
     }
 
 
