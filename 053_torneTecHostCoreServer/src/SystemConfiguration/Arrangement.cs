@@ -150,13 +150,21 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         /// </summary>
         public void Add(ISignalChainElement signalChainElement)
         {
-            List<IPort> addedPorts = AddSignalChainElementInternal(signalChainElement);
+            List<IPort> addedPorts;
+            lock (systemConfiguration.SyncRoot)
+            {
+                addedPorts = AddSignalChainElementInternal(signalChainElement);
+            }
             OnPortSetChanged(addedPorts, null);
         }
 
         public void Remove(ISignalChainElement signalChainElement)
         {
-            List<IPort> removedPorts = RemoveSignalChainElementInternal(signalChainElement);
+            List<IPort> removedPorts;
+            lock (systemConfiguration.SyncRoot)
+            {
+                removedPorts = RemoveSignalChainElementInternal(signalChainElement);
+            }
             OnPortSetChanged(null, removedPorts);
         }
 
@@ -166,9 +174,12 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         public void Add(IEnumerable<ISignalChainElement> signalChainElements)
         {
             List<IPort> addedPorts = new List<IPort>();
-            foreach (ISignalChainElement sige in signalChainElements)
+            lock (systemConfiguration.SyncRoot)
             {
-                addedPorts.AddRange(AddSignalChainElementInternal(sige));
+                foreach (ISignalChainElement sige in signalChainElements)
+                {
+                    addedPorts.AddRange(AddSignalChainElementInternal(sige));
+                }
             }
             OnPortSetChanged(addedPorts, null);
         }
@@ -176,9 +187,12 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         public void Remove(IEnumerable<ISignalChainElement> signalChainElements)
         {
             List<IPort> removedPorts = new List<IPort>();
-            foreach (ISignalChainElement sige in signalChainElements)
+            lock (systemConfiguration.SyncRoot)
             {
-                removedPorts.AddRange(RemoveSignalChainElementInternal(sige));
+                foreach (ISignalChainElement sige in signalChainElements)
+                {
+                    removedPorts.AddRange(RemoveSignalChainElementInternal(sige));
+                }
             }
             OnPortSetChanged(null, removedPorts);
         }
