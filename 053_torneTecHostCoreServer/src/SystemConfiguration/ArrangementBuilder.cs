@@ -250,7 +250,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
       /// <summary>
       /// Core move rule: the target must be null (top level) or a group that is neither the element
-      /// itself nor one of its direct children.
+      /// itself nor one of its descendants.
       /// </summary>
       private bool IsMovable(ITopologyElement element, ITopologyElement parent)
       {
@@ -283,9 +283,9 @@ namespace torneTec.HostCoreServer.SystemConfiguration
                return false;
             }
 
-            foreach (var ag in arrangement.SubGroups)
+            for (IArrangementGroup anc = par.Parent as IArrangementGroup; anc != null; anc = anc.Parent as IArrangementGroup)
             {
-               if (ag == par) return false;
+               if (anc == arrangement) return false;
             }
 
             if (((ArrangementClass)par.GetTopologyClass()).ElementType == ArrangementElementType.Arrangement)
