@@ -8,7 +8,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 {
   /// <summary>
   /// Ordered list of blocks, shared through COM, with moves reported via BlocksMoved. Reads and
-  /// edits lock syncRoot, but Read and Write do not take the lock.
+  /// edits lock syncRoot, but Read does not take the lock.
   /// </summary>
   [ComVisible(true)]
   [ComDefaultInterface(typeof (IBlockCollection))]
@@ -67,6 +67,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         while (enumerator.MoveNext())
         {
           IBlock current = enumerator.Current;
+          if (current == follower)
+            continue;
           this.blockList.Remove(current);
           if (follower == null)
             this.blockList.Add(current);
@@ -178,8 +180,11 @@ namespace torneTec.HostCoreServer.SystemConfiguration
     public void Write(ICoreSerializeNode node)
     {
       ICoreSerializeNode node1 = node.Nodes.Create("Blocks");
-      foreach (IBlock block in this.blockList)
-        node1.Nodes.Create("Block").Attributes.Create("id").Value = block.Id;
+      lock (this.syncRoot)
+      {
+        foreach (IBlock block in this.blockList)
+          node1.Nodes.Create("Block").Attributes.Create("id").Value = block.Id;
+      }
     }
   }
 }
