@@ -258,7 +258,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration.Consistency
 			IEnumerable<INode> target = (targetNode.Parent == traceBus) ? GetConnectedNodes(targetSet, trace, true) : targetSet;
 
 			// Starts on the PCI bucket search clockwise, all others anticlockwise.
-			bool anticlockwise = (startNode.Parent != proc);
+			bool clockwise = (startNode.Parent == proc);
 
 			int found = 0;
 			int expected = 0;
@@ -292,7 +292,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration.Consistency
 							curTargetBucket = trace;
 					}
 
-					IList<INode> connData = new List<INode>(GetConnectedNodes(new INode[] { parent }, curTargetBucket, anticlockwise));
+					IList<INode> connData = new List<INode>(GetConnectedNodes(new INode[] { parent }, curTargetBucket, clockwise));
 					foreach (INode index in connData)
 					{
 						if (index.Equals(curTarget))
@@ -317,7 +317,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration.Consistency
 				else if (targetNode.Parent == traceBus && startNode.Parent == traceBus)
 					target1 = proc;
 
-				if (CheckDisconnectedLines(startNode, targetNode, new List<INode>(GetConnectedNodes(startSet, target1, anticlockwise))))
+				if (CheckDisconnectedLines(startNode, targetNode, new List<INode>(GetConnectedNodes(startSet, target1, clockwise))))
 				{
 					linkState.Combine(LinkState.NotFullyConnected, (ICoreMessageContainer)new CoreMessageContainer((BaseMessage)new MappingExtWiringMismatch()));
 				}
