@@ -2067,8 +2067,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         {
             lock (syncRoot)
             {
-                // Blocks OnConfigurationDirty during the load. loading is reset only on success,
-                // so after a failed load the dirty event stays blocked.
+                // Blocks OnConfigurationDirty during the load. loading is reset on success and
+                // when the load fails, so later edits raise the dirty event again.
                 loading = true;
 
                 // 1. I don't know if we really have something to migrate, so I call the migration
@@ -2082,6 +2082,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
                     {
                         mw.Submit(new ConfigurationFileTooNewError());
                     }
+                    loading = false;
                     throw new SystemConfigurationException(string.Format("Configuration file too new."));
                 }
 
@@ -2114,6 +2115,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
                     {
                         mw.Submit(new LoadConfigFailed());
                     }
+                    loading = false;
                     // throw e resets the stack trace of the original exception.
                     throw e;
                 }
