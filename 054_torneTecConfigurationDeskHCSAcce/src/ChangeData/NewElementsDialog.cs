@@ -484,7 +484,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
         /// <returns>Null to indicate an error. Otherwise a minimum value of the control</returns>
         public Nullable<Int32> GetCurrentNumericUpDownMinimumAsNullableInt32()
         {
-            return this.ConvertToInt32(this.m_niNumber.Value);
+            return this.ConvertToInt32(this.m_niNumber.Minimum);
         }
 
         /// <summary>
@@ -512,7 +512,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
         /// <returns>Null to indicate an error. Otherwise a maximum value of the control</returns>
         public Nullable<Int32> GetCurrentNumericUpDownMaximumAsNullableIn32()
         {
-            return this.ConvertToInt32(this.m_niNumber.Value);
+            return this.ConvertToInt32(this.m_niNumber.Maximum);
         }
 
 
@@ -646,9 +646,9 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
         {
             if (ValueValidationFailed != null)
             {
-                // Only raised when someone subscribes. The .Value calls throw
-                // InvalidOperationException if the control's value does not convert to Int32.
-                this.ValueValidationFailed(this, new ValueCheckEventArgs(rc, this.m_niNumber.Text, this.GetCurrentNumericUpDownMinimumAsNullableInt32().Value, this.GetCurrentNumericUpDownMaximumAsNullableIn32().Value));
+                // Only raised when someone subscribes. Bounds that do not convert to Int32 are
+                // reported as Int32.MinValue or Int32.MaxValue.
+                this.ValueValidationFailed(this, new ValueCheckEventArgs(rc, this.m_niNumber.Text, this.GetCurrentNumericUpDownMinimumAsNullableInt32() ?? Int32.MinValue, this.GetCurrentNumericUpDownMaximumAsNullableIn32() ?? Int32.MaxValue));
                 m_niNumber.Focus();
             }
         }
