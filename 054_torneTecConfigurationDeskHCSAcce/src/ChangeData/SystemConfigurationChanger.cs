@@ -431,6 +431,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       if (Implementor != null)
       {
         Implementor.AddBlocksToWorkingViewsMethod(sC, wV, eN);
+        return;
       }
 
       foreach (var wV1 in wV)
@@ -644,6 +645,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       if (Implementor != null)
       {
         Implementor.AddOrInstantiateBlocksToWorkingViewsMethod(sC, wV, eN, follower);
+        return;
       }
 
       IEnumerable<object> currentObjects = eN;
@@ -729,6 +731,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       if (Implementor != null)
       {
         Implementor.RemoveBlocksFromWorkingViewMethod(sC, wV, blocks);
+        return;
       }
 
       // handle the blocks
