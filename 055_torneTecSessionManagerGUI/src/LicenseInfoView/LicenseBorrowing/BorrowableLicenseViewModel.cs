@@ -509,7 +509,10 @@ namespace torneTec.SessionManagerGUI.LicenseInfoView.LicenseBorrowing
             // The items are added with the use of dispatcher because it is an
             // observable collection and may not be changed from a thread
             // that is not a view's GUI thread.
-            table.Clear();
+            Application.Current.Dispatcher.Invoke((System.Action)(() =>
+            {
+                table.Clear();
+            }));
             // Each item is added through the dispatcher, because the bound observable collection
             // must be changed on the GUI thread. Invoke blocks, so the items keep the order of
             // UpdateTable.
