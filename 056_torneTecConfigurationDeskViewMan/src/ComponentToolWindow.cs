@@ -153,9 +153,12 @@ namespace torneTec.ConfigurationDesk.ViewManager
             this.components = new System.ComponentModel.Container();
             this.AutoScaleMode = AutoScaleMode.Font;
 
-            this.Controls.Add(_control);
-            _control.Parent = this;
-            _control.Dock = DockStyle.Fill;
+            if (_control != null)
+            {
+                this.Controls.Add(_control);
+                _control.Parent = this;
+                _control.Dock = DockStyle.Fill;
+            }
         }
     }
 }
