@@ -80,8 +80,8 @@ namespace torneTec.ConfigurationDesk.ViewManager
 
 
     /// <summary>
-    /// Key tips call the click handlers directly with null arguments and so bypass each button's
-    /// IsEnabled state.
+    /// Key tips call the click handlers directly with null arguments; the backup and manage tips
+    /// check their button's IsEnabled state first.
     /// </summary>
     private void KeyTipPressed(System.Windows.Input.Key key)
     {
@@ -93,10 +93,10 @@ namespace torneTec.ConfigurationDesk.ViewManager
         case Key.P: OpenProjectExperiment_Click(null, null); break;
         // This key tip only closes the backstage; its handler runs no command.
         case Key.D: ImportProjectToDatabase_Click(null, null); break;
-        case Key.B: OpenBackup_Click(null, null); break;
+        case Key.B: if (this.buttonOpenBackup.IsEnabled) OpenBackup_Click(null, null); break;
         case Key.F: OpenDocument_Click(null, null); break;
         case Key.I: ImportExperiment_Click(null, null); break;
-        case Key.M: ManageProjects_Click(null, null); break;
+        case Key.M: if (this.buttonManagerProjects.IsEnabled) ManageProjects_Click(null, null); break;
       }
     }
 
