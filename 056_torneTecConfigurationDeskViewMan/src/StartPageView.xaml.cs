@@ -275,7 +275,7 @@ namespace torneTec.ConfigurationDesk.ViewManager
                 buttonNew.Text = Properties.Resources.NewExperimentStartPage;
             }
 
-            buttonNew.IsEnabled = BackstageWrapper.Instance.GetIsEnabledForCommand(40701);
+            buttonNew.IsEnabled = BackstageWrapper.Instance.GetIsEnabledForCommand(40700);
             buttonOpen.IsEnabled = BackstageWrapper.Instance.GetIsEnabledForCommand(40701);
         }
 
