@@ -129,7 +129,7 @@ namespace torneTec.ConfigurationDesk.ViewManager
           this.dataGridProjectExperiment.Focus();
           if (this.dataGridProjectExperiment.SelectedIndex == -1)
             this.dataGridProjectExperiment.SelectedIndex = 0;
-          ((DataGridRow) this.dataGridProjectExperiment.ItemContainerGenerator.ContainerFromIndex(0)).MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+          ((DataGridRow) this.dataGridProjectExperiment.ItemContainerGenerator.ContainerFromIndex(0))?.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
           break;
         case Key.X:
           this.spinControlProjects.FocusText();
