@@ -17,6 +17,9 @@ namespace torneTec.InstallationManager.Core.ViewModels
     {
         private bool isActive;
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         /// Constructor
         /// </summary>
@@ -87,10 +90,21 @@ namespace torneTec.InstallationManager.Core.ViewModels
             {
                 // A new BitmapSource, built from a fresh GDI bitmap handle, is created on every
                 // read.
-                return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                        Properties.Resources.Setup_Install.GetHbitmap(),
-                        IntPtr.Zero, System.Windows.Int32Rect.Empty,
-                        BitmapSizeOptions.FromEmptyOptions());
+                using (var bitmap = Properties.Resources.Setup_Install)
+                {
+                    IntPtr hBitmap = bitmap.GetHbitmap();
+                    try
+                    {
+                        return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                                hBitmap,
+                                IntPtr.Zero, System.Windows.Int32Rect.Empty,
+                                BitmapSizeOptions.FromEmptyOptions());
+                    }
+                    finally
+                    {
+                        DeleteObject(hBitmap);
+                    }
+                }
             }
         }
         #endregion
