@@ -21,6 +21,11 @@ namespace torneTec.InstallationManager.Core.ViewModels
         /// </summary>
         readonly List<BoolPropertyViewModel> propertyItems = new List<BoolPropertyViewModel>();
 
+        /// <summary>
+        /// True while LoadSettings writes the stored values into the items.
+        /// </summary>
+        bool isLoading;
+
         #region Constructors and deconstructors
         /// <summary>
         /// Constructor
@@ -42,6 +47,20 @@ namespace torneTec.InstallationManager.Core.ViewModels
             this.ResetCommand = new DelegateCommand(Reset);
             // Must run after all five items exist, since LoadSettings writes to each of them.
             this.LoadSettings();
+            foreach (var item in this.propertyItems)
+            {
+                var notifier = item as INotifyPropertyChanged;
+                if (notifier != null)
+                {
+                    notifier.PropertyChanged += (s, e) =>
+                    {
+                        if (!this.isLoading)
+                        {
+                            this.SaveSettings();
+                        }
+                    };
+                }
+            }
         }
 
         /// <summary>
@@ -49,8 +68,8 @@ namespace torneTec.InstallationManager.Core.ViewModels
         /// </summary>
         ~InstallationsVisisbilityViewModel()
         {
-            // This finalizer is the only caller of SaveSettings. It runs on the finalizer thread
-            // whenever the garbage collector collects the instance, not when the dialog closes.
+            // SaveSettings also runs whenever a column value changes. This finalizer runs on the
+            // finalizer thread whenever the garbage collector collects the instance.
             this.SaveSettings();
         }
         #endregion
@@ -149,6 +168,7 @@ namespace torneTec.InstallationManager.Core.ViewModels
         /// </summary>
         private void LoadSettings()
         {
+            this.isLoading = true;
             try
             {
                 // If reading any setting throws, the remaining values keep what they had and the
@@ -162,6 +182,10 @@ namespace torneTec.InstallationManager.Core.ViewModels
             catch (Exception ex)
             {
                 SessionManagerLogging.WriteExceptionLogEntry(GetType(), true, ex, "LoadSettings");
+            }
+            finally
+            {
+                this.isLoading = false;
             }
         }
 
