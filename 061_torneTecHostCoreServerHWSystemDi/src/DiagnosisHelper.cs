@@ -261,7 +261,8 @@ namespace torneTec.HostCoreServer.HWSystem.Diagnose
             if (diagEventArgs != null)
             {
                 DiagnosticEntry entry = NewDiagnosis(diagEventArgs);
-                FireDiagnosis(entry);
+                if (entry != null)
+                    FireDiagnosis(entry);
             }
         }
 
