@@ -183,7 +183,8 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
             RunInEnUs(() =>
             {
                 var range = GetRange(startCell, endCell);
-                range.Borders.Color = colour;                //borders
+                range.Borders.Color = System.Drawing.ColorTranslator.ToWin32(
+                                                    System.Drawing.Color.FromKnownColor((KnownColor)colour));                //borders
                 range.Borders.LineStyle = (XlLineStyle)lineStyle;
                 range.Borders.Weight = (XlBorderWeight)wieght;
             });
@@ -196,7 +197,8 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
             {
                 var range = GetRange(startCell, endCell);
                 var borders = range.Borders[(XlBordersIndex)borderIndex];
-                borders.Color = colour;                //borders
+                borders.Color = System.Drawing.ColorTranslator.ToWin32(
+                                                    System.Drawing.Color.FromKnownColor((KnownColor)colour));                //borders
                 borders.LineStyle = (XlLineStyle)lineStyle;
                 borders.Weight = (XlBorderWeight)wieght;
             });
@@ -326,14 +328,14 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
 
             string cell1Reference = dataStartColumnCh + dataStartRow.ToString();
             // The row is cleared from the data start column to the sheet's last column.
-            // sheet.Columns.Count must stay at or below 256 or the column conversion throws.
-            string cell2Reference = GetColumnReferenceInExcel(sheet.Columns.Count) + dataStartRow.ToString();
+            // The last column's cell is taken from the sheet, so any column count is supported.
+            object cell2Reference = sheet.Cells[dataStartRow, sheet.Columns.Count];
             var cell1 = sheet.Range[cell1Reference, cell2Reference];
             cell1.ClearContents();
             cell1.ClearFormats();
             // clear contents and formats 
             cell1Reference = dataStartColumnCh +sheet.Rows.Count.ToString();
-            cell2Reference = GetColumnReferenceInExcel(sheet.Columns.Count)+ sheet.Rows.Count.ToString();
+            cell2Reference = sheet.Cells[sheet.Rows.Count, sheet.Columns.Count];
             var cell2 = sheet.Range[cell1Reference,cell2Reference];
             var cells = excelApp.Range[cell1, cell2] as Excel.Range;
             cells.ClearContents();
@@ -370,7 +372,7 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
 
             if (excelApp != null)
             {
-                workbooks = excelApp.Workbooks;
+                workbooks = (refCount < 1) ? excelApp.Workbooks : null;
                 if (workbooks != null)
                 {
                     int count = workbooks.Count;
@@ -460,7 +462,7 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
                     // "Pos.Y.A" and "Pos.Y.B".
                     text = parentColumnId + subColumnSpereator + text;
 
-                    if ((bool)childColumn.MergeCells)
+                    if (((bool)childColumn.MergeCells) && (childColumn.MergeArea.Cells.Columns.Count > 1))
                     {
                         var subColumns = this.FindSubColumns(childColumn, text);
                         list.AddRange(subColumns);
@@ -563,6 +565,7 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
                 LoadExcelFile(fileName, true);
                 cellReference = this.dataStartColumnCh + this.headerRow.ToString();
                 cell = excelApp.Range[cellReference, Type.Missing];
+                columnIndex = cell.Column;
                 // Header scanning ends at the first empty cell in the header row. A merged header
                 // is only the top-left cell of its area, so skipping over sub-columns keeps the
                 // cursor off the blank cells inside the merge.
@@ -586,8 +589,8 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
                         list.Add(column);
                     }
                     columnIndex++;
-                    // The cursor counts from column 1 and does not add the dataStartColumn offset,
-                    // while the first header cell is read from dataStartColumnCh.
+                    // The cursor starts at the column of dataStartColumnCh, where the first header
+                    // cell is read.
                     cellReference = GetColumnReferenceInExcel(columnIndex) + this.headerRow.ToString();
                     cell = excelApp.Range[cellReference, Type.Missing];
                 }
@@ -651,8 +654,7 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
             int count = excelApp.Sheets.Count;
             for (int i = 1; i <= count; i++)
             {
-                // When no name matches, the last sheet checked is returned without being
-                // activated, and null is returned only when there are no sheets.
+                // When no name matches, null is returned.
                 sh = (Excel.Worksheet)excelApp.Sheets[i];
 
                 if (string.Compare(sheetName, sh.Name, true) == 0)
@@ -660,6 +662,7 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
                     sh.Activate();
                     break;
                 }
+                sh = null;
             }
             return sh;
         }
