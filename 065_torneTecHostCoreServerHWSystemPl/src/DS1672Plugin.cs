@@ -71,7 +71,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         "IO50",
         "UNUSED12",
         "S5_IO3",
-        "SC5IO6",
+        "S5_IO6",
         "S5_IO9",
         "S6_IO3",
         "S6_IO6",
