@@ -22,15 +22,15 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
 
             lock (lockTable)
             {
-                // TryGetValue sets versionInfo to null on a miss, so the return below yields null,
-                // not string.Empty, for unknown identifiers. A null dsIdentifier throws
+                // TryGetValue sets versionInfo to null on a miss, so the return below maps that
+                // to string.Empty for unknown identifiers. A null dsIdentifier throws
                 // ArgumentNullException from the dictionary.
                 if (table.TryGetValue(dsIdentifier, out versionInfo))
                 {
                     return versionInfo;
                 }
             }
-            return versionInfo;
+            return versionInfo ?? string.Empty;
         }
 
         /// <summary>
