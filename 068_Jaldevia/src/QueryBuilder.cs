@@ -340,11 +340,17 @@ namespace Jaldevia
 
             char[] chars2Trim                       = new char[] { ' ', '(', ')' };
 
-            // Example: a +"pink panther" -b gives ["\"pink panther\"", "-b"]. Any text before the
-            // first quote is not added to the list.
+            // Example: a +"pink panther" -b gives ["a", "+\"pink panther\"", "-b"]. A sign directly
+            // before a quote stays with its phrase.
             if (str_parsed_query.Contains("\""))
             {
                 int index = str_parsed_query.IndexOf('"');
+                string beforeFirstQuote             = str_parsed_query.Substring(0, PhraseStartIndex(str_parsed_query, index));
+                foreach (string a_word              in beforeFirstQuote.Split(' ').ToList())
+                {
+                    string str_clearedWord          = a_word.Trim(chars2Trim);
+                    if (!string.IsNullOrEmpty(str_clearedWord)) list.Add(str_clearedWord);
+                }
                 while (index != -1)
                 {
                     int position_stored_index = index;
@@ -352,7 +358,8 @@ namespace Jaldevia
 
                     if (index != -1)
                     {
-                        string str                  = str_parsed_query.Substring(position_stored_index , (index - position_stored_index) + 1);
+                        int phrase_start            = PhraseStartIndex(str_parsed_query, position_stored_index);
+                        string str                  = str_parsed_query.Substring(phrase_start, (index - phrase_start) + 1);
                         list.Add(str);
 
                         int position_closing_quote  = index;
@@ -372,7 +379,7 @@ namespace Jaldevia
                         {
                             // Text between a closing quote and the next opening quote holds plain
                             // words that are split like the unquoted case.
-                            string inbetween                = str_parsed_query.Substring(position_closing_quote + 1, (index - position_closing_quote) - 1);
+                            string inbetween                = str_parsed_query.Substring(position_closing_quote + 1, (PhraseStartIndex(str_parsed_query, index) - position_closing_quote) - 1);
                             foreach (string a_word          in inbetween.Split(' ').ToList())
                             {
                                 string str_clearedWord      = a_word.Trim(chars2Trim);
@@ -399,6 +406,15 @@ namespace Jaldevia
             }
                         
             return list;
+        }
+
+        /// <summary>
+        /// Returns the start of the phrase opened at quote_index, including a directly preceding '+' or '-'.
+        /// </summary>
+        private static int PhraseStartIndex(string str_parsed_query, int quote_index)
+        {
+            if (quote_index > 0 && (str_parsed_query[quote_index - 1] == '+' || str_parsed_query[quote_index - 1] == '-')) return quote_index - 1;
+            return quote_index;
         }
 
 
