@@ -765,15 +765,16 @@ namespace Jaldevia
 			//(Lucene error: Encountered '<EOF>' at line 1, column 15. was expecting one of: "(" "{" "{!" "~" "*" "\\" ... "+" "-" "!" "NOT" <STRING> <PREFIXTERM> <WILDTERM> <QUOTED> <FUZZY> <TERM> "^" <NUMBER> "[" "<" "*"
 			if (str_ret.Contains("AND"))
 			{
-				// Only the first "AND" is checked: at the start it is cut off, and at the very end
-				// too. The test is on raw text, so a word such as "BRAND" ending the input also
-				// loses "AND".
+				// Only the first "AND" is checked: at the start it is cut off when a space follows,
+				// and at the very end too. The test is on raw text, so a word such as "BRAND"
+				// ending the input also loses "AND".
 				int index = str_ret.IndexOf("AND");
-				if (index == 0)
+				if (index == 0 && str_ret.Length > 3 && char.IsWhiteSpace(str_ret[3]))
 				{
 					str_ret = str_ret.Substring(3).Trim();
+					index = str_ret.IndexOf("AND");
 				}
-				if (index == str_ret.Length - 3)
+				if (index != -1 && index == str_ret.Length - 3)
 				{
 					str_ret = str_ret.Substring(0, index).Trim();
 				}
@@ -781,11 +782,12 @@ namespace Jaldevia
 			if (str_ret.Contains("OR"))
 			{
 				int index = str_ret.IndexOf("OR");
-				if (index == 0)
+				if (index == 0 && str_ret.Length > 2 && char.IsWhiteSpace(str_ret[2]))
 				{
 					str_ret = str_ret.Substring(2).Trim();
+					index = str_ret.IndexOf("OR");
 				}
-				if (index == str_ret.Length - 2)
+				if (index != -1 && index == str_ret.Length - 2)
 				{
 					str_ret = str_ret.Substring(0, index).Trim();
 				}
