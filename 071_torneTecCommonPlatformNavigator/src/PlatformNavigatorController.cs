@@ -269,7 +269,7 @@ namespace torneTec.Common.PlatformNavigator
             // COM callers may come from any thread; the tree is only changed on the thread that
             // owns the user control, and other threads block in Invoke until the call has run
             // there.
-            if (!m_UserControl.InvokeRequired)
+            if (isDisposed || !m_UserControl.InvokeRequired)
             {
                 // prevent error if the control is in progress of destruction
                 if (!isDisposed)
@@ -296,7 +296,7 @@ namespace torneTec.Common.PlatformNavigator
         /// <param name="deviceNodes">The device to remove</param>
         public void RemoveDevice([MarshalAs(UnmanagedType.IUnknown)]object deviceNodes)
         {
-            if (!m_UserControl.InvokeRequired)
+            if (isDisposed || !m_UserControl.InvokeRequired)
             {
                 // prevent error if the control is in progress of destruction
                 if (!isDisposed)
@@ -330,7 +330,7 @@ namespace torneTec.Common.PlatformNavigator
 
         public void SetFocus()
         {
-            if (!m_UserControl.InvokeRequired)
+            if (isDisposed || !m_UserControl.InvokeRequired)
             {
                 // prevent error if the control is in progress of destruction
                 if (!isDisposed)
@@ -370,7 +370,7 @@ namespace torneTec.Common.PlatformNavigator
         /// </summary>
         public void UpdateTree()
         {
-            if (!m_UserControl.InvokeRequired)
+            if (isDisposed || !m_UserControl.InvokeRequired)
             {
                 // prevent error if the control is in progress of destruction
                 if (!isDisposed)
@@ -400,7 +400,7 @@ namespace torneTec.Common.PlatformNavigator
         /// <param name="text"></param>
         public void UpdateNode(string name, string text)
         {
-            if (!m_UserControl.InvokeRequired)
+            if (isDisposed || !m_UserControl.InvokeRequired)
             {
                 // prevent error if the control is in progress of destruction
                 if (!isDisposed)
