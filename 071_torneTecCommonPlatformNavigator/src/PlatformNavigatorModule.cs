@@ -1174,7 +1174,16 @@ namespace torneTec.Common.PlatformNavigator
                             else
                             {
                                 // remove the resting node
-                                m_HostNode.Remove(pdevModuleNodeMyself);
+                                if (pdevModuleNodeMyself == m_HostNode)
+                                {
+                                    // The device stood in the host node itself, so the tree goes
+                                    // back to the placeholder entry.
+                                    this.RemoveAll();
+                                }
+                                else
+                                {
+                                    m_HostNode.Remove(pdevModuleNodeMyself);
+                                }
                             }
                         }
                     }
@@ -1469,15 +1478,18 @@ namespace torneTec.Common.PlatformNavigator
                                                 toHandle.ConnectedDevices[i].Parent.NodeType;
                                             string parentNodeName =
                                                 toHandle.ConnectedDevices[i].Parent.NodeDisplayName;
+                                            PlatformNavigatorModuleNode removedNode =
+                                                toHandle.ConnectedDevices[i];
 
                                             RemoveNode(nodeType, nodeName,
                                                 parentNodeType, parentNodeName,
                                                 child, i);
 
                                             // RemoveNode may already have taken the child out of
-                                            // this list, so RemoveAt runs only while the index is
-                                            // still within range.
-                                            if (i < toHandle.ConnectedDevices.Count)
+                                            // this list, so RemoveAt runs only while the child is
+                                            // still at that index.
+                                            if (i < toHandle.ConnectedDevices.Count &&
+                                                toHandle.ConnectedDevices[i] == removedNode)
                                             {
                                                 toHandle.ConnectedDevices.RemoveAt(i);
                                             }
