@@ -1090,7 +1090,7 @@ namespace torneTec.Common.PlatformNavigator
                     myImagelistExperiment = imageList as ImageList;
                     if (myTreeControl != null)
                     {
-                        myTreeControl.SelectImageList = myImagelistExperiment;
+                        myTreeControl.SelectImageList = myImagelistTree;
                     }
                     break;
                 default:
