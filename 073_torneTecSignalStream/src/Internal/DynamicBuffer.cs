@@ -163,6 +163,8 @@ namespace torneTec.SignalStream.Internal
 
                     retainedSlice.CopyTo(buffer);
                 }
+                else
+                    newSize = 0;
 
                 if (data != null)
                     ArrayPool<T>.Shared.Return(data, false);
@@ -234,7 +236,7 @@ namespace torneTec.SignalStream.Internal
             {
                 // Doubling from the current length, e.g. a length of 8 needing 20 grows to 16 and
                 // then 32.
-                int size = this.data.Length * 2;
+                int size = Math.Max(this.data.Length * 2, Granularity);
                 while (size < (this.size + additionalRequirement))
                     size *= 2;
 
