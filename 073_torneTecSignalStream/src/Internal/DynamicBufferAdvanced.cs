@@ -242,6 +242,8 @@ namespace torneTec.SignalStream.Internal
                 helpList.AddRange(buffers);
             }
 
+            var oldStartIndex = this.startIndex;
+            var remaining = this.size;
             this.buffers.Clear();
             this.startIndex = 0;
             this.size = 0;
@@ -259,21 +261,13 @@ namespace torneTec.SignalStream.Internal
 
             if (retainContent)
             {
-                var targetStartIndex = 0;
-                var bufferIndex = 0;
                 foreach (var sourceArray in helpList)
                 {
-                    if(targetStartIndex + sourceArray.Length < this.buffers[bufferIndex].Length)
-                    {
-                        sourceArray.CopyTo(new Span<T>(this.buffers[bufferIndex]).Slice(targetStartIndex, sourceArray.Length));
-                    }
-                    else
-                    {
-                        sourceArray.CopyTo(new Span<T>(this.buffers[bufferIndex]).Slice(targetStartIndex, this.buffers[bufferIndex].Length-targetStartIndex));
-                        bufferIndex++;
-                        sourceArray.CopyTo(new Span<T>(this.buffers[bufferIndex]).Slice(0, sourceArray.Length - targetStartIndex));
-                        targetStartIndex = sourceArray.Length - targetStartIndex;
-                    }
+                    var count = (int)Math.Min(remaining, (ulong)(sourceArray.Length - oldStartIndex));
+                    if (count > 0)
+                        this.Append(new ReadOnlySpan<T>(sourceArray, oldStartIndex, count));
+                    remaining -= (ulong)count;
+                    oldStartIndex = 0;
 
                     // Each old array goes back to the pool once its contents have been copied.
                     ArrayPool<T>.Shared.Return(sourceArray, false);
