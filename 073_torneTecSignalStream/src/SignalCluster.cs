@@ -442,9 +442,10 @@ namespace torneTec.SignalStream
             var result = new Dictionary<string, IFetchResult>();
             if (signalsToFetch.Count > 0)
             {
+                bool suspended = false;
                 try
                 {
-                    _ = SuspendCommit();
+                    suspended = SuspendCommit();
                     using (var timeAxisFetchResult = new TimeAxisFetchResult())
                     {
                         // Commit stays suspended while fetching, so the cached samples and the
@@ -461,7 +462,10 @@ namespace torneTec.SignalStream
                 }
                 finally
                 {
-                    ResumeCommit();
+                    if (suspended)
+                    {
+                        ResumeCommit();
+                    }
                 }
             }
 
@@ -720,7 +724,7 @@ namespace torneTec.SignalStream
                         // ready, so committed data stays aligned. For example, if the time axis
                         // has 5 uncommitted samples and the streams have 3 and 4, then 3 are
                         // committed and the rest wait for the next commit.
-                        var minCount = Math.Min(timeAxis.GetNumberOfUncommittedSamples(), streams.Values.Min(s => s.GetNumberOfUncommittedSamples()));
+                        var minCount = Math.Min(timeAxis.GetNumberOfUncommittedSamples(), streams.Values.Select(s => s.GetNumberOfUncommittedSamples()).DefaultIfEmpty(timeAxis.GetNumberOfUncommittedSamples()).Min());
                         // Lock order is the cluster write lock, then uncommitted, then committed.
                         // Release runs in reverse. Keep this order in every path.
                         LockStreamsCommitted();
@@ -986,16 +990,16 @@ namespace torneTec.SignalStream
                         position = buffer.Start;
                         while (buffer.TryGet(ref position, out var skipMemory, false))
                         {
-                            numberOfSkippedSamples += (ulong)skipMemory.Length / sizeof(double);
-                            if (numberOfSkippedSamples >= begin)
+                            if (numberOfSkippedSamples + (ulong)skipMemory.Length / sizeof(double) > begin)
                             {
                                 break;
                             }
+                            numberOfSkippedSamples += (ulong)skipMemory.Length / sizeof(double);
                             _ = buffer.TryGet(ref position, out _, true);
                         }
 
                         // now let's evaluate remaining values:
-                        begin = 0;
+                        begin = numberOfSkippedSamples;
                         bool found = false;
                         // Looks for the first value at or after intervalEnd. If no segment has
                         // one, End becomes the total sample count.
@@ -1015,7 +1019,7 @@ namespace torneTec.SignalStream
                             }
                             else
                             {
-                                range.End = (ulong)foundFirst + begin;
+                                range.End = (ulong)foundFirst + begin + 1;
                                 found = true;
                                 break;
                             }
@@ -1028,7 +1032,7 @@ namespace torneTec.SignalStream
                     if (includeSurroundingSamples)
                     {
                         range.Begin -= range.Begin > 0 ? 1UL : 0UL;
-                        range.End += range.End < ((uint)buffer.Length - 1) ? 1UL : 0UL;
+                        range.End += range.End < ((uint)(buffer.Length / sizeof(double)) - 1) ? 1UL : 0UL;
                     }
                     return range;
                 }
@@ -1090,6 +1094,10 @@ namespace torneTec.SignalStream
         /// </summary>
         private static unsafe int Search(double* values, int numberOfValues, double searchValue, int from, int to, Func<IntPtr, int, double, int, int, int> condition)
         {
+            if (numberOfValues == 0)
+            {
+                return -1;
+            }
             if ((to - from) <= 1)
             {
                 return condition((IntPtr)values, numberOfValues, searchValue, from, to);
