@@ -76,10 +76,10 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
             //set HwResourceManagement object if Block Model Mapping Context is adapted
             foreach (ISystemConfiguration RelevantSystemConfiguration in DataModel.RelevantSystemConfigurations)
             {
-                // Each relevant configuration overwrites the field, so only the last one
-                // enumerated is kept, and it may be null. With no relevant configurations the
-                // field stays null.
-                m_HWResourceManagement = RelevantSystemConfiguration.HwResourceManagement;
+                // The last relevant configuration with a non-null resource management is kept.
+                // With no such configuration the field stays null.
+                if (RelevantSystemConfiguration.HwResourceManagement != null)
+                    m_HWResourceManagement = RelevantSystemConfiguration.HwResourceManagement;
             }
 
             if (sC != null)
@@ -275,7 +275,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
 		public override IEnumerable<T> Children(T t)
 		{
             IBlock block = t as IBlock;
-            if (block != null)
+            if (block != null && this.m_HwRequirements != null)
             {
                 // Each block is expanded to the requirements reported for it. Non-block nodes get
                 // no children.
