@@ -100,11 +100,18 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
         {
             if (ForestCreator.Implementor != null)
             {
-                // Calling the implementor's instance method, which only calls this static method
-                // again, recurses without end unless the implementor is a subclass that overrides
-                // it; these instance methods are not virtual here.
+                // Creation is handed to the implementor's instance method.
                 return ForestCreator.Implementor.BlockSubBlockHierarchyMethod<T>(sC, sCC, withTopNodes, nonConfigTopNodes, withITreeItemBlocks, onlyMainBlock);
             }
+            return CreateBlockSubBlockHierarchy<T>(sC, sCC, withTopNodes, nonConfigTopNodes, withITreeItemBlocks, onlyMainBlock);
+        }
+
+        /// <summary>
+        /// Builds the default block Subblock hierarchy forest without consulting the implementor.
+        /// </summary>
+        private static IForest<T> CreateBlockSubBlockHierarchy<T>(ISystemConfiguration sC, ISystemConfigurationComponent sCC, bool withTopNodes,
+            bool nonConfigTopNodes, bool withITreeItemBlocks, bool onlyMainBlock)
+        {
             ISubBlockForest<T> result = ForestCreator.BlockSubBlockHierarchy<T>(sCC, sC);
 
             result.OnlyMainBlock = onlyMainBlock;
@@ -156,7 +163,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
         public IForest<T> BlockSubBlockHierarchyMethod<T>(ISystemConfiguration sC, ISystemConfigurationComponent sCC, bool withTopNodes,
             bool nonConfigTopNodes, bool withITreeItemBlocks, bool onlyMainBlock)
         {
-            return BlockSubBlockHierarchy<T>(sC, sCC, withTopNodes, nonConfigTopNodes, withITreeItemBlocks, onlyMainBlock);
+            return CreateBlockSubBlockHierarchy<T>(sC, sCC, withTopNodes, nonConfigTopNodes, withITreeItemBlocks, onlyMainBlock);
         }
 
         /// <summary>
