@@ -405,6 +405,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
         {
           // Top nodes are rebuilt from the full device list whenever a device is added.
           f.TopNodes = CalculateTopNodes(pM);
+          f.RaiseEvent(null);
         };
 
       pM.OnNewDevice += fct;
