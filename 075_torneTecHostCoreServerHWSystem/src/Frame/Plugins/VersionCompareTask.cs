@@ -109,7 +109,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins
 
                 // The variant version is an integer limit, handled by IsVariantVersionSupported,
                 // not a minimum version.
-                if (oneVersion[0] != "Info\\VariantVer")
+                if (oneVersion[0].Trim() != "Info\\VariantVer")
                 {
                     this.CompareVersionAndGenerateMessage(value, versionFound, versionRequired);
                 }
