@@ -61,8 +61,8 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
                 if (h != null)
                 {
                     // DynamicInvoke wraps the target's exception in a TargetInvocationException,
-                    // so the inner exception is what the handler gets.
-                    h.DynamicInvoke(new object[]{ex.InnerException});
+                    // so the inner exception, when present, is what the handler gets.
+                    h.DynamicInvoke(new object[]{ex.InnerException ?? ex});
                 }
                 else
                 {
@@ -81,8 +81,19 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
             AnonymousDelegate anonymousDelegate = result.AsyncState as AnonymousDelegate;
             if (anonymousDelegate != null)
             {
-                anonymousDelegate.EndInvoke(result);
-                result.AsyncWaitHandle.Close();
+                try
+                {
+                    anonymousDelegate.EndInvoke(result);
+                }
+                catch (Exception ex)
+                {
+                    string errorMsg = string.Format("[FeatureClientWrapper] Error while anonymous invocation: {0}", ex.ToString());
+                    Debug.WriteLine(errorMsg);
+                }
+                finally
+                {
+                    result.AsyncWaitHandle.Close();
+                }
             }
         }
 
