@@ -136,7 +136,14 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
         /// <returns>True if both objects are the same, false otherwise.</returns>
         public bool Equals(IHimFilterParameter other)
         {
-            return (this.CompareTo(other) == 0);
+            try
+            {
+                return (this.CompareTo(other) == 0);
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -151,7 +158,14 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
             {
                 return false;
             }
-            return this.CompareTo(other) == 0;
+            try
+            {
+                return this.CompareTo(other) == 0;
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
