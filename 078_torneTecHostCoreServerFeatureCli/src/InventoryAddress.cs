@@ -58,9 +58,8 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
                 this.path.Add(new InventoryAddressSegment(segment));
             }
             path.Add(new InventoryAddressSegment(addressSegment));
-            // The cache is built by joining strings; if the source address is empty this gives a
-            // leading slash, which differs from the rebuilt form.
-            stringRepresentation = address.ToString() + "/" + addressSegment.ToString();
+            // The cache is rebuilt from the full path, so an empty source address adds no slash.
+            stringRepresentation = CreateCurrentStringRepresentation();
         }
 
         /// <summary>
@@ -81,9 +80,8 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
                 this.path.Add(new InventoryAddressSegment(segment));
             }
 
-            // An empty operand leaves a stray slash here, so the result can be unequal to an
-            // address built segment by segment.
-            this.stringRepresentation = address1.ToString() + "/" + address2.ToString();
+            // The cache is rebuilt from the full path, so an empty operand adds no slash.
+            this.stringRepresentation = CreateCurrentStringRepresentation();
         }
 
         /// <summary>
@@ -164,8 +162,19 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
         /// <returns>True if this address starts with the other one.</returns>
         public bool StartsWith(InventoryAddress other)
         {
-            // This is a plain string prefix test, so "A[1]" also counts as the start of "A[12]".
-            return stringRepresentation.StartsWith(other.stringRepresentation);
+            // Segments are compared one by one by their string form, so only whole segments match.
+            if (other.path.Count > path.Count)
+            {
+                return false;
+            }
+            for (int i = 0; i < other.path.Count; i++)
+            {
+                if (!path[i].ToString().Equals(other.path[i].ToString()))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         /// <summary>
@@ -175,8 +184,20 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
         /// <returns>True if this address ends with the other one.</returns>
         public bool EndsWith(InventoryAddress other)
         {
-            // This is a plain suffix test with the same partial-segment matching.
-            return stringRepresentation.EndsWith(other.stringRepresentation);
+            // Segments are compared one by one from the end, so only whole segments match.
+            int offset = path.Count - other.path.Count;
+            if (offset < 0)
+            {
+                return false;
+            }
+            for (int i = 0; i < other.path.Count; i++)
+            {
+                if (!path[offset + i].ToString().Equals(other.path[i].ToString()))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         /// <summary>
@@ -362,8 +383,7 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
         /// </summary>
         public bool Equals(InventoryAddress other)
         {
-            // The count check is a fast path; equality is decided by the cached string, which
-            // joined strings can shift.
+            // The count check is a fast path; equality is decided by the cached string.
             if( this.path.Count != other.path.Count)
             {
                 return false;
