@@ -192,9 +192,8 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
         /// </summary>
         public override int GetHashCode()
         {
-            // The hash uses the category's id and name, so it can differ for segments that Equals
-            // calls equal.
-            return this.category.GetHashCode() ^ this.index.GetHashCode();
+            // The hash uses the cached string, so it matches for segments that Equals calls equal.
+            return this.stringRepresentation.GetHashCode();
         }
 
         private string CreateCurrentStringRepresentation()
