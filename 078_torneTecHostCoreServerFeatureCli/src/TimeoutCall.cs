@@ -95,7 +95,14 @@ namespace torneTec.HostCoreServer.FeatureClientWrapper
             {
                 // An exception thrown here happens on the worker thread and is not passed back to
                 // the caller of Invoke.
-                _returnValue = _method(_arguments);
+                try
+                {
+                    _returnValue = _method(_arguments);
+                }
+                catch (Exception)
+                {
+                    _returnValue = null;
+                }
             }
         }
     }
