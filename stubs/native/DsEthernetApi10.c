@@ -201,17 +201,17 @@ int DSETH_FlushReceiveQueue(int handle) { Port *p = get(handle); if (!p) return 
 /* frames leave at once over the cable, so the transmit queue never holds any */
 int DSETH_FlushTransmitQueue(int handle) { Port *p = get(handle); if (!p) return InvalidInterfaceHandle; return p->active ? NoError : InterfaceNotActivated; }
 
-int DSETH_TransmitFrames(int handle, uint32_t framesCount, const uint8_t *buffer, uint32_t *sent)
+int DSETH_TransmitFrames(int handle, uint32_t size, const uint8_t *buffer, uint32_t *sent)
 {
     Port *p = get(handle), *peer = &ports[2 - handle];
     if (!p) return InvalidInterfaceHandle;
     if (!buffer || !sent) return InvalidPointer;
     if (!p->active) return InterfaceNotActivated;
     *sent = 0;
-    for (uint32_t i = 0; i < framesCount; i++)
+    while (size > 0)
     {
-        uint32_t length; memcpy(&length, buffer, 4);
-        if (length < HEADER + MIN_FRAME || length > HEADER + MAX_FRAME) return InvalidParameter;
+        uint32_t length; if (size < 4) return InvalidParameter; memcpy(&length, buffer, 4);
+        if (length < HEADER + MIN_FRAME || length > HEADER + MAX_FRAME || length > size) return InvalidParameter;
         const uint8_t *data = buffer + HEADER;
         uint16_t type = (uint16_t)(data[12] << 8 | data[13]);
         if (peer->registered && peer->active && (!peer->hasFilter || peer->etherType == type) && peer->count < QUEUE)
@@ -219,7 +219,7 @@ int DSETH_TransmitFrames(int handle, uint32_t framesCount, const uint8_t *buffer
             Frame *f = &peer->queue[(peer->head + peer->count++) % QUEUE];
             f->length = length - HEADER; f->timestamp = now_ns(); memcpy(f->data, data, f->length);
         }
-        buffer += length; (*sent)++;
+        buffer += length; size -= length; (*sent)++;
     }
     return NoError;
 }
