@@ -48,5 +48,19 @@ namespace Security.Tests
             nodes.Remove("a");
             Assert.Equal(1, nodes.Count);
         }
+
+        [Fact]
+        public void AnItemRenamedAfterAddingIsRemovedByObject()
+        {
+            Nodes nodes = new Nodes(new Node(null, GlobalConstants.otRoot, "root"));
+            Node a = new Node(null, 5, "a");
+            nodes.Add(a);
+            nodes.Add(new Node(null, 5, "b"));
+            a.Name = "b";
+            nodes.RemoveObject(a);
+            Assert.Equal(1, nodes.Count);
+            Assert.Equal("b", nodes.Item("b").Name);
+            Assert.NotSame(a, nodes.Item("b"));
+        }
     }
 }
