@@ -91,6 +91,21 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void AWriteIsExclusiveAndItsEndMarksTheSolutionChanged()
+        {
+            TransactionAspect tA = SolutionCreator.Create(null).TransactionAspect;
+            IAccessTransaction write = tA.StartWriteTransaction(true);
+            IAccessTransaction other;
+            Assert.False(tA.TryStartWriteTransaction(TransactionAspect.InfiniteTimeSpan, true, out other));
+            Assert.False(tA.TryStartReadTransaction(TransactionAspect.InfiniteTimeSpan, out other));
+            Assert.False(tA.IsChanged);
+            tA.EndWriteTransaction(write);
+            Assert.True(tA.IsChanged);
+            tA.ResetChanged();
+            Assert.False(tA.IsChanged);
+        }
+
+        [Fact]
         public void ConversionPassesObjectsOutUnchanged()
         {
             ConversionAspect c = SolutionCreator.Create(null).ConversionAspect;
