@@ -149,6 +149,56 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void CapacityCountsOnlyTheGroupsOfTheRequestedType()
+        {
+            var manager = new ResourceManager();
+            var analog = new ChannelType();
+            var digital = new ChannelType();
+            var board = new BoardType("DS2211", "2211");
+            board.AddChannelGroup(analog, 8);
+            board.AddChannelGroup(digital, 4);
+            manager.ResourceTypes = new[] { board };
+
+            Assert.Single(manager.GetSuitableBoardTypes(analog, 8, true));
+            Assert.Empty(manager.GetSuitableBoardTypes(analog, 12, true));
+            Assert.Empty(manager.GetSuitableBoardTypes(digital, 8, false));
+        }
+
+        [Fact]
+        public void RangeAcceptsEachStepOfItsResolutionOnly()
+        {
+            Assert.True(new NumericRange(0, 1, 0.1).Check(0.3));
+            Assert.False(new NumericRange(0, 2, 0.5).Check(1.3));
+            Assert.False(new NumericRange(0, 2, 0.5).Check(1.2));
+        }
+
+        [Fact]
+        public void ConsecutiveSequenceRefusesAGapAfterTheFirstAssignedChannel()
+        {
+            var manager = CreateManager();
+            var channel = new AtomicResource("ch3");
+            channel.AddProperty("Type", "AnalogIn");
+            channel.AddProperty("Voltage", new NumericRange(0, 10));
+            manager.Provider.AddAtomicResource(channel);
+            var group = new ResourceRequirement("Model");
+            AddDemand(group, "in1", 5);
+            manager.AssignResource("DS2211/ch1", AddDemand(group, "in2", 5).Id);
+            manager.AssignResource("DS2211/ch3", AddDemand(group, "in3", 5).Id);
+            Assert.False(MappingConstraints.ConsecutiveSequence(group, manager));
+        }
+
+        [Fact]
+        public void FirstAvailableAssignsARequirementThatAlreadyHasAChannel()
+        {
+            var manager = CreateManager();
+            var demand = AddDemand(new ResourceRequirement("Model"), "in1", 5);
+            manager.AssignResource("DS2211/ch2", demand.Id);
+            Assert.True(manager.AssignToFirstAvailable(demand));
+            Assert.Equal("DS2211/ch1", manager.GetMappedResourceId(demand));
+            Assert.Equal(1, manager.NumberOfFreeAtoms);
+        }
+
+        [Fact]
         public void ProxyChangesReachTheManagerOnlyOnApply()
         {
             var manager = new ResourceManager();
