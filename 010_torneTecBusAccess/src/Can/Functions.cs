@@ -418,9 +418,8 @@ namespace torneTec.BusAccess.Can
       /// <returns>Value of type torneTec.BusAccess.Can.ErrorCode</returns>
       public static ErrorCode GetErrorText(ErrorCode terrcoErrorCode, out string cErrorTextRef)
       {
-         // The 124 spaces set the native buffer size. Error text that is longer than
-         // MaxUserStringLength bytes plus the terminator would overrun it.
-         cErrorTextRef = new String(' ', Constants.MaxUserStringLength);
+         // Placeholder sized to MaxErrorStringLength, so the unmanaged buffer holds the longest error text.
+         cErrorTextRef = new String(' ', Constants.MaxErrorStringLength);
          return _GetErrorText(terrcoErrorCode, ref cErrorTextRef);
       }
 
