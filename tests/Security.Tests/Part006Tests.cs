@@ -38,5 +38,28 @@ namespace Security.Tests
             Assert.Equal("The project already exists.", viewModel.Validate(null, "Name"));
             Assert.False(viewModel.IsValid);
         }
+
+        /// <summary>
+        /// Save-As name validation before a root folder is chosen (Load sets the name first): the
+        /// name is refused with a message instead of the validation throwing.
+        /// </summary>
+        [Fact]
+        public void SaveAsValidatesNameBeforeRootIsChosen()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "Part006-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "First"));
+            ICoreManagement core = new CoreManagement();
+            ICoreProjects projects = ((ICoreProjectManager)core.Components.Item("CoreProjectManagement")).Projects;
+            string first = Path.Combine(root, "First", "First.xml");
+            projects.Create("First", root).Save(first);
+            projects.Remove("First");
+            var projectManager = new FrameProjectManager(projects, root);
+
+            var viewModel = new SaveAsProjectViewModel(projectManager.Open(first)) { ProjectManager = projectManager };
+
+            viewModel.Name = "Copy";
+            Assert.NotEmpty(viewModel.Validate(null, "Name"));
+            Assert.False(viewModel.IsValid);
+        }
     }
 }
