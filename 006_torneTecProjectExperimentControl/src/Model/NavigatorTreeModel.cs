@@ -196,10 +196,10 @@ namespace torneTec.ProjectExperimentControls.Model
                     switch (flags & TypeFilterModeMask)
                     {
                         case TypeFilterModeExclude:
-                            project.RecursiveFilterByTypes(types, false);
+                            project.RecursiveFilterByTypes(types, true);
                             break;
                         case TypeFilterModeInclude:
-                            project.RecursiveFilterByTypes(types, true);
+                            project.RecursiveFilterByTypes(types, false);
                             break;
                     }
                 }
@@ -210,10 +210,10 @@ namespace torneTec.ProjectExperimentControls.Model
                     switch (flags & NameFilterModeMask)
                     {
                         case NameFilterModeExclude:
-                            project.RecursiveFilterByNames(names, false);
+                            project.RecursiveFilterByNames(names, true);
                             break;
                         case NameFilterModeInclude:
-                            project.RecursiveFilterByNames(names, true);
+                            project.RecursiveFilterByNames(names, false);
                             break;
                     }
                 }
