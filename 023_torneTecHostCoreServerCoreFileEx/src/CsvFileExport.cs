@@ -47,6 +47,8 @@ namespace torneTec.HostCoreServer.CoreFileExport
             if (topo == null)
                 return false;
             IRack rack = Helper.GetFirstElement(topo.SubTreeItems) as IRack;
+            if (rack == null)
+                return false;
 
             // One row bucket per board of the first rack; a module's rows go into bucket Layer -
             // 1, so Layer is taken as 1-based and must not exceed the board count.
