@@ -275,5 +275,43 @@ namespace Security.Tests
             byte[] data = System.Text.Encoding.ASCII.GetBytes("123456789");
             Assert.Equal(0xCBF43926u, (uint)crc.Invoke(null, new object[] { data, (uint)data.Length, 0u }));
         }
+
+        [Fact]
+        public void ExportOfATopologyWithoutRacksFails()
+        {
+            string folder = Folder();
+            try
+            {
+                var hardware = (ISystemConfigurationComponent)FakeHardware.Create("Topology", FakeHardware.Create("SubTreeItems", new ArrayList()));
+
+                Assert.False(new CsvFileExport(hardware, false).ExportFile(Path.Combine(folder, "wiring.csv")));
+                Assert.False(new HwtFileExport(hardware, false).ExportFile(Path.Combine(folder, "wiring.hwt")));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void HwtListsTheDiagnosisOfAModuleWithOnlyAGlobalErrorPattern()
+        {
+            string folder = Folder();
+            try
+            {
+                ISystemConfiguration sc = Configuration(folder);
+                IModuleBlock module = ((HWSysSpec)sc.GetComponent(ComponentType.HardwareTopology)).Blocks.OfType<IModuleBlock>().Single();
+                FakeHardware.Set(module, "Properties", Node("Info\\Serial", "4711", "GlobalErrorPattern", "5"));
+                FakeHardware.Set(module.FindSCModule(), "Properties", Node("Info\\Serial", "4711", "GlobalErrorPattern", "5"), "Channels", new List<IHWChannel>());
+                string file = Path.Combine(folder, "wiring.hwt");
+
+                Assert.True(sc.ExportFile("Hwt", file, false));
+                Assert.Contains(File.ReadAllLines(file), l => l.StartsWith(": DS2655M1, 0, 5,"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
