@@ -241,5 +241,19 @@ namespace Security.Tests
                 DataModel.RemoveSystemConfigurationComponents(c.Sc);
             }
         }
+
+        [Fact]
+        public void MovedBlocksRefillOnlyTheirColumnsWithoutWorkingViews()
+        {
+            Configuration c = new Configuration();
+            ISignalChain<object> chain = SignalChainForWorkingViews(c.Sc, null);
+
+            // as the block collection's BlocksMoved event calls it
+            chain.GetType().GetMethod("BlocksMoved").Invoke(chain, new object[] { null, new BlocksMovedEventArgs(new List<IBlock> { c.Function }) });
+
+            Assert.Equal(new object[] { c.Device }, Column(chain, 0));
+            Assert.Equal(new object[] { c.Function }, Column(chain, 1));
+            Assert.Equal(new object[] { c.Model }, Column(chain, 2));
+        }
     }
 }
