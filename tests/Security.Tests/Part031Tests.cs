@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using torneTec.Common.Foundation.BasicDataStructureInterfaces;
+using torneTec.Common.Foundation.BasicDataStructures.Property;
 using torneTec.ConfigurationDesk.HCSAccess.DataModelAccess;
 using torneTec.ConfigurationDesk.HCSAccess.XMLInterpreter;
 using torneTec.HostCoreServer.HWSystem;
@@ -96,6 +97,18 @@ namespace Security.Tests
             string[] wrapped = DataModel.Beautify(line).Split(new[] { Environment.NewLine }, StringSplitOptions.None);
             Assert.Equal(104, wrapped[0].Length);
             Assert.StartsWith("    status", wrapped[1]);
+        }
+
+        [Fact]
+        public void ASwitchPropertyAddedAfterTheDefaultLeavesTheDefaultToTheOtherSwitches()
+        {
+            IProperty<object, object> byDefault = new SimpleProperty<object, object>();
+            IProperty<object, object> analog = new SimpleProperty<object, object>();
+            DataModel.SetSwitchPropertyDefault("Part031Switch", "Default", byDefault);
+            DataModel.AddSwitchProperty("Part031Switch", "Analog", analog);
+
+            Assert.Same(analog, DataModel.GetSwitchProperty("Part031Switch", "Analog"));
+            Assert.Same(byDefault, DataModel.GetSwitchProperty("Part031Switch", "Digital"));
         }
     }
 }
