@@ -52,5 +52,14 @@ namespace Security.Tests
             Assert.Equal("1;0;0;0;0;0;System", parents[2].GetId());
             Assert.Equal("1;1;0;0;0;0;Rack", ModulePositionCompareFactory.GetComparer().GetParentOrDummy(new ModulePosition[0], carrier).GetId());
         }
+
+        [Fact]
+        public void TheTopOfTheTreeHasNoParentAlsoAmongRealModules()
+        {
+            var rack = new ModulePosition(1, 1, 0, 0, 0, 0, "Rack");
+            var system = new ModulePosition(1, 0, 0, 0, 0, 0, "System");
+
+            Assert.Null(ModulePositionCompareFactory.GetComparer().GetParentOrDummy(new[] { rack }, system));
+        }
     }
 }
