@@ -124,6 +124,15 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void ResolveHtmlRequestTakesBracedMasterHelpsetId()
+        {
+            var command = Resolve("hlp://localhost/Open?Caller=AppX&ProductVersionMajor=5&ProductVersionMinor=0&Context=100",
+                V5(HelpDeskTypeType.HTML, "{14d96a82-aab7-427e-9024-ea5789c35e5c}", "externalid=Page1"));
+            Assert.Equal("{14d96a82-aab7-427e-9024-ea5789c35e5c}", command.MasterHelpsetId);
+            Assert.Equal("Page1", command.ExternalId);
+        }
+
+        [Fact]
         public void ResolveFixedHelpsetGetsNeutralRelease()
         {
             var version = V5(HelpDeskTypeType.HTML, "masterset", "externalid=Page1");
