@@ -133,6 +133,22 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void ResolveTakesChmVersionOfALaterMappingAfterAnOnlineOne()
+        {
+            var logger = new ListLogger();
+            var command = new Command();
+            Assert.True(new ProtocolParser(logger).Parse("hlp://localhost/Open?Caller=AppX&ProductVersionMajor=5&ProductVersionMinor=0&Context=100", command));
+            var reader = new Reader(V5(HelpDeskTypeType.Online, "AppX.chm", "doc100"));
+            reader.HelpMappings["RLS2020-B"] = new HelpDeskMapping
+            {
+                Products = new Products { Product = new[] { new Product { Name = "AppX", Versions = new Versions { Version = new[] { V5(HelpDeskTypeType.CHM, "AppX.chm", "doc100") } } } } }
+            };
+            new HelpMappingResolver(logger, reader).ResolveCommand(command);
+            Assert.True(command.IsValid);
+            Assert.Equal(InternalHelpDeskType.Chm, command.InternalHelpDeskType);
+        }
+
+        [Fact]
         public void ResolveFixedHelpsetGetsNeutralRelease()
         {
             var version = V5(HelpDeskTypeType.HTML, "masterset", "externalid=Page1");
