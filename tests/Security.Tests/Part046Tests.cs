@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using torneTec.Common.MessageHandler;
 using torneTec.Common.MessageHandler.MessageWrapper;
 using torneTec.Common.MessageHandlerInterfaces;
@@ -98,6 +99,20 @@ namespace Security.Tests
             Assert.Equal("<kept/>", Read(reopened, "kept.xml"));
             Assert.Throws<FileNotFoundException>(() => Read(reopened, "dropped.xml"));
             Assert.Throws<FileNotFoundException>(() => Read(reopened, "disposed.xml"));
+        }
+
+        [Fact]
+        public void DisposedTransactionLeavesNoTempFolder()
+        {
+            string temp = Path.Combine(Path.GetTempPath(), "DataStorageManager");
+            Directory.CreateDirectory(temp);
+            string[] before = Directory.GetDirectories(temp);
+            IStoragePart app = (IStoragePart)OpenApplication();
+            using (IStorageTransaction tx = app.BeginTransaction())
+            {
+                Write(app, "disposed.xml", "<disposed/>", tx);
+            }
+            Assert.Empty(Directory.GetDirectories(temp).Except(before));
         }
 
         [Fact]
