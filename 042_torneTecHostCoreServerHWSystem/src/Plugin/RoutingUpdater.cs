@@ -60,7 +60,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                     }
                     else
                     {
-                        parent.Queue.WriteLayer(layer);
+                        WriteClaimedLayer(layer);
                         ThreadPool.QueueUserWorkItem(StartRoutingActivation, mPos);
                     }
                     // The counter drops on both paths, so a layer is not scheduled again until a
@@ -115,7 +115,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                         return;
                     }
                 }
-                parent.Queue.WriteLayer(mPos.Layer);
+                WriteClaimedLayer(mPos.Layer);
                 StartRoutingActivation(mPos);
             }
             catch (DeviceCommunicationException e)
@@ -310,6 +310,23 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             finally
             {
                 routingLock.ReleaseWriterLock();
+            }
+        }
+
+        /// <summary>
+        /// Writes the queued blocks of a layer this caller has claimed; a failed write releases
+        /// the claim before the exception goes on.
+        /// </summary>
+        private void WriteClaimedLayer(uint layer)
+        {
+            try
+            {
+                parent.Queue.WriteLayer(layer);
+            }
+            catch
+            {
+                SetRoutingInactiveForLayer(layer);
+                throw;
             }
         }
 
