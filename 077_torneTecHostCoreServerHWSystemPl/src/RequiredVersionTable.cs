@@ -19,8 +19,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
 
         /// <summary>
         /// Returns the pipe-joined text for the identifier. An entry added with no version pairs
-        /// gives "". On a miss, TryGetValue sets versionInfo to null, so an unknown identifier
-        /// returns null, not "".
+        /// gives "", and so does an unknown identifier.
         /// </summary>
         public static string GetVersionInfo(string dsIdentifier)
         {
@@ -32,7 +31,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                     return versionInfo;
                 }
             }
-            return versionInfo;
+            return versionInfo ?? "";
         }
 
         static void InitializeVersionInfo()

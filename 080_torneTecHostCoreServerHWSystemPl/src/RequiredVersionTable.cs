@@ -16,9 +16,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         /// <returns>The current version info.</returns>
         public static string GetVersionInfo(string dsIdentifier)
         {
-            // A miss is returned as null, not "", because TryGetValue sets found to null when the
-            // key is absent. An empty string therefore means a listed board with no restrictions,
-            // and null means an unknown identifier.
+            // TryGetValue sets found to null when the key is absent; a miss is returned as "".
             string found = "";
 
             // The table is only read here, but it shares the lock with AddVersionInfo so a read
@@ -31,7 +29,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                 }
             }
 
-            return found;
+            return found ?? "";
         }
 
         /// <summary>

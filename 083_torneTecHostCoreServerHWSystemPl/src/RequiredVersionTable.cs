@@ -22,17 +22,15 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
 
             lock (lockTable)
             {
-                // On a miss TryGetValue resets versionString to null, so an unknown identifier
-                // yields null, not the empty string set above.
+                // On a miss TryGetValue resets versionString to null; the return below gives "".
                 if (table.TryGetValue(dsIdentifier, out versionString)) return versionString;
             }
 
-            return versionString;
+            return versionString ?? "";
         }
 
         /// <summary>
-        /// Each board is added once here. A board added with no pairs maps to an empty string,
-        /// which differs from an unknown board, which yields null.
+        /// Each board is added once here. A board added with no pairs maps to an empty string.
         /// </summary>
         private static void InitializeVersionInfo()
         {

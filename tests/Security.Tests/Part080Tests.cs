@@ -38,13 +38,13 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void RequiredVersionIsEmptyAndAnUnknownIdGivesNull()
+        public void RequiredVersionIsEmptyAndAnUnknownIdGivesEmpty()
         {
             IVersionCompare plugin = Load();
             MethodInfo get = plugin.GetType().Assembly.GetType("torneTec.HostCoreServer.HWSystem.Plugin.RequiredVersionTable").GetMethod("GetVersionInfo");
             Assert.Equal("", plugin.RequiredVersion);
             Assert.Equal(@"Version\SWVer=1.5|Info\VariantVer=1", get.Invoke(null, new object[] { "DS1661" }));
-            Assert.Null(get.Invoke(null, new object[] { "DS9999" }));
+            Assert.Equal("", get.Invoke(null, new object[] { "DS9999" }));
         }
     }
 }

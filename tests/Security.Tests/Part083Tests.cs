@@ -17,12 +17,12 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void RequiredVersionOfTheBoardAndNullForAnUnknownId()
+        public void RequiredVersionOfTheBoardAndEmptyForAnUnknownId()
         {
             IVersionCompare plugin = Load();
             MethodInfo get = plugin.GetType().Assembly.GetType("torneTec.HostCoreServer.HWSystem.Plugin.RequiredVersionTable").GetMethod("GetVersionInfo");
             Assert.Equal(@"Version\BfWVer=1.2|Version\IoPLVer=1.2", plugin.RequiredVersion);
-            Assert.Null(get.Invoke(null, new object[] { "DS9999" }));
+            Assert.Equal("", get.Invoke(null, new object[] { "DS9999" }));
         }
 
         [Fact]
