@@ -285,6 +285,20 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void AGroupIsNotMovedIntoItsOwnGrandchild()
+        {
+            ITopologyBuilder builder = Create("BDH").ArrangementBuilder;
+            ITopologyClass groupClass = builder.GetCreatableElementClasses(null, null).ToArray()[1];
+            ITopologyElement top = builder.CreateElement(groupClass, null, null);
+            ITopologyElement child = builder.CreateElement(groupClass, top, null);
+            ITopologyElement grandchild = builder.CreateElement(groupClass, child, null);
+
+            Assert.False(builder.IsMovable(top, grandchild, null));
+            builder.MoveElement(top, grandchild, null);
+            Assert.Null(((IArrangementGroup)top).Parent);
+        }
+
+        [Fact]
         public void UnknownApplicationTypeCreatesNoConfiguration()
         {
             Assert.Null(Create("XYZ"));
