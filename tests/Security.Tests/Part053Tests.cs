@@ -299,6 +299,20 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void BlocksMovedAheadOfOneOfThemKeepTheirOrderBeforeIt()
+        {
+            Block a = new Block("A", BlockType.SubBlock), b = new Block("B", BlockType.SubBlock), c = new Block("C", BlockType.SubBlock);
+            BlockCollection blocks = new BlockCollection();
+            blocks.InsertBlock(a, null);
+            blocks.InsertBlock(b, null);
+            blocks.InsertBlock(c, null);
+
+            blocks.MoveBlocks(new IBlock[] { a, c }, c);
+
+            Assert.Equal(new IBlock[] { b, a, c }, blocks.Cast<IBlock>());
+        }
+
+        [Fact]
         public void UnknownApplicationTypeCreatesNoConfiguration()
         {
             Assert.Null(Create("XYZ"));
