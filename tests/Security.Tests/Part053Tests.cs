@@ -408,6 +408,21 @@ namespace Security.Tests
             Assert.Equal("Configuration file too new.", e.Message);
         }
 
+        [Fact]
+        public void EditsAfterARefusedLoadMarkTheConfigurationDirty()
+        {
+            ISystemConfiguration sc = Create("PSSC");
+            ICoreSerializeNode v4 = new CoreSerializeNodeClass("SystemConfiguration");
+            v4.Version = 4;
+            Assert.Throws<SystemConfigurationException>(() => ((ICoreSerialize)sc).Read(v4));
+            int dirty = 0;
+            sc.ConfigurationDirty += (sender, e) => dirty++;
+
+            sc.CreateArrangement("View_1");
+
+            Assert.Equal(1, dirty);
+        }
+
         [Theory]
         [InlineData("BDH", 3, true)]
         [InlineData("BDH", 2, false)]
