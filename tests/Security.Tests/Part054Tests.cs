@@ -87,5 +87,22 @@ namespace Security.Tests
 
             Assert.Equal(new[] { NewElementsDialog.ValueCheck.ValueExceedsMax, NewElementsDialog.ValueCheck.ValueExceedsMin, NewElementsDialog.ValueCheck.ValueIsNaN }, refused.ToArray());
         }
+
+        [Fact]
+        public void ARefusedNumberIsReportedWithTheDialogsBounds()
+        {
+            List<int> bounds = new List<int>();
+            using (NewElementsDialog dialog = new NewElementsDialog { DisplayErrorMessageBox = false })
+            {
+                dialog.SetCurrentNumericUpDownMinimumFromInt32(1);
+                dialog.SetCurrentNumericUpDownMaximumFromInt32(500);
+                dialog.SetCurrentNumericUpDownValueFromInt32(2);
+                dialog.ValueValidationFailed += (s, e) => bounds.AddRange(new[] { e.MinValue, e.MaxValue });
+                Answer("501", "3");
+                Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+            }
+
+            Assert.Equal(new[] { 1, 500 }, bounds);
+        }
     }
 }
