@@ -265,6 +265,21 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void AnAcknowledgeWithoutItsEntryIsPassedOverWhileSomeoneListens()
+        {
+            var handle = new Part042Tests.MemoryDeviceHandle();
+            Module module;
+            IDiagnosisHelper helper = Start(handle, "SC", out module).GetModuleHandler(module.Object);
+            var fired = new List<object>();
+            helper.HWDiagnosis += (sender, e) => fired.Add(sender);
+
+            handle.RaiseDiagnosis(Message(5, 3, 5, 0x01));
+
+            Assert.Empty(fired);
+            Assert.Empty(helper.GetDiagnosticEntries(1));
+        }
+
+        [Fact]
         public void ResetSendsOneResetAndTheAcknowledgeOfAResettingEntryRemovesIt()
         {
             var handle = new ResettingHandle();
