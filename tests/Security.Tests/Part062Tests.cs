@@ -56,6 +56,36 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void ClearingASheetThatIsNotThereLeavesTheWorkbooksSheetAlone()
+        {
+            Directory.SetCurrentDirectory(OutputDir);
+            string file = Path.Combine(Path.GetTempPath(), "Part062-" + Guid.NewGuid().ToString("N") + ".xls");
+            using (var helper = new ExcelImportExportHelper())
+            {
+                helper.LoadImportExportSettings("BoardSummary");
+                helper.CreateExcelWorkbook(file);
+                helper.SetCellValue(new CellInfo(helper.DataStartRow, 1), "Slot 3");
+
+                Assert.ThrowsAny<Exception>(() => helper.ClearSheet("Summary", false));
+                Assert.Equal("Slot 3", helper.GetCellValue(new CellInfo(helper.DataStartRow, 1)));
+            }
+        }
+
+        [Fact]
+        public void AHelperKeepsItsWorkbookWhenAnotherHelperIsDisposed()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "Part062-" + Guid.NewGuid().ToString("N") + ".xls");
+            using (var helper = new ExcelImportExportHelper())
+            {
+                helper.CreateExcelWorkbook(file);
+                new ExcelImportExportHelper().Dispose();
+
+                helper.SetCellValue(new CellInfo(1, 1), "Slot");
+                Assert.Equal("Slot", helper.GetCellValue(new CellInfo(1, 1)));
+            }
+        }
+
+        [Fact]
         public void CalculateCrcGivesTheCrc32OfTheBytes()
         {
             Assert.Equal(0xCBF43926u, CommonHelper.CalculateCRC(Encoding.ASCII.GetBytes("123456789")));
