@@ -478,9 +478,10 @@ namespace torneTec.SignalStream
             var result = new Dictionary<string, IFetchResult>();
             if (signalsToFetch.Count > 0)
             {
+                bool suspended = false;
                 try
                 {
-                    _ = SuspendCommit();
+                    suspended = SuspendCommit();
 
                     // Each client's latest range comes from its own read position. All requested
                     // streams must report the same range, or their samples could not share one
@@ -509,7 +510,10 @@ namespace torneTec.SignalStream
                 }
                 finally
                 {
-                    ResumeCommit();
+                    if (suspended)
+                    {
+                        ResumeCommit();
+                    }
                 }
             }
 
@@ -522,9 +526,10 @@ namespace torneTec.SignalStream
             var result = new Dictionary<string, IFetchResult>();
             if (signalsToFetch.Count > 0)
             {
+                bool suspended = false;
                 try
                 {
-                    SuspendCommit();
+                    suspended = SuspendCommit();
 
                     // The time axis range takes part in the intersection, so no stream gets
                     // indices that have no timestamp.
@@ -560,7 +565,10 @@ namespace torneTec.SignalStream
                 }
                 finally
                 {
-                    ResumeCommit();
+                    if (suspended)
+                    {
+                        ResumeCommit();
+                    }
                 }
             }
 
@@ -573,9 +581,10 @@ namespace torneTec.SignalStream
             var result = new Dictionary<string, IFetchResult>();
             if (signalsToFetch.Count > 0)
             {
+                bool suspended = false;
                 try
                 {
-                    SuspendCommit();
+                    suspended = SuspendCommit();
 
                     // Maps the time window to sample indices on the time axis. Indices are shared
                     // by all streams, so the same range applies to each of them.
@@ -602,7 +611,10 @@ namespace torneTec.SignalStream
                 }
                 finally
                 {
-                    ResumeCommit();
+                    if (suspended)
+                    {
+                        ResumeCommit();
+                    }
                 }
             }
 
