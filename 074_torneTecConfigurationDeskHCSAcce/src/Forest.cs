@@ -205,6 +205,15 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
                 // implementor top nodes are always requested.
                 return ForestCreator.Implementor.BlockSubBlockPortHierarchyMethod<T>(sC, sCC, innerPorts, outerPorts, true, nonConfigTopNodes, withITreeItemBlocks);
             }
+            return CreateBlockSubBlockPortHierarchy<T>(sC, sCC, innerPorts, outerPorts, withTopNodes, nonConfigTopNodes, withITreeItemBlocks);
+        }
+
+        /// <summary>
+        /// Builds the default block Subblock port hierarchy forest without consulting the implementor.
+        /// </summary>
+        private static IForest<T> CreateBlockSubBlockPortHierarchy<T>(ISystemConfiguration sC, ISystemConfigurationComponent sCC, bool innerPorts, bool outerPorts, bool withTopNodes,
+            bool nonConfigTopNodes, bool withITreeItemBlocks)
+        {
             // Unlike BlockSubBlockHierarchy, OnlyMainBlock is not set here, so it keeps the
             // forest's default.
             ISubBlockForest<T> result = ForestCreator.BlockSubBlockHierarchy<T>(sCC, sC);
@@ -252,7 +261,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
         public IForest<T> BlockSubBlockPortHierarchyMethod<T>(ISystemConfiguration sC, ISystemConfigurationComponent sCC, bool innerPorts, bool outerPorts, bool withTopNodes,
             bool nonConfigTopNodes, bool withITreeItemBlocks)
         {
-            return BlockSubBlockPortHierarchy<T>(sC, sCC, innerPorts, outerPorts, withTopNodes, nonConfigTopNodes, withITreeItemBlocks);
+            return CreateBlockSubBlockPortHierarchy<T>(sC, sCC, innerPorts, outerPorts, withTopNodes, nonConfigTopNodes, withITreeItemBlocks);
         }
 
         /// <summary>
@@ -293,6 +302,14 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
                 // has no such parameter.
                 return ForestCreator.Implementor.BlockSubBlockPortHierarchyMethod<T>(parent, innerPorts, outerPorts);
             }
+            return CreateBlockSubBlockPortHierarchy<T>(parent, innerPorts, outerPorts, exposedObjectsManager);
+        }
+
+        /// <summary>
+        /// Builds the default block Subblock port hierarchy forest of a parent subblock without consulting the implementor.
+        /// </summary>
+        private static IForest<T> CreateBlockSubBlockPortHierarchy<T>(ISubBlock parent, bool innerPorts, bool outerPorts, ExposedObjectsManager<T> exposedObjectsManager)
+        {
             ISubBlockForest<T> result = ForestCreator.BlockSubBlockHierarchy<T>();
 
             if (exposedObjectsManager != null)
@@ -322,7 +339,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
         /// <returns>The forest.</returns>
         public IForest<T> BlockSubBlockPortHierarchyMethod<T>(ISubBlock parent, bool innerPorts, bool outerPorts)
         {
-            return BlockSubBlockPortHierarchy<T>(parent, innerPorts, outerPorts);
+            return CreateBlockSubBlockPortHierarchy<T>(parent, innerPorts, outerPorts, null);
         }
         #endregion
 
@@ -342,6 +359,14 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
             {
                 return ForestCreator.Implementor.TreeItemHierarchyMethod<T>(sC, sysConf);
             }
+            return CreateTreeItemHierarchy<T>(sC, sysConf);
+        }
+
+        /// <summary>
+        /// Builds the default tree item hierarchy forest without consulting the implementor.
+        /// </summary>
+        private static IForest<T> CreateTreeItemHierarchy<T>(ISystemConfigurationComponent sC, ISystemConfiguration sysConf)
+        {
             ITreeItemForest<T> result = ITreeItemForest<T>.SystemConfigurationComponentHierarchy(sC, sysConf);
             // The same pattern recurs in every factory: the reference count is lowered without
             // freeing, so the returned forest does not keep the reference taken at creation and
@@ -359,7 +384,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
         /// <returns>The forest.</returns>
         public IForest<T> TreeItemHierarchyMethod<T>(ISystemConfigurationComponent sC, ISystemConfiguration sysConf)
         {
-            return TreeItemHierarchy<T>(sC, sysConf);
+            return CreateTreeItemHierarchy<T>(sC, sysConf);
         }
 
         /// <summary>
@@ -389,6 +414,14 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
             {
                 return ForestCreator.Implementor.CurrentDeviceHierarchyMethod<T>(pM);
             }
+            return CreateCurrentDeviceHierarchy<T>(pM);
+        }
+
+        /// <summary>
+        /// Builds the default current device hierarchy forest without consulting the implementor.
+        /// </summary>
+        private static IForest<T> CreateCurrentDeviceHierarchy<T>(IPlatformManager pM)
+        {
             ITreeItemForest<T> result = ITreeItemForest<T>.CurrentDeviceHierarchy(pM);
             result.DecrementRefCounterNoFree();
             return result;
@@ -402,7 +435,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
         /// <returns>The forest</returns>
         public IForest<T> CurrentDeviceHierarchyMethod<T>(IPlatformManager pM)
         {
-            return CurrentDeviceHierarchy<T>(pM);
+            return CreateCurrentDeviceHierarchy<T>(pM);
         }
 
         /// <summary>
