@@ -149,5 +149,13 @@ namespace Security.Tests
             Assert.False(Search(s, "\"valve", 1.0));
             Assert.StartsWith("Error while building query from query string '\"valve': ", s.LastErrorMessage);
         }
+
+        [Fact]
+        public void ExcludedPhraseAfterAWordDropsItsHits()
+        {
+            var s = new Searcher(Dir, "");
+            Assert.True(Search(s, "valve -\"IO board\"", 1.0), s.LastErrorMessage);
+            Assert.Equal(new[] { 3.0 }, s.GetSearchResults(1.0, 0, 0, false, false).Select(h => h.TopicID));
+        }
     }
 }
