@@ -134,5 +134,16 @@ namespace Security.Tests
                 navigator.DestroyPlatformNavigator();
             }
         }
+
+        [Fact]
+        public void TreeUpdateAfterDestroyIsIgnored()
+        {
+            using (var form = new Form())
+            {
+                PlatformNavigatorController navigator = Embed(form);
+                navigator.DestroyPlatformNavigator();
+                navigator.UpdateTree();
+            }
+        }
     }
 }
