@@ -189,6 +189,15 @@ namespace Security.Tests
             Assert.Throws<IndexOutOfRangeException>(() => buffer[2]);
             Assert.Throws<ArgumentOutOfRangeException>(() => buffer.RemoveFront(-1));
         }
+
+        [Fact]
+        public void CommitOfATimeAxisWithoutStreamsTakesItsSamples()
+        {
+            var cluster = NewCluster("P073k", out var time);
+            Add(time, 0, 1, 2);
+            cluster.Commit();
+            Assert.Equal((true, 0.0, 2.0), cluster.GetTimeAxisBounds().ToTuple());
+        }
     }
 
     internal static class TimeAxisBoundsTestExtensions
