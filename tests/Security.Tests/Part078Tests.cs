@@ -84,5 +84,20 @@ namespace Security.Tests
             Assert.Equal("DS1006", copy.ModuleName);
             Assert.Equal("no access", copy.Message);
         }
+
+        [Fact]
+        public void AddressComposedWithAnEmptyAddressEqualsTheParsedOne()
+        {
+            InventoryAddress composed = new InventoryAddress() / InventorySection.CPU[1];
+            Assert.Equal("CPU[1]", composed.ToString());
+            Assert.Equal((InventoryAddress)"CPU[1]", composed);
+        }
+
+        [Fact]
+        public void AddressEndsOnlyWithWholeSegments()
+        {
+            InventoryAddress address = "CN[1]/SUBCPU[1]";
+            Assert.False(address.EndsWith("CPU[1]"));
+        }
     }
 }
