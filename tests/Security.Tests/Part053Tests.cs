@@ -285,6 +285,34 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void AGroupIsNotMovedIntoItsOwnGrandchild()
+        {
+            ITopologyBuilder builder = Create("BDH").ArrangementBuilder;
+            ITopologyClass groupClass = builder.GetCreatableElementClasses(null, null).ToArray()[1];
+            ITopologyElement top = builder.CreateElement(groupClass, null, null);
+            ITopologyElement child = builder.CreateElement(groupClass, top, null);
+            ITopologyElement grandchild = builder.CreateElement(groupClass, child, null);
+
+            Assert.False(builder.IsMovable(top, grandchild, null));
+            builder.MoveElement(top, grandchild, null);
+            Assert.Null(((IArrangementGroup)top).Parent);
+        }
+
+        [Fact]
+        public void BlocksMovedAheadOfOneOfThemKeepTheirOrderBeforeIt()
+        {
+            Block a = new Block("A", BlockType.SubBlock), b = new Block("B", BlockType.SubBlock), c = new Block("C", BlockType.SubBlock);
+            BlockCollection blocks = new BlockCollection();
+            blocks.InsertBlock(a, null);
+            blocks.InsertBlock(b, null);
+            blocks.InsertBlock(c, null);
+
+            blocks.MoveBlocks(new IBlock[] { a, c }, c);
+
+            Assert.Equal(new IBlock[] { b, a, c }, blocks.Cast<IBlock>());
+        }
+
+        [Fact]
         public void UnknownApplicationTypeCreatesNoConfiguration()
         {
             Assert.Null(Create("XYZ"));
@@ -378,6 +406,21 @@ namespace Security.Tests
 
             SystemConfigurationException e = Assert.Throws<SystemConfigurationException>(() => ((ICoreSerialize)Create("PSSC")).Read(v4));
             Assert.Equal("Configuration file too new.", e.Message);
+        }
+
+        [Fact]
+        public void EditsAfterARefusedLoadMarkTheConfigurationDirty()
+        {
+            ISystemConfiguration sc = Create("PSSC");
+            ICoreSerializeNode v4 = new CoreSerializeNodeClass("SystemConfiguration");
+            v4.Version = 4;
+            Assert.Throws<SystemConfigurationException>(() => ((ICoreSerialize)sc).Read(v4));
+            int dirty = 0;
+            sc.ConfigurationDirty += (sender, e) => dirty++;
+
+            sc.CreateArrangement("View_1");
+
+            Assert.Equal(1, dirty);
         }
 
         [Theory]

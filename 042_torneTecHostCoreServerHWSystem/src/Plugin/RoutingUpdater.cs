@@ -60,7 +60,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                     }
                     else
                     {
-                        parent.Queue.WriteLayer(layer);
+                        WriteClaimedLayer(layer);
                         ThreadPool.QueueUserWorkItem(StartRoutingActivation, mPos);
                     }
                     // The counter drops on both paths, so a layer is not scheduled again until a
@@ -115,7 +115,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                         return;
                     }
                 }
-                parent.Queue.WriteLayer(mPos.Layer);
+                WriteClaimedLayer(mPos.Layer);
                 StartRoutingActivation(mPos);
             }
             catch (DeviceCommunicationException e)
@@ -152,6 +152,10 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                         if (!layers.Contains(position.Layer))
                         {
                             layers.Add(position.Layer);
+                        }
+                        else
+                        {
+                            modified = true;
                         }
                     }
                     finally
@@ -310,6 +314,23 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         }
 
         /// <summary>
+        /// Writes the queued blocks of a layer this caller has claimed; a failed write releases
+        /// the claim before the exception goes on.
+        /// </summary>
+        private void WriteClaimedLayer(uint layer)
+        {
+            try
+            {
+                parent.Queue.WriteLayer(layer);
+            }
+            catch
+            {
+                SetRoutingInactiveForLayer(layer);
+                throw;
+            }
+        }
+
+        /// <summary>
         /// Runs on a pool thread; any exception, including from CheckRouting, becomes an
         /// ApplyRoutingFailed message.
         /// </summary>
@@ -336,6 +357,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             }
             catch (Exception)
             {
+                SetRoutingInactiveForLayer(position.Layer);
                 ApplyRoutingFailed message = new ApplyRoutingFailed(position.Layer);
                 MessageFactory.MessageManager.Submit(message);
             }
