@@ -7,7 +7,7 @@ using System.Security.Permissions;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.CompilerServices;
 
-namespace b
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// A stack of handlers, so enumeration runs them from the newest to the oldest.

@@ -5,7 +5,7 @@ using System.Security.Permissions;
 using System.Runtime.Serialization;
 using System.Runtime.CompilerServices;
 
-namespace b
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// Serializable together with the protected constructor below, so the exception can be
