@@ -137,13 +137,13 @@ namespace torneTec.BusAccess.Ethernet
 			return retVal;
 		}
 
-		private static unsafe ErrorCode _TransmitFrames(int interfaceHandle /* IN */, uint framesCount /* IN */, byte[] transmitBuffer /* IN */, out uint sentFramesCount /* OUT */)
+		private static unsafe ErrorCode _TransmitFrames(int interfaceHandle /* IN */, uint transmitBufferSize /* IN */, byte[] transmitBuffer /* IN */, out uint sentFramesCount /* OUT */)
 		{
 			uint count = 0;
 			ErrorCode retVal;
 
 			fixed (byte* pbuffer = transmitBuffer)
-				retVal = (ErrorCode)DSETH_TransmitFrames_(interfaceHandle, framesCount, pbuffer, &count);
+				retVal = (ErrorCode)DSETH_TransmitFrames_(interfaceHandle, transmitBufferSize, pbuffer, &count);
 
 			sentFramesCount = count;
 			return retVal;
