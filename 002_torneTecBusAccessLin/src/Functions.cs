@@ -339,9 +339,7 @@ namespace torneTec.BusAccess.Lin
         {
             // Returns the native status unchanged; no check of the handle or frame bits is made on
             // the managed side.
-            ErrorCode errCode = (ErrorCode)DSLIN_SetAcceptance_(channelHandle, frameIDs, acceptEvents);
-
-            return errCode;
+            return (ErrorCode)DSLIN_SetAcceptance_(channelHandle, frameIDs, acceptEvents);
         }
 
         /// <summary>
@@ -358,9 +356,7 @@ namespace torneTec.BusAccess.Lin
         /// </returns>
         public static ErrorCode EnableBusStatistics(int channelHandle, bool enable)
         {
-            ErrorCode errCode = (ErrorCode)DSLIN_EnableBusStatistics_(channelHandle, enable);
-
-            return errCode;
+            return (ErrorCode)DSLIN_EnableBusStatistics_(channelHandle, enable);
         }
 
         /// <summary>
@@ -379,9 +375,7 @@ namespace torneTec.BusAccess.Lin
         public static ErrorCode SetBusStatisticsETFInfo(int channelHandle, byte eTFID, UInt64 associatedFrameIDs)
         {
             // The ETF ID is passed through as is; range checks on it are left to the native side.
-            ErrorCode errCode = (ErrorCode)DSLIN_SetBusStatisticsETFInfo_(channelHandle, eTFID, associatedFrameIDs);
-
-            return errCode;
+            return (ErrorCode)DSLIN_SetBusStatisticsETFInfo_(channelHandle, eTFID, associatedFrameIDs);
         }
 
         /// <summary>
@@ -396,9 +390,7 @@ namespace torneTec.BusAccess.Lin
         {
             // Expects a handle from a successful registration; the result is the native status
             // cast to ErrorCode.
-            ErrorCode errCode = (ErrorCode)DSLIN_ActivateChannel_(channelHandle);
-
-            return errCode;
+            return (ErrorCode)DSLIN_ActivateChannel_(channelHandle);
         }
 
         /// <summary>
@@ -450,9 +442,7 @@ namespace torneTec.BusAccess.Lin
         {
             // Uses the same handle convention as ActivateChannel; the native status is returned
             // unchanged.
-            ErrorCode errCode = (ErrorCode)DSLIN_UnregisterChannel_(channelHandle);
-
-            return errCode;
+            return (ErrorCode)DSLIN_UnregisterChannel_(channelHandle);
         }
 
         /// <summary>
@@ -472,9 +462,7 @@ namespace torneTec.BusAccess.Lin
         {
             // The enum is cast to int to match the native int parameter, so the enum numbering
             // must not change.
-            ErrorCode errCode = (ErrorCode)DSLIN_SetRxChecksumType_(channelHandle, frameId, (int)checksumType);
-
-            return errCode;
+            return (ErrorCode)DSLIN_SetRxChecksumType_(channelHandle, frameId, (int)checksumType);
         }
 
         /// <summary>
@@ -488,9 +476,7 @@ namespace torneTec.BusAccess.Lin
         public static ErrorCode DeactivateChannel(int channelHandle)
         {
             // The native status is returned as is.
-            ErrorCode errCode = (ErrorCode)DSLIN_DeactivateChannel_(channelHandle);
-
-            return errCode;
+            return (ErrorCode)DSLIN_DeactivateChannel_(channelHandle);
         }
 
         /// <summary>
@@ -510,9 +496,7 @@ namespace torneTec.BusAccess.Lin
         {
             // The DLC goes through unchanged, so the special values in SpecialDLC also reach the
             // native side this way.
-            ErrorCode errCode = (ErrorCode)DSLIN_SetRxDLC_(channelHandle, frameId, dlc);
-
-            return errCode;
+            return (ErrorCode)DSLIN_SetRxDLC_(channelHandle, frameId, dlc);
         }
 
         /// <summary>
@@ -526,9 +510,7 @@ namespace torneTec.BusAccess.Lin
         public static ErrorCode FlushReceiveQueue(int channelHandle)
         {
             // Drops pending frames on the native side; the wrapper holds no queue of its own.
-            ErrorCode errCode = (ErrorCode)DSLIN_FlushReceiveQueue_(channelHandle);
-
-            return errCode;
+            return (ErrorCode)DSLIN_FlushReceiveQueue_(channelHandle);
         }
 
         /// <summary>
@@ -542,9 +524,7 @@ namespace torneTec.BusAccess.Lin
         public static ErrorCode ResetBusStatisticsETFInfo(int channelHandle)
         {
             // The native status is returned unchanged.
-            ErrorCode errCode = (ErrorCode)DSLIN_ResetBusStatisticsETFInfo_(channelHandle);
-
-            return errCode;
+            return (ErrorCode)DSLIN_ResetBusStatisticsETFInfo_(channelHandle);
         }
 
         /// <summary>
