@@ -58,8 +58,7 @@ namespace torneTec.ProjectExperimentControls.Model
         public override int IndexOf()
         {
             // Inside a project the index comes from Experiments, not Children.
-            int index = (this.RootItemParent is IProject project) ? project.Experiments.IndexOf(this) : this.Parent.Children.IndexOf(this);
-            return index;
+            return (this.RootItemParent is IProject project) ? project.Experiments.IndexOf(this) : this.Parent.Children.IndexOf(this);
         }
 
         public override void Move(int oldIndex, int newIndex, bool notify = false, bool parentHasChanged = false)

@@ -1648,8 +1648,7 @@ namespace torneTec.ProjectExperimentControls.Model
         {
             get
             {
-                bool isHidden = (Flags & (int)ItemFlags.FlagIsHidden) != 0;
-                return isHidden;
+                return (Flags & (int)ItemFlags.FlagIsHidden) != 0;
             }
         }
 
@@ -1680,8 +1679,7 @@ namespace torneTec.ProjectExperimentControls.Model
         {
             get
             {
-                bool isFaded = (Flags & (int)ItemFlags.FlagIsFaded) != 0;
-                return isFaded;
+                return (Flags & (int)ItemFlags.FlagIsFaded) != 0;
             }
         }
 
@@ -1689,8 +1687,7 @@ namespace torneTec.ProjectExperimentControls.Model
         {
             get
             {
-                bool isEnabled = (Flags & (int)ItemFlags.FlagIsNotEnabled) == 0;
-                return isEnabled;
+                return (Flags & (int)ItemFlags.FlagIsNotEnabled) == 0;
             }
         }
 
@@ -2297,9 +2294,7 @@ namespace torneTec.ProjectExperimentControls.Model
         /// </returns>
         public bool IsParentOf(INavigatorItemBase childItem)
         {
-            var isChild = this.Children.Any(subItem => childItem == subItem || subItem.IsParentOf(childItem));
-
-            return isChild;
+            return this.Children.Any(subItem => childItem == subItem || subItem.IsParentOf(childItem));
         }
 
         #endregion Change data operations

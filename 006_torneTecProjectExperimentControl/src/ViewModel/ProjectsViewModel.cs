@@ -537,8 +537,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel
       get
       {
         // A new drag source is created on every read; it holds no state of its own.
-        var dragSource = new DragSource<ProjectsViewModel>(GetConditionalDragEffects, GetDragSourceObjects);
-        return dragSource;
+        return new DragSource<ProjectsViewModel>(GetConditionalDragEffects, GetDragSourceObjects);
       }
     }
 
@@ -554,9 +553,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel
     {
       get
       {
-        var dropTarget = new DropTarget<DragDropCollection>(GetConditionalDropEffects, GetAnonymousDropEffects, DoDropAction);
-
-        return dropTarget;
+        return new DropTarget<DragDropCollection>(GetConditionalDropEffects, GetAnonymousDropEffects, DoDropAction);
       }
     }
 
