@@ -11,8 +11,7 @@ namespace torneTec.BusAccess.Can
       {
          fixed (void* level_ = &level)
          {
-            ErrorCode ret = (ErrorCode)GetReceiveQueueLevel_(ifHandle, level_);
-            return ret;
+            return (ErrorCode)GetReceiveQueueLevel_(ifHandle, level_);
          }
       }
 
@@ -26,8 +25,7 @@ namespace torneTec.BusAccess.Can
          fixed (void* receiveList_ = receiveListRef)
          fixed (void* messageCount_ = &messageCountRef)
          {
-            ErrorCode ret = (ErrorCode)ReadReceiveQueue_(ifHandle, receiveList_, messageCount_);
-            return ret;
+            return (ErrorCode)ReadReceiveQueue_(ifHandle, receiveList_, messageCount_);
          }
       }
 
@@ -70,14 +68,12 @@ namespace torneTec.BusAccess.Can
       /// </summary>
       public unsafe static uint RegisterInterface(InterfaceType interfaceType, byte channelNumber, byte reserved, IntPtr reserved2)
       {
-         uint ret = (uint)RegisterInterface_((int)interfaceType, channelNumber, reserved, (void*)reserved2);
-         return ret;
+         return (uint)RegisterInterface_((int)interfaceType, channelNumber, reserved, (void*)reserved2);
       }
 
       public unsafe static ErrorCode InitInterface(uint ifHandle, byte channelNumber, uint reserved, IntPtr reserved2)
       {
-         ErrorCode ret = (ErrorCode)InitInterface_(ifHandle, channelNumber, reserved, (void*)reserved2);
-         return ret;
+         return (ErrorCode)InitInterface_(ifHandle, channelNumber, reserved, (void*)reserved2);
       }
 
       /// <summary>
@@ -88,8 +84,7 @@ namespace torneTec.BusAccess.Can
          fixed (void* msg_ = &msg)
          fixed (void* flags_ = &flags)
          {
-            ErrorCode ret = (ErrorCode)TransmitMessage_(ifHandle, msg_, flags_);
-            return ret;
+            return (ErrorCode)TransmitMessage_(ifHandle, msg_, flags_);
          }
       }
 
@@ -97,8 +92,7 @@ namespace torneTec.BusAccess.Can
       {
          fixed (void* state_ = &state)
          {
-            ErrorCode ret = (ErrorCode)GetBusState_(ifHandle, state_);
-            return ret;
+            return (ErrorCode)GetBusState_(ifHandle, state_);
          }
       }
 
@@ -107,8 +101,7 @@ namespace torneTec.BusAccess.Can
          fixed (void* vendorCount_ = &vendorCount)
          fixed (void* vendorMask_ = &vendorMask)
          {
-            ErrorCode ret = (ErrorCode)GetSupportedVendors_(vendorCount_, vendorMask_);
-            return ret;
+            return (ErrorCode)GetSupportedVendors_(vendorCount_, vendorMask_);
          }
       }
 
@@ -116,8 +109,7 @@ namespace torneTec.BusAccess.Can
       {
          fixed (void* baudrate_ = &baudrate)
          {
-            ErrorCode ret = (ErrorCode)GetCurrentBaudrate_(ifHandle, baudrate_);
-            return ret;
+            return (ErrorCode)GetCurrentBaudrate_(ifHandle, baudrate_);
          }
       }
 
@@ -125,8 +117,7 @@ namespace torneTec.BusAccess.Can
       {
          fixed (void* apiErrorCode_ = &apiErrorCode)
          {
-            ErrorCode ret = (ErrorCode)GetApiErrorCode_(ifHandle, apiErrorCode_);
-            return ret;
+            return (ErrorCode)GetApiErrorCode_(ifHandle, apiErrorCode_);
          }
       }
 

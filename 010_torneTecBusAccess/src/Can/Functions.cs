@@ -222,20 +222,17 @@ namespace torneTec.BusAccess.Can
       /// </summary>
       public static ErrorCode SetChannelOutput(uint ifHandle, ChannelOutputMode mode)
       {
-         ErrorCode ret = (ErrorCode)SetChannelOutput_(ifHandle, (int)mode);
-         return ret;
+         return (ErrorCode)SetChannelOutput_(ifHandle, (int)mode);
       }
 
       public static bool IsUserIDSupported(InterfaceType interfaceType)
       {
-         bool ret = IsUserIDSupported_((int)interfaceType);
-         return ret;
+         return IsUserIDSupported_((int)interfaceType);
       }
 
       public static ErrorCode SetAcceptance(uint ifHandle, uint codeStd, uint maskStd, uint codeXtd, uint maskXtd)
       {
-         ErrorCode ret = (ErrorCode)SetAcceptance_(ifHandle, codeStd, maskStd, codeXtd, maskXtd);
-         return ret;
+         return (ErrorCode)SetAcceptance_(ifHandle, codeStd, maskStd, codeXtd, maskXtd);
       }
 
       public unsafe static ErrorCode SetUserStringByIdSn(InterfaceType interfaceType, uint serialNumber, string userString)
@@ -258,14 +255,12 @@ namespace torneTec.BusAccess.Can
 
       public static ErrorCode SetBaudrate(uint ifHandle, Baudrate baudRate)
       {
-         ErrorCode ret = (ErrorCode)SetBaudrate_(ifHandle, (int)baudRate);
-         return ret;
+         return (ErrorCode)SetBaudrate_(ifHandle, (int)baudRate);
       }
 
       public static ErrorCode SetBitTimingParameters(uint ifHandle, byte prescaler, byte syncJumpWidth, byte timeSeg1, byte timeSeg2, byte samples, uint reserved)
       {
-         ErrorCode ret = (ErrorCode)SetBitTimingParameters_(ifHandle, prescaler, syncJumpWidth, timeSeg1, timeSeg2, samples, reserved);
-         return ret;
+         return (ErrorCode)SetBitTimingParameters_(ifHandle, prescaler, syncJumpWidth, timeSeg1, timeSeg2, samples, reserved);
       }
 
       /// <summary>
@@ -273,50 +268,42 @@ namespace torneTec.BusAccess.Can
       /// </summary>
       public static string GetBusType(InterfaceType interfaceType)
       {
-         string ret = Marshal.PtrToStringAnsi(GetBusType_((int)interfaceType));
-         return ret;
+         return Marshal.PtrToStringAnsi(GetBusType_((int)interfaceType));
       }
 
       public static ErrorCode ActivateChannel(uint ifHandle)
       {
-         ErrorCode ret = (ErrorCode)ActivateChannel_(ifHandle);
-         return ret;
+         return (ErrorCode)ActivateChannel_(ifHandle);
       }
 
       public static ErrorCode SetTransmitAcknowledge(uint ifHandle, bool txAck)
       {
-         ErrorCode ret = (ErrorCode)SetTransmitAcknowledge_(ifHandle, txAck);
-         return ret;
+         return (ErrorCode)SetTransmitAcknowledge_(ifHandle, txAck);
       }
 
       public static ErrorCode SetBusTimingRegister(uint ifHandle, byte btr0, byte btr1)
       {
-         ErrorCode ret = (ErrorCode)SetBusTimingRegister_(ifHandle, btr0, btr1);
-         return ret;
+         return (ErrorCode)SetBusTimingRegister_(ifHandle, btr0, btr1);
       }
 
       public static string GetInterfaceName(InterfaceType interfaceType)
       {
-         string ret = Marshal.PtrToStringAnsi(GetInterfaceName_((int)interfaceType));
-         return ret;
+         return Marshal.PtrToStringAnsi(GetInterfaceName_((int)interfaceType));
       }
 
       public static ErrorCode ResetTargetTime(uint ifHandle)
       {
-         ErrorCode ret = (ErrorCode)ResetTargetTime_(ifHandle);
-         return ret;
+         return (ErrorCode)ResetTargetTime_(ifHandle);
       }
 
       public static ErrorCode DeactivateChannel(uint ifHandle)
       {
-         ErrorCode ret = (ErrorCode)DeactivateChannel_(ifHandle);
-         return ret;
+         return (ErrorCode)DeactivateChannel_(ifHandle);
       }
 
       public static ErrorCode FlushTransmitQueue(uint ifHandle)
       {
-         ErrorCode ret = (ErrorCode)FlushTransmitQueue_(ifHandle);
-         return ret;
+         return (ErrorCode)FlushTransmitQueue_(ifHandle);
       }
 
       /// <summary>
@@ -339,8 +326,7 @@ namespace torneTec.BusAccess.Can
 
       public static ErrorCode UnRegisterInterface(uint ifHandle)
       {
-         ErrorCode ret = (ErrorCode)UnRegisterInterface_(ifHandle);
-         return ret;
+         return (ErrorCode)UnRegisterInterface_(ifHandle);
       }
 
       /// <summary>
@@ -363,14 +349,12 @@ namespace torneTec.BusAccess.Can
 
       public static ErrorCode FlushReceiveQueue(uint ifHandle)
       {
-         ErrorCode ret = (ErrorCode)FlushReceiveQueue_(ifHandle);
-         return ret;
+         return (ErrorCode)FlushReceiveQueue_(ifHandle);
       }
 
       public static string GetVendorName(InterfaceType interfaceType)
       {
-         string ret = Marshal.PtrToStringAnsi(GetVendorName_((int)interfaceType));
-         return ret;
+         return Marshal.PtrToStringAnsi(GetVendorName_((int)interfaceType));
       }
 
       /// <summary>
