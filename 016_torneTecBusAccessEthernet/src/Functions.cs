@@ -22,8 +22,7 @@ namespace torneTec.BusAccess.Ethernet
         /// <returns>An error code, defined by <see cref="torneTec.BusAccess.Ethernet.ErrorCode"/>.</returns>
         public static ErrorCode FlushReceiveQueue(int interfaceHandle)
         {
-            ErrorCode retVal = (ErrorCode)DSETH_FlushReceiveQueue_(interfaceHandle);
-			return retVal;
+            return (ErrorCode)DSETH_FlushReceiveQueue_(interfaceHandle);
         }
 
 		/// <summary>
@@ -89,8 +88,7 @@ namespace torneTec.BusAccess.Ethernet
         /// <returns>An error code, defined by <see cref="torneTec.BusAccess.Ethernet.ErrorCode"/>.</returns>
         public static ErrorCode FlushTransmitQueue(int interfaceHandle)
         {
-            ErrorCode retVal = (ErrorCode)DSETH_FlushTransmitQueue_(interfaceHandle);
-			return retVal;
+            return (ErrorCode)DSETH_FlushTransmitQueue_(interfaceHandle);
 		}
 
 		/// <summary>
@@ -103,8 +101,7 @@ namespace torneTec.BusAccess.Ethernet
         /// <returns>An error code, defined by <see cref="torneTec.BusAccess.Ethernet.ErrorCode"/>.</returns>
          public static ErrorCode ActivateInterface(int interfaceHandle)
         {
-            ErrorCode retVal = (ErrorCode)DSETH_ActivateInterface_(interfaceHandle);
-			return retVal;
+            return (ErrorCode)DSETH_ActivateInterface_(interfaceHandle);
         }
 
 		/// <summary>
@@ -119,8 +116,7 @@ namespace torneTec.BusAccess.Ethernet
         /// <returns>An error code, defined by <see cref="torneTec.BusAccess.Ethernet.ErrorCode"/>.</returns>
         public static ErrorCode DeactivateInterface(int interfaceHandle)
         {
-            ErrorCode retVal = (ErrorCode)DSETH_DeactivateInterface_(interfaceHandle);
-			return retVal;
+            return (ErrorCode)DSETH_DeactivateInterface_(interfaceHandle);
 		}
 
 		/// <summary>
@@ -132,8 +128,7 @@ namespace torneTec.BusAccess.Ethernet
         /// <returns>An error code, defined by <see cref="torneTec.BusAccess.Ethernet.ErrorCode"/>.</returns>
         public static ErrorCode InitInterface(int interfaceHandle)
         {
-            ErrorCode retVal = (ErrorCode)DSETH_InitInterface_(interfaceHandle);
-			return retVal;
+            return (ErrorCode)DSETH_InitInterface_(interfaceHandle);
         }
 
 		private static unsafe ErrorCode _GetErrorText(ErrorCode errorCode /* IN */, ref string errorText /* OUT */)
@@ -163,8 +158,7 @@ namespace torneTec.BusAccess.Ethernet
         /// <returns>An error code, defined by <see cref="torneTec.BusAccess.Ethernet.ErrorCode"/>.</returns>
         public static ErrorCode UnregisterInterface(int interfaceHandle)
         {
-            ErrorCode retVal = (ErrorCode)DSETH_UnregisterInterface_(interfaceHandle);
-			return retVal;
+            return (ErrorCode)DSETH_UnregisterInterface_(interfaceHandle);
 		}
 
 		/// <summary>
