@@ -439,9 +439,7 @@ namespace torneTec.HostCoreServer.HwResourceManagement
 
 			proxy.AssignResource(supply, demand);
 
-			var result = demand.AreConstraintsRespected(proxy);
-
-			return result;
+			return demand.AreConstraintsRespected(proxy);
         }
 
 		/// <summary>
