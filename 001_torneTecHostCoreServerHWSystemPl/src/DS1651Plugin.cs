@@ -132,7 +132,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                     // Only position 1 (single or master) uses the remote control connector.
                     // ModulePinSlotNo must be 1..48, the length of the map, or the index throws;
                     // pin 1 gives board slot 8 and pin 9 gives slot 12.
-                    return (int)this.PSPinNo2BoardSlotNoMap[ModulePinSlotNo - 1];
+                    return this.PSPinNo2BoardSlotNoMap[ModulePinSlotNo - 1];
                 }
                 return -1;
             }
