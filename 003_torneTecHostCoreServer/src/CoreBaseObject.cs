@@ -75,7 +75,7 @@ namespace torneTec.HostCoreServer
             // use own object if it is the root object so far
             //
 
-          else if (Type == (int)GlobalConstants.otRoot)
+          else if (Type == GlobalConstants.otRoot)
           {
             // A root object caches itself, so later calls return it directly.
             this.rootObject = this;

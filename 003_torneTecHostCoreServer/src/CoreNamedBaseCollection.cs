@@ -246,7 +246,7 @@ namespace torneTec.HostCoreServer
           collection.Keys.CopyTo(names, 0);
             
           // return array with item names
-          return (object)names;
+          return names;
         }
       }
     }
