@@ -21,7 +21,7 @@ namespace torneTec.ProjectExperimentControls.Model
 
             foreach (INavigatorItemBase selectedNavigatorItem in selectedItemsList)
             {
-                ((IDSNavigatorItems)selectedList).Add(((NavigatorItemBaseModel)selectedNavigatorItem).NavigatorItemInterface, 0);
+                selectedList.Add(((NavigatorItemBaseModel)selectedNavigatorItem).NavigatorItemInterface, 0);
             }
 
             return CallProvideCommandsForSelectedItems(menuPositionX, menuPositionY, selectedList);
@@ -350,7 +350,7 @@ namespace torneTec.ProjectExperimentControls.Model
             bool isHandled = false;
 
             // An empty selection never reaches the host, and the method returns false.
-            if (this.TreeViewCallback != null && ((IDSNavigatorItems)selectedList).Count > 0)
+            if (this.TreeViewCallback != null && selectedList.Count > 0)
             {
                 TreeViewCallback.ProvideCommandsForSelectedItems(selectedList, menuPositionX, menuPositionY);
                 isHandled = true;

@@ -162,7 +162,7 @@ namespace torneTec.ProjectExperimentControls.Model
                         this.InternalProject = new ProjectModel();
                     }
                 
-                    this.InternalProject.Load((IDSNavigatorItem)newItemRoot, NavigatorItemBaseModel.ShowAllItems, this.TreeViewCallback, true);
+                    this.InternalProject.Load(newItemRoot, NavigatorItemBaseModel.ShowAllItems, this.TreeViewCallback, true);
                     this.Children.Add(this.CurrentProject);
 
                     if (this.ProjectLoaded != null)
@@ -323,7 +323,7 @@ namespace torneTec.ProjectExperimentControls.Model
             {
                 // Only the name, display name and storage path are copied; the rest of the tree is
                 // kept.
-                RenameItem(this.CurrentProject, (project as IDSNavigatorItem));
+                RenameItem(this.CurrentProject, project);
             }
             else if (reason == UpdateReason.eURObjectRemoved)
             {
@@ -879,7 +879,7 @@ namespace torneTec.ProjectExperimentControls.Model
         private void LoadProject(IDSProject project)
         {
             // Always creates a new model, replacing the current one.
-            this.InternalProject = new ProjectModel((project as IDSNavigatorItem), NavigatorItemBaseModel.ShowAllItems, this.TreeViewCallback, false);
+            this.InternalProject = new ProjectModel(project, NavigatorItemBaseModel.ShowAllItems, this.TreeViewCallback, false);
         }
 
         /// <summary>

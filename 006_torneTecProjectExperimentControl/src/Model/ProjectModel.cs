@@ -154,7 +154,7 @@ namespace torneTec.ProjectExperimentControls.Model
         {
             if (experiment != null)
             {
-                this.AddExperimentToProject(experiment as IDSNavigatorItem);
+                this.AddExperimentToProject(experiment);
             }
         }
 

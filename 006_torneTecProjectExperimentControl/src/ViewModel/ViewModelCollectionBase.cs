@@ -217,7 +217,7 @@ namespace torneTec.ProjectExperimentControls.ViewModel
             // A child that is in a drop operation or in the filtered view is removed from the list
             // but not uninitialized or disposed, so its owner must release it.
             TViewModelClass viewmodel = this.Items[index];
-            NavigatorItemBaseViewModel filteritem = (NavigatorItemBaseViewModel)viewmodel;
+            NavigatorItemBaseViewModel filteritem = viewmodel;
             if (filteritem != null && !filteritem.IsInDropOperation && !filteritem.IsInFilteredView)
             {
                 filteritem.Uninitialize();
