@@ -114,7 +114,7 @@ namespace torneTec.LogViewerComponent
                         WindowSite.IsClosed = true;
                     }
                     else {
-                        ((IWindowSite)WindowSite).Activate();
+                        WindowSite.Activate();
                     }
                 }
             }
