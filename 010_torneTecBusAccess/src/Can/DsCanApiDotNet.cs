@@ -589,8 +589,8 @@ namespace torneTec.BusAccess.Can
         /// 0 is the default of an unassigned AccessMode field, so an unset mode reads as no
         /// permission.
         /// </summary>
-        NoAccessPermission = (int)0,
-        AccessPermission = (int)1,
+        NoAccessPermission = 0,
+        AccessPermission = 1,
     }
     #endregion
 
@@ -604,19 +604,19 @@ namespace torneTec.BusAccess.Can
         /// Each value is the bit rate itself in bits per second, the same unit as
         /// BaudrateInfo.BaudrateValue. For example, (int)Baudrate500KBaud is 500000.
         /// </summary>
-        Baudrate1000KBaud = (int)1000000,
-        Baudrate500KBaud = (int)500000,
-        Baudrate250KBaud = (int)250000,
-        Baudrate125KBaud = (int)125000,
-        Baudrate100KBaud = (int)100000,
-        Baudrate50KBaud = (int)50000,
-        Baudrate20KBaud = (int)20000,
-        Baudrate10KBaud = (int)10000,
+        Baudrate1000KBaud = 1000000,
+        Baudrate500KBaud = 500000,
+        Baudrate250KBaud = 250000,
+        Baudrate125KBaud = 125000,
+        Baudrate100KBaud = 100000,
+        Baudrate50KBaud = 50000,
+        Baudrate20KBaud = 20000,
+        Baudrate10KBaud = 10000,
         /// <summary>
         /// 0 is also the default of an unset Baudrate field, so an unassigned rate reads as
         /// undefined.
         /// </summary>
-        UndefinedBaudrate = (int)0,
+        UndefinedBaudrate = 0,
     }
     #endregion
 
@@ -671,10 +671,10 @@ namespace torneTec.BusAccess.Can
         /// Each status is a single bit (1, 2, 4, 8), and all fit in the byte that CanMsg.BusStatus
         /// uses to hold them. The enum has no [Flags], so a combined value prints as a number.
         /// </summary>
-        BusOff = (int)1,
-        BusPassive = (int)2,
-        BusActive = (int)4,
-        BusWarning = (int)8,
+        BusOff = 1,
+        BusPassive = 2,
+        BusActive = 4,
+        BusWarning = 8,
     }
     #endregion
 
@@ -724,8 +724,8 @@ namespace torneTec.BusAccess.Can
         /// <summary>
         /// Silent is 0, the default of an unassigned output mode.
         /// </summary>
-        Silent = (int)0,
-        Ack = (int)1,
+        Silent = 0,
+        Ack = 1,
     }
     #endregion
 
@@ -738,44 +738,44 @@ namespace torneTec.BusAccess.Can
         /// <summary>
         /// NoError is 0, so a zeroed result reads as success.
         /// </summary>
-        NoError = (int)0,
-        OutOfMem = (int)1,
-        ApiHandleNotValid = (int)2,
-        InvalidPointer = (int)3,
-        UnknownCardType = (int)4,
-        SetApiHandle = (int)5,
-        LoadLibrary = (int)6,
-        MapFunc = (int)7,
-        Driver = (int)8,
-        CardIndexRange = (int)9,
-        ConIndexRange = (int)10,
-        InvalidBaudrate = (int)11,
-        ConType = (int)12,
-        NotVirtual = (int)13,
-        SetUserStr = (int)14,
-        IdType = (int)15,
-        CardType = (int)16,
-        HwNotFound = (int)17,
-        MaxNetHandle = (int)18,
-        NetInUse = (int)19,
-        NoPermission = (int)20,
-        IfActive = (int)21,
-        IfNotInit = (int)22,
-        WrongNet = (int)23,
-        NotSupported = (int)24,
-        FrameType = (int)25,
-        DataLength = (int)26,
-        TxQueueFull = (int)27,
-        RxMsgSkipped = (int)28,
-        GetConig = (int)29,
-        InitBusOff = (int)30,
-        InvalidParameter = (int)31,
-        IfNotActive = (int)32,
+        NoError = 0,
+        OutOfMem = 1,
+        ApiHandleNotValid = 2,
+        InvalidPointer = 3,
+        UnknownCardType = 4,
+        SetApiHandle = 5,
+        LoadLibrary = 6,
+        MapFunc = 7,
+        Driver = 8,
+        CardIndexRange = 9,
+        ConIndexRange = 10,
+        InvalidBaudrate = 11,
+        ConType = 12,
+        NotVirtual = 13,
+        SetUserStr = 14,
+        IdType = 15,
+        CardType = 16,
+        HwNotFound = 17,
+        MaxNetHandle = 18,
+        NetInUse = 19,
+        NoPermission = 20,
+        IfActive = 21,
+        IfNotInit = 22,
+        WrongNet = 23,
+        NotSupported = 24,
+        FrameType = 25,
+        DataLength = 26,
+        TxQueueFull = 27,
+        RxMsgSkipped = 28,
+        GetConig = 29,
+        InitBusOff = 30,
+        InvalidParameter = 31,
+        IfNotActive = 32,
         /// <summary>
         /// NotGeneric is -1, outside the 0 to 32 range of the other codes, so a check that only
         /// looks for positive or in-range codes passes it by.
         /// </summary>
-        NotGeneric = (int)-1,
+        NotGeneric = -1,
     }
     #endregion
 
@@ -788,11 +788,11 @@ namespace torneTec.BusAccess.Can
         /// <summary>
         /// UnknownFrame is 0, which is what a zeroed CanMsg carries.
         /// </summary>
-        UnknownFrame = (int)0,
-        DataFrame = (int)1,
-        RemoteFrame = (int)2,
-        ErrorFrame = (int)3,
-        BusStatusFrame = (int)4,
+        UnknownFrame = 0,
+        DataFrame = 1,
+        RemoteFrame = 2,
+        ErrorFrame = 3,
+        BusStatusFrame = 4,
     }
     #endregion
 
@@ -802,13 +802,13 @@ namespace torneTec.BusAccess.Can
     /// </summary>
     public enum IdentifierType
     {
-        NoIdentifier = (int)0,
-        StdIdentifier = (int)1,
-        XtdIdentifier = (int)2,
+        NoIdentifier = 0,
+        StdIdentifier = 1,
+        XtdIdentifier = 2,
         /// <summary>
         /// 3 equals StdIdentifier | XtdIdentifier (1 | 2).
         /// </summary>
-        StdXtdIdentifier = (int)3,
+        StdXtdIdentifier = 3,
     }
     #endregion
 
@@ -823,36 +823,36 @@ namespace torneTec.BusAccess.Can
         /// changing an existing value changes how a channel reported by the driver is identified.
         /// Undefined is 0, the value a zeroed channel shows.
         /// </summary>
-        Undefined = (int)0,
-        PsCanUsb = (int)1,
-        PsCalHub = (int)2,
-        PsCanVirtual = (int)3,
+        Undefined = 0,
+        PsCanUsb = 1,
+        PsCalHub = 2,
+        PsCanVirtual = 3,
         /// <summary>
         /// The numbering skips 4, so the values cannot serve as a dense array index.
         /// </summary>
-        ViVirtual = (int)5,
-        ViCanCardXl = (int)6,
-        KvUsbCanIi = (int)7,
-        KvCanLeaf = (int)8,
-        KvCanVirtual = (int)9,
-        KvLapCan = (int)10,
-        KvCanMemoratorPro = (int)11,
-        KvUsbCanPro = (int)12,
-        ViCanCaseXl = (int)13,
-        ViVn7600 = (int)14,
-        ViCanCardXle = (int)15,
-        ViVn8900 = (int)16,
-        ViUnknown = (int)17,
-        ViVn1610 = (int)18,
-        ViVn1611 = (int)19,
-        ViVn1630 = (int)20,
-        ViVn1640 = (int)21,
-        EbFlexCardUsb = (int)22,
-        EbFlexCardCycloneIi = (int)23,
-        EbFlexCardCycloneIiSe = (int)24,
-        ViVn5610 = (int)25,
-        PsCanUsb2 = (int)26,
-        PsCanlinUsb = (int)27,
+        ViVirtual = 5,
+        ViCanCardXl = 6,
+        KvUsbCanIi = 7,
+        KvCanLeaf = 8,
+        KvCanVirtual = 9,
+        KvLapCan = 10,
+        KvCanMemoratorPro = 11,
+        KvUsbCanPro = 12,
+        ViCanCaseXl = 13,
+        ViVn7600 = 14,
+        ViCanCardXle = 15,
+        ViVn8900 = 16,
+        ViUnknown = 17,
+        ViVn1610 = 18,
+        ViVn1611 = 19,
+        ViVn1630 = 20,
+        ViVn1640 = 21,
+        EbFlexCardUsb = 22,
+        EbFlexCardCycloneIi = 23,
+        EbFlexCardCycloneIiSe = 24,
+        ViVn5610 = 25,
+        PsCanUsb2 = 26,
+        PsCanlinUsb = 27,
     }
     #endregion
 
@@ -867,17 +867,17 @@ namespace torneTec.BusAccess.Can
         /// Every flag is a single bit and is stored in CanMsg.Flags, a ushort. A flag above 0xFFFF
         /// would be lost on conversion; the highest here is 0x20.
         /// </summary>
-        Std = (int)0x00000001,
-        Xtd = (int)0x00000002,
-        Ack = (int)0x00000004,
-        Overrun = (int)0x00000008,
-        HwOverrun = (int)0x00000010,
-        DlcError = (int)0x00000020,
+        Std = 0x00000001,
+        Xtd = 0x00000002,
+        Ack = 0x00000004,
+        Overrun = 0x00000008,
+        HwOverrun = 0x00000010,
+        DlcError = 0x00000020,
         /// <summary>
         /// None is 0, so HasFlag(MsgFlag.None) is true for every value. To test for no flags,
         /// compare with None instead.
         /// </summary>
-        None = (int)0x00000000,
+        None = 0x00000000,
     }
     #endregion
 
