@@ -59,7 +59,7 @@ namespace torneTec.ConfigurationDesk.Initialize
         /// <param name="key1"></param>
         /// <param name="errorImage"></param>
         /// <param name="warningImage"></param>
-        private static void AddValue1(ExtendedDictionary<object, object> eD, object key0, object key1, Image errorImage, Image warningImage)
+        private static void AddSeverityValues(ExtendedDictionary<object, object> eD, object key0, object key1, Image errorImage, Image warningImage)
         {
             // Error gets its own image, while Warning and Unresolved share the warning image.
             string error = "Error";
@@ -79,34 +79,34 @@ namespace torneTec.ConfigurationDesk.Initialize
         {
             // Exact-match icon property: the getter is the dictionary itself, so a tuple key must
             // match completely.
-            SimpleProperty<object, object> simpleProperty = new SimpleProperty<object, object>();
+            SimpleProperty<object, object> exactProperty = new SimpleProperty<object, object>();
 
             ExtendedDictionary<object, object> eD = new ExtendedDictionary<object, object>();
-            simpleProperty.GetterFunction = eD;
+            exactProperty.GetterFunction = eD;
             /*  Hier wird der ValueTypeFunction Property gesetzt dass man nun
-             *  simpleProperty.ValueType abfragen kann und es den Wert ITypeServicePoint.imageType
+             *  exactProperty.ValueType abfragen kann und es den Wert ITypeServicePoint.imageType
              *  dann steht.
              * */
-            simpleProperty.SetValueTypeFunction(delegate { return ITypeServicePoint.imageType; });
+            exactProperty.SetValueTypeFunction(delegate { return ITypeServicePoint.imageType; });
 
             // Inheriting variant: when the full tuple has no entry, the key is shortened from the
             // end until a value is found.
-            SimpleProperty<object, object> simpleProperty1 = new SimpleProperty<object, object>();
-            simpleProperty1.SetGetterFunction(
-                delegate(object obj)
+            SimpleProperty<object, object> inheritingProperty = new SimpleProperty<object, object>();
+            inheritingProperty.SetGetterFunction(
+                delegate(object key)
                 {
-                    NTuple<object> nTuple = obj as NTuple<object>;
+                    NTuple<object> nTuple = key as NTuple<object>;
                     if (nTuple == null)
                     {
                         // A key that is not a tuple gets a single lookup with no fallback.
-                        return eD[obj];
+                        return eD[key];
                     }
                     while (true)
                     {
-                        object obj2 = eD[nTuple];
-                        if (obj2 != null)
+                        object value = eD[nTuple];
+                        if (value != null)
                         {
-                            return obj2;
+                            return value;
                         }
                         int count = nTuple.Count;
                         // The empty tuple is looked up once before the loop stops, so an entry
@@ -123,8 +123,8 @@ namespace torneTec.ConfigurationDesk.Initialize
                 }
             );
 
-            // This sets the value type on simpleProperty1.
-            simpleProperty1.SetValueTypeFunction(delegate { return ITypeServicePoint.imageType; });
+            // This sets the value type on inheritingProperty.
+            inheritingProperty.SetValueTypeFunction(delegate { return ITypeServicePoint.imageType; });
 
             Interpreter.AddInterpreterInitializer(
                 delegate(SimpleInterpreter simpleInterpreter)
@@ -136,7 +136,7 @@ namespace torneTec.ConfigurationDesk.Initialize
                     simpleInterpreter.AddInterpreterFunctor("PinDirectionIconProp", 
                         delegate(XmlNode node) 
                     {
-                        return (simpleInterpreter.GetBoolAttribute(node, "Inherit", false) ? (IProperty<object, object>) simpleProperty1 : (IProperty<object, object>) simpleProperty);
+                        return (simpleInterpreter.GetBoolAttribute(node, "Inherit", false) ? (IProperty<object, object>) inheritingProperty : (IProperty<object, object>) exactProperty);
                     }
                     );
                 }
