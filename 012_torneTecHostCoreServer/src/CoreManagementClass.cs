@@ -285,11 +285,11 @@ namespace torneTec.HostCoreServer
 		private System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
 
 		// = Methods ==================================================================================================
-		public _ICoreManagementEvents_EventProvider(object obj1)
+		public _ICoreManagementEvents_EventProvider(object eventSource)
 		{
-			// The cast throws InvalidCastException if obj1 does not implement
+			// The cast throws InvalidCastException if eventSource does not implement
 			// IConnectionPointContainer.
-			this.m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)obj1;
+			this.m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)eventSource;
 		}
 
 		public void Dispose()
