@@ -259,7 +259,7 @@ namespace torneTec.BusAccess.Lin
                 // on first access. Because BusData is a struct, a copy taken before this first
                 // access keeps its own null reference.
                 if (__Data == null)
-                    __Data = new byte[160];
+                    __Data = new byte[Constants.MaxBusDataLength];
                 return __Data;
             }
         }
@@ -286,15 +286,15 @@ namespace torneTec.BusAccess.Lin
                 // For DLC code 251 the length comes from the frame identifier. If that lookup
                 // returns nonzero, the full 160 bytes are assumed. For example, with DLC 251 and a
                 // failed lookup, ByteCount is 160.
-                if (DLC == 251)
+                if (DLC == SpecialDLC.IdDependent)
                 {
                     // result is the out target, so whatever the call writes is overwritten with
                     // 160 on failure and kept only on success.
                     if (Functions.CalculateDLCFromLinFrameID(FrameID, out result) != 0)
-                        result = 160;
+                        result = Constants.MaxBusDataLength;
                 }
-                else if (DLC == 250)
-                    result = 160;
+                else if (DLC == SpecialDLC.Autodetect)
+                    result = Constants.MaxBusDataLength;
 
                 return result;
             }
