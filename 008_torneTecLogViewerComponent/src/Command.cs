@@ -19,17 +19,17 @@ namespace torneTec.LogViewerComponent
         /// </summary>
         internal static void DefineCommands(IFrameComponentSite site)
         {
-            OpenLogWindow = site.GetCommand(39800);
+            OpenLogWindow = site.GetCommand(Id.Command.OpenLogWindow);
             OpenLogWindow.Caption = Resources.OpenLogWindowCommandCaption;
             OpenLogWindow.Tooltip = Resources.OpenLogWindowCommandTooltip;
             OpenLogWindow.Description = Resources.OpenLogWindowCommandDescription;
 
-            ShowMessageViewer = site.GetCommand(39801);
+            ShowMessageViewer = site.GetCommand(Id.Command.ShowMessageViewer);
             ShowMessageViewer.Caption = Resources.ShowMessageViewerCommandCaption;
             ShowMessageViewer.Tooltip = Resources.ShowMessageViewerCommandTooltip;
             ShowMessageViewer.Description = Resources.ShowMessageViewerCommandDescription;
 
-            ShowFilterPanel = site.GetCommand(39803);
+            ShowFilterPanel = site.GetCommand(Id.Command.ShowFilterPanel);
             ShowFilterPanel.Caption = Resources.ShowFilterPanelCaption;
             ShowFilterPanel.Tooltip = Resources.ShowFilterPanelTooltip;
             ShowFilterPanel.Description = Resources.ShowFilterPanelDescription;

@@ -160,7 +160,7 @@ namespace torneTec.LogViewerComponent
             Site.RemoveUserInterface += LogView.RemoveUserInterface;
             e.AddToolWindow(LogView);
 
-            LogFileDocumentType = e.CreateDocumentType(38110);
+            LogFileDocumentType = e.CreateDocumentType(Id.DocumentType.LogFile);
             LogFileDocumentType.CreateDocumentWindow = () => new LogFileDocumentWindow();
             LogFileDocumentType.Bitmap = Resources.LogFileIcon;
             // The log window is opened only through the Open command, never through the frame's
