@@ -37,8 +37,8 @@ namespace torneTec.LogViewerComponent
             panel.Children.Add(View as UserControl);
             base.Content = panel;
 
-            var mac = new EnvironmentAccessor();
-            var readSettings = mac.ReadSettings;
+            var environmentAccessor = new EnvironmentAccessor();
+            var readSettings = environmentAccessor.ReadSettings;
             // An empty string means no placement has been stored yet, and OnDestroying never
             // writes an empty one back.
             initialPlacement = readSettings.ReadString(LogFileViewSection, PlacementKey, string.Empty);

@@ -43,8 +43,8 @@ namespace torneTec.LogViewerComponent
             messageBrowser.ShowFilterPanel = true;
             messageBrowser.ShowMessageCount = false;
 
-            var mac = new EnvironmentAccessor();
-            messageBrowser.ReadSettings(mac.ReadSettings, MessagesViewSection);
+            var environmentAccessor = new EnvironmentAccessor();
+            messageBrowser.ReadSettings(environmentAccessor.ReadSettings, MessagesViewSection);
 
             Loaded += OnLoaded;
 
