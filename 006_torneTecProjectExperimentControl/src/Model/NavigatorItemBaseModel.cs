@@ -1524,10 +1524,10 @@ namespace torneTec.ProjectExperimentControls.Model
                             // Example: value 5 with two hidden siblings among the first five
                             // logical entries gives visible index 3; a negative result moves the
                             // item to the last visible slot.
-                            var magicIndex = value - hiddenItems;
+                            var visibleIndex = value - hiddenItems;
                             if (!IsHidden || NavigatorItemBaseModel.ShowAllItems)
                             {
-                                Move(currentIndex < 0 ? Parent.Children.Count - 1 : currentIndex, magicIndex < 0 ? Parent.Children.Count - 1 : magicIndex);
+                                Move(currentIndex < 0 ? Parent.Children.Count - 1 : currentIndex, visibleIndex < 0 ? Parent.Children.Count - 1 : visibleIndex);
                             }
                         }
                     }

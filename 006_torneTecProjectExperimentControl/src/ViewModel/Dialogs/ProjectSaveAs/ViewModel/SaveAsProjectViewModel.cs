@@ -659,9 +659,9 @@ namespace torneTec.ProjectExperimentControls.ViewModel.Dialogs.ProjectSaveAs.Vie
 
       if (persistency5 != null)
       {
-        foreach (string path1 in persistency5.ProjectRootDirs)
+        foreach (string projectRootDir in persistency5.ProjectRootDirs)
         {
-          projectRoots.Add(path1);
+          projectRoots.Add(projectRootDir);
         }
       }
 
