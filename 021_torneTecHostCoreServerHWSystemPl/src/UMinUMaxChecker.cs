@@ -17,9 +17,9 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         {
             // Reference order matters: index 0 is the lower bound and index 1 is the upper bound.
             // Swapping them reverses the rule.
-            IWorkingValue workingValue = (GetWorkingReferences(element)[0] as IWorkingValue)!;
-            IWorkingValue workingValue2 = (GetWorkingReferences(element)[1] as IWorkingValue)!;
-            if (workingValue != null && workingValue2 != null && workingValue.Value != null && workingValue2.Value != null && (double)workingValue.Value <= (double)workingValue2.Value)
+            IWorkingValue lowerBound = (GetWorkingReferences(element)[0] as IWorkingValue)!;
+            IWorkingValue upperBound = (GetWorkingReferences(element)[1] as IWorkingValue)!;
+            if (lowerBound != null && upperBound != null && lowerBound.Value != null && upperBound.Value != null && (double)lowerBound.Value <= (double)upperBound.Value)
             {
                 // Clear the previous failure so that a passing check does not keep showing an old
                 // message.
@@ -30,14 +30,14 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             // decimals always print with a dot.
             string constraint = string.Format(CultureInfo.InvariantCulture, "{0}(={1}{2}) <= {3}(={4}{5})", new object[6]
             {
-                DmDisplay.getName(workingValue),
-                workingValue?.Value,
-                workingValue?.Unit,
-                DmDisplay.getName(workingValue2),
-                workingValue2?.Value,
-                workingValue2?.Unit
+                DmDisplay.getName(lowerBound),
+                lowerBound?.Value,
+                lowerBound?.Unit,
+                DmDisplay.getName(upperBound),
+                upperBound?.Value,
+                upperBound?.Unit
             });
-            Messages.ErrorModuleRelatedParameters message = new Messages.ErrorModuleRelatedParameters(DmDisplay.getName(workingValue), DmDisplay.getName(workingValue2), "SC-SENS 4/1", constraint);
+            Messages.ErrorModuleRelatedParameters message = new Messages.ErrorModuleRelatedParameters(DmDisplay.getName(lowerBound), DmDisplay.getName(upperBound), "SC-SENS 4/1", constraint);
             // The message handler instance is acquired before submitting. It is released right
             // after this call, so each acquire is paired with one release.
             Common.MessageHandler.IMessage lastCheckMessage = ModulePluginMessageHandler.GetInstance().SubmitMessage(message, null, null);
