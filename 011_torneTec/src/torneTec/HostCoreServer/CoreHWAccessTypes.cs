@@ -159,7 +159,7 @@ internal static class Module1
   private const string Hacc = "HACC.dll";
 
   /// <summary>Counts the processor mode reads that found no access interface in a row.</summary>
-  internal static int dd;
+  internal static int noAccessInterfaceReadCount;
 
   internal static void ReportMessage(string message)
   {

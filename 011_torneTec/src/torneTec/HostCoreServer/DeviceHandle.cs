@@ -590,7 +590,7 @@ namespace torneTec.HostCoreServer
             // monitor, so only one sample runs at a time.
             if (ReadProcessorModeInternal(ref nCurrentMarker, ref lErrorCode))
             {
-                Module1.dd = 0;
+                Module1.noAccessInterfaceReadCount = 0;
 
                 // Only the low 8 bits of the mode word are compared. For example, 0x0102 against
                 // 0x0202 gives XOR 0x0300, and masking with 0xff leaves 0, so no change is
@@ -606,15 +606,15 @@ namespace torneTec.HostCoreServer
             {
                 if (268435466 == lErrorCode)
                 {
-                    Module1.dd += 1;
+                    Module1.noAccessInterfaceReadCount += 1;
                 }
 
                 // The counter is cleared on any successful read and raised only for the one error
                 // code above; other failures leave it untouched. The remove path therefore runs on
                 // the third counted failure without a success in between (1, 2, 3 > 2).
-                if (2 < Module1.dd)
+                if (2 < Module1.noAccessInterfaceReadCount)
                 {
-                    Module1.dd = 0;
+                    Module1.noAccessInterfaceReadCount = 0;
 
                     Module1.ReportMessage("DeviceHandle: Trigger RemoveDevice-Event due to errorCode \"HACC_NO_ACCESS_INTERFACE\" while checking processor mode.");
                     // This sets m_availableDevice to false and stops all timers before the parent
