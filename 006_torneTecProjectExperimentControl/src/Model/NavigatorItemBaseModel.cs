@@ -1524,10 +1524,10 @@ namespace torneTec.ProjectExperimentControls.Model
                             // Example: value 5 with two hidden siblings among the first five
                             // logical entries gives visible index 3; a negative result moves the
                             // item to the last visible slot.
-                            var magicIndex = value - hiddenItems;
+                            var visibleIndex = value - hiddenItems;
                             if (!IsHidden || NavigatorItemBaseModel.ShowAllItems)
                             {
-                                Move(currentIndex < 0 ? Parent.Children.Count - 1 : currentIndex, magicIndex < 0 ? Parent.Children.Count - 1 : magicIndex);
+                                Move(currentIndex < 0 ? Parent.Children.Count - 1 : currentIndex, visibleIndex < 0 ? Parent.Children.Count - 1 : visibleIndex);
                             }
                         }
                     }
@@ -1648,8 +1648,7 @@ namespace torneTec.ProjectExperimentControls.Model
         {
             get
             {
-                bool isHidden = (Flags & (int)ItemFlags.FlagIsHidden) != 0;
-                return isHidden;
+                return (Flags & (int)ItemFlags.FlagIsHidden) != 0;
             }
         }
 
@@ -1680,8 +1679,7 @@ namespace torneTec.ProjectExperimentControls.Model
         {
             get
             {
-                bool isFaded = (Flags & (int)ItemFlags.FlagIsFaded) != 0;
-                return isFaded;
+                return (Flags & (int)ItemFlags.FlagIsFaded) != 0;
             }
         }
 
@@ -1689,8 +1687,7 @@ namespace torneTec.ProjectExperimentControls.Model
         {
             get
             {
-                bool isEnabled = (Flags & (int)ItemFlags.FlagIsNotEnabled) == 0;
-                return isEnabled;
+                return (Flags & (int)ItemFlags.FlagIsNotEnabled) == 0;
             }
         }
 
@@ -2297,9 +2294,7 @@ namespace torneTec.ProjectExperimentControls.Model
         /// </returns>
         public bool IsParentOf(INavigatorItemBase childItem)
         {
-            var isChild = this.Children.Any(subItem => childItem == subItem || subItem.IsParentOf(childItem));
-
-            return isChild;
+            return this.Children.Any(subItem => childItem == subItem || subItem.IsParentOf(childItem));
         }
 
         #endregion Change data operations
