@@ -35,25 +35,25 @@ internal unsafe partial class Module1
     /// <summary>No native DllMain runs for this module: the reason is "none" (neither detach 0 nor attach 1).</summary>
     internal static uint __scrt_native_dllmain_reason = uint.MaxValue;
     internal static __scrt_native_startup_state __scrt_current_native_startup_state;
-    /// <summary>bo: per-process part initialized; bu: native part initialized; br: native CRT started here; bm: module state flag.</summary>
-    internal static bool bo, bu, br, bm;
+    /// <summary>Per-process part initialized; native part initialized; native CRT started here; module state flag.</summary>
+    internal static bool perProcessInitialized, defaultDomainNativeInitialized, nativeCrtStartedHere, moduleStateFlag;
     /// <summary>Number of domains in which the module is initialized.</summary>
-    internal static int bp;
+    internal static int initializedDomainCount;
     /// <summary>The process exit list (begin, end, size), kept encoded like the domain list.</summary>
-    internal static delegate*<void>* dq, du;
-    internal static ulong dr;
+    internal static delegate*<void>* __onexitbegin_m, __onexitend_m;
+    internal static ulong __exit_list_size;
 
     /// <summary>Whether the module has a per-process part (managed globals shared by all domains): none here.</summary>
-    internal static bool fi() => false;
+    internal static bool HasPerProcess() => false;
 
     /// <summary>Whether the module has a native part to start: none here.</summary>
-    internal static bool fj() => false;
+    internal static bool HasNative() => false;
 
     /// <summary>Makes sure the default domain is up by a call into it.</summary>
-    internal static void fm() => Module1.DoNothing(null);
+    internal static void CallIntoDefaultDomain() => Module1.DoNothing(null);
 
     /// <summary>Initializes the module in the current domain.</summary>
-    internal static void ga(LanguageSupport* t)
+    internal static void InitializeInDomain(LanguageSupport* t)
     {
         Module1.vtableInitProgress = Progress.Finished;
         Module1.InitializeDefaultAppDomain(t);
@@ -67,20 +67,20 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Process-wide teardown once the last domain has left.</summary>
-    internal static void gd() => Module1.NativeExitCallback(null);
+    internal static void UninitializeProcess() => Module1.NativeExitCallback(null);
 
-    internal static void gp(object value) => Module1.lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+    internal static void AllocLockHandle(object value) => Module1.lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
 
-    internal static object gq() => Module1.lockHandle != null ? GCHandle.FromIntPtr(new IntPtr(Module1.lockHandle)).Target : null;
+    internal static object GetLockObject() => Module1.lockHandle != null ? GCHandle.FromIntPtr(new IntPtr(Module1.lockHandle)).Target : null;
 
-    internal static void gr()
+    internal static void FreeLockHandle()
     {
         if (Module1.lockHandle != null)
             GCHandle.FromIntPtr(new IntPtr(Module1.lockHandle)).Free();
         Module1.lockHandle = null;
     }
 
-    internal static void _exit_callback() => Module1.RunExitList(ref Module1.dq, ref Module1.du, ref Module1.dr);
+    internal static void _exit_callback() => Module1.RunExitList(ref Module1.__onexitbegin_m, ref Module1.__onexitend_m, ref Module1.__exit_list_size);
 
     internal static void _app_exit_callback() => Module1.RunExitList(ref Module1.__onexitbegin_app_domain, ref Module1.__onexitend_app_domain, ref Module1.__exit_list_size_app_domain);
 

@@ -138,10 +138,10 @@ internal unsafe partial class Module1
 
     [SecuritySafeCritical]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool IsInitialized() => Module1.fi() && !Module1.bo || Module1.fj() && !Module1.bu && Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
+    internal static bool IsInitialized() => Module1.HasPerProcess() && !Module1.perProcessInitialized || Module1.HasNative() && !Module1.defaultDomainNativeInitialized && Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool GetModuleStateFlag() => Module1.bm;
+    internal static bool GetModuleStateFlag() => Module1.moduleStateFlag;
 
     internal static void ResetInitializedInDomain() => Module1.initializedInDomain = 0;
 
@@ -161,7 +161,7 @@ internal unsafe partial class Module1
     internal static unsafe void InitializeDefaultAppDomain(LanguageSupport* t)
     {
         Module1.SetExceptionMessage((LanguageSupport*) t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        Module1.fm();
+        Module1.CallIntoDefaultDomain();
     }
 
     [SecurityCritical]
@@ -179,14 +179,14 @@ internal unsafe partial class Module1
     internal static unsafe int NativeExitCallback(void* cookie)
     {
         Module1._exit_callback();
-        Module1.bo = false;
-        if (Module1.br)
+        Module1.perProcessInitialized = false;
+        if (Module1.nativeCrtStartedHere)
         {
             Module1._cexit();
             Module1.__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-            Module1.br = false;
+            Module1.nativeCrtStartedHere = false;
         }
-        Module1.bu = false;
+        Module1.defaultDomainNativeInitialized = false;
         return 0;
     }
 
@@ -200,12 +200,12 @@ internal unsafe partial class Module1
         if (Module1.initializedInDomain == 0 || Interlocked.Exchange(ref Module1.domainUnloadHandled, 1) != 0)
             return;
         // The decrement result is read before the app-exit callbacks run, so only the last domain
-        // to leave does the process-wide teardown in gd.
-        int num = Interlocked.Decrement(ref Module1.bp) == 0 ? 1 : 0;
+        // to leave does the process-wide teardown in UninitializeProcess.
+        int num = Interlocked.Decrement(ref Module1.initializedDomainCount) == 0 ? 1 : 0;
         Module1.InvokeAppExitCallback();
         if (num == 0)
             return;
-        Module1.gd();
+        Module1.UninitializeProcess();
     }
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
@@ -217,11 +217,11 @@ internal unsafe partial class Module1
         {
             // Mirrors DomainUnload so a failed load undoes the increment made in Initialize; any
             // error here is wrapped together with the original one.
-            int num = Interlocked.Decrement(ref Module1.bp) == 0 ? 1 : 0;
+            int num = Interlocked.Decrement(ref Module1.initializedDomainCount) == 0 ? 1 : 0;
             Module1.InvokeAppExitCallback();
             if (num == 0)
                 return;
-            Module1.gd();
+            Module1.UninitializeProcess();
         }
         catch (Exception ex1)
         {
@@ -265,10 +265,10 @@ internal unsafe partial class Module1
             {
                 // flag records that the count was raised, so the handlers call Cleanup only when
                 // there is an increment to undo.
-                Interlocked.Increment(ref Module1.bp);
+                Interlocked.Increment(ref Module1.initializedDomainCount);
                 flag = true;
             }
-            Module1.ga((LanguageSupport*) t);
+            Module1.InitializeInDomain((LanguageSupport*) t);
         }
         catch (Exception ex)
         {
@@ -336,15 +336,15 @@ internal unsafe partial class Module1
     [DebuggerStepThrough]
     internal static unsafe void SetLockObject(object value)
     {
-        // The old handle value is cleared before gp stores the new lock object.
+        // The old handle value is cleared before AllocLockHandle stores the new lock object.
         Module1.lockHandle = (void*) 0L;
-        Module1.gp(value);
+        Module1.AllocLockHandle(value);
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool HasLock() => Module1.gq() != null;
+    internal static bool HasLock() => Module1.GetLockObject() != null;
 
     [SecurityCritical]
     [DebuggerStepThrough]
@@ -364,21 +364,21 @@ internal unsafe partial class Module1
     [DebuggerStepThrough]
     internal static void ReleaseLockRef()
     {
-        // When the last reference goes, gr releases the lock object; calls to Add and Release must
+        // When the last reference goes, FreeLockHandle releases the lock object; calls to Add and Release must
         // be balanced.
         --Module1.lockRefCount;
         if (Module1.lockRefCount != 0)
             return;
-        Module1.gr();
+        Module1.FreeLockHandle();
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static void EnterLock() => Monitor.Enter(Module1.gq());
+    internal static void EnterLock() => Monitor.Enter(Module1.GetLockObject());
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static void ExitLock() => Monitor.Exit(Module1.gq());
+    internal static void ExitLock() => Monitor.Exit(Module1.GetLockObject());
 
     [DebuggerStepThrough]
     [SecurityCritical]
@@ -433,9 +433,9 @@ internal unsafe partial class Module1
         {
             // 256 bytes holds 32 eight-byte function pointers, which gives the size of 32. Begin
             // and end start equal, so the list is empty; the pointer is stored encoded.
-            Module1.dq = (delegate*<void>*) Module1.EncodePointer((void*) Marshal.AllocHGlobal(256).ToPointer());
-            Module1.du = Module1.dq;
-            Module1.dr = 32UL;
+            Module1.__onexitbegin_m = (delegate*<void>*) Module1.EncodePointer((void*) Marshal.AllocHGlobal(256).ToPointer());
+            Module1.__onexitend_m = Module1.__onexitbegin_m;
+            Module1.__exit_list_size = 32UL;
             num = 1;
         }
         return num;
