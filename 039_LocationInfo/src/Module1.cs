@@ -92,10 +92,10 @@ internal unsafe partial class Module1
             // The path is converted to the ANSI code page; characters outside it become
             // substitutes, so the copied path may not name the real file.
             IntPtr hglobalAnsi = Marshal.StringToHGlobalAnsi(bamLocationPath);
-            sbyte* utfValueBoolPtr = (sbyte*) ((IntPtr) hglobalAnsi).ToPointer();
+            sbyte* ansiPath = (sbyte*) ((IntPtr) hglobalAnsi).ToPointer();
             // The destination must hold at least 260 bytes (MAX_PATH). A longer path makes
             // strcpy_s fail instead of truncating, yet true is still returned.
-            Module1.strcpy_s(szBamApiDllFullName, 260UL, utfValueBoolPtr);
+            Module1.strcpy_s(szBamApiDllFullName, 260UL, ansiPath);
             // Freed right after the copy; the native buffer keeps its own copy of the bytes.
             Marshal.FreeHGlobal(hglobalAnsi);
             flag = true;
@@ -193,7 +193,7 @@ internal unsafe partial class Module1
     [PrePrepareMethod]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SecurityCritical]
-    internal static void DomainUnload(object A_0, EventArgs A_1)
+    internal static void DomainUnload(object sender, EventArgs e)
     {
         // Runs once per domain: the exchange lets only the first unload event through, and a
         // domain that never finished initializing is skipped.
@@ -223,9 +223,9 @@ internal unsafe partial class Module1
                 return;
             Module1.UninitializeProcess();
         }
-        catch (Exception ex1)
+        catch (Exception nestedException)
         {
-            Module1.ThrowNestedModuleLoadException(innerException, ex1);
+            Module1.ThrowNestedModuleLoadException(innerException, nestedException);
         }
         catch
         {

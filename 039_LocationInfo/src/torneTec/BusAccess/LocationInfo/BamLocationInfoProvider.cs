@@ -12,34 +12,34 @@ public class BamLocationInfoProvider
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool GetBamLocation(out string bamApiDllFullName)
     {
-        string path1 = (string) null;
+        string bamLocationPath = (string) null;
         bool bamLocation = false;
         bamApiDllFullName = (string) null;
         try
         {
-            path1 = (string) null;
+            bamLocationPath = (string) null;
             // Both sources are keyed on the host executable's file name, not on this library's
             // location.
             string parentExeName = Process.GetCurrentProcess().MainModule.FileName;
-            string path2_1 = Path.GetDirectoryName(parentExeName);
+            string exeFolder = Path.GetDirectoryName(parentExeName);
             parentExeName = Path.GetFileName(parentExeName);
-            string path2_2 = Path.Combine(path2_1, "DsBusAccessManager.xml");
+            string settingsFileName = Path.Combine(exeFolder, "DsBusAccessManager.xml");
             // When the settings file exists, the test-host fallback is never tried, even if no
             // matching entry is found.
-            if (File.Exists(path2_2))
+            if (File.Exists(settingsFileName))
             {
                 // The lower-cased exe name serves as the decryption password. A relative stored
                 // path is resolved against the executable's folder.
-                if (BamLocationInfoProvider.GetBamLocationPathFromXml(path2_2, parentExeName, parentExeName.ToLower(), out path1))
-                    path1 = Path.GetFullPath(Path.Combine(path2_1, path1));
+                if (BamLocationInfoProvider.GetBamLocationPathFromXml(settingsFileName, parentExeName, parentExeName.ToLower(), out bamLocationPath))
+                    bamLocationPath = Path.GetFullPath(Path.Combine(exeFolder, bamLocationPath));
             }
             else
-                BamLocationInfoProvider.GetBamLocationPathFromInstallationManager(parentExeName, out path1);
+                BamLocationInfoProvider.GetBamLocationPathFromInstallationManager(parentExeName, out bamLocationPath);
             // Success requires the library file itself to exist in the chosen folder, not just the
             // folder.
-            if (!string.IsNullOrEmpty(path1))
+            if (!string.IsNullOrEmpty(bamLocationPath))
             {
-                string path = Path.Combine(path1, "DsBusAccessManagerAP.dll");
+                string path = Path.Combine(bamLocationPath, "DsBusAccessManagerAP.dll");
                 if (File.Exists(path))
                 {
                     bamApiDllFullName = path;
@@ -64,51 +64,51 @@ public class BamLocationInfoProvider
         bamLocationPath = (string) null;
         try
         {
-            string str1 = "LocationInfo";
-            string str2 = "Value";
-            string str3 = "Version";
-            char[] chArray = new char[1] { '|' };
+            string locationInfoName = "LocationInfo";
+            string valueName = "Value";
+            string versionName = "Version";
+            char[] separator = new char[1] { '|' };
             XmlDocument xmlDocument = new XmlDocument();
             // Clearing the resolver stops external entities and DTDs from being fetched while the
             // file loads.
             xmlDocument.XmlResolver = (XmlResolver) null;
             xmlDocument.Load(xmlFileFullName);
-            foreach (XmlNode childNode1 in xmlDocument.DocumentElement.ChildNodes)
+            foreach (XmlNode locationInfoNode in xmlDocument.DocumentElement.ChildNodes)
             {
-                // Only the first LocationInfo element is examined; the break at 538 ends the
+                // Only the first LocationInfo element is examined; the break after it ends the
                 // search even when its version does not match.
-                if (str1 == childNode1.LocalName)
+                if (locationInfoName == locationInfoNode.LocalName)
                 {
-                    string str4 = (string) null;
-                    foreach (XmlNode attribute in childNode1.Attributes)
+                    string version = (string) null;
+                    foreach (XmlNode attribute in locationInfoNode.Attributes)
                     {
-                        if (str3 == attribute.LocalName)
+                        if (versionName == attribute.LocalName)
                         {
-                            str4 = attribute.Value;
+                            version = attribute.Value;
                             break;
                         }
                     }
                     // Only version "1.0" entries are read; any other version means no path is
                     // found.
-                    if ("1.0" == str4)
+                    if ("1.0" == version)
                     {
-                        foreach (XmlNode childNode2 in childNode1.ChildNodes)
+                        foreach (XmlNode valueNode in locationInfoNode.ChildNodes)
                         {
-                            if (str2 == childNode2.LocalName)
+                            if (valueName == valueNode.LocalName)
                             {
-                                string cipherText = childNode2.InnerText;
+                                string cipherText = valueNode.InnerText;
                                 string clearText = (string) null;
                                 // A failed decryption, for example one made with another exe's
                                 // password, skips the entry rather than aborting the search.
                                 if (BamLocationInfoProvider.DecryptString(cipherText, decryptionPassword, out clearText))
                                 {
-                                    string[] strArray = clearText.Split(chArray);
+                                    string[] entryParts = clearText.Split(separator);
                                     // The clear text must be exactly "exeName|path". The name must
                                     // match ignoring case, and extra pipes cause the entry to be
                                     // rejected.
-                                    if (2 == strArray.Length && parentExeName.Equals(strArray[0].Trim(), StringComparison.OrdinalIgnoreCase))
+                                    if (2 == entryParts.Length && parentExeName.Equals(entryParts[0].Trim(), StringComparison.OrdinalIgnoreCase))
                                     {
-                                        bamLocationPath = strArray[1].Trim();
+                                        bamLocationPath = entryParts[1].Trim();
                                         locationPathFromXml = true;
                                         break;
                                     }
@@ -130,7 +130,7 @@ public class BamLocationInfoProvider
     [return: MarshalAs(UnmanagedType.U1)]
     private static bool GetBamLocationPathFromInstallationManager(string parentExeName, out string bamLocationPath)
     {
-        string path2_1 = (string) null;
+        string installationSetPath = (string) null;
         bool locationPathFromManager = false;
         bamLocationPath = (string) null;
         try
@@ -140,16 +140,16 @@ public class BamLocationInfoProvider
             if (parentExeName.ToLower().StartsWith("python") || parentExeName.ToLower().StartsWith("nunit") || parentExeName.ToLower().StartsWith("caldemo"))
             {
                 string variable = "INSTALLATIONSET_UNDER_TEST";
-                string path2_2 = "Main\\bin";
-                path2_1 = Environment.GetEnvironmentVariable(variable);
-                if (!string.IsNullOrEmpty(path2_1))
+                string binSubfolder = "Main\\bin";
+                installationSetPath = Environment.GetEnvironmentVariable(variable);
+                if (!string.IsNullOrEmpty(installationSetPath))
                 {
-                    string path2_3 = Path.Combine(path2_1, path2_2);
-                    bamLocationPath = path2_3;
+                    string binPath = Path.Combine(installationSetPath, binSubfolder);
+                    bamLocationPath = binPath;
                     // Falls back to the installation root when it has no Main\bin subfolder; true
                     // only if the chosen folder exists.
-                    if (!Directory.Exists(path2_3))
-                        bamLocationPath = path2_1;
+                    if (!Directory.Exists(binPath))
+                        bamLocationPath = installationSetPath;
                     locationPathFromManager = Directory.Exists(bamLocationPath);
                 }
             }
