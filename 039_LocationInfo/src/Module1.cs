@@ -84,7 +84,7 @@ internal unsafe partial class Module1
     internal static unsafe bool GetBamApiDllFullName(sbyte* szBamApiDllFullName)
     {
         bool flag = false;
-        string bamLocationPath = (string) null;
+        string bamLocationPath = null;
         // A false result leaves the caller's buffer untouched, so it must not be read unless true
         // is returned.
         if (torneTec.BusAccess.LocationInfo.BamLocationInfoProvider.GetBamLocation(out bamLocationPath))
@@ -132,7 +132,7 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static unsafe int DoNothing(void* cookie)
     {
-        GC.KeepAlive((object) int.MaxValue);
+        GC.KeepAlive(int.MaxValue);
         return 0;
     }
 
@@ -160,7 +160,7 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static unsafe void InitializeDefaultAppDomain(LanguageSupport* t)
     {
-        Module1.SetExceptionMessage((LanguageSupport*) t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        Module1.SetExceptionMessage(t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         Module1.CallIntoDefaultDomain();
     }
 
@@ -168,7 +168,7 @@ internal unsafe partial class Module1
     [DebuggerStepThrough]
     internal static unsafe void InitializeUninitializer(LanguageSupport* t)
     {
-        Module1.SetExceptionMessage((LanguageSupport*) t, "The C++ module failed to load during registration for the unload events.\n");
+        Module1.SetExceptionMessage(t, "The C++ module failed to load during registration for the unload events.\n");
         Module1.RegisterModuleUninitializer(new EventHandler(Module1.DomainUnload));
     }
 
@@ -229,19 +229,19 @@ internal unsafe partial class Module1
         }
         catch
         {
-            Module1.ThrowNestedModuleLoadException(innerException, (Exception) null);
+            Module1.ThrowNestedModuleLoadException(innerException, null);
         }
     }
 
     [SecurityCritical]
     internal static unsafe LanguageSupport* CreateLanguageSupport(LanguageSupport* t)
     {
-        Module1.AllocHandle((LanguageSupport*) t);
+        Module1.AllocHandle(t);
         return t;
     }
 
     [SecurityCritical]
-    internal static unsafe void DestroyLanguageSupport(LanguageSupport* t) => Module1.FreeHandle((LanguageSupport*) t);
+    internal static unsafe void DestroyLanguageSupport(LanguageSupport* t) => Module1.FreeHandle(t);
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SecurityCritical]
@@ -256,7 +256,7 @@ internal unsafe partial class Module1
         {
             // The message is set before each stage so that a failure reports the stage that was
             // running when it happened.
-            Module1.SetExceptionMessage((LanguageSupport*) t, "The C++ module failed to load.\n");
+            Module1.SetExceptionMessage(t, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
@@ -268,21 +268,21 @@ internal unsafe partial class Module1
                 Interlocked.Increment(ref Module1.initializedDomainCount);
                 flag = true;
             }
-            Module1.InitializeInDomain((LanguageSupport*) t);
+            Module1.InitializeInDomain(t);
         }
         catch (Exception ex)
         {
             if (flag)
-                Module1.Cleanup((LanguageSupport*) t, ex);
+                Module1.Cleanup(t, ex);
             // Cleanup's own failures arrive as a nested exception; otherwise the stored stage
             // message is rethrown with the cause.
-            Module1.ThrowModuleLoadException(Module1.GetExceptionMessage((LanguageSupport*) t), ex);
+            Module1.ThrowModuleLoadException(Module1.GetExceptionMessage(t), ex);
         }
         catch
         {
             if (flag)
-                Module1.Cleanup((LanguageSupport*) t, (Exception) null);
-            Module1.ThrowModuleLoadException(Module1.GetExceptionMessage((LanguageSupport*) t), (Exception) null);
+                Module1.Cleanup(t, null);
+            Module1.ThrowModuleLoadException(Module1.GetExceptionMessage(t), null);
         }
     }
 
@@ -300,7 +300,7 @@ internal unsafe partial class Module1
     internal static unsafe LanguageSupport* SetExceptionMessage(LanguageSupport* t, string exceptionMessage)
     {
         GCHandle gcHandle = (GCHandle) new IntPtr(*(long*) t);
-        gcHandle.Target = (object) exceptionMessage;
+        gcHandle.Target = exceptionMessage;
         return t;
     }
 
@@ -320,7 +320,7 @@ internal unsafe partial class Module1
     internal static unsafe LanguageSupport* AllocHandle(LanguageSupport* t)
     {
         // The handle starts with a null target; SetExceptionMessage fills it in later.
-        IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+        IntPtr handlePtr = (IntPtr) GCHandle.Alloc(null);
         *(long*) t = (long) handlePtr;
         return t;
     }
@@ -352,7 +352,7 @@ internal unsafe partial class Module1
     {
         if (!Module1.HasLock())
         {
-            Module1.SetLockObject((object) new object());
+            Module1.SetLockObject(new object());
             // The count restarts at zero whenever a new lock object is created, so the increment
             // below makes it 1.
             Module1.lockRefCount = 0;

@@ -12,12 +12,12 @@ public class BamLocationInfoProvider
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool GetBamLocation(out string bamApiDllFullName)
     {
-        string bamLocationPath = (string) null;
+        string bamLocationPath = null;
         bool bamLocation = false;
-        bamApiDllFullName = (string) null;
+        bamApiDllFullName = null;
         try
         {
-            bamLocationPath = (string) null;
+            bamLocationPath = null;
             // Both sources are keyed on the host executable's file name, not on this library's
             // location.
             string parentExeName = Process.GetCurrentProcess().MainModule.FileName;
@@ -61,7 +61,7 @@ public class BamLocationInfoProvider
         out string bamLocationPath)
     {
         bool locationPathFromXml = false;
-        bamLocationPath = (string) null;
+        bamLocationPath = null;
         try
         {
             string locationInfoName = "LocationInfo";
@@ -71,7 +71,7 @@ public class BamLocationInfoProvider
             XmlDocument xmlDocument = new XmlDocument();
             // Clearing the resolver stops external entities and DTDs from being fetched while the
             // file loads.
-            xmlDocument.XmlResolver = (XmlResolver) null;
+            xmlDocument.XmlResolver = null;
             xmlDocument.Load(xmlFileFullName);
             foreach (XmlNode locationInfoNode in xmlDocument.DocumentElement.ChildNodes)
             {
@@ -79,7 +79,7 @@ public class BamLocationInfoProvider
                 // search even when its version does not match.
                 if (locationInfoName == locationInfoNode.LocalName)
                 {
-                    string version = (string) null;
+                    string version = null;
                     foreach (XmlNode attribute in locationInfoNode.Attributes)
                     {
                         if (versionName == attribute.LocalName)
@@ -97,7 +97,7 @@ public class BamLocationInfoProvider
                             if (valueName == valueNode.LocalName)
                             {
                                 string cipherText = valueNode.InnerText;
-                                string clearText = (string) null;
+                                string clearText = null;
                                 // A failed decryption, for example one made with another exe's
                                 // password, skips the entry rather than aborting the search.
                                 if (BamLocationInfoProvider.DecryptString(cipherText, decryptionPassword, out clearText))
@@ -130,9 +130,9 @@ public class BamLocationInfoProvider
     [return: MarshalAs(UnmanagedType.U1)]
     private static bool GetBamLocationPathFromInstallationManager(string parentExeName, out string bamLocationPath)
     {
-        string installationSetPath = (string) null;
+        string installationSetPath = null;
         bool locationPathFromManager = false;
-        bamLocationPath = (string) null;
+        bamLocationPath = null;
         try
         {
             // Only hosts whose names begin with python, nunit or caldemo use the environment
@@ -164,7 +164,7 @@ public class BamLocationInfoProvider
     private static bool EncryptString(string clearText, string password, out string cipherText)
     {
         bool flag = false;
-        cipherText = (string) null;
+        cipherText = null;
         try
         {
             cipherText = BamLocationInfoCryptography.EncryptString(clearText, password);
@@ -180,7 +180,7 @@ public class BamLocationInfoProvider
     private static bool DecryptString(string cipherText, string password, out string clearText)
     {
         bool flag = false;
-        clearText = (string) null;
+        clearText = null;
         try
         {
             clearText = BamLocationInfoCryptography.DecryptString(cipherText, password);
