@@ -33,10 +33,10 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin.Messages
 			base.DialogFormat = DialogFormat.ErrorLog;
 			// Parameters are added in the order the message text expects; reordering changes the
 			// shown message.
-			AddParameter((object)parameter1);
-			AddParameter((object)parameter2);
-			AddParameter((object)moduleName);
-			AddParameter((object)constraint);
+			AddParameter(parameter1);
+			AddParameter(parameter2);
+			AddParameter(moduleName);
+			AddParameter(constraint);
 		}
 	}
 
@@ -52,11 +52,11 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin.Messages
 			// Unlike the other messages, this one is shown as a dialog instead of only in the
 			// error log.
 			base.DialogFormat = DialogFormat.Dialog;
-			AddParameter((object)parameter1);
-			AddParameter((object)parameter2);
-			AddParameter((object)channelName);
-			AddParameter((object)moduleName);
-			AddParameter((object)constraint);
+			AddParameter(parameter1);
+			AddParameter(parameter2);
+			AddParameter(channelName);
+			AddParameter(moduleName);
+			AddParameter(constraint);
 		}
 	}
 }
