@@ -657,7 +657,7 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
 
         private byte[] GetDiagnosisQueuedOrFromHardware(RapidProPosition position)
         {
-            uint diagBase = 0xB0 + position.Address[0] - 1;
+            uint diagBase = DSRI_BASE + position.Address[0] - 1;
             uint diagLength = (uint) position.Address.Length;
 
             queue.GetQueuedData(position.Layer, position.Slot, diagBase, diagLength);
@@ -847,13 +847,13 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
             {
                 uint slotAddress = position.Address[slotIndex];
                 // cluster read of the module characteristics of size 32
-                byte[] baseAddresses = ReadHardware(position, slotAddress, 0x00, 0x20);
+                byte[] baseAddresses = ReadHardware(position, slotAddress, 0x00, ClusterSize);
 
                 // get the individual base addresses
-                uint specBase = (uint) BitConverter.ToInt16(baseAddresses, 6);
-                uint userBase = (uint) BitConverter.ToInt16(baseAddresses, 10);
-                uint rwBase = (uint) BitConverter.ToInt16(baseAddresses, 12);
-                uint virBase = (uint) BitConverter.ToInt16(baseAddresses, 28);
+                uint specBase = (uint) BitConverter.ToInt16(baseAddresses, SPECIFIC_BASE);
+                uint userBase = (uint) BitConverter.ToInt16(baseAddresses, USER_BASE);
+                uint rwBase = (uint) BitConverter.ToInt16(baseAddresses, SPECIFIC_RW_BASE);
+                uint virBase = (uint) BitConverter.ToInt16(baseAddresses, VIR_BASE);
 
                 tempReadStartAddresses[slotIndex] = new StandardSlotParameters(specBase, userBase, rwBase, virBase);
             }
@@ -906,7 +906,7 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
         {
             RapidProPosition position = (RapidProPosition) module.ModulePosition;
             byte[] signalInversion = ReadHardware(module.ModulePosition, 0x00,
-                0xB0 + position.Address[0] - 1,
+                DSRI_BASE + position.Address[0] - 1,
                 (uint) position.Address.Length);
 
             foreach (var port in module.AllModulePorts)
@@ -997,7 +997,7 @@ namespace torneTec.HostCoreServer.HWSystem.RapidProPlugin
             if (!CompareArray(signalInversion, signalInversionInHardware))
             {
                 invertBlock = new RapidProMemoryClass(module.ModulePosition.Layer, 0x00,
-                    0xB0 + position.Address[0] - 1, signalInversion);
+                    DSRI_BASE + position.Address[0] - 1, signalInversion);
             }
 
             return invertBlock;
