@@ -210,8 +210,7 @@ namespace torneTec.HostCoreServer.ApplicationFrame
         /// <returns>True if no read deny rule for the current user was found, or else False</returns>
         public bool CheckReadAccess(DirectoryInfo directory)
         {
-            // Despite its name, this flag records a denied Read right.
-            bool denyWrite = false;
+            bool denyRead = false;
 
             // A missing folder is created first, because GetAccessControl on a folder that does
             // not exist would throw.
@@ -238,7 +237,7 @@ namespace torneTec.HostCoreServer.ApplicationFrame
                         // If this is a deny rule, check to see if the Read right is denied
                         if ((rule.FileSystemRights & FileSystemRights.Read) == FileSystemRights.Read)
                         {
-                            denyWrite = true; // Deny right is present ... the current user is
+                            denyRead = true; // Deny right is present ... the current user is
                             // denied the right to read in the desired folder
                         }
                     }
@@ -246,7 +245,7 @@ namespace torneTec.HostCoreServer.ApplicationFrame
             }
             // Returns true when access is possible, the reverse of the error-flag convention of
             // the other methods.
-            if(denyWrite == false)
+            if(denyRead == false)
             {
                 return true;
             }
@@ -343,10 +342,9 @@ namespace torneTec.HostCoreServer.ApplicationFrame
         /// <returns>True if an error occurred, else False</returns>
         public bool RemoveFolderAndGetList(string dir, ref string folderList)
         {
-            // The name is misleading: RemoveFolder returns true on failure, so this is the error
-            // flag and the path is added only when removal failed.
-            bool success = RemoveFolder(dir);
-            if (success)
+            // RemoveFolder returns true on failure, so the path is added only when removal failed.
+            bool removalFailed = RemoveFolder(dir);
+            if (removalFailed)
             {
                 // The first entry starts on a new line and later ones are joined by a comma and a
                 // newline, e.g. "\nA, \nB". A null list is treated like a non-empty one and gives
@@ -354,11 +352,11 @@ namespace torneTec.HostCoreServer.ApplicationFrame
                 if (folderList == "")
                 {
                     folderList = "\n" + dir;
-                    return success;
+                    return removalFailed;
                 }
                 folderList = folderList + ", \n" + dir;
             }
-            return success;
+            return removalFailed;
         }
     }
 }
