@@ -248,7 +248,7 @@ internal unsafe partial class Module1
     [DebuggerStepThrough]
     internal static unsafe void Initialize(LanguageSupport* t)
     {
-        bool flag = false;
+        bool countRaised = false;
         // The increment sits in a finally block of a constrained region so that it cannot be
         // interrupted by a thread abort.
         RuntimeHelpers.PrepareConstrainedRegions();
@@ -263,16 +263,15 @@ internal unsafe partial class Module1
             }
             finally
             {
-                // flag records that the count was raised, so the handlers call Cleanup only when
-                // there is an increment to undo.
+                // The handlers call Cleanup only when there is an increment to undo.
                 Interlocked.Increment(ref Module1.initializedDomainCount);
-                flag = true;
+                countRaised = true;
             }
             Module1.InitializeInDomain(t);
         }
         catch (Exception ex)
         {
-            if (flag)
+            if (countRaised)
                 Module1.Cleanup(t, ex);
             // Cleanup's own failures arrive as a nested exception; otherwise the stored stage
             // message is rethrown with the cause.
@@ -280,7 +279,7 @@ internal unsafe partial class Module1
         }
         catch
         {
-            if (flag)
+            if (countRaised)
                 Module1.Cleanup(t, null);
             Module1.ThrowModuleLoadException(Module1.GetExceptionMessage(t), null);
         }
