@@ -84,7 +84,7 @@ internal unsafe partial class Module1
     internal static unsafe bool GetBamApiDllFullName(sbyte* szBamApiDllFullName)
     {
         bool flag = false;
-        string bamLocationPath = (string) null;
+        string bamLocationPath = null;
         // A false result leaves the caller's buffer untouched, so it must not be read unless true
         // is returned.
         if (torneTec.BusAccess.LocationInfo.BamLocationInfoProvider.GetBamLocation(out bamLocationPath))
@@ -92,10 +92,10 @@ internal unsafe partial class Module1
             // The path is converted to the ANSI code page; characters outside it become
             // substitutes, so the copied path may not name the real file.
             IntPtr hglobalAnsi = Marshal.StringToHGlobalAnsi(bamLocationPath);
-            sbyte* utfValueBoolPtr = (sbyte*) ((IntPtr) hglobalAnsi).ToPointer();
+            sbyte* ansiPath = (sbyte*) ((IntPtr) hglobalAnsi).ToPointer();
             // The destination must hold at least 260 bytes (MAX_PATH). A longer path makes
             // strcpy_s fail instead of truncating, yet true is still returned.
-            Module1.strcpy_s(szBamApiDllFullName, 260UL, utfValueBoolPtr);
+            Module1.strcpy_s(szBamApiDllFullName, 260UL, ansiPath);
             // Freed right after the copy; the native buffer keeps its own copy of the bytes.
             Marshal.FreeHGlobal(hglobalAnsi);
             flag = true;
@@ -132,16 +132,16 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static unsafe int DoNothing(void* cookie)
     {
-        GC.KeepAlive((object) int.MaxValue);
+        GC.KeepAlive(int.MaxValue);
         return 0;
     }
 
     [SecuritySafeCritical]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool IsInitialized() => Module1.fi() && !Module1.bo || Module1.fj() && !Module1.bu && Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
+    internal static bool IsInitialized() => Module1.HasPerProcess() && !Module1.perProcessInitialized || Module1.HasNative() && !Module1.defaultDomainNativeInitialized && Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized;
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool GetModuleStateFlag() => Module1.bm;
+    internal static bool GetModuleStateFlag() => Module1.moduleStateFlag;
 
     internal static void ResetInitializedInDomain() => Module1.initializedInDomain = 0;
 
@@ -160,15 +160,15 @@ internal unsafe partial class Module1
     [SecuritySafeCritical]
     internal static unsafe void InitializeDefaultAppDomain(LanguageSupport* t)
     {
-        Module1.SetExceptionMessage((LanguageSupport*) t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        Module1.fm();
+        Module1.SetExceptionMessage(t, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        Module1.CallIntoDefaultDomain();
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     internal static unsafe void InitializeUninitializer(LanguageSupport* t)
     {
-        Module1.SetExceptionMessage((LanguageSupport*) t, "The C++ module failed to load during registration for the unload events.\n");
+        Module1.SetExceptionMessage(t, "The C++ module failed to load during registration for the unload events.\n");
         Module1.RegisterModuleUninitializer(new EventHandler(Module1.DomainUnload));
     }
 
@@ -179,33 +179,33 @@ internal unsafe partial class Module1
     internal static unsafe int NativeExitCallback(void* cookie)
     {
         Module1._exit_callback();
-        Module1.bo = false;
-        if (Module1.br)
+        Module1.perProcessInitialized = false;
+        if (Module1.nativeCrtStartedHere)
         {
             Module1._cexit();
             Module1.__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-            Module1.br = false;
+            Module1.nativeCrtStartedHere = false;
         }
-        Module1.bu = false;
+        Module1.defaultDomainNativeInitialized = false;
         return 0;
     }
 
     [PrePrepareMethod]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SecurityCritical]
-    internal static void DomainUnload(object A_0, EventArgs A_1)
+    internal static void DomainUnload(object sender, EventArgs e)
     {
         // Runs once per domain: the exchange lets only the first unload event through, and a
         // domain that never finished initializing is skipped.
         if (Module1.initializedInDomain == 0 || Interlocked.Exchange(ref Module1.domainUnloadHandled, 1) != 0)
             return;
         // The decrement result is read before the app-exit callbacks run, so only the last domain
-        // to leave does the process-wide teardown in gd.
-        int num = Interlocked.Decrement(ref Module1.bp) == 0 ? 1 : 0;
+        // to leave does the process-wide teardown in UninitializeProcess.
+        int num = Interlocked.Decrement(ref Module1.initializedDomainCount) == 0 ? 1 : 0;
         Module1.InvokeAppExitCallback();
         if (num == 0)
             return;
-        Module1.gd();
+        Module1.UninitializeProcess();
     }
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
@@ -217,38 +217,38 @@ internal unsafe partial class Module1
         {
             // Mirrors DomainUnload so a failed load undoes the increment made in Initialize; any
             // error here is wrapped together with the original one.
-            int num = Interlocked.Decrement(ref Module1.bp) == 0 ? 1 : 0;
+            int num = Interlocked.Decrement(ref Module1.initializedDomainCount) == 0 ? 1 : 0;
             Module1.InvokeAppExitCallback();
             if (num == 0)
                 return;
-            Module1.gd();
+            Module1.UninitializeProcess();
         }
-        catch (Exception ex1)
+        catch (Exception nestedException)
         {
-            Module1.ThrowNestedModuleLoadException(innerException, ex1);
+            Module1.ThrowNestedModuleLoadException(innerException, nestedException);
         }
         catch
         {
-            Module1.ThrowNestedModuleLoadException(innerException, (Exception) null);
+            Module1.ThrowNestedModuleLoadException(innerException, null);
         }
     }
 
     [SecurityCritical]
     internal static unsafe LanguageSupport* CreateLanguageSupport(LanguageSupport* t)
     {
-        Module1.AllocHandle((LanguageSupport*) t);
+        Module1.AllocHandle(t);
         return t;
     }
 
     [SecurityCritical]
-    internal static unsafe void DestroyLanguageSupport(LanguageSupport* t) => Module1.FreeHandle((LanguageSupport*) t);
+    internal static unsafe void DestroyLanguageSupport(LanguageSupport* t) => Module1.FreeHandle(t);
 
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SecurityCritical]
     [DebuggerStepThrough]
     internal static unsafe void Initialize(LanguageSupport* t)
     {
-        bool flag = false;
+        bool countRaised = false;
         // The increment sits in a finally block of a constrained region so that it cannot be
         // interrupted by a thread abort.
         RuntimeHelpers.PrepareConstrainedRegions();
@@ -256,33 +256,32 @@ internal unsafe partial class Module1
         {
             // The message is set before each stage so that a failure reports the stage that was
             // running when it happened.
-            Module1.SetExceptionMessage((LanguageSupport*) t, "The C++ module failed to load.\n");
+            Module1.SetExceptionMessage(t, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
             }
             finally
             {
-                // flag records that the count was raised, so the handlers call Cleanup only when
-                // there is an increment to undo.
-                Interlocked.Increment(ref Module1.bp);
-                flag = true;
+                // The handlers call Cleanup only when there is an increment to undo.
+                Interlocked.Increment(ref Module1.initializedDomainCount);
+                countRaised = true;
             }
-            Module1.ga((LanguageSupport*) t);
+            Module1.InitializeInDomain(t);
         }
         catch (Exception ex)
         {
-            if (flag)
-                Module1.Cleanup((LanguageSupport*) t, ex);
+            if (countRaised)
+                Module1.Cleanup(t, ex);
             // Cleanup's own failures arrive as a nested exception; otherwise the stored stage
             // message is rethrown with the cause.
-            Module1.ThrowModuleLoadException(Module1.GetExceptionMessage((LanguageSupport*) t), ex);
+            Module1.ThrowModuleLoadException(Module1.GetExceptionMessage(t), ex);
         }
         catch
         {
-            if (flag)
-                Module1.Cleanup((LanguageSupport*) t, (Exception) null);
-            Module1.ThrowModuleLoadException(Module1.GetExceptionMessage((LanguageSupport*) t), (Exception) null);
+            if (countRaised)
+                Module1.Cleanup(t, null);
+            Module1.ThrowModuleLoadException(Module1.GetExceptionMessage(t), null);
         }
     }
 
@@ -300,7 +299,7 @@ internal unsafe partial class Module1
     internal static unsafe LanguageSupport* SetExceptionMessage(LanguageSupport* t, string exceptionMessage)
     {
         GCHandle gcHandle = (GCHandle) new IntPtr(*(long*) t);
-        gcHandle.Target = (object) exceptionMessage;
+        gcHandle.Target = exceptionMessage;
         return t;
     }
 
@@ -320,7 +319,7 @@ internal unsafe partial class Module1
     internal static unsafe LanguageSupport* AllocHandle(LanguageSupport* t)
     {
         // The handle starts with a null target; SetExceptionMessage fills it in later.
-        IntPtr handlePtr = (IntPtr) GCHandle.Alloc((object) null);
+        IntPtr handlePtr = (IntPtr) GCHandle.Alloc(null);
         *(long*) t = (long) handlePtr;
         return t;
     }
@@ -336,15 +335,15 @@ internal unsafe partial class Module1
     [DebuggerStepThrough]
     internal static unsafe void SetLockObject(object value)
     {
-        // The old handle value is cleared before gp stores the new lock object.
+        // The old handle value is cleared before AllocLockHandle stores the new lock object.
         Module1.lockHandle = (void*) 0L;
-        Module1.gp(value);
+        Module1.AllocLockHandle(value);
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool HasLock() => Module1.gq() != null;
+    internal static bool HasLock() => Module1.GetLockObject() != null;
 
     [SecurityCritical]
     [DebuggerStepThrough]
@@ -352,7 +351,7 @@ internal unsafe partial class Module1
     {
         if (!Module1.HasLock())
         {
-            Module1.SetLockObject((object) new object());
+            Module1.SetLockObject(new object());
             // The count restarts at zero whenever a new lock object is created, so the increment
             // below makes it 1.
             Module1.lockRefCount = 0;
@@ -364,21 +363,21 @@ internal unsafe partial class Module1
     [DebuggerStepThrough]
     internal static void ReleaseLockRef()
     {
-        // When the last reference goes, gr releases the lock object; calls to Add and Release must
+        // When the last reference goes, FreeLockHandle releases the lock object; calls to Add and Release must
         // be balanced.
         --Module1.lockRefCount;
         if (Module1.lockRefCount != 0)
             return;
-        Module1.gr();
+        Module1.FreeLockHandle();
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static void EnterLock() => Monitor.Enter(Module1.gq());
+    internal static void EnterLock() => Monitor.Enter(Module1.GetLockObject());
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static void ExitLock() => Monitor.Exit(Module1.gq());
+    internal static void ExitLock() => Monitor.Exit(Module1.GetLockObject());
 
     [DebuggerStepThrough]
     [SecurityCritical]
@@ -433,9 +432,9 @@ internal unsafe partial class Module1
         {
             // 256 bytes holds 32 eight-byte function pointers, which gives the size of 32. Begin
             // and end start equal, so the list is empty; the pointer is stored encoded.
-            Module1.dq = (delegate*<void>*) Module1.EncodePointer((void*) Marshal.AllocHGlobal(256).ToPointer());
-            Module1.du = Module1.dq;
-            Module1.dr = 32UL;
+            Module1.__onexitbegin_m = (delegate*<void>*) Module1.EncodePointer((void*) Marshal.AllocHGlobal(256).ToPointer());
+            Module1.__onexitend_m = Module1.__onexitbegin_m;
+            Module1.__exit_list_size = 32UL;
             num = 1;
         }
         return num;
