@@ -80,11 +80,11 @@ namespace torneTec.HostCoreServer.SystemConfiguration
       outerPort.LinkCreated((ILink) mapping);
       if (verbose)
       {
-        string str1 = SystemConfiguration.Translate((IPort) innerPort, TranslatableProperty.PortName);
-        string str2 = SystemConfiguration.Translate((IPort) outerPort, TranslatableProperty.PortName);
+        string innerPortName = SystemConfiguration.Translate((IPort) innerPort, TranslatableProperty.PortName);
+        string outerPortName = SystemConfiguration.Translate((IPort) outerPort, TranslatableProperty.PortName);
         using (MessageWrapper messageWrapper = new MessageWrapper((ushort) 211, (ushort) 39, "System Configuration"))
         {
-          using (messageWrapper.CreateContext((torneTec.Common.MessageHandler.BaseMessage) new MappingCreatedMsg(str1, str2)))
+          using (messageWrapper.CreateContext((torneTec.Common.MessageHandler.BaseMessage) new MappingCreatedMsg(innerPortName, outerPortName)))
           {
             // The state messages are submitted inside the MappingCreatedMsg context, so they
             // appear grouped under it.
@@ -101,7 +101,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
       ICorePort outerPort,
       ILink ignoreLink)
     {
-      bool flag = false;
+      bool extensionMatched = false;
       ICoreCompositeLinkState linkState = (ICoreCompositeLinkState) new CompositeLinkState();
       // Extensions and the fallback run only when the common check returns true. A same-port or
       // duplicate-pair error stops them.
@@ -113,11 +113,11 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         {
           if (key.Matches((IPort) innerPort, (IPort) outerPort))
           {
-            flag = true;
+            extensionMatched = true;
             this.extensions[key].ExtendCheckResults(innerPort, outerPort, ref linkState);
           }
         }
-        if (!flag)
+        if (!extensionMatched)
           LinkManager.FallbackPortCombinationCheck(innerPort, outerPort, ref linkState);
       }
       return linkState;
@@ -145,8 +145,8 @@ namespace torneTec.HostCoreServer.SystemConfiguration
       ILink ignoreLink,
       ref ICoreCompositeLinkState linkState)
     {
-      string str1 = SystemConfiguration.Translate((IPort) innerPort, TranslatableProperty.PortName);
-      string str2 = SystemConfiguration.Translate((IPort) outerPort, TranslatableProperty.PortName);
+      string innerPortName = SystemConfiguration.Translate((IPort) innerPort, TranslatableProperty.PortName);
+      string outerPortName = SystemConfiguration.Translate((IPort) outerPort, TranslatableProperty.PortName);
       // Reference equality of the two ports.
       if (innerPort == outerPort)
       {
@@ -157,7 +157,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
       // ignoreLink lets an existing link be checked again without counting itself as a duplicate.
       if (LinkManager.TryGetLink(innerPort, outerPort, out link) && link != ignoreLink)
       {
-        linkState.Combine(LinkState.Error, (ICoreMessageContainer) new CoreMessageContainer((torneTec.Common.MessageHandler.BaseMessage) new MappingPortsAlreadyMapped(str1, str2)));
+        linkState.Combine(LinkState.Error, (ICoreMessageContainer) new CoreMessageContainer((torneTec.Common.MessageHandler.BaseMessage) new MappingPortsAlreadyMapped(innerPortName, outerPortName)));
         return false;
       }
       // Unlike the earlier errors, the errors from here on keep collecting, so one check can
@@ -169,24 +169,24 @@ namespace torneTec.HostCoreServer.SystemConfiguration
       if (!((IPort) innerPort).MultipleLinksAllowed)
       {
         int num = 0;
-        foreach (ILink link2 in ((IPort) innerPort).Links)
+        foreach (ILink otherLink in ((IPort) innerPort).Links)
         {
-          if (link2 != ignoreLink)
+          if (otherLink != ignoreLink)
             ++num;
         }
         if (num > 0)
-          linkState.Combine(LinkState.Error, (ICoreMessageContainer) new CoreMessageContainer((torneTec.Common.MessageHandler.BaseMessage) new MappingMultiMappingErrorMsg(str1)));
+          linkState.Combine(LinkState.Error, (ICoreMessageContainer) new CoreMessageContainer((torneTec.Common.MessageHandler.BaseMessage) new MappingMultiMappingErrorMsg(innerPortName)));
       }
       if (!((IPort) outerPort).MultipleLinksAllowed)
       {
         int num = 0;
-        foreach (ILink link3 in ((IPort) outerPort).Links)
+        foreach (ILink otherLink in ((IPort) outerPort).Links)
         {
-          if (link3 != ignoreLink)
+          if (otherLink != ignoreLink)
             ++num;
         }
         if (num > 0)
-          linkState.Combine(LinkState.Error, (ICoreMessageContainer) new CoreMessageContainer((torneTec.Common.MessageHandler.BaseMessage) new MappingMultiMappingErrorMsg(str2)));
+          linkState.Combine(LinkState.Error, (ICoreMessageContainer) new CoreMessageContainer((torneTec.Common.MessageHandler.BaseMessage) new MappingMultiMappingErrorMsg(outerPortName)));
       }
       return true;
     }
@@ -196,13 +196,13 @@ namespace torneTec.HostCoreServer.SystemConfiguration
       ICorePort outerPort,
       ref ICoreCompositeLinkState linkState)
     {
-      string str1 = SystemConfiguration.Translate((IPort) innerPort, TranslatableProperty.PortName);
-      string str2 = SystemConfiguration.Translate((IPort) outerPort, TranslatableProperty.PortName);
+      string innerPortName = SystemConfiguration.Translate((IPort) innerPort, TranslatableProperty.PortName);
+      string outerPortName = SystemConfiguration.Translate((IPort) outerPort, TranslatableProperty.PortName);
       // Without an extension, a link is valid only from a SubBlock to a Port, InputPort or
       // OutputPort block in that order, and only when both ports share a direction.
       if (LinkManager.BlocksAreAdjacent(((IPort) innerPort).MainBlock, ((IPort) outerPort).MainBlock) && ((IPort) innerPort).Direction == ((IPort) outerPort).Direction)
         return;
-      linkState.Combine(LinkState.Error, (ICoreMessageContainer) new CoreMessageContainer((torneTec.Common.MessageHandler.BaseMessage) new MappingPortCombinationErrorMsg(str1, str2)));
+      linkState.Combine(LinkState.Error, (ICoreMessageContainer) new CoreMessageContainer((torneTec.Common.MessageHandler.BaseMessage) new MappingPortCombinationErrorMsg(innerPortName, outerPortName)));
     }
 
     internal static string GetPortDirection(IPort port)
@@ -230,12 +230,12 @@ namespace torneTec.HostCoreServer.SystemConfiguration
       link = (ILink) null;
       if (((IPort) innerPort).Links == null)
         return false;
-      foreach (ILink link1 in ((IPort) innerPort).Links)
+      foreach (ILink existingLink in ((IPort) innerPort).Links)
       {
         // Matches either orientation, so a reversed pair still counts as already mapped.
-        if (link1.InnerPort == innerPort && link1.OuterPort == outerPort || link1.InnerPort == outerPort && link1.OuterPort == innerPort)
+        if (existingLink.InnerPort == innerPort && existingLink.OuterPort == outerPort || existingLink.InnerPort == outerPort && existingLink.OuterPort == innerPort)
         {
-          link = link1;
+          link = existingLink;
           return true;
         }
       }
@@ -368,41 +368,41 @@ namespace torneTec.HostCoreServer.SystemConfiguration
     /// </summary>
     private void AddViaExternalWiringConnectedPorts(IPort port, ref Dictionary<IPort, bool> affectedPortSet)
     {
-      IBucket bucket1 = this.systemConfig.ConsistencyInspector.GetBucket(BucketType.Inner);
-      IBucket bucket2 = this.systemConfig.ConsistencyInspector.GetBucket(BucketType.Outer);
+      IBucket innerBucket = this.systemConfig.ConsistencyInspector.GetBucket(BucketType.Inner);
+      IBucket outerBucket = this.systemConfig.ConsistencyInspector.GetBucket(BucketType.Outer);
       List<INode> nodes = new List<INode>(1);
       IBucket byType;
       bool returnOuter;
       switch (port.MainBlock.Component)
       {
         case ComponentType.HardwareResourceAllocation:
-          nodes.Add(bucket1.CreateNodeObject(((ICorePort) port).GetId()));
+          nodes.Add(innerBucket.CreateNodeObject(((ICorePort) port).GetId()));
           byType = this.systemConfig.ConsistencyInspector.GetBucket(BucketType.Outer);
           returnOuter = true;
           break;
         case ComponentType.OutputSignalProcessing:
-          nodes.Add(bucket2.CreateNodeObject(((ICorePort) port).GetId()));
+          nodes.Add(outerBucket.CreateNodeObject(((ICorePort) port).GetId()));
           byType = this.systemConfig.ConsistencyInspector.GetBucket(BucketType.Inner);
           returnOuter = false;
           break;
         default:
           return;
       }
-      ICoreSystemConfigurationComponent component1 = (ICoreSystemConfigurationComponent) this.systemConfig.GetComponent(ComponentType.HardwareResourceAllocation);
-      ICoreSystemConfigurationComponent component2 = (ICoreSystemConfigurationComponent) this.systemConfig.GetComponent(ComponentType.OutputSignalProcessing);
+      ICoreSystemConfigurationComponent resourceAllocationComponent = (ICoreSystemConfigurationComponent) this.systemConfig.GetComponent(ComponentType.HardwareResourceAllocation);
+      ICoreSystemConfigurationComponent outputProcessingComponent = (ICoreSystemConfigurationComponent) this.systemConfig.GetComponent(ComponentType.OutputSignalProcessing);
       foreach (INode connectedNode in this.systemConfig.ConsistencyInspector.GetConnectedNodes((IEnumerable<INode>) nodes, (IBucket) byType, returnOuter))
       {
         // The parent bucket decides which component to look up the connected node's id in. Ids
         // with no port there are ignored.
-        if (connectedNode.Parent == bucket1)
+        if (connectedNode.Parent == innerBucket)
         {
-          IPort outerPort = component1.GetOuterPort(connectedNode.Id);
+          IPort outerPort = resourceAllocationComponent.GetOuterPort(connectedNode.Id);
           if (outerPort != null)
             affectedPortSet[outerPort] = true;
         }
-        else if (connectedNode.Parent == bucket2)
+        else if (connectedNode.Parent == outerBucket)
         {
-          IPort innerPort = component2.GetInnerPort(connectedNode.Id);
+          IPort innerPort = outputProcessingComponent.GetInnerPort(connectedNode.Id);
           if (innerPort != null)
             affectedPortSet[innerPort] = true;
         }

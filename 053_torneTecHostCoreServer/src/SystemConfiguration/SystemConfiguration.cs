@@ -1633,7 +1633,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
             INode moduleFirstNode = moduleBucket.CreateNodeObject(((ICorePort)devicePort).GetId());
             List<NodeConnection> moduleUsedConnections = new List<NodeConnection>();
             IEnumerable<INode> passedModuleNodes = Inspector.CollectConnection(moduleBucket, hwBucket, false, new List<INode>(new INode[] { moduleFirstNode }), ref moduleUsedConnections);
-            Dictionary<IPin, bool> result1 = new Dictionary<IPin, bool>();
+            Dictionary<IPin, bool> foundPins = new Dictionary<IPin, bool>();
             foreach (NodeConnection connection in moduleUsedConnections)
                 foreach (INode node in connection.TargetNodes)
                     if (node.Parent == hwBucket)
@@ -1641,22 +1641,22 @@ namespace torneTec.HostCoreServer.SystemConfiguration
                         // A node id with no matching pin in any hardware channel is skipped.
                         IPin pin = FindPin(node.Id);
                         if (pin != null)
-                            result1[pin] = true;
+                            foundPins[pin] = true;
                     }
 
 
-            List<IPort> result2 = new List<IPort>();
+            List<IPort> foundPorts = new List<IPort>();
             foreach (INode node in passedModuleNodes)
             {
                 if (node.Parent == moduleBucket)
                 {
                     ICorePort port = subComponents[ComponentType.DeviceTopology].GetInnerPort(node.Id);
                     if (port != null && port != devicePort)
-                        result2.Add(port);
+                        foundPorts.Add(port);
                 }
             }
-            connectorPins = result1.Keys;
-            devicePorts = result2;
+            connectorPins = foundPins.Keys;
+            devicePorts = foundPorts;
         }
 
         public void GetConnectorPinConnections(IPin connectorPin, out IEnumerable<IPin> connectorPins, out IEnumerable<IPort> devicePorts)
@@ -1667,17 +1667,17 @@ namespace torneTec.HostCoreServer.SystemConfiguration
             INode moduleFirstNode = hwBucket.CreateNodeObject(connectorPin.Id);
             List<NodeConnection> moduleUsedConnections = new List<NodeConnection>();
             IEnumerable<INode> passedModuleNodes = Inspector.CollectConnection(hwBucket, moduleBucket, true, new List<INode>(new INode[] { moduleFirstNode }), ref moduleUsedConnections);
-            Dictionary<IPort, bool> result2 = new Dictionary<IPort, bool>();
+            Dictionary<IPort, bool> foundPorts = new Dictionary<IPort, bool>();
             foreach (NodeConnection connection in moduleUsedConnections)
                 foreach (INode node in connection.TargetNodes)
                     if (node.Parent == moduleBucket)
                     {
                         IPort port = subComponents[ComponentType.DeviceTopology].GetInnerPort(node.Id);
                         if (port != null)
-                            result2[port] = true;
+                            foundPorts[port] = true;
                     }
 
-            List<IPin> result1 = new List<IPin>();
+            List<IPin> foundPins = new List<IPin>();
             foreach (INode node in passedModuleNodes)
             {
                 if (node.Parent == hwBucket)
@@ -1687,11 +1687,11 @@ namespace torneTec.HostCoreServer.SystemConfiguration
                     // list are not removed, while the port result is deduplicated through a
                     // dictionary.
                     if (pin != null && pin != connectorPin)
-                        result1.Add(pin);
+                        foundPins.Add(pin);
                 }
             }
-            devicePorts = result2.Keys;
-            connectorPins = result1;
+            devicePorts = foundPorts.Keys;
+            connectorPins = foundPins;
         }
 
         private IPin FindPin(string id)
@@ -1816,11 +1816,11 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
             lock (syncRoot)
             {
-                ICorePort innerPort0 = (ICorePort)innerPort;
-                ICorePort outerPort0 = (ICorePort)outerPort;
-                SwapPortsIfNecessary(ref innerPort0, ref outerPort0);
+                ICorePort coreInnerPort = (ICorePort)innerPort;
+                ICorePort coreOuterPort = (ICorePort)outerPort;
+                SwapPortsIfNecessary(ref coreInnerPort, ref coreOuterPort);
                 // null means no existing link is ignored in the check.
-                ICoreCompositeLinkState nstate = linkManager.CheckPortCombination(innerPort0, outerPort0, null);
+                ICoreCompositeLinkState nstate = linkManager.CheckPortCombination(coreInnerPort, coreOuterPort, null);
                 return nstate.CombinedState;
             }
         }
@@ -1851,10 +1851,10 @@ namespace torneTec.HostCoreServer.SystemConfiguration
 
             lock (syncRoot)
             {
-                ICorePort innerPort0 = (ICorePort)innerPort;
-                ICorePort outerPort0 = (ICorePort)outerPort;
-                SwapPortsIfNecessary(ref innerPort0, ref outerPort0);
-                ICoreCompositeLinkState nstate = linkManager.CheckPortCombination(innerPort0, outerPort0, ignoreLink);
+                ICorePort coreInnerPort = (ICorePort)innerPort;
+                ICorePort coreOuterPort = (ICorePort)outerPort;
+                SwapPortsIfNecessary(ref coreInnerPort, ref coreOuterPort);
+                ICoreCompositeLinkState nstate = linkManager.CheckPortCombination(coreInnerPort, coreOuterPort, ignoreLink);
 
                 // copy all information to a public representative
                 List<string> list = new List<string>();
@@ -1879,10 +1879,10 @@ namespace torneTec.HostCoreServer.SystemConfiguration
                 // With no link manager, the method returns null and raises no event.
                 if (linkManager != null)
                 {
-                    ICorePort innerPort0 = innerPort as ICorePort;
-                    ICorePort outerPort0 = outerPort as ICorePort;
-                    SwapPortsIfNecessary(ref innerPort0, ref outerPort0);
-                    ILink link = linkManager.CreateLink(innerPort0, outerPort0, true);
+                    ICorePort coreInnerPort = innerPort as ICorePort;
+                    ICorePort coreOuterPort = outerPort as ICorePort;
+                    SwapPortsIfNecessary(ref coreInnerPort, ref coreOuterPort);
+                    ILink link = linkManager.CreateLink(coreInnerPort, coreOuterPort, true);
                     ConfigurationElementsChangedEventArgs args = new ConfigurationElementsChangedEventArgs(new List<ISignalChainElement>(new ISignalChainElement[] { link }), null);
                     OnConfigurationElementsChanges(args);
                     return link;
