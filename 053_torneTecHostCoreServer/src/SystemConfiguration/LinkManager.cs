@@ -68,7 +68,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
     /// </summary>
     internal ILink CreateLink(ICorePort innerPort, ICorePort outerPort, bool verbose)
     {
-      ICoreCompositeLinkState combinedLinkState = this.CheckPortCombination(innerPort, outerPort, (ILink) null);
+      ICoreCompositeLinkState combinedLinkState = this.CheckPortCombination(innerPort, outerPort, null);
       LinkState combinedState = combinedLinkState.CombinedState;
       Mapping mapping = new Mapping(innerPort, outerPort, combinedState, this);
       // Both ports must know the link before LinkCreated is called, so a callback on either port
@@ -221,13 +221,13 @@ namespace torneTec.HostCoreServer.SystemConfiguration
         case SignalDirection.Reference:
           return "Reference";
         default:
-          return (string) null;
+          return null;
       }
     }
 
     private static bool TryGetLink(ICorePort innerPort, ICorePort outerPort, out ILink link)
     {
-      link = (ILink) null;
+      link = null;
       if (((IPort) innerPort).Links == null)
         return false;
       foreach (ILink existingLink in ((IPort) innerPort).Links)
@@ -390,7 +390,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
       }
       ICoreSystemConfigurationComponent resourceAllocationComponent = (ICoreSystemConfigurationComponent) this.systemConfig.GetComponent(ComponentType.HardwareResourceAllocation);
       ICoreSystemConfigurationComponent outputProcessingComponent = (ICoreSystemConfigurationComponent) this.systemConfig.GetComponent(ComponentType.OutputSignalProcessing);
-      foreach (INode connectedNode in this.systemConfig.ConsistencyInspector.GetConnectedNodes((IEnumerable<INode>) nodes, (IBucket) byType, returnOuter))
+      foreach (INode connectedNode in this.systemConfig.ConsistencyInspector.GetConnectedNodes((IEnumerable<INode>) nodes, byType, returnOuter))
       {
         // The parent bucket decides which component to look up the connected node's id in. Ids
         // with no port there are ignored.

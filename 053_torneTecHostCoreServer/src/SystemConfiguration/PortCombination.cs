@@ -19,7 +19,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
     public bool Matches(IPort p1, IPort p2)
     {
       // Both orders are tried, so (A, B) matches ports given as B then A.
-      return this.t1.IsInstanceOfType((object) p1) && this.t2.IsInstanceOfType((object) p2) || this.t2.IsInstanceOfType((object) p1) && this.t1.IsInstanceOfType((object) p2);
+      return this.t1.IsInstanceOfType(p1) && this.t2.IsInstanceOfType(p2) || this.t2.IsInstanceOfType(p1) && this.t1.IsInstanceOfType(p2);
     }
   }
 }
