@@ -250,9 +250,9 @@ namespace torneTec.HostCoreServer.SystemConfiguration
     private void BlockChangedEventListener(object sender, BlockChangedEventArgs args)
     {
       Dictionary<ILink, bool> alreadyUpdated = new Dictionary<ILink, bool>();
-      // Tests bit value 4 of the BlockModifications flags. Only added ports lead to re-checking
+      // Tests the AddedPorts flag of the BlockModifications. Only added ports lead to re-checking
       // their links.
-      if (4 == (4 & (int) args.BlockModifications))
+      if ((args.BlockModifications & BlockModification.AddedPorts) == BlockModification.AddedPorts)
       {
         foreach (IPort modifiedPort in args.ModifiedPorts)
         {
