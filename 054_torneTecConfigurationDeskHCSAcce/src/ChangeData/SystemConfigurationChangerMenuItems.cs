@@ -324,12 +324,12 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
         return;
       }
   
-      GeneralMenuItem item2 = new GeneralMenuItem("ShowPropertiesDialog", "HCSAccess.AddConfigureMenuItem", dynEnv);
-      item2.Name = "dsShowConfigureDialog";
-      item2.AccessibleName = item2.Name;
-      item2.AccessibleDescription = "ShowPropertiesDialog";
+      GeneralMenuItem menuItem = new GeneralMenuItem("ShowPropertiesDialog", "HCSAccess.AddConfigureMenuItem", dynEnv);
+      menuItem.Name = "dsShowConfigureDialog";
+      menuItem.AccessibleName = menuItem.Name;
+      menuItem.AccessibleDescription = "ShowPropertiesDialog";
   
-      item2.Click += delegate (object s, EventArgs e)
+      menuItem.Click += delegate (object s, EventArgs e)
       {
         foreach (object toBeConfigured in checkedItems)
         {
@@ -343,11 +343,11 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       };
   
       // This is evaluated once, at menu build time.
-      item2.Enabled = checkedItems.Count > 0;
+      menuItem.Enabled = checkedItems.Count > 0;
       // The icon functor is invoked without a null check, so it must be set before this menu is
       // built.
-      SetPropertyMenuIconFunctor(item2);
-      MenuHelper.AddMenuItem(menu, item2);
+      SetPropertyMenuIconFunctor(menuItem);
+      MenuHelper.AddMenuItem(menu, menuItem);
     }
   
     /// <summary>
@@ -530,12 +530,12 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
         return;
       }
   
-      GeneralMenuItem item2 = new GeneralMenuItem("DeleteFromTopology", "AddDeleteFromTopologyMenuItem", dynEnv);
-      item2.Name = "dsDeleteFromTopology";
-      item2.AccessibleName = item2.Name;
-      item2.AccessibleDescription = "DeleteFromTopology";
+      GeneralMenuItem menuItem = new GeneralMenuItem("DeleteFromTopology", "AddDeleteFromTopologyMenuItem", dynEnv);
+      menuItem.Name = "dsDeleteFromTopology";
+      menuItem.AccessibleName = menuItem.Name;
+      menuItem.AccessibleDescription = "DeleteFromTopology";
   
-      item2.Click += delegate (object s, EventArgs e)
+      menuItem.Click += delegate (object s, EventArgs e)
       {
         // With confirmation on, deletion proceeds only on an explicit YES.
         if (confirmDelete)
@@ -564,7 +564,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
   
       // Enablement is re-evaluated whenever the menu asks, using the same rule as the click
       // handler.
-      item2.EnabledFunctor = () =>
+      menuItem.EnabledFunctor = () =>
       {
         foreach (object item in items)
         {
@@ -579,7 +579,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
         return false;
       };
   
-      MenuHelper.AddMenuItem(menu, item2);
+      MenuHelper.AddMenuItem(menu, menuItem);
     }
   
     /// <summary>
@@ -1281,17 +1281,17 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
         return sCEs;
       }
   
-      List<ISignalChainElement> items2 = new List<ISignalChainElement>();
+      List<ISignalChainElement> signalChainElements = new List<ISignalChainElement>();
   
       foreach (object obj in items)
       {
         if (obj is ISignalChainElement sCE)
         {
-          items2.Add(sCE);
+          signalChainElements.Add(sCE);
         }
       }
   
-      return items2;
+      return signalChainElements;
     }
   
     /// <summary>
