@@ -429,9 +429,9 @@ namespace torneTec.ConfigurationDesk.ViewManager
 				}
 				return;
 			case UpdatePropertiesType.ProjectDatabase:
-				foreach (string propertyName2 in BackstageViewStartPageData.ProjectDatabaseProperties)
+				foreach (string propertyName in BackstageViewStartPageData.ProjectDatabaseProperties)
 				{
-					this.OnPropertyChanged(propertyName2);
+					this.OnPropertyChanged(propertyName);
 				}
 				return;
 			default:
@@ -566,11 +566,11 @@ namespace torneTec.ConfigurationDesk.ViewManager
 		{
 			// A cookie of 0 marks a sink that was never advised, so Unadvise runs only for live
 			// subscriptions and clears the point and cookie to avoid unadvising twice.
-			if (this.recentProjectExperimentConnectionPoint != null && this.recentProjectExperimentConnectionPointCockie != 0)
+			if (this.recentProjectExperimentConnectionPoint != null && this.recentProjectExperimentConnectionPointCookie != 0)
 			{
-				this.recentProjectExperimentConnectionPoint.Unadvise(this.recentProjectExperimentConnectionPointCockie);
+				this.recentProjectExperimentConnectionPoint.Unadvise(this.recentProjectExperimentConnectionPointCookie);
 				this.recentProjectExperimentConnectionPoint = null;
-				this.recentProjectExperimentConnectionPointCockie = 0;
+				this.recentProjectExperimentConnectionPointCookie = 0;
 			}
 			if (this.projectManagerConnectionPoint != null && this.projectManagerConnectionPointCookie != 0)
 			{
@@ -588,7 +588,7 @@ namespace torneTec.ConfigurationDesk.ViewManager
 		{
 			if (this.recentProjectExperimentConnectionPoint != null)
 			{
-				this.recentProjectExperimentConnectionPoint.Advise(this, out this.recentProjectExperimentConnectionPointCockie);
+				this.recentProjectExperimentConnectionPoint.Advise(this, out this.recentProjectExperimentConnectionPointCookie);
 			}
 			if (this.projectManagerConnectionPoint != null)
 			{
@@ -608,22 +608,22 @@ namespace torneTec.ConfigurationDesk.ViewManager
 				IStrings recentExperiments = this.ProjectManager.RecentExperiments;
 				IStrings recentExperimentsSavedDates = this.ProjectManager.RecentExperimentsSavedDates;
 				IStrings recentExperimentsOpenDates = this.ProjectManager.RecentExperimentsOpenDates;
-				int num = 0;
-				IEnumerator enumerator = recentExperimentsSavedDates.GetEnumerator();
-				enumerator.Reset();
-				enumerator.MoveNext();
-				IEnumerator enumerator2 = recentExperimentsOpenDates.GetEnumerator();
-				enumerator2.Reset();
-				enumerator2.MoveNext();
+				int index = 0;
+				IEnumerator savedDatesEnumerator = recentExperimentsSavedDates.GetEnumerator();
+				savedDatesEnumerator.Reset();
+				savedDatesEnumerator.MoveNext();
+				IEnumerator openDatesEnumerator = recentExperimentsOpenDates.GetEnumerator();
+				openDatesEnumerator.Reset();
+				openDatesEnumerator.MoveNext();
 				foreach (string path in recentExperiments)
 				{
-					this.RecentProjectExperimentCollection.Add(new RecentProjectExperiment(path, num, (string)enumerator.Current, (string)enumerator2.Current));
-					num++;
-					enumerator.MoveNext();
-					enumerator2.MoveNext();
+					this.RecentProjectExperimentCollection.Add(new RecentProjectExperiment(path, index, (string)savedDatesEnumerator.Current, (string)openDatesEnumerator.Current));
+					index++;
+					savedDatesEnumerator.MoveNext();
+					openDatesEnumerator.MoveNext();
 					// Stops after RecentExperimentListSize entries; with size 5 and 8 stored
 					// paths, indices 0 to 4 are added.
-					if (num >= this.RecentProjectExperimentCollectionSize)
+					if (index >= this.RecentProjectExperimentCollectionSize)
 					{
 						break;
 					}
@@ -652,22 +652,22 @@ namespace torneTec.ConfigurationDesk.ViewManager
 				if (null != executingAssembly)
 				{
 					string directoryName = Path.GetDirectoryName(executingAssembly.Location);
-					Assembly assembly = Assembly.LoadFile(Path.Combine(directoryName, "DMCore.dll"));
-					Assembly assembly2 = Assembly.LoadFile(Path.Combine(directoryName, "XDeskDMProjectConnection.dll"));
-					Dictionary<string, Assembly> dictionary = new Dictionary<string, Assembly>();
+					Assembly dmCoreAssembly = Assembly.LoadFile(Path.Combine(directoryName, "DMCore.dll"));
+					Assembly projectConnectionAssembly = Assembly.LoadFile(Path.Combine(directoryName, "XDeskDMProjectConnection.dll"));
+					Dictionary<string, Assembly> loadedAssemblies = new Dictionary<string, Assembly>();
 					Stack<Assembly> stack = new Stack<Assembly>();
-					stack.Push(assembly);
-					stack.Push(assembly2);
+					stack.Push(dmCoreAssembly);
+					stack.Push(projectConnectionAssembly);
 					while (stack.Count > 0)
 					{
-						Assembly assembly3 = stack.Pop();
-						foreach (AssemblyName assemblyName in assembly3.GetReferencedAssemblies())
+						Assembly referencingAssembly = stack.Pop();
+						foreach (AssemblyName assemblyName in referencingAssembly.GetReferencedAssemblies())
 						{
-							if (!dictionary.ContainsKey(assemblyName.FullName))
+							if (!loadedAssemblies.ContainsKey(assemblyName.FullName))
 							{
-								Assembly assembly4 = Assembly.Load(assemblyName);
-								dictionary.Add(assemblyName.FullName, assembly4);
-								stack.Push(assembly4);
+								Assembly referencedAssembly = Assembly.Load(assemblyName);
+								loadedAssemblies.Add(assemblyName.FullName, referencedAssembly);
+								stack.Push(referencedAssembly);
 							}
 						}
 					}
@@ -698,7 +698,7 @@ namespace torneTec.ConfigurationDesk.ViewManager
 
 		private IConnectionPoint projectManagerConnectionPoint;
 
-		private int recentProjectExperimentConnectionPointCockie;
+		private int recentProjectExperimentConnectionPointCookie;
 
 		private int projectManagerConnectionPointCookie;
 

@@ -68,13 +68,13 @@ namespace torneTec.ConfigurationDesk.ViewManager
 					{
 						// The factory builds the window lazily when the ribbon first asks for it,
 						// and it stores the window in a field.
-						Func<int, object> frameFactory = delegate(int x)
+						Func<int, object> openFrameFactory = delegate(int x)
 						{
 							this.openBackstageWindow = new OpenBackstageWindow(this.componentSite);
 							this.openBackstageWindow.StartupCompleted();
 							return this.openBackstageWindow;
 						};
-						e.AddRibbonBackstageWindow(55190, frameFactory);
+						e.AddRibbonBackstageWindow(55190, openFrameFactory);
 					}
 					catch (Exception ex)
 					{
@@ -85,57 +85,57 @@ namespace torneTec.ConfigurationDesk.ViewManager
 					}
 					try
 					{
-						Func<int, object> frameFactory2 = delegate(int x)
+						Func<int, object> saveAsFrameFactory = delegate(int x)
 						{
 							this.saveAsBackstageWindow = new SaveAsBackstageWindow(this.componentSite);
 							this.saveAsBackstageWindow.StartupCompleted();
 							return this.saveAsBackstageWindow;
 						};
-						e.AddRibbonBackstageWindow(55191, frameFactory2);
+						e.AddRibbonBackstageWindow(55191, saveAsFrameFactory);
 					}
-					catch (Exception ex2)
+					catch (Exception ex)
 					{
-						BackstageWrapper.SubmitMessage("AddRibbonFailed", "BackstageSaveAs", ex2.Message);
-						throw ex2;
+						BackstageWrapper.SubmitMessage("AddRibbonFailed", "BackstageSaveAs", ex.Message);
+						throw ex;
 					}
 					try
 					{
-						Func<int, object> frameFactory3 = delegate(int x)
+						Func<int, object> newFrameFactory = delegate(int x)
 						{
 							this.newBackstageWindow = new NewBackstageWindow(this.componentSite);
 							this.newBackstageWindow.StartupCompleted();
 							return this.newBackstageWindow;
 						};
-						e.AddRibbonBackstageWindow(55193, frameFactory3);
+						e.AddRibbonBackstageWindow(55193, newFrameFactory);
 					}
-					catch (Exception ex3)
+					catch (Exception ex)
 					{
-						BackstageWrapper.SubmitMessage("AddRibbonFailed", "BackstageNew", ex3.Message);
-						throw ex3;
+						BackstageWrapper.SubmitMessage("AddRibbonFailed", "BackstageNew", ex.Message);
+						throw ex;
 					}
 					try
 					{
-						Func<int, object> frameFactory4 = delegate(int x)
+						Func<int, object> recentlyUsedFrameFactory = delegate(int x)
 						{
 							this.recentlyUsedBackstageWindow = new RecentlyUsedBackstageWindow(this.componentSite);
 							this.recentlyUsedBackstageWindow.StartupCompleted();
 							return this.recentlyUsedBackstageWindow;
 						};
-						e.AddRibbonBackstageWindow(55192, frameFactory4);
+						e.AddRibbonBackstageWindow(55192, recentlyUsedFrameFactory);
 					}
-					catch (Exception ex4)
+					catch (Exception ex)
 					{
-						BackstageWrapper.SubmitMessage("AddRibbonFailed", "BackstageRecentlyUsed", ex4.Message);
-						throw ex4;
+						BackstageWrapper.SubmitMessage("AddRibbonFailed", "BackstageRecentlyUsed", ex.Message);
+						throw ex;
 					}
 					try
 					{
 						StartPageManager.Initialize(e);
 					}
-					catch (Exception ex5)
+					catch (Exception ex)
 					{
-						BackstageWrapper.SubmitMessage("ErrorInitializeStartPage", null, ex5.Message);
-						throw ex5;
+						BackstageWrapper.SubmitMessage("ErrorInitializeStartPage", null, ex.Message);
+						throw ex;
 					}
 				}
 			}

@@ -147,10 +147,10 @@ namespace torneTec.ConfigurationDesk.ViewManager
 				action.DoOp(action.Name);
 				return;
 			}
-			IAction action2 = this.GetAction(CloseProjectAndApplication);
-			if (action2 != null)
+			IAction closeAction = this.GetAction(CloseProjectAndApplication);
+			if (closeAction != null)
 			{
-				action2.DoOp(action2.Name);
+				closeAction.DoOp(closeAction.Name);
 			}
 			// Loading is skipped if a project is still active after the close action ran.
 			if (!BackstageViewStartPageData.Instance.IsActiveProjectAvailable)
