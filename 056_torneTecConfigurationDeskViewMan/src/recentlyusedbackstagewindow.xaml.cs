@@ -122,7 +122,7 @@ namespace torneTec.ConfigurationDesk.ViewManager
     {
       // Clearing the selection first means the SelectedIndex test below is always true, so "P"
       // always lands on the first row.
-      this.dataGridProjectExperiment.SelectedItem = (object) null;
+      this.dataGridProjectExperiment.SelectedItem = null;
       switch (key)
       {
         case Key.P:
@@ -201,7 +201,7 @@ namespace torneTec.ConfigurationDesk.ViewManager
     {
       this.componentSite.Disconnect -= new EventHandler<EventArgs>(this.ComponentSite_Disconnect);
       this.componentSite.Application.DocumentCommands.RecentFilesChanged -= new EventHandler<EventArgs>(this.DocumentCommands_RecentFilesChanged);
-      this.componentSite = (IFrameComponentSite) null;
+      this.componentSite = null;
     }
 
     private void DocumentCommands_RecentFilesChanged(object sender, EventArgs e) => this.BuildRecentFiles();
@@ -231,7 +231,7 @@ namespace torneTec.ConfigurationDesk.ViewManager
         return;
       if (BackstageWrapper.Instance.GetIsEnabledForCommand(40701))
         this.site.CloseBackstage();
-      this.dataGridProjectExperiment.SelectedItem = (object) null;
+      this.dataGridProjectExperiment.SelectedItem = null;
       BackstageWrapper.Instance.ExecuteProjectApplicationCommand(40701, selectedItem.Index);
     }
 
@@ -241,7 +241,7 @@ namespace torneTec.ConfigurationDesk.ViewManager
         return;
       if (BackstageWrapper.Instance.GetIsEnabledForCommand(40701))
         this.site.CloseBackstage();
-      this.dataGridProjectExperiment.SelectedItem = (object) null;
+      this.dataGridProjectExperiment.SelectedItem = null;
       BackstageWrapper.Instance.ExecuteProjectApplicationCommand(40701, selectedItem.Index);
     }
 
@@ -253,7 +253,7 @@ namespace torneTec.ConfigurationDesk.ViewManager
         return;
       if (BackstageWrapper.Instance.GetIsEnabledForCommand(40701))
         this.site.CloseBackstage();
-      this.dataGridProjectExperiment.SelectedItem = (object) null;
+      this.dataGridProjectExperiment.SelectedItem = null;
       BackstageWrapper.Instance.ExecuteProjectApplicationCommand(40701, selectedItem.Index);
     }
 
@@ -263,7 +263,7 @@ namespace torneTec.ConfigurationDesk.ViewManager
       object sender,
       DependencyPropertyChangedEventArgs e)
     {
-      this.dataGridProjectExperiment.SelectedItem = (object) null;
+      this.dataGridProjectExperiment.SelectedItem = null;
       FocusManager.SetFocusedElement(FocusManager.GetFocusScope((DependencyObject) this), (IInputElement) this.dataGridProjectExperiment);
     }
 

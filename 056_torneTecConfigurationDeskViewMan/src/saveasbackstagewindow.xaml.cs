@@ -78,16 +78,16 @@ namespace torneTec.ConfigurationDesk.ViewManager
       switch (key)
       {
         case Key.B:
-          this.BackupProject_Click((object) null, (RoutedEventArgs) null);
+          this.BackupProject_Click(null, null);
           break;
         case Key.E:
-          this.ExportExperiment_Click((object) null, (RoutedEventArgs) null);
+          this.ExportExperiment_Click(null, null);
           break;
         case Key.D:
-          this.SubmitDatabase_Click((object) null, (RoutedEventArgs) null);
+          this.SubmitDatabase_Click(null, null);
           break;
         case Key.P:
-          this.ProjectAs_Click((object) null, (RoutedEventArgs) null);
+          this.ProjectAs_Click(null, null);
           break;
       }
     }
