@@ -438,10 +438,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.XMLInterpreter
 
             IArrangement workingView = GetWorkingView(node);
 
-            ISystemConfiguration systemConfiguration1 = systemConfiguration;
-
-
-            SystemConfigurationChangerMenuItems.AddTemporaryWorkingViewOperationsSubMenu(retVal, GetDynEnv(node, "AddTemporaryWorkingViewOperationsSubMenu"), sender, eA, workingView, GetReadSelection(node), systemConfiguration1);
+            SystemConfigurationChangerMenuItems.AddTemporaryWorkingViewOperationsSubMenu(retVal, GetDynEnv(node, "AddTemporaryWorkingViewOperationsSubMenu"), sender, eA, workingView, GetReadSelection(node), systemConfiguration);
 
             return retVal;
         }
