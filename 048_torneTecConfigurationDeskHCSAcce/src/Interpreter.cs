@@ -367,9 +367,9 @@ namespace torneTec.ConfigurationDesk.HCSAccess.XMLInterpreter
             // Defaults to "Value" when no TranslatableProperty is given.
             string prop = GetStringAttribute(node, "TranslatableProperty", "Value");
 
-            bool readOnly1 = GetBoolAttribute(node, "ReadOnly", false);
+            bool propertyReadOnly = GetBoolAttribute(node, "ReadOnly", false);
             bool noTranslator = GetBoolAttribute(node, "NoTranslator", false);
-            return PropertyProvider<object>.DataModelProperty(pathList, prop, withAssociateValue, readOnly1, noTranslator);
+            return PropertyProvider<object>.DataModelProperty(pathList, prop, withAssociateValue, propertyReadOnly, noTranslator);
         }
 
         private object ValuePropInterpreter(XmlNode node)
@@ -919,19 +919,19 @@ namespace torneTec.ConfigurationDesk.HCSAccess.XMLInterpreter
                 return null;
             }
 
-            object o1 = children[0];
-            object o2 = children[1];
+            object outerChild = children[0];
+            object innerChild = children[1];
 
             ConcatProperties<object, object, object> retProp = null;
 
-            IProperty<object, object> p1 = GetAsProperty(o1);
-            IProperty<object, object> p2 = GetAsProperty(o2);
+            IProperty<object, object> outerProperty = GetAsProperty(outerChild);
+            IProperty<object, object> innerProperty = GetAsProperty(innerChild);
 
-            if (p1 != null && p2 != null)
+            if (outerProperty != null && innerProperty != null)
             {
                 retProp = new ConcatProperties<object, object, object>();
-                retProp.SetOuterProperty(p1);
-                retProp.SetInnerProperty(p2);
+                retProp.SetOuterProperty(outerProperty);
+                retProp.SetInnerProperty(innerProperty);
             }
             return retProp;
         }
@@ -1502,16 +1502,16 @@ namespace torneTec.ConfigurationDesk.HCSAccess.XMLInterpreter
 
                 SetBrushs(node, eD);
 
-                ExtendedDictionary<object, object> eD2 = new ExtendedDictionary<object, object>();
+                ExtendedDictionary<object, object> createdBrushes = new ExtendedDictionary<object, object>();
 
-                // Brushes are made once here. Later changes to eD do not reach eD2.
+                // Brushes are made once here. Later changes to eD do not reach createdBrushes.
                 foreach (object obj in eD.Keys)
                 {
-                    eD2[obj] = eD[obj].CreateBrush();
+                    createdBrushes[obj] = eD[obj].CreateBrush();
                 }
 
                 SimpleProperty<object, object> p = new SimpleProperty<object, object>();
-                p.GetterFunction = eD2;
+                p.GetterFunction = createdBrushes;
                 p.SetValueTypeFunction(delegate(object t)
                                            {
                                                return null;
@@ -1889,10 +1889,10 @@ namespace torneTec.ConfigurationDesk.HCSAccess.XMLInterpreter
         /// </summary>
         private object SimpleTreeInitiallyExpandedFunctorInterpreter(XmlNode node)
         {
-            int expandDepth1 = SimpleInterpreter.GetIntAttribute(node, "Depth", 1);
+            int expandDepth = SimpleInterpreter.GetIntAttribute(node, "Depth", 1);
             return new Functor<Pair<int, object>, bool>(delegate(Pair<int, object> p)
                                                        {
-                                                           return p.First < expandDepth1;
+                                                           return p.First < expandDepth;
                                                        });
         }
 
