@@ -215,12 +215,12 @@ namespace torneTec.HostCoreServer.HWSystem.Legacy
         /// </summary>
         internal static IConsistentNode GetNode(INode node)
         {
-            IConsistentNode node1;
-            if (node is IDataModelNode node2)
-                node1 = node2.ConsistentNode;
+            IConsistentNode consistentNode;
+            if (node is IDataModelNode dataModelNode)
+                consistentNode = dataModelNode.ConsistentNode;
             else
-                node1 = null;
-            return node1;
+                consistentNode = null;
+            return consistentNode;
         }
         #region IGeneralConfigBlock Members
 
@@ -325,9 +325,9 @@ namespace torneTec.HostCoreServer.HWSystem.Legacy
                 {
                     node.Add(new ReadOnlyValue(value.Name, value.Unit, value.Enabled, value.Value));
                 }
-                else if (element is IConsistentNode value1)
+                else if (element is IConsistentNode childNode)
                 {
-                    var newNode = CopyDataModelAsReadonly(value1);
+                    var newNode = CopyDataModelAsReadonly(childNode);
                     node.Add(newNode);
                 }
             }
@@ -350,11 +350,11 @@ namespace torneTec.HostCoreServer.HWSystem.Legacy
                     // adds it again, so copying the same tree twice subscribes twice.
                     value.ActionEvent += value_ActionEvent;
                 }
-                else if (element is IConsistentNode value1)
+                else if (element is IConsistentNode childNode)
                 {
                     // Nested nodes are copied without any event subscription, so only first-level
                     // values are hooked.
-                    var newNode = CopyDataModelAsReadonly(value1);
+                    var newNode = CopyDataModelAsReadonly(childNode);
                     node.Add(newNode);
                 }
             }
@@ -383,9 +383,9 @@ namespace torneTec.HostCoreServer.HWSystem.Legacy
                     if (topologyValue.TryGetValue(path, out IConsistentValue newValue))
                         ((IConsistentValueInternal)newValue).SetValue(value.Value);
                 }
-                else if (element is IConsistentNode value1)
+                else if (element is IConsistentNode childNode)
                 {
-                    CopyDataModelValues(value1, topologyValue);
+                    CopyDataModelValues(childNode, topologyValue);
                 }
             }
         }
@@ -413,9 +413,9 @@ namespace torneTec.HostCoreServer.HWSystem.Legacy
                         }
                     }
                 }
-                else if (element is IConsistentNode value1)
+                else if (element is IConsistentNode childNode)
                 {
-                    CopyDataModelValuesAndCreateNewIfMissing(value1, topologyValue);
+                    CopyDataModelValuesAndCreateNewIfMissing(childNode, topologyValue);
                 }
             }
         }
