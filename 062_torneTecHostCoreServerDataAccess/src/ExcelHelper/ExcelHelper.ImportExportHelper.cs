@@ -330,14 +330,14 @@ namespace torneTec.HostCoreServer.DataAccess.ExcelHelper
             // The row is cleared from the data start column to the sheet's last column.
             // The last column's cell is taken from the sheet, so any column count is supported.
             object cell2Reference = sheet.Cells[dataStartRow, sheet.Columns.Count];
-            var cell1 = sheet.Range[cell1Reference, cell2Reference];
-            cell1.ClearContents();
-            cell1.ClearFormats();
+            var dataStartRowRange = sheet.Range[cell1Reference, cell2Reference];
+            dataStartRowRange.ClearContents();
+            dataStartRowRange.ClearFormats();
             // clear contents and formats 
             cell1Reference = dataStartColumnCh +sheet.Rows.Count.ToString();
             cell2Reference = sheet.Cells[sheet.Rows.Count, sheet.Columns.Count];
-            var cell2 = sheet.Range[cell1Reference,cell2Reference];
-            var cells = excelApp.Range[cell1, cell2] as Excel.Range;
+            var lastRowRange = sheet.Range[cell1Reference,cell2Reference];
+            var cells = excelApp.Range[dataStartRowRange, lastRowRange] as Excel.Range;
             cells.ClearContents();
 
             cells.ClearFormats();
