@@ -25,9 +25,8 @@ namespace torneTec.ConfigurationDesk.ViewManager
 			{
 				// Creation happens under a lock so that concurrent first callers share one
 				// instance.
-				object obj = BackstageWrapper.s_lockObject;
 				BackstageWrapper result;
-				lock (obj)
+				lock (BackstageWrapper.s_lockObject)
 				{
 					if (BackstageWrapper.s_Instance == null)
 					{
