@@ -263,16 +263,14 @@ namespace torneTec.HostCoreServer.SystemConfiguration.Consistency
 			int found = 0;
 			int expected = 0;
 
-			IEnumerable<INode> s = start;
-			IEnumerable<INode> t = target;
-			foreach (INode parent in s)
+			foreach (INode parent in start)
 			{
 				if (startNode.Parent == traceBus && startNode.Equals(parent))
 					continue;
 
 				// Get the next connected port port. If a port a connected to the source port,
 				// all other ports also will be connected to the target port.
-				foreach (INode curTarget in t)
+				foreach (INode curTarget in target)
 				{
 					if (targetNode.Parent == traceBus && targetNode.Equals(curTarget))
 						continue;
