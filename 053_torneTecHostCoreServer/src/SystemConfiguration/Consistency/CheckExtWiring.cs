@@ -307,15 +307,15 @@ namespace torneTec.HostCoreServer.SystemConfiguration.Consistency
 			// incomplete. Zero expected with zero found is reported as open.
 			if (expected != 0 && found == expected)
 			{
-				IBucket target1 = targetNode.Parent;
+				IBucket targetBucket = targetNode.Parent;
 				// When both ends are in the same bucket, the leftover check is aimed at the other
 				// bucket.
 				if (targetNode.Parent == proc && startNode.Parent == proc)
-					target1 = traceBus;
+					targetBucket = traceBus;
 				else if (targetNode.Parent == traceBus && startNode.Parent == traceBus)
-					target1 = proc;
+					targetBucket = proc;
 
-				if (CheckDisconnectedLines(startNode, targetNode, new List<INode>(GetConnectedNodes(startSet, target1, clockwise))))
+				if (CheckDisconnectedLines(startNode, targetNode, new List<INode>(GetConnectedNodes(startSet, targetBucket, clockwise))))
 				{
 					linkState.Combine(LinkState.NotFullyConnected, (ICoreMessageContainer)new CoreMessageContainer((BaseMessage)new MappingExtWiringMismatch()));
 				}
@@ -401,20 +401,20 @@ namespace torneTec.HostCoreServer.SystemConfiguration.Consistency
 	/// </summary>
 	internal class NodeConnection
 	{
-		readonly List<INode> map1;
-		readonly List<INode> map2;
+		readonly List<INode> sourceNodes;
+		readonly List<INode> targetNodes;
 
-		internal NodeConnection(ICollection<INode> e1, ICollection<INode> e2)
+		internal NodeConnection(ICollection<INode> sources, ICollection<INode> targets)
 		{
-			map1 = FillList(e1);
-			map2 = FillList(e2);
+			sourceNodes = FillList(sources);
+			targetNodes = FillList(targets);
 		}
 
 		public override string ToString()
 		{
 			string e = "";
 			bool first = true;
-			foreach (INode n in map1)
+			foreach (INode n in sourceNodes)
 			{
 				if (first)
 					first = false;
@@ -424,7 +424,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration.Consistency
 			}
 			e += ";";
 			first = true;
-			foreach (INode n in map2)
+			foreach (INode n in targetNodes)
 			{
 				if (first)
 					first = false;
@@ -457,7 +457,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration.Consistency
 			get
 			{
 				// Returns a copy, so callers cannot change the stored lists.
-				return map1.ToArray();
+				return sourceNodes.ToArray();
 			}
 		}
 
@@ -465,7 +465,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration.Consistency
 		{
 			get
 			{
-				return map2.ToArray();
+				return targetNodes.ToArray();
 			}
 		}
 
