@@ -25,9 +25,8 @@ namespace torneTec.ConfigurationDesk.ViewManager
 			{
 				// Creation happens under a lock so that concurrent first callers share one
 				// instance.
-				object obj = BackstageWrapper.s_lockObject;
 				BackstageWrapper result;
-				lock (obj)
+				lock (BackstageWrapper.s_lockObject)
 				{
 					if (BackstageWrapper.s_Instance == null)
 					{
@@ -147,10 +146,10 @@ namespace torneTec.ConfigurationDesk.ViewManager
 				action.DoOp(action.Name);
 				return;
 			}
-			IAction action2 = this.GetAction(CloseProjectAndApplication);
-			if (action2 != null)
+			IAction closeAction = this.GetAction(CloseProjectAndApplication);
+			if (closeAction != null)
 			{
-				action2.DoOp(action2.Name);
+				closeAction.DoOp(closeAction.Name);
 			}
 			// Loading is skipped if a project is still active after the close action ran.
 			if (!BackstageViewStartPageData.Instance.IsActiveProjectAvailable)
