@@ -13,7 +13,7 @@ namespace torneTec.HtmlViewComponent
         /// </summary>
         internal static void DefineCommands(IFrameComponentSite site)
         {
-            RefreshDocument = site.GetCommand(34901);
+            RefreshDocument = site.GetCommand(Id.Command.RefreshDocument);
             RefreshDocument.Caption = Resources.RefreshDocumentCommandCaption;
             RefreshDocument.Tooltip = Resources.RefreshDocumentCommandTooltip;
             RefreshDocument.Description = Resources.RefreshDocumentCommandDescription;

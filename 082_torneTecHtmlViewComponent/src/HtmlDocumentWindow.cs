@@ -75,7 +75,7 @@ namespace torneTec.HtmlViewComponent
             if ((m.Msg == WmKeyDown) && (m.WParam == VkF1) &&
                 (ModifierKeys == Keys.None))
             {
-                HtmlViewComponent.OpenContextHelp(34900);
+                HtmlViewComponent.OpenContextHelp(Id.HelpTopic.HtmlViewHelp);
                 // Returning true marks the key handled so the browser does not show its own help.
                 return true;
             }
@@ -123,7 +123,7 @@ namespace torneTec.HtmlViewComponent
             WindowSite = site;
             keyboardContext = site.CreateKeyboardContext("HtmlDocument");
             site.Caption = Resources.DefaultHtmlDocumentCaption;
-            site.HelpID = 34900;
+            site.HelpID = Id.HelpTopic.HtmlViewHelp;
 
             var command = new FrameCommandBinding(site.PredefinedCommands.DocumentClose);
             command.Executed += OnDocumentCloseExecuted;
