@@ -49,7 +49,7 @@ namespace torneTec.BusAccess.Can
         /// </summary>
         internal byte[] _Data { get
 {
-return __Data ?? (__Data = new byte[64]);
+return __Data ?? (__Data = new byte[Constants.MaxDataLength]);
 }
  }
 

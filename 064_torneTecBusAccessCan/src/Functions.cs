@@ -526,7 +526,7 @@ namespace torneTec.BusAccess.Can
         public static ErrorCode ReadReceiveQueueAndDeactivateChannel(int channelHandle, out CanMessage[] canMessagesArray)
         {
             // Without a level query the capacity is fixed at 0x8000 (32768) messages.
-            uint canMessagesCount = 0x8000;
+            uint canMessagesCount = Constants.MaxRxQueueSize;
             // This allocation is replaced by the out assignment in the called overload, so only
             // the capacity value matters.
             canMessagesArray = new CanMessage[canMessagesCount];
@@ -548,14 +548,14 @@ namespace torneTec.BusAccess.Can
         public static ErrorCode GetErrorText(ErrorCode errorCode, out string errorText)
         {
             // Output buffer of 0x800 characters for the error text.
-            errorText = new string(' ', 0x800);
+            errorText = new string(' ', Constants.MaxTextLength);
             return _GetErrorText(errorCode, ref errorText);
         }
         
         public static ErrorCode GetLastVendorSpecificError(int channelHandle, out int vendorErrorCode, out string vendorErrorText)
         {
             // Output buffer of 0x800 characters for the vendor error text.
-            vendorErrorText = new string(' ', 0x800);
+            vendorErrorText = new string(' ', Constants.MaxTextLength);
             return _GetLastVendorSpecificError(channelHandle, out vendorErrorCode, ref vendorErrorText);
         }
 
