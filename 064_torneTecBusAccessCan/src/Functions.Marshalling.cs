@@ -9,8 +9,7 @@ namespace torneTec.BusAccess.Can
         {
             fixed (void* vendorsCount_ = &vendorsCount)
             {
-                var errorCode = (ErrorCode)DSCAN_GetSupportedVendorsCount_(vendorsCount_);
-                return errorCode;
+                return (ErrorCode)DSCAN_GetSupportedVendorsCount_(vendorsCount_);
             }
         }
 
@@ -34,10 +33,9 @@ namespace torneTec.BusAccess.Can
             fixed (void* channelsCount_ = &channelsCount)
             fixed (void* additionalSearchAttributesArray_ = additionalSearchAttributesArray)
             {
-                var errorCode = (ErrorCode)DSCAN_GetAvailableChannelsCount_(channelsCount_,
-                                                                            additionalSearchAttributesCount,
-                                                                            additionalSearchAttributesArray_);
-                return errorCode;
+                return (ErrorCode)DSCAN_GetAvailableChannelsCount_(channelsCount_,
+                                                                   additionalSearchAttributesCount,
+                                                                   additionalSearchAttributesArray_);
             }
         }
 
@@ -124,20 +122,18 @@ namespace torneTec.BusAccess.Can
         public static ErrorCode InitChannel(int channelHandle, int receiveQueueSize, uint baudrate, bool silentMode, BitTimingParameters? bitTimingParameters = null)
         {
             var bitTimingParameters_ = bitTimingParameters.GetValueOrDefault();
-            var errorCode = (ErrorCode)DSCAN_InitChannel_(channelHandle,
-                                                          receiveQueueSize,
-                                                          baudrate,
-                                                          silentMode,
-                                                          bitTimingParameters.HasValue ? &bitTimingParameters_ : null);
-            return errorCode;
+            return (ErrorCode)DSCAN_InitChannel_(channelHandle,
+                                                 receiveQueueSize,
+                                                 baudrate,
+                                                 silentMode,
+                                                 bitTimingParameters.HasValue ? &bitTimingParameters_ : null);
         }
 
         public static ErrorCode GetBusInfo(int channelHandle, out BusInfo busInfo)
         {
             fixed (void* busInfo_ = &busInfo)
             {
-                var errorCode = (ErrorCode)DSCAN_GetBusInfo_(channelHandle, busInfo_);
-                return errorCode;
+                return (ErrorCode)DSCAN_GetBusInfo_(channelHandle, busInfo_);
             }
         }
 
@@ -145,8 +141,7 @@ namespace torneTec.BusAccess.Can
         {
             fixed (void* channelCapabilities_ = &channelCapabilities)
             {
-                var errorCode = (ErrorCode)DSCAN_GetChannelCapabilities_(channelHandle, channelCapabilities_);
-                return errorCode;
+                return (ErrorCode)DSCAN_GetChannelCapabilities_(channelHandle, channelCapabilities_);
             }
         }
 
@@ -154,8 +149,7 @@ namespace torneTec.BusAccess.Can
         {
             fixed (void* receiveQueueLevel_ = &receiveQueueLevel)
             {
-                var errorCode = (ErrorCode)DSCAN_GetReceiveQueueLevel_(channelHandle, receiveQueueLevel_);
-                return errorCode;
+                return (ErrorCode)DSCAN_GetReceiveQueueLevel_(channelHandle, receiveQueueLevel_);
             }
         }
 
@@ -190,8 +184,7 @@ namespace torneTec.BusAccess.Can
                 canMessagesArray[i].__MarshalTo(ref canMessagesArray__[i]);
             fixed (void* canMessagesArray_ = canMessagesArray__)
             {
-                var errorCode = (ErrorCode)DSCAN_TransmitMessages_(channelHandle, canMessagesCount, canMessagesArray_);
-                return errorCode;
+                return (ErrorCode)DSCAN_TransmitMessages_(channelHandle, canMessagesCount, canMessagesArray_);
             }
         }
 
@@ -216,12 +209,11 @@ namespace torneTec.BusAccess.Can
             fixed (void* code_ = &code)
             fixed (void* mask_ = &mask)
             {
-                var errorCode = (ErrorCode)DSCAN_CalculateAcceptanceFilter_(canIdentifiersArray_,
-                                                                            canIdentifiersCount,
-                                                                            (int)canIdentifiersType,
-                                                                            code_,
-                                                                            mask_);
-                return errorCode;
+                return (ErrorCode)DSCAN_CalculateAcceptanceFilter_(canIdentifiersArray_,
+                                                                   canIdentifiersCount,
+                                                                   (int)canIdentifiersType,
+                                                                   code_,
+                                                                   mask_);
             }
         }
 
@@ -230,8 +222,7 @@ namespace torneTec.BusAccess.Can
             fixed (void* dataBytes_ = dataBytes)
             fixed (void* busStatistics_ = &busStatistics)
             {
-                var errorCode = (ErrorCode)DSCAN_EncodeBusStatistics_(dataBytes_, busStatistics_);
-                return errorCode;
+                return (ErrorCode)DSCAN_EncodeBusStatistics_(dataBytes_, busStatistics_);
             }
         }
     }

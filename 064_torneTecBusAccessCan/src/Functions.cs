@@ -152,26 +152,22 @@ namespace torneTec.BusAccess.Can
 
         public static ErrorCode ActivateChannel(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_ActivateChannel_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_ActivateChannel_(channelHandle);
         }
 
         public static ErrorCode UnregisterChannel(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_UnregisterChannel_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_UnregisterChannel_(channelHandle);
         }
 
         public static ErrorCode DeactivateChannel(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_DeactivateChannel_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_DeactivateChannel_(channelHandle);
         }
 
         public static ErrorCode ResetHardwareTime(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_ResetHardwareTime_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_ResetHardwareTime_(channelHandle);
         }
         
         /// <summary>
@@ -222,29 +218,25 @@ namespace torneTec.BusAccess.Can
 
         public static ushort ConvertByteCountToDlc(ushort byteCount)
         {
-            var dLC = DSCAN_ConvertByteCountToDlc_(byteCount);
-            return dLC;
+            return DSCAN_ConvertByteCountToDlc_(byteCount);
         }
 
         public static ErrorCode EnableBusStatistics(int channelHandle, bool enable)
         {
-            var result = (ErrorCode)DSCAN_EnableBusStatistics_(channelHandle,
-                                                               enable);
-            return result;
+            return (ErrorCode)DSCAN_EnableBusStatistics_(channelHandle,
+                                                         enable);
         }
 
         public static ushort ConvertDlcToByteCount(ushort dLC)
         {
-            var byteCount = DSCAN_ConvertDlcToByteCount_(dLC);
-            return byteCount;
+            return DSCAN_ConvertDlcToByteCount_(dLC);
         }
 
         public static ErrorCode SetEventNotification(int channelHandle, IntPtr eventHandle, uint receiveQueueLevel)
         {
-            var errorCode = (ErrorCode)DSCAN_SetEventNotification_(channelHandle,
-                                                                   eventHandle.ToPointer(),
-                                                                   receiveQueueLevel);
-            return errorCode;
+            return (ErrorCode)DSCAN_SetEventNotification_(channelHandle,
+                                                          eventHandle.ToPointer(),
+                                                          receiveQueueLevel);
         }
 
         public static ErrorCode SetAcceptance(
@@ -254,26 +246,23 @@ namespace torneTec.BusAccess.Can
             uint extendedCanIdentifiersCode,
             uint extendedCanIdentifiersMask)
         {
-            var errorCode = (ErrorCode)DSCAN_SetAcceptance_(
+            return (ErrorCode)DSCAN_SetAcceptance_(
                 channelHandle,
                 standardCanIdentifiersCode,
                 standardCanIdentifiersMask,
                 extendedCanIdentifiersCode,
                 extendedCanIdentifiersMask);
-            return errorCode;
         }
 
         public static ErrorCode FlushReceiveQueue(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_FlushReceiveQueue_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_FlushReceiveQueue_(channelHandle);
         }
 
         public static ErrorCode SetChannelOutput(int channelHandle, bool silentMode)
         {
-            var errorCode = (ErrorCode)DSCAN_SetChannelOutput_(channelHandle,
-                                                               silentMode);
-            return errorCode;
+            return (ErrorCode)DSCAN_SetChannelOutput_(channelHandle,
+                                                      silentMode);
         }
 
         /// <summary>
@@ -311,15 +300,13 @@ namespace torneTec.BusAccess.Can
 
         public static ErrorCode SetTransmitAcknowledge(int channelHandle, bool transmitAcknowledge)
         {
-            var errorCode = (ErrorCode)DSCAN_SetTransmitAcknowledge_(channelHandle,
-                                                                     transmitAcknowledge);
-            return errorCode;
+            return (ErrorCode)DSCAN_SetTransmitAcknowledge_(channelHandle,
+                                                            transmitAcknowledge);
         }
 
         public static ErrorCode FlushTransmitQueue(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_FlushTransmitQueue_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_FlushTransmitQueue_(channelHandle);
         }
 
         /// <summary>
