@@ -323,8 +323,7 @@ namespace torneTec.HostCoreServer.HWSystem
 
             private static RapidProPosition CopyModulePosition(RapidProPosition pos, string s)
             {
-                pos = new RapidProPosition(pos.System, pos.Rack, pos.Layer, pos.Board, pos.Slot, pos.Address, pos.DSNumber, pos.Variant, pos.BoardType, s);
-                return pos;
+                return new RapidProPosition(pos.System, pos.Rack, pos.Layer, pos.Board, pos.Slot, pos.Address, pos.DSNumber, pos.Variant, pos.BoardType, s);
             }
 
             private IHardwareObject CreateBoard(IHardwareObject parent)
