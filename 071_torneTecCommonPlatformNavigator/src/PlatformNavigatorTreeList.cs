@@ -3058,8 +3058,7 @@ namespace torneTec.Common.PlatformNavigator
 			else
 			{
 				// Runs the same method on the UI thread and returns its result.
-				String[] invData = myTreeControl.Invoke(new PlNavSelectedNode(SelectedDevice)) as String[];
-				return invData;
+				return myTreeControl.Invoke(new PlNavSelectedNode(SelectedDevice)) as String[];
 			}
 
 			return deviceName;
