@@ -90,8 +90,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Legacy
 
         public ICNComponent CreateMCComponent(IList<MCComponentPart> mcComponentParts)
         {
-            ICNComponent mccomponent = new CNComponent(mcComponentParts, this);
-            return mccomponent;
+            return new CNComponent(mcComponentParts, this);
         }
 
         /// <summary>
