@@ -61,8 +61,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         /// <returns></returns>
         public MCComponentPart GetMCCompPart(string name, string baseFunc, string typeName, uint startPinNo, uint nameIndex, uint numberOfChannels, uint startChan, PortType sigType, PortDirection sigDir)
         {
-            MCComponentPart ret = new MCComponentPart { Name = name, BaseFunc = baseFunc, TypeName = typeName, StartPinNo = startPinNo, NameIndex = nameIndex, NumberOfChannels = numberOfChannels, StartChan = startChan, SigType = sigType, SigDir = sigDir };
-            return ret;
+            return new MCComponentPart { Name = name, BaseFunc = baseFunc, TypeName = typeName, StartPinNo = startPinNo, NameIndex = nameIndex, NumberOfChannels = numberOfChannels, StartChan = startChan, SigType = sigType, SigDir = sigDir };
         }
 
 
