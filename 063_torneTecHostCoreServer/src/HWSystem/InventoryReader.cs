@@ -135,7 +135,7 @@ namespace torneTec.HostCoreServer.HWSystem
                 {
                     mObject = createObject(parent);
 
-                    if (classLookup(dsim_entry_t.structID) == 512)
+                    if ((ID)classLookup(dsim_entry_t.structID) == ID.DSIM_SYSTEM_STRUCT_ID)
                     {
                         this.topology = (ITopology)mObject;
                     }
@@ -389,7 +389,7 @@ namespace torneTec.HostCoreServer.HWSystem
             {
                 INode version = dmData.GetNode("Version");
 
-                if (specialLookup(dsim_entry_t.structID) == 1281)
+                if ((ID)specialLookup(dsim_entry_t.structID) == ID.DSIM_RPCU_BOARD_STRUCT_ID)
                 {
                     AddVersionToDm(version, "IoPlFwVer", specialLookup(dsim_rpcu_board_t.IoPlFwVer));
                     AddVersionToDm(version, "IoPlHwVer", specialLookup(dsim_rpcu_board_t.IoPlHwVer));
@@ -526,12 +526,12 @@ namespace torneTec.HostCoreServer.HWSystem
 
                 AddDmValue(data, "#Channels", chnlCnt.ToString(CultureInfo.InvariantCulture));
 
-                if (virClassId == 66048)
+                if ((ID)virClassId == ID.DSIM_MODULE_PS_VIR_CLASS_ID)
                 {
                     pos = CopyModulePosition(pos, "PS");
                     AddDmValue(data, "ModuleType", "PS");
                 }
-                else if (virClassId == 65792)
+                else if ((ID)virClassId == ID.DSIM_MODULE_SC_VIR_CLASS_ID)
                 {
                     pos = CopyModulePosition(pos, "SC");
                     AddDmValue(data, "ModuleType", "SC");
@@ -636,7 +636,7 @@ namespace torneTec.HostCoreServer.HWSystem
 
                 AddDmValue(data, "Name", name);
 
-                if (specialLookup(dsim_entry_t.structID) == 1793)
+                if ((ID)specialLookup(dsim_entry_t.structID) == ID.DSIM_TRX_SUBMODULE_STRUCT_ID)
                 {
                     int baudRateMin = specialLookup(dsim_trx_submodule_t.BaudRateMin);
                     AddDmValue(data, "Baudrate Min", baudRateMin.ToString(CultureInfo.InvariantCulture), "bit/s");
