@@ -104,7 +104,7 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins
             // Keys absent from the module properties are not checked.
             if (((IFrameHardwareObject)module).Properties.TryGetValue(oneVersion[0].Trim(), out value))
             {
-                string versionFound = ((object)value.Value).ToString();
+                string versionFound = value.Value.ToString();
                 string versionRequired = oneVersion[1].Trim();
 
                 // The variant version is an integer limit, handled by IsVariantVersionSupported,
