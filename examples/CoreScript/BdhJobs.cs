@@ -15,7 +15,7 @@ using torneTec.HostCoreServer.TopologyEditing;
 namespace CoreScript
 {
     /// <summary>
-    /// The jobs of a "BDH" application (issue 20): its five components, a device block and a function block made through
+    /// The jobs of a "BDH" application: its five components, a device block and a function block made through
     /// their components, a device port linked to a signal port, a hardware channel assigned to the signal port, a working
     /// view made through the working-view builder and the signal chain of that view (025); the project saved and reopened.
     /// </summary>

@@ -22,7 +22,7 @@ using IPort = torneTec.HostCoreServer.SystemConfiguration.IPort;
 namespace CoreScript
 {
     /// <summary>
-    /// The system configuration jobs of an application (issue 4), each run on input made here: editing,
+    /// The system configuration jobs of an application, each run on input made here: editing,
     /// file export, migration and translation, comparison, storage packages, topology tables.
     /// </summary>
     internal static class ConfigurationJobs

@@ -164,7 +164,7 @@ namespace CoreScript
         }
 
         /// <summary>Mounting UMIN/UMAX written, the configuration initialised again: each channel's output voltage keeps to
-        /// their range, a value committed outside it is refused (issue 18).</summary>
+        /// their range, a value committed outside it is refused.</summary>
         private static void MountingRanges(Topology frame, HWModule sc)
         {
             IConsistentNode mounting = sc.Properties.GetNode("Mounting Parameters");
@@ -182,7 +182,7 @@ namespace CoreScript
                 + "; channel name " + channel.GetValue("Configuration\\GlobalConfiguration\\Name").Value + ", diagnosis " + channel.GetValue("Configuration\\GlobalConfiguration\\Diagnose").Value);
         }
 
-        /// <summary>The plugin's check on the mounting (UMIN &lt;= UMAX) refuses a commit; the module's memory keeps the mounting (issue 18).</summary>
+        /// <summary>The plugin's check on the mounting (UMIN &lt;= UMAX) refuses a commit; the module's memory keeps the mounting.</summary>
         private static void MountingChecks(Topology frame, HWModule sc)
         {
             IWorkingNode working = (IWorkingNode)sc.Properties.GetNode("Mounting Parameters").CreateWorking();
@@ -194,7 +194,7 @@ namespace CoreScript
             Console.WriteLine("mounting in the module's memory: " + Values(sc.Properties.GetNode("Mounting Parameters")));
         }
 
-        /// <summary>A board name committed in the data model is written to the board's name memory (issue 18).</summary>
+        /// <summary>A board name committed in the data model is written to the board's name memory.</summary>
         private static void NameWritten(IDeviceHandle device, Board io)
         {
             IWorkingNode general = (IWorkingNode)io.Properties.GetNode("General").CreateWorking();
@@ -204,7 +204,7 @@ namespace CoreScript
         }
 
         /// <summary>The IO board's configuration element, set up by its plugin's init task and written and read back with the
-        /// module's above (issue 18).</summary>
+        /// module's above.</summary>
         private static void BoardConfiguration(Board io)
         {
             IConsistentNode configuration = ((IDataModelNode)io.ConfigElement.ConfigData).ConsistentNode;
@@ -212,7 +212,7 @@ namespace CoreScript
         }
 
         /// <summary>Monitoring switched on (analog acquisition enabled for the module's channels), its values read from the
-        /// module's measurement memory (temperature, the channels' output voltage monitors), then switched off (issue 18).</summary>
+        /// module's measurement memory (temperature, the channels' output voltage monitors), then switched off.</summary>
         private static void Monitoring(IDeviceHandle device, Topology frame, HWModule sc)
         {
             // the module's measurements as the device holds them, in its specific region (base from its memory header)

@@ -132,7 +132,7 @@ namespace CoreScript
             }
             Console.WriteLine("unknown serial: " + (platformManager.RequestDeviceHandle("1") == null ? "no handle" : "handle"));
 
-            // the system configuration jobs of an application (issue 4), on the hardware topology of the device
+            // the system configuration jobs of an application, on the hardware topology of the device
             ConfigurationJobs.Run(core, platformManager);
             BdhJobs.Run(core, platformManager.DeviceList.Cast<IDeviceHandle>().Select(d => d.Device).OfType<torneTec.HostCoreServer.HWSystem.ITopology>().FirstOrDefault());
             platformManager.Disconnect();

@@ -231,7 +231,7 @@ namespace DeskViews
             Console.WriteLine("beautified:" + Environment.NewLine + DataModel.Beautify(string.Join(" ", Enumerable.Repeat("status", 36))));
         }
 
-        // issue 20: a "BDH" (HIL) application of the project becomes the desk's application; its working views in the
+        // A "BDH" (HIL) application of the project becomes the desk's application; its working views in the
         // WorkingView view, whose items (054, through 053's working-view builder) the start's licence gate refuses; then
         // what they would do, called behind the check
         private static void WorkingViews(ICoreProject project, ISystemConfiguration pssc)
