@@ -53,17 +53,17 @@ namespace torneTec.HostCoreServer.HWSystem
 
             private struct FindHelper
             {
-                private SCModulePart temp;
+                private SCModulePart wanted;
 
-                public FindHelper(SCModulePart part) { temp = part; }
+                public FindHelper(SCModulePart part) { wanted = part; }
                 
                 public bool FindSCModulePart(SCModulePart part)
                 {
-                    return temp.DsNumber == part.DsNumber &&
-                        temp.SlotCnt == part.SlotCnt &&
-                        temp.HwVer == part.HwVer &&
-                        temp.VariantVer == part.VariantVer &&
-                        temp.Serial == part.Serial;
+                    return wanted.DsNumber == part.DsNumber &&
+                        wanted.SlotCnt == part.SlotCnt &&
+                        wanted.HwVer == part.HwVer &&
+                        wanted.VariantVer == part.VariantVer &&
+                        wanted.Serial == part.Serial;
                 }
             }
 
