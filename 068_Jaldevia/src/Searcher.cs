@@ -803,16 +803,16 @@ namespace Jaldevia
 			{
 				File.WriteAllText(path, "DebugWriteToFile");
 			}
-			using (StreamWriter str = File.AppendText(path))
+			using (StreamWriter writer = File.AppendText(path))
 			{
-				str.WriteLine("------------------");
+				writer.WriteLine("------------------");
 				if(b_add_this_facet)
-					str.WriteLine("Add '" + str_metaKey + "':'" + str_metaValue + " -->");
+					writer.WriteLine("Add '" + str_metaKey + "':'" + str_metaValue + " -->");
 				else
-					str.WriteLine("Remove '" + str_metaKey + "':'" + str_metaValue + " -->");
-				str.WriteLine("Query old: " + searchData.Query.toString() + " --> " + searchData.TotalHits.ToString() + " hits");
-				str.WriteLine("Query new: " + new_query.toString() + " --> " + i_new_totalHits.ToString() + " hits");
-				str.WriteLine("------------------");
+					writer.WriteLine("Remove '" + str_metaKey + "':'" + str_metaValue + " -->");
+				writer.WriteLine("Query old: " + searchData.Query.toString() + " --> " + searchData.TotalHits.ToString() + " hits");
+				writer.WriteLine("Query new: " + new_query.toString() + " --> " + i_new_totalHits.ToString() + " hits");
+				writer.WriteLine("------------------");
 			}
 		}
 
