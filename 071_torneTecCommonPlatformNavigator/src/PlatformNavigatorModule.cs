@@ -420,7 +420,7 @@ namespace torneTec.Common.PlatformNavigator
                         // searching for the parent, because a node's ancestor path does not
                         // include the node itself, and pushed back afterwards so the caller's list
                         // is unchanged.
-                        string tmp = searchList[searchList.Count - 1];
+                        string parentKey = searchList[searchList.Count - 1];
                         searchList.RemoveAt(searchList.Count - 1);
 
                         pdevModuleNodeMyself =
@@ -429,7 +429,7 @@ namespace torneTec.Common.PlatformNavigator
                                 strParent + "_" + strParentName,
                                 searchList);
 
-                        searchList.Add(tmp);
+                        searchList.Add(parentKey);
 
                         if (null != pdevModuleNodeMyself)
                         {
@@ -493,7 +493,7 @@ namespace torneTec.Common.PlatformNavigator
                 {
                     // The parent's key is popped for the lookup and restored afterwards, as in the
                     // branch above.
-                    string tmp = searchList[searchList.Count - 1];
+                    string parentKey = searchList[searchList.Count - 1];
 
                     searchList.RemoveAt(searchList.Count - 1);
 
@@ -503,7 +503,7 @@ namespace torneTec.Common.PlatformNavigator
                             strParent + "_" + strParentName,
                             searchList);
 
-                    searchList.Add(tmp);
+                    searchList.Add(parentKey);
 
                     if (null != ptrParent)
                     {
@@ -923,29 +923,29 @@ namespace torneTec.Common.PlatformNavigator
                 if (parent.SearchNodeName == searchNode)
                 {
                     // Topology
-                    PlatformNavigatorModuleNode tmp = parent.Parent;
+                    PlatformNavigatorModuleNode ancestor = parent.Parent;
                     bool allOK = true;
                     int i = searchList.Count - 1;
-                    while (tmp != null)
+                    while (ancestor != null)
                     {
                         // A node has more ancestors than the list holds, so the path does not
                         // match.
                         if (0 <= i)
                         {
-                            if (searchList[i] == tmp.SearchNodeName)
+                            if (searchList[i] == ancestor.SearchNodeName)
                             {
-                                tmp = tmp.Parent;
+                                ancestor = ancestor.Parent;
                                 --i;
                             }
                             else
                             {
-                                tmp = null;
+                                ancestor = null;
                                 allOK = false;
                             }
                         }
                         else
                         {
-                            tmp = null;
+                            ancestor = null;
                             allOK = false;
                         }
                     }
