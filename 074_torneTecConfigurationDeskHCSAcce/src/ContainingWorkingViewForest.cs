@@ -55,10 +55,10 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
             }
             else
             {
-                ILink node2 = t as ILink;
-                if (node2 != null && m_SystemConfiguration != null)
+                ILink link = t as ILink;
+                if (link != null && m_SystemConfiguration != null)
                 {
-                    // get all arrangements that contain node2
+                    // get all arrangements that contain link
                     return new Common.Foundation.BasicDataStructures.Enumerable.FilterEnumerable<T>(
                         Common.Foundation.BasicDataStructures.Enumerable.WrapTypelessEnumerable<T>.Create(m_SystemConfiguration.GetArrangements()),
                         delegate (T t1)
@@ -70,7 +70,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.Forest
                             }
                             // Matching is by link membership, so a link shared by several
                             // arrangements yields each of those arrangements as a child.
-                            return arrangement.Links.Contains(node2);
+                            return arrangement.Links.Contains(link);
                         });
                 }
             }
