@@ -63,10 +63,10 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins
                 {
                     foreach (string oneVersion in requiredVersion.Split(new char[] { '|' }))
                     {
-                        string[] tmp = oneVersion.Split(new char[] { '=' });
-                        if (tmp.Length == 2)
+                        string[] nameAndVersion = oneVersion.Split(new char[] { '=' });
+                        if (nameAndVersion.Length == 2)
                         {
-                            this.CompareVersion(tmp);
+                            this.CompareVersion(nameAndVersion);
                         }
                     }
                 }
@@ -80,14 +80,14 @@ namespace torneTec.HostCoreServer.HWSystem.Frame.Plugins
         /// </summary>
         private static bool CompareVariantVersion(IValue value, string variantVersionWithName, ModulePosition position, bool submitMessage)
         {
-            string[] tmp = variantVersionWithName.Split(new char[] { '=' });
-            if (tmp.Length == 2)
+            string[] nameAndVersion = variantVersionWithName.Split(new char[] { '=' });
+            if (nameAndVersion.Length == 2)
             {
-                if (Convert.ToInt32(value.Value) > Convert.ToInt32(tmp[1].Trim()))
+                if (Convert.ToInt32(value.Value) > Convert.ToInt32(nameAndVersion[1].Trim()))
                 {
                     if (submitMessage)
                     {
-                        var msg = new UnsupportedVariantVersionFound(position.DSNumber.ToString(), tmp[1], value.Value);
+                        var msg = new UnsupportedVariantVersionFound(position.DSNumber.ToString(), nameAndVersion[1], value.Value);
                         MessageFactory.MessageManager.Submit(msg);
                     }
 
