@@ -458,10 +458,10 @@ namespace torneTec.Common.PlatformNavigator
                                 {
                                     newDevice.HasDevices = 1;
 
-                                    for (PlatformNavigatorModuleNode ptrCurrent = newDevice.Parent; ptrCurrent != null;
-                                        ptrCurrent = ptrCurrent.Parent)
+                                    for (PlatformNavigatorModuleNode ancestor = newDevice.Parent; ancestor != null;
+                                        ancestor = ancestor.Parent)
                                     {
-                                        ptrCurrent.HasDevices++;
+                                        ancestor.HasDevices++;
                                     }
                                 }
                             }
@@ -497,7 +497,7 @@ namespace torneTec.Common.PlatformNavigator
 
                     searchList.RemoveAt(searchList.Count - 1);
 
-                    PlatformNavigatorModuleNode ptrParent =
+                    PlatformNavigatorModuleNode parentNode =
                         FindNodeTopology(
                             rootNode,
                             strParent + "_" + strParentName,
@@ -505,7 +505,7 @@ namespace torneTec.Common.PlatformNavigator
 
                     searchList.Add(parentKey);
 
-                    if (null != ptrParent)
+                    if (null != parentNode)
                     {
                         PlatformNavigatorModuleNode newDevice =
                             new PlatformNavigatorModuleNode();
@@ -617,16 +617,16 @@ namespace torneTec.Common.PlatformNavigator
                         // get some control over user given Navigator.Node.DeviceNode
                         if (newDevice.DeviceNode == null)
                         {
-                            newDevice.DeviceNode = ptrParent.DeviceNode;
+                            newDevice.DeviceNode = parentNode.DeviceNode;
                         }
 
                         newDevice.HasDevices = 0;
-                        newDevice.Parent = ptrParent;
+                        newDevice.Parent = parentNode;
 
                         if (-1 != iIndex)
-                            ptrParent.ConnectedDevices.Insert((int)iIndex, newDevice);
+                            parentNode.ConnectedDevices.Insert((int)iIndex, newDevice);
                         else
-                            ptrParent.Add(newDevice);
+                            parentNode.Add(newDevice);
 
                         // number of devices
                         iCountDevices++;
@@ -638,10 +638,10 @@ namespace torneTec.Common.PlatformNavigator
                             {
                                 newDevice.HasDevices = 1;
 
-                                for (PlatformNavigatorModuleNode ptrCurrent = newDevice.Parent; ptrCurrent != null;
-                                    ptrCurrent = ptrCurrent.Parent)
+                                for (PlatformNavigatorModuleNode ancestor = newDevice.Parent; ancestor != null;
+                                    ancestor = ancestor.Parent)
                                 {
-                                    ptrCurrent.HasDevices++;
+                                    ancestor.HasDevices++;
                                 }
                             }
                         }
@@ -817,11 +817,11 @@ namespace torneTec.Common.PlatformNavigator
 
                         for (int i = 0; i < iChildCount; ++i)
                         {
-                            PlatformNavigatorModuleNode ptrCurrentChild = FindNode(parent.ConnectedDevices[i], searchNode);
+                            PlatformNavigatorModuleNode foundNode = FindNode(parent.ConnectedDevices[i], searchNode);
 
-                            if (ptrCurrentChild != null)
+                            if (foundNode != null)
                             {
-                                return ptrCurrentChild;
+                                return foundNode;
                             }
                         }
                     }
@@ -856,11 +856,11 @@ namespace torneTec.Common.PlatformNavigator
                         int iChildCount = parent.ConnectedDevices.Count;
                         for (int i = 0; i < iChildCount; ++i)
                         {
-                            PlatformNavigatorModuleNode ptrCurrentChild = FindNodeById(parent.ConnectedDevices[i], searchId);
+                            PlatformNavigatorModuleNode foundNode = FindNodeById(parent.ConnectedDevices[i], searchId);
 
-                            if (ptrCurrentChild != null)
+                            if (foundNode != null)
                             {
-                                return ptrCurrentChild;
+                                return foundNode;
                             }
                         }
                     }
@@ -889,12 +889,12 @@ namespace torneTec.Common.PlatformNavigator
                 int iChildCount = parent.ConnectedDevices.Count;
                 for (int i = 0; i < iChildCount; ++i)
                 {
-                    PlatformNavigatorModuleNode ptrCurrentChild =
+                    PlatformNavigatorModuleNode foundNode =
                         FindType(parent.ConnectedDevices[i], searchType);
 
-                    if (ptrCurrentChild != null)
+                    if (foundNode != null)
                     {
-                        return ptrCurrentChild;
+                        return foundNode;
                     }
                 }
             }
@@ -962,12 +962,12 @@ namespace torneTec.Common.PlatformNavigator
                     int iChildCount = parent.ConnectedDevices.Count;
                     for (int i = 0; i < iChildCount; ++i)
                     {
-                        PlatformNavigatorModuleNode ptrCurrentChild =
+                        PlatformNavigatorModuleNode foundNode =
                             FindNodeTopology(parent.ConnectedDevices[i], searchNode, searchList);
 
-                        if (ptrCurrentChild != null)
+                        if (foundNode != null)
                         {
-                            return ptrCurrentChild;
+                            return foundNode;
                         }
                     }
                 }
@@ -1087,47 +1087,47 @@ namespace torneTec.Common.PlatformNavigator
 
                             if (null != pdevModuleNodeMyself.Parent)
                             {
-                                PlatformNavigatorModuleNode ptrParent = pdevModuleNodeMyself.Parent;
+                                PlatformNavigatorModuleNode parentNode = pdevModuleNodeMyself.Parent;
                                 // remove the resting node
-                                ptrParent.Remove(pdevModuleNodeMyself);
+                                parentNode.Remove(pdevModuleNodeMyself);
 
                                 // Walks upwards, decrementing HasDevices. A parent that drops to
                                 // zero no longer holds a device, so it is removed from its own
                                 // parent, and the loop continues as long as that parent empties as
                                 // well.
-                                while (null != ptrParent)
+                                while (null != parentNode)
                                 {
                                     // Decrease member HasDevices
-                                    ptrParent.HasDevices--;
+                                    parentNode.HasDevices--;
                                     // and check if the member variable is == 0
                                     // node with no device connected
-                                    if (0 >= ptrParent.HasDevices)
+                                    if (0 >= parentNode.HasDevices)
                                     {
-                                        PlatformNavigatorModuleNode ptr2Parent =
-                                            ptrParent.Parent;
+                                        PlatformNavigatorModuleNode grandParent =
+                                            parentNode.Parent;
 
-                                        if (null != ptr2Parent)
+                                        if (null != grandParent)
                                         {
-                                            ptr2Parent.HasDevices--;
+                                            grandParent.HasDevices--;
 
-                                            if (ptr2Parent.HasDevices == 0)
+                                            if (grandParent.HasDevices == 0)
                                             {
-                                                ptr2Parent.RemoveAll(ptrParent);
-                                                ptrParent = ptrParent.Parent;
+                                                grandParent.RemoveAll(parentNode);
+                                                parentNode = parentNode.Parent;
                                             }
                                             else
                                             {
-                                                ptr2Parent.Remove(ptrParent);
-                                                if (ptr2Parent.ConnectedDevices.Count != 0)
+                                                grandParent.Remove(parentNode);
+                                                if (grandParent.ConnectedDevices.Count != 0)
                                                 {
                                                     // Points the host's device handle at a remaining
                                                     // sibling so that the tree keeps a device to work
                                                     // with.
-                                                    m_HostNode.DeviceNode = ptr2Parent.ConnectedDevices[0].DeviceNode;
+                                                    m_HostNode.DeviceNode = grandParent.ConnectedDevices[0].DeviceNode;
                                                 }
-                                                ptrParent = null;
+                                                parentNode = null;
                                             }
-                                            ptr2Parent = null;
+                                            grandParent = null;
                                         }
                                         else
                                         {
@@ -1156,18 +1156,18 @@ namespace torneTec.Common.PlatformNavigator
 
                                             m_HostNode.FontColor = iColor;
 
-                                            ptrParent = null;
+                                            parentNode = null;
                                         }
                                     }
                                     else
                                     {
-                                        if ((ptrParent.ConnectedDevices != null) &&
-                                            (ptrParent.ConnectedDevices.Count != 0))
+                                        if ((parentNode.ConnectedDevices != null) &&
+                                            (parentNode.ConnectedDevices.Count != 0))
                                         {
                                             pdevModuleNodeMyself.DeviceNode = null;
-                                            m_HostNode.DeviceNode = ptrParent.ConnectedDevices[0].DeviceNode;
+                                            m_HostNode.DeviceNode = parentNode.ConnectedDevices[0].DeviceNode;
                                         }
-                                        ptrParent = null;
+                                        parentNode = null;
                                     }
                                 }
                             }
