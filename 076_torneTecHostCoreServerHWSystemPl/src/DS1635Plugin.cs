@@ -601,16 +601,16 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                 return;
             }
             output = new string[10];
-            ushort[] temp = new ushort[10];
+            ushort[] frequencies = new ushort[10];
             for (int index = 0; index < 10; index++)
             {
-                temp[index] = ushort.MaxValue;
+                frequencies[index] = ushort.MaxValue;
                 // A slot needs two whole bytes. A short array reads the missing slots as 65535.
                 if ((2 * index + 1) < input.Length)
                 {
-                    temp[index] = BitConverter.ToUInt16(input, 2 * index);
+                    frequencies[index] = BitConverter.ToUInt16(input, 2 * index);
                 }
-                output[index] = temp[index].ToString(CultureInfo.InvariantCulture);
+                output[index] = frequencies[index].ToString(CultureInfo.InvariantCulture);
             }
         }
 
@@ -668,7 +668,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
             byte[] buffer = new byte[20];
             for (int index = 0; index < 10; index++)
             {
-                StringBuilder temp = new StringBuilder();
+                StringBuilder name = new StringBuilder();
                 // The input must hold at least 200 bytes, or Array.Copy throws.
                 Array.Copy(input, index * 20, buffer, 0, 20);
                 for (int charCount = 0; charCount < 20; charCount++)
@@ -679,9 +679,9 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                     {
                         break;
                     }
-                    temp.Append(Convert.ToChar(buffer[charCount]));
+                    name.Append(Convert.ToChar(buffer[charCount]));
                 }
-                output[index] = temp.ToString();
+                output[index] = name.ToString();
             }
         }
         #endregion Further Pack and Tidy methods
