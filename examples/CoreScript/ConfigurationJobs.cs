@@ -62,7 +62,7 @@ namespace CoreScript
             Directory.Delete(folder, true);
         }
 
-        // 2: the device's DS1626 module block with two of its channels in the configuration (053), a link between ports of a
+        // the device's DS1626 module block with two of its channels in the configuration (053), a link between ports of a
         // channel and a second one to the single-link port, an arrangement; a duplicate name; a tree item that is no module
         private static IModuleBlock Edit(ISystemConfiguration sc, torneTec.HostCoreServer.HWSystem.ITopology deviceTopology)
         {
@@ -104,7 +104,7 @@ namespace CoreScript
             return module;
         }
 
-        // 3b: the DS1662 put in by the hardware component's builder, a link at its connector port (channel 3) to the DS1626's
+        // the DS1662 put in by the hardware component's builder, a link at its connector port (channel 3) to the DS1626's
         // analog port among the block's links; the DS1662 taken out by the builder, the DS1626 by RemoveFromConfiguration,
         // each with its links; both put in again by the builder
         private static void TakeOutAndPutIn(ISystemConfiguration sc, IModuleBlock module)
@@ -133,7 +133,7 @@ namespace CoreScript
                 + "), its channels used " + block.Channels.Count(c => c.IsUsed) + " of " + block.Channels.Count;
         }
 
-        // 3: CSV (used channels only and complete), HWT (used channels) and XLS export of the configuration's hardware (023); a missing path
+        // CSV (used channels only and complete), HWT (used channels) and XLS export of the configuration's hardware (023); a missing path
         private static void Export(ISystemConfiguration sc, string folder)
         {
             Environment.SetEnvironmentVariable("TORNETEC_ROOT", folder);
@@ -158,7 +158,7 @@ namespace CoreScript
             Console.WriteLine("Csv export to a missing folder: " + sc.ExportFile("Csv", Path.Combine(folder, "missing", "wiring.csv"), true));
         }
 
-        // 4: a stored version 1 configuration is migrated (026) when read; a value translated by the registered translators (029)
+        // a stored version 1 configuration is migrated (026) when read; a value translated by the registered translators (029)
         private static void MigrateAndTranslate(ISystemConfiguration sc)
         {
             ICoreSerializeNode v1 = new CoreSerializeNodeClass("SystemConfiguration");
@@ -182,7 +182,7 @@ namespace CoreScript
             Console.WriteLine("2500000 Hz translated (SmartHilTopology): " + working.Value + " " + working.Unit);
         }
 
-        // 5: the stored configuration compared with the application types (053's comparer); module positions sorted (034)
+        // the stored configuration compared with the application types (053's comparer); module positions sorted (034)
         private static void Compare(ICoreApplication application, string folder)
         {
             application.SetApplicationAbsDirPath(EApplicationDirTypes.APPLICATION, folder);
@@ -202,7 +202,7 @@ namespace CoreScript
             Console.WriteLine("modules of the carrier, sorted: " + string.Join(", ", new List<FrameModulePosition>(positions.GetDirectSubelements(modules, carrier)).ConvertAll(p => p.GetId())));
         }
 
-        // 5b: version 1 configuration files of an application, with and without library content, imported into the
+        // version 1 configuration files of an application, with and without library content, imported into the
         // PSSC application: migrated (026, 053) to what a PSSC configuration holds
         private static void ImportVersionOne(ICoreApplication application, string folder)
         {
@@ -224,7 +224,7 @@ namespace CoreScript
             Console.WriteLine("migrated configuration: " + Shown(Path.Combine(folder, "Migrated.cfg")));
         }
 
-        // 5c: a project with two applications, each with blocks, a link and a working view, saved and reopened (043):
+        // a project with two applications, each with blocks, a link and a working view, saved and reopened (043):
         // each application is created again with its name and type and reads its own configuration, its hardware topology
         // built again from the device's inventory written with it; the DS1662 put in, linked at its connector port and taken
         // out before saving is not back, its channels free, and is put in again; a file naming an application twice is refused
@@ -280,7 +280,7 @@ namespace CoreScript
             return Regex.Replace(string.Join("", File.ReadAllLines(file)).Replace("  ", ""), "(Name=\"Inventory\">)([0-9 ]+)", m => m.Groups[1].Value + "(" + m.Groups[2].Value.Split(' ').Length + " words)");
         }
 
-        // 6: a package zipped and unzipped; a storage transaction committed and one aborted (046)
+        // a package zipped and unzipped; a storage transaction committed and one aborted (046)
         private static void Store(string folder)
         {
             IDataStorageManagerFactory factory = AssemblyLoader.CreateObjectFromAssemblyEx<IDataStorageManagerFactory>("torneTec.HostCoreServer.DataStoring.DataStorageManagerFactory", "torneTec.Hcs.DataStorageManager.dll");
@@ -323,7 +323,7 @@ namespace CoreScript
             }
         }
 
-        // 7: a topology table and its CRC (062)
+        // a topology table and its CRC (062)
         private static void TopologyTable()
         {
             string current = Directory.GetCurrentDirectory();
