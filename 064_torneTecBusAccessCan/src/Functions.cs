@@ -152,26 +152,22 @@ namespace torneTec.BusAccess.Can
 
         public static ErrorCode ActivateChannel(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_ActivateChannel_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_ActivateChannel_(channelHandle);
         }
 
         public static ErrorCode UnregisterChannel(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_UnregisterChannel_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_UnregisterChannel_(channelHandle);
         }
 
         public static ErrorCode DeactivateChannel(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_DeactivateChannel_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_DeactivateChannel_(channelHandle);
         }
 
         public static ErrorCode ResetHardwareTime(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_ResetHardwareTime_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_ResetHardwareTime_(channelHandle);
         }
         
         /// <summary>
@@ -222,29 +218,25 @@ namespace torneTec.BusAccess.Can
 
         public static ushort ConvertByteCountToDlc(ushort byteCount)
         {
-            var dLC = DSCAN_ConvertByteCountToDlc_(byteCount);
-            return dLC;
+            return DSCAN_ConvertByteCountToDlc_(byteCount);
         }
 
         public static ErrorCode EnableBusStatistics(int channelHandle, bool enable)
         {
-            var result = (ErrorCode)DSCAN_EnableBusStatistics_(channelHandle,
-                                                               enable);
-            return result;
+            return (ErrorCode)DSCAN_EnableBusStatistics_(channelHandle,
+                                                         enable);
         }
 
         public static ushort ConvertDlcToByteCount(ushort dLC)
         {
-            var byteCount = DSCAN_ConvertDlcToByteCount_(dLC);
-            return byteCount;
+            return DSCAN_ConvertDlcToByteCount_(dLC);
         }
 
         public static ErrorCode SetEventNotification(int channelHandle, IntPtr eventHandle, uint receiveQueueLevel)
         {
-            var errorCode = (ErrorCode)DSCAN_SetEventNotification_(channelHandle,
-                                                                   eventHandle.ToPointer(),
-                                                                   receiveQueueLevel);
-            return errorCode;
+            return (ErrorCode)DSCAN_SetEventNotification_(channelHandle,
+                                                          eventHandle.ToPointer(),
+                                                          receiveQueueLevel);
         }
 
         public static ErrorCode SetAcceptance(
@@ -254,26 +246,23 @@ namespace torneTec.BusAccess.Can
             uint extendedCanIdentifiersCode,
             uint extendedCanIdentifiersMask)
         {
-            var errorCode = (ErrorCode)DSCAN_SetAcceptance_(
+            return (ErrorCode)DSCAN_SetAcceptance_(
                 channelHandle,
                 standardCanIdentifiersCode,
                 standardCanIdentifiersMask,
                 extendedCanIdentifiersCode,
                 extendedCanIdentifiersMask);
-            return errorCode;
         }
 
         public static ErrorCode FlushReceiveQueue(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_FlushReceiveQueue_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_FlushReceiveQueue_(channelHandle);
         }
 
         public static ErrorCode SetChannelOutput(int channelHandle, bool silentMode)
         {
-            var errorCode = (ErrorCode)DSCAN_SetChannelOutput_(channelHandle,
-                                                               silentMode);
-            return errorCode;
+            return (ErrorCode)DSCAN_SetChannelOutput_(channelHandle,
+                                                      silentMode);
         }
 
         /// <summary>
@@ -311,15 +300,13 @@ namespace torneTec.BusAccess.Can
 
         public static ErrorCode SetTransmitAcknowledge(int channelHandle, bool transmitAcknowledge)
         {
-            var errorCode = (ErrorCode)DSCAN_SetTransmitAcknowledge_(channelHandle,
-                                                                     transmitAcknowledge);
-            return errorCode;
+            return (ErrorCode)DSCAN_SetTransmitAcknowledge_(channelHandle,
+                                                            transmitAcknowledge);
         }
 
         public static ErrorCode FlushTransmitQueue(int channelHandle)
         {
-            var errorCode = (ErrorCode)DSCAN_FlushTransmitQueue_(channelHandle);
-            return errorCode;
+            return (ErrorCode)DSCAN_FlushTransmitQueue_(channelHandle);
         }
 
         /// <summary>
@@ -526,7 +513,7 @@ namespace torneTec.BusAccess.Can
         public static ErrorCode ReadReceiveQueueAndDeactivateChannel(int channelHandle, out CanMessage[] canMessagesArray)
         {
             // Without a level query the capacity is fixed at 0x8000 (32768) messages.
-            uint canMessagesCount = 0x8000;
+            uint canMessagesCount = Constants.MaxRxQueueSize;
             // This allocation is replaced by the out assignment in the called overload, so only
             // the capacity value matters.
             canMessagesArray = new CanMessage[canMessagesCount];
@@ -548,14 +535,14 @@ namespace torneTec.BusAccess.Can
         public static ErrorCode GetErrorText(ErrorCode errorCode, out string errorText)
         {
             // Output buffer of 0x800 characters for the error text.
-            errorText = new string(' ', 0x800);
+            errorText = new string(' ', Constants.MaxTextLength);
             return _GetErrorText(errorCode, ref errorText);
         }
         
         public static ErrorCode GetLastVendorSpecificError(int channelHandle, out int vendorErrorCode, out string vendorErrorText)
         {
             // Output buffer of 0x800 characters for the vendor error text.
-            vendorErrorText = new string(' ', 0x800);
+            vendorErrorText = new string(' ', Constants.MaxTextLength);
             return _GetLastVendorSpecificError(channelHandle, out vendorErrorCode, ref vendorErrorText);
         }
 
