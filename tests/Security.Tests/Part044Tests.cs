@@ -52,12 +52,14 @@ namespace Security.Tests
             MediaCollection = new MediaElement[] { new MediaElementOpenInternet { Domain = "Web", Url = "http://127.0.0.1/media/intro.html" } }
         };
 
-        private static Command Resolve(string url, Version version)
+        private static Command Resolve(string url, Version version) => Resolve(url, new Reader(version));
+
+        private static Command Resolve(string url, Reader reader)
         {
             var logger = new ListLogger();
             var command = new Command();
             Assert.True(new ProtocolParser(logger).Parse(url, command));
-            new HelpMappingResolver(logger, new Reader(version)).ResolveCommand(command);
+            new HelpMappingResolver(logger, reader).ResolveCommand(command);
             return command;
         }
 
@@ -135,15 +137,12 @@ namespace Security.Tests
         [Fact]
         public void ResolveTakesChmVersionOfALaterMappingAfterAnOnlineOne()
         {
-            var logger = new ListLogger();
-            var command = new Command();
-            Assert.True(new ProtocolParser(logger).Parse("hlp://localhost/Open?Caller=AppX&ProductVersionMajor=5&ProductVersionMinor=0&Context=100", command));
             var reader = new Reader(V5(HelpDeskTypeType.Online, "AppX.chm", "doc100"));
             reader.HelpMappings["RLS2020-B"] = new HelpDeskMapping
             {
                 Products = new Products { Product = new[] { new Product { Name = "AppX", Versions = new Versions { Version = new[] { V5(HelpDeskTypeType.CHM, "AppX.chm", "doc100") } } } } }
             };
-            new HelpMappingResolver(logger, reader).ResolveCommand(command);
+            var command = Resolve("hlp://localhost/Open?Caller=AppX&ProductVersionMajor=5&ProductVersionMinor=0&Context=100", reader);
             Assert.True(command.IsValid);
             Assert.Equal(InternalHelpDeskType.Chm, command.InternalHelpDeskType);
         }
