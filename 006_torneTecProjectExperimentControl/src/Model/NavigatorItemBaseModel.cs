@@ -2421,7 +2421,7 @@ namespace torneTec.ProjectExperimentControls.Model
 
                 if (!result)
                 {
-                    result = this.IsFolder == itemToCompare.IsFolder;
+                    result = this.IsFolder && itemToCompare.IsFolder;
                 }
             }
 

@@ -280,12 +280,11 @@ namespace torneTec.ProjectExperimentControls.ViewModel
             if (itemToCompare != null)
             {
                 // Both items must have a source interface, otherwise this throws. Items of
-                // different types still count as the same when both are folders or both are not
-                // folders.
+                // different types still count as the same when both are folders.
                 result = this.SourceInterface.Type == itemToCompare.SourceInterface.Type;
                 if (!result)
                 {
-                    result = this.IsFolder == itemToCompare.IsFolder;
+                    result = this.IsFolder && itemToCompare.IsFolder;
                 }
             }
 
