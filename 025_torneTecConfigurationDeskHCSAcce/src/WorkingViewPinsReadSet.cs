@@ -72,12 +72,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.SignalChain
       m_Changed.UnConnectFunctor = (b) =>
       {
         UnRegisterArrangementItemsChangedEventHandler();
-        // Unhooking from RelevantSystemConfigurations.Changed is put off until disposal, so each
-        // unconnect adds one more removal to DisposeEvent.
-        DisposeEvent += (e, c) =>
-        {
-          DataModel.RelevantSystemConfigurations.Changed -= RelevantSystemConfigurationEventHandler;
-        };
+        DataModel.RelevantSystemConfigurations.Changed -= RelevantSystemConfigurationEventHandler;
       };
     }
 

@@ -235,6 +235,12 @@ namespace Security.Tests
                 pins.Changed -= counter;
                 c.View.Add(c.Model);
                 Assert.Equal(1, changes);
+
+                // listened to again, a change of the configurations is reported once
+                pins.Changed += counter;
+                DataModel.RemoveSystemConfigurationComponents(c.Sc);
+                pins.Changed -= counter;
+                Assert.Equal(2, changes);
             }
             finally
             {
