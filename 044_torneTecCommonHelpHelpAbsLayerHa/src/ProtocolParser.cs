@@ -34,9 +34,11 @@ namespace torneTec.Common.Help.HelpAbsLayerHandler
 
             try
             {
-                // The whole string is unescaped once before the URI is built. Query values are
-                // unescaped again below, so a value encoded twice comes out fully decoded.
-                protocol = Uri.UnescapeDataString(protocol);
+                // The part before the query is unescaped once before the URI is built; the query
+                // keeps its escapes, so an encoded '&', '=' or '#' stays inside its value. Query
+                // values are unescaped twice below, so a value encoded twice comes out fully decoded.
+                var queryPart = protocol.IndexOf('?') < 0 ? "" : protocol.Substring(protocol.IndexOf('?'));
+                protocol = Uri.UnescapeDataString(protocol.Substring(0, protocol.Length - queryPart.Length)) + queryPart;
 
                 if (Uri.TryCreate(protocol, UriKind.RelativeOrAbsolute, out var uri))
                 {

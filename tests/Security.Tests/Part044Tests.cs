@@ -88,6 +88,16 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void ParseKeepsEncodedSeparatorsInsideTheirValue()
+        {
+            var command = new Command();
+            Assert.True(new ProtocolParser(new ListLogger()).Parse("hlp://localhost/Search?Caller=AppX&SearchText=R%26D%20a%3Db%23c&Scope=All", command));
+            Assert.Equal(CommandType.Search, command.CommandType);
+            Assert.Equal("R&D a=b#c", command.SearchText);
+            Assert.Equal("All", command.Scope);
+        }
+
+        [Fact]
         public void ParseFailsOnUrlWithoutSchemeAndHost()
         {
             var logger = new ListLogger();
