@@ -14,7 +14,8 @@ namespace torneTec.HostCoreServer
         private static CoreMessageContext currentContext = new CoreMessageContext(null);
 
         /// <summary>
-        /// Both overloads return the same shared root; the message argument is ignored.
+        /// Without a message this is the shared root; with one, a new context for that message
+        /// below the root.
         /// </summary>
         public ICoreMessageContext CreateContext()
         {
@@ -23,7 +24,7 @@ namespace torneTec.HostCoreServer
 
         public ICoreMessageContext CreateContext(BaseMessage message)
         {
-            return currentContext;
+            return new CoreMessageContext(message, currentContext);
         }
 
         public void AddMessage(BaseMessage message)

@@ -54,6 +54,16 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void WrapperCreatesOwnContextForEachMessage()
+        {
+            CoreMessageWrapper wrapper = new CoreMessageWrapper();
+            ICoreMessageContext first = wrapper.CreateContext(new LinkMessage(Severity.Warning, 2));
+            ICoreMessageContext second = new CoreMessageWrapper().CreateContext(new LinkMessage(Severity.Error, 3));
+            Assert.NotSame(first, second);
+            Assert.NotSame(wrapper.CreateContext(), first);
+        }
+
+        [Fact]
         public void MessageTextIsTheResourceTextWithItsParameters()
         {
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Part037Tests.MessageTexts.xml");
