@@ -4,7 +4,8 @@
  * other one if that has an Rx buffer for the slot (or a FIFO buffer that does not reject it).
  * A started controller stays in startup until its peer is started too (two cold-start nodes),
  * then both are normal active. Controller handles are slots 0..DS_FLX_MAX_CONTROLLERS-1 that the
- * caller names when registering. */
+ * caller names when registering. The session keeps a list of interface search extensions (of the one
+ * vendor). */
 #include <stdint.h>
 #include <string.h>
 #include <stdio.h>
@@ -17,6 +18,7 @@
 #define MAX_CONTROLLERS 10
 #define MAX_BUFFERS 128
 #define QUEUE_SIZE 1024
+#define MAX_EXTENSIONS 8
 
 enum { E_NOERROR = 0, E_APIHANDLE = 0x1002, E_INVPTR = 0x1003, E_VENDORUNKNOWN = 0x200A, E_REGISTERINGHW = 0x2008,
        E_CONINDEX = 0x3009, E_HWNOTFOUND = 0x400C, E_IFACTIVE = 0x400D, E_IFNOTINIT = 0x400E, E_DATALENGTH = 0x4011,
@@ -63,6 +65,8 @@ typedef struct {
 static int application, nextApplication = 1;
 static Controller controllers[MAX_CONTROLLERS];
 static uint8_t cycle;
+static char extensions[MAX_EXTENSIONS][260];
+static int extensionCount;
 
 static const struct { uint32_t code; const char *text; } errorTexts[] = {
     { 0, "No error" }, { 0x1001, "Insufficient memory" }, { 0x1002, "Invalid API handle" }, { 0x1003, "Invalid pointer" },
@@ -141,6 +145,7 @@ unsigned DSFLX_CloseFlexRayApi(int app)
 {
     if (!application || app != application) return E_APIHANDLE;
     memset(controllers, 0, sizeof controllers);
+    extensionCount = 0;
     application = 0;
     return E_NOERROR;
 }
@@ -311,4 +316,25 @@ unsigned DSFLX_GetLastVendorSpecificError(int app, int32_t *vendorError, char *b
     /* The virtual device has no vendor driver below it, so it never fails on its own. */
     *vendorError = 0;
     return copyText("No vendor specific error", buffer, maxLength);
+}
+
+/* A NULL extension clears the vendor's extensions. */
+unsigned DSFLX_AddInterfaceSearchExtension(int app, const char *vendor, const char *extension)
+{
+    if (!application || app != application) return E_APIHANDLE;
+    if (!vendor) return E_INVPTR;
+    if (strcmp(vendor, VENDOR)) return E_VENDORUNKNOWN;
+    if (!extension) { extensionCount = 0; return E_NOERROR; }
+    if (extensionCount == MAX_EXTENSIONS || strlen(extension) >= sizeof extensions[0]) return E_NOTENOUGHMEM;
+    strcpy(extensions[extensionCount++], extension);
+    return E_NOERROR;
+}
+
+unsigned DSFLX_GetInterfaceSearchExtension(int app, const char *vendor, int index, char *buffer, int maxLength)
+{
+    if (!application || app != application) return E_APIHANDLE;
+    if (!vendor || !buffer) return E_INVPTR;
+    if (strcmp(vendor, VENDOR)) return E_VENDORUNKNOWN;
+    if (index < 0 || index >= extensionCount) return E_NODATA;
+    return copyText(extensions[index], buffer, &maxLength);
 }

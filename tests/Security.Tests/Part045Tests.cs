@@ -105,6 +105,20 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void GettersHandBackTheTextTheDriverWrites()
+        {
+            int application = Session(out _);
+            try
+            {
+                Assert.Equal(ErrorCode.NoError, Functions.AddInterfaceSearchExtension(application, "torneTec", "plugins/flexray"));
+                string extension = new string(' ', Constants.DS_FLX_MAX_STRING_LEN);
+                Assert.Equal(ErrorCode.NoError, Functions.GetInterfaceSearchExtension(application, "torneTec", 0, ref extension, extension.Length + 1));
+                Assert.Equal("plugins/flexray", extension);
+            }
+            finally { Functions.CloseFlexRayApi(application); }
+        }
+
+        [Fact]
         public void ConfigurationOutOfRangeIsRefusedAndLeavesTheControllerUnconfigured()
         {
             int application = Session(out _);

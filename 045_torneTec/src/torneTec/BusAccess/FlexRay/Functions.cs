@@ -188,15 +188,15 @@ namespace torneTec.BusAccess.FlexRay {
         /// <param name="interfaceSearchExtension">The search extension</param>
         /// <param name="maxStringLength">The maximum string length</param>
         /// <returns>The error code</returns>
-        public static unsafe ErrorCode GetInterfaceSearchExtension(int application, string vendorName, int index, string interfaceSearchExtension, int maxStringLength) {
-            // The out string is passed as a copy of the managed text, so text the native side
-            // writes there goes into unmanaged memory and is freed before any of it reaches the
-            // caller.
+        public static unsafe ErrorCode GetInterfaceSearchExtension(int application, string vendorName, int index, ref string interfaceSearchExtension, int maxStringLength) {
+            // The caller's string sizes the unmanaged buffer; the text the native side writes
+            // there is read back into it before the buffer is freed.
             nint arg1 = Utilities.StringToHGlobalAnsi(vendorName);
             nint arg3 = Utilities.StringToHGlobalAnsi(interfaceSearchExtension);
             // maxStringLength is forwarded as given and is not tied to the length of the copy made
             // above.
             ErrorCode result = (ErrorCode)DSFLX_GetInterfaceSearchExtension_(application, (void*)(System.IntPtr)arg1, index, (void*)(System.IntPtr)arg3, maxStringLength);
+            interfaceSearchExtension = Utilities.PtrToStringAnsi(arg3, maxStringLength);
             Marshal.FreeHGlobal(arg1);
             Marshal.FreeHGlobal(arg3);
             return result;
