@@ -4,8 +4,8 @@
  * other one if that has an Rx buffer for the slot (or a FIFO buffer that does not reject it).
  * A started controller stays in startup until its peer is started too (two cold-start nodes),
  * then both are normal active. Controller handles are slots 0..DS_FLX_MAX_CONTROLLERS-1 that the
- * caller names when registering. The session keeps a list of interface search extensions (of the one
- * vendor). */
+ * caller names when registering. A controller's user string is the application name it was registered
+ * with. The session keeps a list of interface search extensions (of the one vendor). */
 #include <stdint.h>
 #include <string.h>
 #include <stdio.h>
@@ -19,6 +19,7 @@
 #define MAX_BUFFERS 128
 #define QUEUE_SIZE 1024
 #define MAX_EXTENSIONS 8
+#define MAX_STRING_LEN 64
 
 enum { E_NOERROR = 0, E_APIHANDLE = 0x1002, E_INVPTR = 0x1003, E_VENDORUNKNOWN = 0x200A, E_REGISTERINGHW = 0x2008,
        E_CONINDEX = 0x3009, E_HWNOTFOUND = 0x400C, E_IFACTIVE = 0x400D, E_IFNOTINIT = 0x400E, E_DATALENGTH = 0x4011,
@@ -55,6 +56,7 @@ typedef struct { char VendorName[64]; char VendorApiDllName[64]; int32_t VendorA
 
 typedef struct {
     int registered, state, configured, device;
+    char userString[MAX_STRING_LEN];
     ControllerConfiguration config;
     MessageBufferConfiguration buffers[MAX_BUFFERS];
     int bufferCount;
@@ -177,6 +179,7 @@ unsigned DSFLX_RegisterController(int h, const char *vendor, const char *device,
         if (controllers[i].registered && controllers[i].device == controllerType) return E_REGISTERINGHW;
     memset(&controllers[h], 0, sizeof controllers[h]);
     controllers[h].registered = 1; controllers[h].state = ST_CONFIG; controllers[h].device = controllerType;
+    snprintf(controllers[h].userString, MAX_STRING_LEN, "%s", applicationName ? applicationName : "");
     return E_NOERROR;
 }
 
@@ -337,4 +340,14 @@ unsigned DSFLX_GetInterfaceSearchExtension(int app, const char *vendor, int inde
     if (strcmp(vendor, VENDOR)) return E_VENDORUNKNOWN;
     if (index < 0 || index >= extensionCount) return E_NODATA;
     return copyText(extensions[index], buffer, &maxLength);
+}
+
+/* The buffer holds MAX_STRING_LEN characters with the terminator. */
+unsigned DSFLX_GetUserString(int h, char *userString)
+{
+    Controller *c = controllerOf(h);
+    if (!c) return E_IFNOTINIT;
+    if (!userString) return E_INVPTR;
+    strcpy(userString, c->userString);
+    return E_NOERROR;
 }

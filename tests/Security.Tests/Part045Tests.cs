@@ -114,6 +114,10 @@ namespace Security.Tests
                 string extension = new string(' ', Constants.DS_FLX_MAX_STRING_LEN);
                 Assert.Equal(ErrorCode.NoError, Functions.GetInterfaceSearchExtension(application, "torneTec", 0, ref extension, extension.Length + 1));
                 Assert.Equal("plugins/flexray", extension);
+
+                string userString = new string(' ', Constants.DS_FLX_MAX_STRING_LEN);
+                Assert.Equal(ErrorCode.NoError, Functions.GetUserString(1, ref userString));
+                Assert.Equal("test", userString);
             }
             finally { Functions.CloseFlexRayApi(application); }
         }

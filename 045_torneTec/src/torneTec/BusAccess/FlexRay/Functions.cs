@@ -588,11 +588,12 @@ namespace torneTec.BusAccess.FlexRay {
         /// <param name="userString">The user string</param>
         /// <param name="maxStringLength">The maximum string length</param>
         /// <returns>The error code</returns>
-        public static unsafe ErrorCode GetUserString(int controller, string userString) {
-            // The user string is written into an unmanaged copy that is freed before return, so
-            // the caller's string stays unchanged.
+        public static unsafe ErrorCode GetUserString(int controller, ref string userString) {
+            // The user string is written into an unmanaged copy of the caller's string and read
+            // back into it before the copy is freed.
             nint arg1 = Utilities.StringToHGlobalAnsi(userString);
             ErrorCode result = (ErrorCode)DSFLX_GetUserString_(controller, (void*)(System.IntPtr)arg1);
+            userString = Utilities.PtrToStringAnsi(arg1, Constants.DS_FLX_MAX_STRING_LEN);
             Marshal.FreeHGlobal(arg1);
             return result;
         }
