@@ -351,3 +351,12 @@ unsigned DSFLX_GetUserString(int h, char *userString)
     strcpy(userString, c->userString);
     return E_NOERROR;
 }
+
+unsigned DSFLX_GetSerialNumber(int h, char *serialNumber)
+{
+    Controller *c = controllerOf(h);
+    if (!c) return E_IFNOTINIT;
+    if (!serialNumber) return E_INVPTR;
+    strcpy(serialNumber, SERIAL);
+    return E_NOERROR;
+}

@@ -118,6 +118,10 @@ namespace Security.Tests
                 string userString = new string(' ', Constants.DS_FLX_MAX_STRING_LEN);
                 Assert.Equal(ErrorCode.NoError, Functions.GetUserString(1, ref userString));
                 Assert.Equal("test", userString);
+
+                string serialNumber = new string(' ', Constants.DS_FLX_MAX_HW_STRING);
+                Assert.Equal(ErrorCode.NoError, Functions.GetSerialNumber(0, ref serialNumber));
+                Assert.Equal("0000001", serialNumber);
             }
             finally { Functions.CloseFlexRayApi(application); }
         }

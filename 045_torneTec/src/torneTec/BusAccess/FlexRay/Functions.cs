@@ -467,11 +467,12 @@ namespace torneTec.BusAccess.FlexRay {
         /// <param name="controller">The target FlexRay controller</param>
         /// <param name="serialNumber">The serial number</param>
         /// <returns>The error code</returns>
-        public static unsafe ErrorCode GetSerialNumber(int controller, string serialNumber) {
-            // Whatever the native side writes into this copy is freed before return and is never
-            // given back to the caller.
+        public static unsafe ErrorCode GetSerialNumber(int controller, ref string serialNumber) {
+            // What the native side writes into this copy of the caller's string is read back into
+            // it before the copy is freed.
             nint arg1 = Utilities.StringToHGlobalAnsi(serialNumber);
             ErrorCode result = (ErrorCode)DSFLX_GetSerialNumber_(controller, (void*)(System.IntPtr)arg1);
+            serialNumber = Utilities.PtrToStringAnsi(arg1, Constants.DS_FLX_MAX_HW_STRING);
             Marshal.FreeHGlobal(arg1);
             return result;
         }
