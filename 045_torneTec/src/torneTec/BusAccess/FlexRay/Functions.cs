@@ -188,15 +188,15 @@ namespace torneTec.BusAccess.FlexRay {
         /// <param name="interfaceSearchExtension">The search extension</param>
         /// <param name="maxStringLength">The maximum string length</param>
         /// <returns>The error code</returns>
-        public static unsafe ErrorCode GetInterfaceSearchExtension(int application, string vendorName, int index, string interfaceSearchExtension, int maxStringLength) {
-            // The out string is passed as a copy of the managed text, so text the native side
-            // writes there goes into unmanaged memory and is freed before any of it reaches the
-            // caller.
+        public static unsafe ErrorCode GetInterfaceSearchExtension(int application, string vendorName, int index, ref string interfaceSearchExtension, int maxStringLength) {
+            // The caller's string sizes the unmanaged buffer; the text the native side writes
+            // there is read back into it before the buffer is freed.
             nint arg1 = Utilities.StringToHGlobalAnsi(vendorName);
             nint arg3 = Utilities.StringToHGlobalAnsi(interfaceSearchExtension);
             // maxStringLength is forwarded as given and is not tied to the length of the copy made
             // above.
             ErrorCode result = (ErrorCode)DSFLX_GetInterfaceSearchExtension_(application, (void*)(System.IntPtr)arg1, index, (void*)(System.IntPtr)arg3, maxStringLength);
+            interfaceSearchExtension = Utilities.PtrToStringAnsi(arg3, maxStringLength);
             Marshal.FreeHGlobal(arg1);
             Marshal.FreeHGlobal(arg3);
             return result;
@@ -467,11 +467,12 @@ namespace torneTec.BusAccess.FlexRay {
         /// <param name="controller">The target FlexRay controller</param>
         /// <param name="serialNumber">The serial number</param>
         /// <returns>The error code</returns>
-        public static unsafe ErrorCode GetSerialNumber(int controller, string serialNumber) {
-            // Whatever the native side writes into this copy is freed before return and is never
-            // given back to the caller.
+        public static unsafe ErrorCode GetSerialNumber(int controller, ref string serialNumber) {
+            // What the native side writes into this copy of the caller's string is read back into
+            // it before the copy is freed.
             nint arg1 = Utilities.StringToHGlobalAnsi(serialNumber);
             ErrorCode result = (ErrorCode)DSFLX_GetSerialNumber_(controller, (void*)(System.IntPtr)arg1);
+            serialNumber = Utilities.PtrToStringAnsi(arg1, Constants.DS_FLX_MAX_HW_STRING);
             Marshal.FreeHGlobal(arg1);
             return result;
         }
@@ -588,11 +589,12 @@ namespace torneTec.BusAccess.FlexRay {
         /// <param name="userString">The user string</param>
         /// <param name="maxStringLength">The maximum string length</param>
         /// <returns>The error code</returns>
-        public static unsafe ErrorCode GetUserString(int controller, string userString) {
-            // The user string is written into an unmanaged copy that is freed before return, so
-            // the caller's string stays unchanged.
+        public static unsafe ErrorCode GetUserString(int controller, ref string userString) {
+            // The user string is written into an unmanaged copy of the caller's string and read
+            // back into it before the copy is freed.
             nint arg1 = Utilities.StringToHGlobalAnsi(userString);
             ErrorCode result = (ErrorCode)DSFLX_GetUserString_(controller, (void*)(System.IntPtr)arg1);
+            userString = Utilities.PtrToStringAnsi(arg1, Constants.DS_FLX_MAX_STRING_LEN);
             Marshal.FreeHGlobal(arg1);
             return result;
         }
