@@ -58,16 +58,13 @@ namespace torneTec.HostCoreServer.HWSystem.Legacy
                 this.modulePorts = modulePorts.ToArray();
                 this.connectorPorts = connectorPorts.ToArray();
 
-                // This list holds the same non-connector ports as modulePorts, in the same order,
-                // but as separate wrapper instances. A reference taken from one list is therefore
-                // never identical to the matching entry in the other.
+                // This list holds every port, connector ports included, in the module's order, but
+                // as separate wrapper instances. A reference taken from it is therefore never
+                // identical to the matching entry in modulePorts or connectorPorts.
                 var allModulePorts = new List<ModulePortWrapper>();
                 foreach (var port in module.ModulePorts)
                 {
-                    if (port.SignalPosition.PortType != "Connector")
-                    {
-                        allModulePorts.Add(new ModulePortWrapper(port));
-                    }
+                    allModulePorts.Add(new ModulePortWrapper(port));
                 }
 
                 this.allModulePorts = allModulePorts.ToArray();

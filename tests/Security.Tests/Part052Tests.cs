@@ -49,6 +49,9 @@ namespace Security.Tests
             Assert.Equal(2, wrapper.Channels.Count);
             Assert.Single(wrapper.ConnectorPorts);
             Assert.Single(wrapper.ModulePorts);
+            // every port of the module, the connector port too
+            Assert.Equal(2, wrapper.AllModulePorts.Count);
+            Assert.Equal(torneTec.HostCoreServer.SystemConfiguration.PortType.Connector, wrapper.AllModulePorts[0].SignalPosition.PortType);
             Assert.Equal(7u, wrapper.ModulePosition.DSNumber);
         }
 
