@@ -253,6 +253,22 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void SignalChainExtensionsAreAskedOfTheDeviceAndTheFunctionComponents()
+        {
+            ISignalChainExtensionType device = new Fake<ISignalChainExtensionType>().Obj, function = new Fake<ISignalChainExtensionType>().Obj;
+            Dictionary<ComponentType, ISignalChainExtensionType> types = new Dictionary<ComponentType, ISignalChainExtensionType> { { ComponentType.DeviceTopology, device }, { ComponentType.FunctionLibrary, function } };
+            ISystemConfiguration sc = new Fake<ISystemConfiguration>().On("GetComponent", a =>
+            {
+                ISignalChainExtensionType type;
+                return types.TryGetValue((ComponentType)a[0], out type)
+                    ? new Fake<ICoreSystemConfigurationComponent>().Set("SignalChainBuilder", new Fake<ICoreSignalChainBuilder>().On("GetExtensionTypes", b => new List<ISignalChainExtensionType> { type }).Obj).Obj
+                    : null;
+            }).Obj;
+
+            Assert.Equal(new[] { device, function }, new SignalChainBuilderDispatcher(sc).GetExtensionTypes(null));
+        }
+
+        [Fact]
         public void WorkingViewsAreMadeMovedAndDeletedByTheWorkingViewBuilder()
         {
             ISystemConfiguration sc = Create("BDH");

@@ -17,7 +17,7 @@ namespace torneTec.HostCoreServer.SystemConfiguration
       // Components that are missing, or that have no builder, are skipped, so the list may be
       // shorter than four.
       this.AddSignalChainBuilder(ComponentType.OutputSignalProcessing);
-      this.AddSignalChainBuilder(ComponentType.None);
+      this.AddSignalChainBuilder(ComponentType.Device);
       this.AddSignalChainBuilder(ComponentType.HardwareResourceAllocation);
       this.AddSignalChainBuilder(ComponentType.InputSignalProcessing);
     }
