@@ -70,6 +70,28 @@ namespace Security.Tests
             }
         }
 
+        // An editing layer set as Implementor: it makes the links.
+        private sealed class LinkMaker : SystemConfigurationChanger
+        {
+            public readonly ILink Link = new Fake<ILink>().Obj;
+            public override ILink CreateLinkMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> set) { return Link; }
+        }
+
+        [Fact]
+        public void TheLinkOfASelectionIsMadeByTheImplementorSet()
+        {
+            LinkMaker maker = new LinkMaker();
+            SystemConfigurationChanger.Implementor = maker;
+            try
+            {
+                Assert.Same(maker.Link, SystemConfigurationChanger.CreateLink(null, null, new object[] { "Out", "In" }));
+            }
+            finally
+            {
+                SystemConfigurationChanger.Implementor = null;
+            }
+        }
+
         // Behind the licence gate of the "Multiple..." items (refused without licence): the number dialog they show.
         [Fact]
         public void TheNumberDialogRefusesNumbersOutsideItsRangeAndGivesAValidOne()

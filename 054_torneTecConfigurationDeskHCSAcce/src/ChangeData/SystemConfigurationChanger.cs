@@ -240,7 +240,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
     public static ILink CreateLink(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> set)
     {
       if (Implementor != null)
-        return CreateLinkMethod(sC, wV, set);
+        return Implementor.CreateLinkMethod(sC, wV, set);
       IPort outerPort, innerPort;
       if (ExtractPortsToLink(sC, out outerPort, out innerPort, set).IsFalse)
       {
@@ -249,7 +249,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       return sC.CreateLink(outerPort, innerPort);
     }
 
-    public static ILink CreateLinkMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> set)
+    public virtual ILink CreateLinkMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> set)
     {
       return CreateLink(sC, wV, set);
     }
