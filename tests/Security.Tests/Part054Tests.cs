@@ -75,16 +75,18 @@ namespace Security.Tests
         {
             public readonly ILink Link = new Fake<ILink>().Obj;
             public override ILink CreateLinkMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> set) { return Link; }
+            public override ILink CreateLinkMethod(ISystemConfiguration sC, object port1, object port2) { return Link; }
         }
 
         [Fact]
-        public void TheLinkOfASelectionIsMadeByTheImplementorSet()
+        public void LinksAreMadeByTheImplementorSet()
         {
             LinkMaker maker = new LinkMaker();
             SystemConfigurationChanger.Implementor = maker;
             try
             {
                 Assert.Same(maker.Link, SystemConfigurationChanger.CreateLink(null, null, new object[] { "Out", "In" }));
+                Assert.Same(maker.Link, SystemConfigurationChanger.CreateLink(null, "Out", "In"));
             }
             finally
             {

@@ -139,7 +139,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       else return new Bool3(Bool3.BoolValues.Unknown);
     }
 
-    public Bool3 ExtractPortsToLinkMethod(ISystemConfiguration sC, out IPort outerPort, out IPort innerPort, object port1, object port2)
+    public virtual Bool3 ExtractPortsToLinkMethod(ISystemConfiguration sC, out IPort outerPort, out IPort innerPort, object port1, object port2)
     {
       return ExtractPortsToLink(sC, out outerPort, out innerPort, port1, port2);
     }
@@ -171,7 +171,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       return sC.CheckPortCombination(outerPort, innerPort);
     }
 
-    public LinkState GetLinkStateMethod(ISystemConfiguration sC, out IPort outerPort, out IPort innerPort, object port1, object port2)
+    public virtual LinkState GetLinkStateMethod(ISystemConfiguration sC, out IPort outerPort, out IPort innerPort, object port1, object port2)
     {
       return GetLinkState(sC, out outerPort, out innerPort, port1, port2);
     }
@@ -207,7 +207,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       return ExtractPortsToLink(sC, out outerPort, out innerPort, p1, p2);
     }
 
-    public Bool3 ExtractPortsToLinkMethod(ISystemConfiguration sC, out IPort outerPort, out IPort innerPort, IEnumerable<object> portEN)
+    public virtual Bool3 ExtractPortsToLinkMethod(ISystemConfiguration sC, out IPort outerPort, out IPort innerPort, IEnumerable<object> portEN)
     {
       return ExtractPortsToLink(sC, out outerPort, out innerPort, portEN);
     }
@@ -228,7 +228,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       return sC.CreateLink(outerPort, innerPort);
     }
 
-    public ILink CreateLinkMethod(ISystemConfiguration sC, object port1, object port2)
+    public virtual ILink CreateLinkMethod(ISystemConfiguration sC, object port1, object port2)
     {
       return CreateLink(sC, port1, port2);
     }
@@ -322,7 +322,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       return ret;
     }
 
-    public IEnumerable<IBlock> InstantiateBlocksMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> eN, IBlock follower)
+    public virtual IEnumerable<IBlock> InstantiateBlocksMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> eN, IBlock follower)
     {
       return InstantiateBlocks(sC, wV, eN, follower);
     }
@@ -418,7 +418,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       return ret;
     }
 
-    public IEnumerable<IBlock> AddBlocksToWorkingViewMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> eN)
+    public virtual IEnumerable<IBlock> AddBlocksToWorkingViewMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> eN)
     {
       return AddBlocksToWorkingView(sC, wV, eN);
     }
@@ -444,7 +444,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       }
     }
 
-    public void AddBlocksToWorkingViewsMethod(ISystemConfiguration sC, IEnumerable<object> wV, IEnumerable<object> eN)
+    public virtual void AddBlocksToWorkingViewsMethod(ISystemConfiguration sC, IEnumerable<object> wV, IEnumerable<object> eN)
     {
       AddBlocksToWorkingViews(sC, wV, eN);
     }
@@ -630,7 +630,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       return retVal;
     }
 
-    public IEnumerable<object> AddOrInstantiateBlocksToWorkingViewMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> eN, IBlock follower)
+    public virtual IEnumerable<object> AddOrInstantiateBlocksToWorkingViewMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> eN, IBlock follower)
     {
       return AddOrInstantiateBlocksToWorkingView(sC, wV, eN, follower);
     }
@@ -659,7 +659,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       }
     }
 
-    public void AddOrInstantiateBlocksToWorkingViewsMethod(ISystemConfiguration sC, IEnumerable<object> wV, IEnumerable<object> eN, IBlock follower)
+    public virtual void AddOrInstantiateBlocksToWorkingViewsMethod(ISystemConfiguration sC, IEnumerable<object> wV, IEnumerable<object> eN, IBlock follower)
     {
       AddOrInstantiateBlocksToWorkingViews(sC, wV, eN, follower);
     }
@@ -744,7 +744,7 @@ namespace torneTec.ConfigurationDesk.HCSAccess.ChangeData
       }
     }
 
-    public void RemoveBlocksFromWorkingViewMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> blocks)
+    public virtual void RemoveBlocksFromWorkingViewMethod(ISystemConfiguration sC, IArrangement wV, IEnumerable<object> blocks)
     {
       RemoveBlocksFromWorkingView(sC, wV, blocks);
     }
