@@ -31,6 +31,30 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void ATableOfOneColumnIsLaidOutWithComputedWidths()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "Part062-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "ImportExportLayout.xml"),
+                "<Layouts><HWTLayout><BoardSummaryTable displayColumnHeader=\"true\" propertySetterGetter=\"torneTec.HostCoreServer.DataAccess.ImportExportHelper.DataContractHelper, 062_torneTecHostCoreServerDataAccess\"><Columns>" +
+                "<Column name=\"Slot\" displayName=\"Slot\" prefix=\"Slot \" index=\"0\"><DataContract type=\"Board\" propertyName=\"Slot\" propertyType=\"System.Int32\" /></Column>" +
+                "</Columns></BoardSummaryTable></HWTLayout></Layouts>");
+            try
+            {
+                Directory.SetCurrentDirectory(folder);
+                var table = new TopologyTable(TopologyTableType.BoardSummary);
+                Assert.True(table.AddRow(new[] { "3" }));
+
+                // the only column is the last, so it is not padded
+                Assert.Equal("Slot" + Environment.NewLine + "Slot 3\t" + Environment.NewLine, table.GetAlignedContents().ToString());
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(OutputDir);
+            }
+        }
+
+        [Fact]
         public void CellsWrittenToAWorkbookAreReadBackFromItsFile()
         {
             Directory.SetCurrentDirectory(OutputDir);

@@ -504,10 +504,10 @@ namespace torneTec.HostCoreServer.DataAccess.ImportExportHelper
             int i = 0;
             foreach (ColumnInfo col in this.columns.Values)
             {
-                preferWidth[i] = this.GetAppropriateColumnWidth(col);
-                ++i;
                 // Stops before the last column, whose output is never padded.
                 if (i == this.columns.Count-1) break; // exclude the last column
+                preferWidth[i] = this.GetAppropriateColumnWidth(col);
+                ++i;
             }
             return preferWidth;
         }
