@@ -655,8 +655,8 @@ namespace torneTec.HostCoreServer.HWSystem
                     return inventoryReader.builder.CreateHWModule(name, dmData, new RapidProPosition(
                         parent.ModulePosition.System,
                         parent.ModulePosition.Rack,
-                        parent.ModulePosition.Board,
                         parent.ModulePosition.Layer,
+                        parent.ModulePosition.Board,
                         (uint)slot,
                         new uint[] { subModAddress },
                         dsNumber,
