@@ -185,6 +185,15 @@ namespace torneTec.Common.PlatformNavigator
                     // If parent handle is null insert Device as a root node
                     if ((strParent.Length == 0) && (strParentName.Length == 0))
                     {
+                        // The first root takes over the placeholder host node; a later root (of
+                        // this or another device) is added below it without a parent, as the
+                        // root search and RemoveNode expect.
+                        if (rootNode.NodeType != "DefaultNode")
+                        {
+                            PlatformNavigatorModuleNode hostNode = rootNode;
+                            rootNode = new PlatformNavigatorModuleNode();
+                            hostNode.Add(rootNode);
+                        }
                         rootNode.NodeType = strNodeName;
                         rootNode.NodeDisplayName = strNodeText;
                         // A non-null handle is used only when it is a _Device. Any other non-null
@@ -298,9 +307,9 @@ namespace torneTec.Common.PlatformNavigator
 
                         rootNode.Parent = null;
                         rootNode.HasDevices = 0;
-                        // The host node now stands for the first root device, so the device count
-                        // starts again at 1.
-                        iCountDevices = 1;
+                        // When the host node now stands for the first root device, the device
+                        // count starts again at 1; a later root adds one.
+                        iCountDevices = rootNode == m_HostNode ? 1 : iCountDevices + 1;
                     }
 
                     // Otherwise insert it as a child node of its parent
@@ -672,8 +681,8 @@ namespace torneTec.Common.PlatformNavigator
         /// <param name="deviceParent">handle to the device to be added</param>
         public void AddDevice(object deviceParent)
         {
-            // Adds every root node reported by the device, together with its whole subtree, below
-            // the host node.
+            // Adds every root node reported by the device, together with its whole subtree: the
+            // tree's first root takes over the host node, later ones go below it.
             long iIndex;
             string strValue = null;
 

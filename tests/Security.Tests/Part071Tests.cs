@@ -82,17 +82,18 @@ namespace Security.Tests
                 navigator.DestroyPlatformNavigator();
             }
         }
-        /// <summary>A host's device nodes: one device with one board.</summary>
+        /// <summary>A host's device nodes: one device (Dev1 unless named) with one board.</summary>
         private sealed class HostNodes : INavigatorNodes
         {
+            public string Root = "Dev1";
             private static void Next(string[] names, ref long index, ref string name)
             {
                 index++;
                 if (index < names.Length) { name = names[index]; } else { index = -1; name = ""; }
             }
-            private static string[] Children(string node) { return node == "Dev1" ? new[] { "Board1" } : new string[0]; }
-            public void GetFirstRootNode(ref long index, ref string nodeName) { index = -1; Next(new[] { "Dev1" }, ref index, ref nodeName); }
-            public void GetNextRootNode(ref long index, ref string nodeName) { Next(new[] { "Dev1" }, ref index, ref nodeName); }
+            private string[] Children(string node) { return node == Root ? new[] { "Board1" } : new string[0]; }
+            public void GetFirstRootNode(ref long index, ref string nodeName) { index = -1; Next(new[] { Root }, ref index, ref nodeName); }
+            public void GetNextRootNode(ref long index, ref string nodeName) { Next(new[] { Root }, ref index, ref nodeName); }
             public void GetFirstSubNode(string nodeName, ref long index, ref string subNodeName) { index = -1; Next(Children(nodeName), ref index, ref subNodeName); }
             public void GetNextSubNode(string parentNodeName, ref long index, ref string subNodeName) { Next(Children(parentNodeName), ref index, ref subNodeName); }
             public string DeviceText = "Dev1 text";
@@ -131,6 +132,10 @@ namespace Security.Tests
                 nodes.DeviceText = "X";
                 navigator.UpdateNode("Dev1", "Dev1 text");
                 Assert.Equal(new[] { "X", "Board1 text" }, Texts(tree.Nodes).ToArray());
+                // a second device is added below the first, which keeps its node and board
+                navigator.AddDevice(new HostNodes { Root = "Dev2" });
+                navigator.UpdateTree();
+                Assert.Equal(new[] { "X", "Board1 text", "Dev2 text", "Board1 text" }, Texts(tree.Nodes).ToArray());
                 navigator.DestroyPlatformNavigator();
             }
         }
